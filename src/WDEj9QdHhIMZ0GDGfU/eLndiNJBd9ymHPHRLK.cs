@@ -1,0 +1,484 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using WelraVia;
+using System.Data;
+using System.Windows.Forms;
+using System.Xml;
+using System.Data.SQLite;
+
+namespace WDEj9QdHhIMZ0GDGfU
+{
+    internal partial class eLndiNJBd9ymHPHRLK
+    {
+        /// <summary>
+        /// This cleans the text in place through ref. A null or empty string is left as it is, and
+        /// any exception inside is swallowed, so the caller may get back partly cleaned text.
+        /// </summary>
+        static private void eYaA7M5RQY(ref string text, List<string> tokens, string replacement, string excluded)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(text))
+                {
+                    // Control characters, the slash and the parentheses each become a single space
+                    // rather than being removed. This keeps the string the same length, and words
+                    // on either side stay apart.
+                    text = text.Replace('\x008', ' ').Replace('\0', ' ').Replace('\x009', ' ').Replace('\r', ' ').Replace('\x007', ' ')
+                    .Replace('\x00B', ' ').Replace('\x002', ' ').Replace('/', ' ').Replace('\x003', ' ')
+                    .Replace('(', ' ').Replace(')', ' ')
+                    .Replace('\x014', ' ').Replace('\x01B', ' ').Replace('\x010', ' ').Replace('\x012', ' ').Replace('\x015', ' ').Replace('\x019', ' ')
+                    .Replace('\x004', ' ').Replace('\x011', ' ').Replace('\x016', ' ').Replace('\x00F', ' ').Replace('\x019', ' ')
+                    .Replace('\x00E', ' ').Replace('\x012', ' ').Replace('\x013', ' ');
+                    if (tokens.Count > 0)
+                    {
+                        // The loop stops one short of the list's end, so the last token is never
+                        // substituted. The caller's list order therefore decides which token is
+                        // left out.
+                        for (int i = 0; i < tokens.Count - 1; i++)
+                        {
+                            // A failure on one token is swallowed here so that the remaining
+                            // tokens are still processed.
+                            try
+                            {
+                                // A token is substituted only when it differs from both the
+                                // caller's excluded value and one fixed lookup value. Every other
+                                // token, wherever it occurs, becomes the replacement string.
+                                if (tokens[i] != excluded && tokens[i] != USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(15702))
+                                {
+                                    // The substitutions run in list order on text that earlier
+                                    // passes have already changed. A replacement string that
+                                    // contains a later token is replaced again by that later pass.
+                                    text = text.Replace(tokens[i], replacement);
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                    }
+                    // The trim comes after all the substitutions, so any spaces they leave at
+                    // either end are removed as well.
+                    text = text.Trim();
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        public string WqbAViqecc(string base64)
+        {
+            // Line feeds are turned into spaces before decoding, because the decoder ignores
+            // whitespace. Removing them would give the same bytes.
+            base64 = base64.Replace('\n', ' ');
+            // Input that is not valid base64 throws FormatException, which is not caught here and
+            // reaches the caller.
+            byte[] bytes = Convert.FromBase64String(base64);
+            // The bytes are read as UTF-8. Invalid sequences become the replacement character
+            // rather than throwing.
+            string text = System.Text.Encoding.UTF8.GetString(bytes);
+            // Null characters in the decoded text become spaces, so the result never holds a NUL.
+            // For example, "a\0b" becomes "a b".
+            text = text.Replace('\0', ' ');
+            return text;
+        }
+
+        /// <summary>
+        /// This returns the raw decoded bytes with no whitespace handling. Input with a line feed
+        /// in an invalid position throws.
+        /// </summary>
+        public byte[] bivA6sXluL(string base64)
+        {
+            byte[] bytes = Convert.FromBase64String(base64);
+            return bytes;
+        }
+
+        /// <summary>
+        /// This wraps the three strings as given, with no check for null or empty values.
+        /// </summary>
+        public NodeDataValue oIAASikqjA(string key, string value, string type)
+        {
+            return new NodeDataValue
+            {
+                Key = key,
+                Value = value,
+                type = type
+            };
+        }
+
+        /// <summary>
+        /// This renders one node as markup. It copies only two named attributes into the opening
+        /// tag and then turns each child into a tagged fragment. The string is built by plain
+        /// concatenation, so the cost grows with the number of children.
+        /// </summary>
+        public string yVRAQB4blr(XmlNode node)
+        {
+            string result = USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20448);
+            string attributes = "";
+
+            int i;
+            XmlAttribute attribute;
+            string name;
+            // Attributes not matched by name are dropped from the output.
+            if (node.Attributes.Count > 0)
+            {
+                for (i = 0; i < node.Attributes.Count; i++)
+                {
+                    attribute = node.Attributes[i];
+                    name = attribute.Name;
+                    if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20462))
+                    {
+                        attributes += attribute.Name + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20478) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                    }
+                    else if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20494))
+                    {
+                        attributes += attribute.Name + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20478) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                    }
+                }
+            }
+
+            result += attributes + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20508);
+
+            // Every branch that wraps content runs the same four cleanup steps on the child's
+            // inner XML. Only the opening fragment differs, so a new branch must repeat all four
+            // steps to give matching output.
+            foreach (XmlNode child in node.ChildNodes)
+            {
+                if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20522))
+                {
+                    string content = child.InnerXml;
+                    // The builder capacity is twice the content length, which leaves room for
+                    // replacements that grow the text. For a 100-character child, the capacity
+                    // starts at 200.
+                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    // These removals run after the builder pass and in this order. A marker that
+                    // the builder pass creates is still removed here.
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
+                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20550) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20608))
+                {
+                    string content = child.InnerXml;
+                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
+                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20618) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20666))
+                {
+                    string content = child.InnerXml;
+                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
+                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20676) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20724))
+                {
+                    string content = child.InnerXml;
+                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
+                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20750) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20798))
+                {
+                    // If the named attribute is absent, this child contributes only the closing
+                    // fragment.
+                    string value = "";
+                    if (child.Attributes.Count > 0)
+                    {
+                        for (int j = 0; j < child.Attributes.Count; j++)
+                        {
+                            XmlAttribute childAttribute = child.Attributes[j];
+                            string childName = childAttribute.Name;
+                            if (childName == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20818))
+                            {
+                                // If the named attribute appears more than once, the last match
+                                // wins.
+                                value = childAttribute.Value;
+                            }
+                        }
+                    }
+
+                    result = result + value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                }
+                else
+                {
+                    string content = child.InnerXml;
+                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
+                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
+                    // An unrecognised child gets the same opening fragment as the second named
+                    // child, so its content is not lost.
+                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20618) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// This walks the child nodes recursively and converts each to text or markup. Because
+        /// addNewLines is always true, almost every branch ends with a newline.
+        /// </summary>
+        public string OuNAt0fNCe(XmlNode node)
+        {
+            string result = "";
+            bool addNewLines = true;
+            foreach (XmlNode child in node.ChildNodes)
+            {
+                if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20830))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        // A matched child with no children adds nothing, not even a newline,
+                        // unlike the other branches.
+                        result += OuNAt0fNCe(child);
+                        if (addNewLines)
+                        {
+                            result += Environment.NewLine;
+                        }
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20846))
+                {
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20858))
+                {
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20870))
+                {
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20888))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        // If a child has children, it recurses. Otherwise it falls back to the
+                        // inner text. A child whose children are only text nodes still recurses,
+                        // and the text comes back through the default branch.
+                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20898) + OuNAt0fNCe(child) + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20908);
+                    }
+                    else
+                    {
+                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20898) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20908);
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20920))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        string inner = OuNAt0fNCe(child);
+                        // When the recursive result is empty, the inner text is used instead, so
+                        // content is not dropped silently.
+                        if (string.IsNullOrEmpty(inner))
+                        {
+                            result += child.InnerText;
+                        }
+                        else
+                        {
+                            result += inner;
+                        }
+                    }
+                    else
+                    {
+                        result += child.InnerText;
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20930))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        result += OuNAt0fNCe(child);
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20960))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        // This child is rendered by yVRAQB4blr. That method handles only its
+                        // direct children and does not recurse further.
+                        result += yVRAQB4blr(child);
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20978))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        string inner = OuNAt0fNCe(child);
+                        if (string.IsNullOrEmpty(inner))
+                        {
+                            // An empty recursive result adds the raw inner text without the
+                            // wrapping fragments used in the other branch.
+                            result += child.InnerText;
+                        }
+                        else
+                        {
+                            result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20992) + inner + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21010);
+                        }
+                    }
+                    else
+                    {
+                        // This uses the inner XML rather than the inner text, so markup inside
+                        // this leaf is copied into the output as it stands.
+                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20992) + child.InnerXml + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21010);
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21030))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        string inner = OuNAt0fNCe(child);
+                        if (string.IsNullOrEmpty(inner))
+                        {
+                            result += child.InnerText;
+                        }
+                        else
+                        {
+                            result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21050) + inner + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21062);
+                        }
+                    }
+                    else
+                    {
+                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21050) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21062);
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21076))
+                {
+                    if (child.HasChildNodes)
+                    {
+                        string inner = OuNAt0fNCe(child);
+                        if (string.IsNullOrEmpty(inner))
+                        {
+                            result += child.InnerText;
+                        }
+                        else
+                        {
+                            result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21098) + inner + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21110);
+                        }
+                    }
+                    else
+                    {
+                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21098) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21110);
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21124))
+                {
+                    string attributes = "";
+                    if (child.Attributes.Count > 0)
+                    {
+                        for (int j = 0; j < child.Attributes.Count; j++)
+                        {
+                            XmlAttribute attribute = child.Attributes[j];
+                            string name = attribute.Name;
+                            if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21142))
+                            {
+                                attributes += attribute.Name + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20478) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                            }
+                            else if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21154))
+                            {
+                                // The second matched attribute is written with a fixed prefix in
+                                // place of its own name.
+                                attributes += USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21180) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                            }
+                        }
+                    }
+
+                    if (child.HasChildNodes)
+                    {
+                        // The attributes gathered above go between the opening fragment and the
+                        // closing character of the tag. The content follows, then the closing
+                        // fragment.
+                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21200) + attributes + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(748) + OuNAt0fNCe(child) + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21210);
+                    }
+                    else
+                    {
+                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21200) + attributes + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(748) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21210);
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+                else
+                {
+                    if (child.HasChildNodes)
+                    {
+                        string inner = OuNAt0fNCe(child);
+                        if (string.IsNullOrEmpty(inner))
+                        {
+                            result += child.InnerText;
+                        }
+                        else
+                        {
+                            result += inner;
+                        }
+                    }
+                    else
+                    {
+                        result += child.InnerText;
+                    }
+                    if (addNewLines)
+                    {
+                        result += Environment.NewLine;
+                    }
+                }
+            }
+            // The cleanup runs on the result at every level of recursion, so nested output is
+            // cleaned more than once.
+            result = result.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21222), "");
+            // This removes a wrapper that contains only a newline, which is left when a wrapped
+            // child renders as an empty line.
+            result = result.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20898) + Environment.NewLine + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20908), "");
+            return result;
+        }
+    }
+}

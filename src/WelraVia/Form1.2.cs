@@ -1,0 +1,695 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Data;
+using Domino;
+using System.Text;
+using System.Windows.Forms;
+using System.Linq;
+using System.Management;
+using System.IO;
+using MRG.Controls.UI;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.IO.Compression;
+using System.Globalization;
+
+namespace WelraVia
+{
+    public partial class Form1 : Form
+    {
+        /// <summary>
+        /// Sets Checked on every descendant, depth first. A leaf returns false, and a node returns
+        /// true only when one of its children did; a true result stops the walk through the
+        /// remaining siblings.
+        /// </summary>
+        private bool isTreeCheck(TreeNode treeNode, bool checkedValue)
+        {
+            if (treeNode.Nodes.Count == 0)
+            {
+                return false;
+            }
+            else
+            {
+                foreach (TreeNode child in treeNode.Nodes)
+                {
+                    child.Checked = checkedValue;
+                    bool lastNodeChild = isTreeCheck(child, checkedValue);
+                    if (lastNodeChild)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        #region License
+        private static string DecryptBase64Gzip(string encryptedText)
+        {
+            byte[] encryptedBytes = Convert.FromBase64String(encryptedText);
+            using (MemoryStream compressedStream = new MemoryStream())
+            {
+                // The first four bytes hold the uncompressed length as an Int32 in the machine's
+                // byte order, little-endian on Windows, and the gzip payload starts at byte 4. For
+                // example, a prefix of 0A 00 00 00 means a 10-byte buffer.
+                int unCompressedLength = BitConverter.ToInt32(encryptedBytes, 0);
+                compressedStream.Write(encryptedBytes, 4, encryptedBytes.Length - 4);
+
+                var buffer = new byte[unCompressedLength];
+
+                // Rewind after writing, or the GZipStream would start reading at the end of the
+                // stream and find no data.
+                compressedStream.Position = 0;
+
+                using (var gzipStream = new GZipStream(compressedStream, CompressionMode.Decompress))
+                {
+                    gzipStream.Read(buffer, 0, buffer.Length);
+                }
+
+                return Encoding.UTF8.GetString(buffer);
+            }
+        }
+
+        private static string EncryptText(string input)
+        {
+            var constant = "PASSPHRASE_PLACEHOLDER";
+            // The text is encoded as UTF-16 (Encoding.Unicode). DecryptText decodes with the same
+            // encoding, so the two must change together.
+            byte[] inputByteArray = Encoding.Unicode.GetBytes(input);
+            using (Aes aes = Aes.Create())
+            {
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(constant, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER")); // Generate the key from a shared secret and salt
+                // The key and the IV come from one derivation stream: the first 32 bytes are the
+                // key and the next 16 are the IV. DecryptText must call GetBytes in the same order
+                // and with the same sizes, or it gets a different key and IV.
+                aes.Key = pdb.GetBytes(32);
+                aes.IV = pdb.GetBytes(16);
+
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    using (CryptoStream cs = new CryptoStream(ms, aes.CreateEncryptor(), CryptoStreamMode.Write))
+                    {
+                        cs.Write(inputByteArray, 0, inputByteArray.Length);
+                        // Closing the CryptoStream writes the final padded block. It must happen
+                        // before ms.ToArray(), or the output is cut short.
+                        cs.Close();
+                    }
+                    input = Convert.ToBase64String(ms.ToArray());
+                }
+            }
+            return input;
+        }
+
+        //Decrypt
+        private static string DecryptText(string input)
+        {
+            var constant = "PASSPHRASE_PLACEHOLDER";
+            // Spaces are turned back into '+' before decoding, because a base64 '+' becomes a
+            // space when the text passes through URL-style encoding.
+            input = input.Replace(" ", "+");
+            byte[] inputByteArray = Convert.FromBase64String(input);
+            using (Aes aes = Aes.Create())
+            {
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(constant, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                aes.Key = pdb.GetBytes(32);
+                aes.IV = pdb.GetBytes(16);
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    using (CryptoStream cs = new CryptoStream(ms, aes.CreateDecryptor(), CryptoStreamMode.Write))
+                    {
+                        cs.Write(inputByteArray, 0, inputByteArray.Length);
+                        // Closing here flushes the last block and strips the padding. A wrong key
+                        // or corrupted input throws at this point.
+                        cs.Close();
+                    }
+                    input = Encoding.Unicode.GetString(ms.ToArray());
+                }
+            }
+            return input;
+        }
+        #endregion License
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            // Marshals to the tree's UI thread. This runs in Load, so the control's handle is
+            // expected to exist.
+            L84bUlwrmQ.Invoke(new MethodInvoker(delegate ()
+            {
+            }));
+            try
+            {
+                // Image-list setup failures are swallowed, so the form still loads without icons.
+                TBIrUyLkbR.ColorDepth = ColorDepth.Depth32Bit;
+                mTUrLVdFjM.ColorDepth = ColorDepth.Depth32Bit;
+                TBIrUyLkbR.ImageSize = new Size(16, 16);
+                mTUrLVdFjM.ImageSize = new Size(16, 16);
+                OShrvU6ITp = new IconListManager(TBIrUyLkbR, mTUrLVdFjM);
+                tV3bBvhN8X.SmallImageList = TBIrUyLkbR;
+                tV3bBvhN8X.LargeImageList = mTUrLVdFjM;
+            }
+            catch { }
+
+            // Create the export folder
+            qmIrzOR7Sa = System.IO.Path.GetTempPath();
+            // Initialize our listview and associated objects
+            InitializeListView();
+            opHPngedph();
+
+            lC3bOPn8TG = new SQLData();
+            // Init runs before any query on the SQLData object.
+            lC3bOPn8TG.Init();
+
+            nPbbFeolog = lC3bOPn8TG.GetSTMPCNList();
+            EvaluationsDlg pak = new EvaluationsDlg();
+            pak.Owner = this;
+            pak.pd = pd;
+            pak.StartPosition = FormStartPosition.CenterParent;
+            pak.FormClosed += Aboult_FormClosed;
+            // The evaluation dialog is modal, so Load does not finish until the dialog closes.
+            pak.ShowDialog();
+        }
+
+        private void marchaSouReiCatlho(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// Runs on the background worker. Each selected database gets its own Notes session and
+        /// folder list, and paths that no longer exist on disk are skipped.
+        /// </summary>
+        private void backgroundWorker_DoWork1(object sender, DoWorkEventArgs e)
+        {
+            // Nuke our .pst
+            CleanPSTs();
+
+            foreach (var item in c6HbXhAvqw)
+            {
+                TreeNode fileNode = null;
+
+                pBjrVOZOUT = item.FilePath;
+
+                if (File.Exists(pBjrVOZOUT))
+                {
+                    // Update our textbox
+                    if (L84bUlwrmQ.InvokeRequired)
+                    {
+                        L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                        {
+                            L6bc5NTqRZ.Visible = true;
+                            kO9cXq860R.Text = "Scanning .nsf file... Please wait";
+                            R0MckD2Wbw.Active = true;
+                            fileNode = L84bUlwrmQ.Nodes.Add(pBjrVOZOUT);
+                        }));
+                    }
+                    else
+                    {
+                        L6bc5NTqRZ.Visible = true;
+                        kO9cXq860R.Text = "Scanning .nsf file... Please wait";
+                        R0MckD2Wbw.Active = true;
+                        fileNode = L84bUlwrmQ.Nodes.Add(pBjrVOZOUT);
+                    }
+                    try
+                    {
+
+                        try
+                        {
+                            //create notes session
+                            LUpbAJg0WC = new NotesSessionClass();
+                            // The session has to be initialized before any database or exporter
+                            // calls are made on it.
+                            LUpbAJg0WC.Initialize("");
+
+                            //stop converting mime format to rich text format
+                            try
+                            {
+                                // MIME is left as MIME instead of being converted to rich text. A
+                                // failure here is ignored, and the database is still opened.
+                                LUpbAJg0WC.ConvertMime = false;
+
+                                LUpbAJg0WC.CreateDXLExporter();
+
+                                CrMbavVkvb = LUpbAJg0WC.CreateDXLExporter();
+                                CrMbavVkvb.ConvertNotesbitmapsToGIF = true;
+                                item.exporter = CrMbavVkvb;
+                            }
+                            catch { }
+
+                            // An empty server name opens the file locally, and false means the
+                            // database is not created if it is missing.
+                            u40blYxW4C = LUpbAJg0WC.GetDatabase("", pBjrVOZOUT, false);
+
+                            eyfbYlOi5E = new List<FolderList>();
+
+                            item.session = LUpbAJg0WC;
+
+                            item.database = u40blYxW4C;
+                        }
+                        catch (Exception exc)
+                        {
+                            MessageBox.Show(exc.Message);
+                        }
+
+
+                        try
+                        {
+                            //GetDatabase Views
+                            if (u40blYxW4C != null)
+                            {
+                                // If Views cannot be cast to object[], the loop throws and the
+                                // outer catch drops every view of this database.
+                                var views = u40blYxW4C.Views as object[];
+
+                                foreach (object obj in views)
+                                {
+                                    try
+                                    {
+                                        NotesView view = obj as Domino.NotesView;
+
+                                        if (view != null)
+                                        {
+                                            oLkr6n6XIh = view.Name;
+                                            FolderList cFolderList = new FolderList();
+
+
+                                            string[] Aliases = view.Aliases as string[];
+                                            cFolderList.foldername = view.Name;
+                                            // EntryCount is stored as the folder's record count.
+                                            cFolderList.record = view.EntryCount;
+
+                                            if (L84bUlwrmQ.InvokeRequired)
+                                            {
+                                                L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                                                {
+                                                    SNAbvnxVGA.Text = "Composing folder " + cFolderList.foldername.ToString() + "...";
+                                                }));
+                                            }
+                                            else
+                                            {
+                                                SNAbvnxVGA.Text = "Composing folder " + cFolderList.foldername.ToString() + "...";
+                                            }
+
+                                            // Names with a backslash are nested Notes folders.
+                                            // Standard folder names keep their own path;
+                                            // everything else is placed under "Root".
+                                            if (!VnFPwWRANC(oLkr6n6XIh))
+                                            {
+                                                if ((oLkr6n6XIh.Contains("\\")))
+                                                {
+                                                    if (oLkr6n6XIh == "Contacts" || oLkr6n6XIh == "Inbox" || oLkr6n6XIh == "Calendar" || oLkr6n6XIh == "Sent" || oLkr6n6XIh == "Trash"
+                                                     || oLkr6n6XIh == "Outbox" || oLkr6n6XIh == "Notes" || oLkr6n6XIh == "Deleted Items" || oLkr6n6XIh == "Drafts" || oLkr6n6XIh == "Journal" || oLkr6n6XIh == "Tasks" || oLkr6n6XIh == "I_Wma_35c_3_Al")
+                                                    {
+                                                        try
+                                                        {
+                                                            cFolderList.folderpath = oLkr6n6XIh;
+                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                            eyfbYlOi5E.Add(cFolderList);
+
+                                                            string subPath = cFolderList.folderpath;
+                                                            // Quote, slash and pipe are removed before the path
+                                                            // is split on backslashes.
+                                                            subPath = subPath.Replace("'", "");
+                                                            subPath = subPath.Replace("/", "");
+                                                            subPath = subPath.Replace("|", "");
+                                                            CreateSubfolders(fileNode, subPath, '\\', cFolderList);
+                                                        }
+                                                        catch { }
+                                                    }
+                                                    else
+                                                    {
+                                                        try
+                                                        {
+                                                            // Nested non-standard folders are only added when
+                                                            // this flag is set; otherwise they are silently
+                                                            // skipped.
+                                                            if (tgAbkvsleo)
+                                                            {
+                                                                // The class is computed from the name before "Root\"
+                                                                // is prefixed, so the prefix never affects
+                                                                // classification.
+                                                                cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                                oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
+                                                                cFolderList.folderpath = oLkr6n6XIh;
+                                                                eyfbYlOi5E.Add(cFolderList);
+                                                                string subPath = cFolderList.folderpath;
+                                                                subPath = subPath.Replace("'", "");
+                                                                subPath = subPath.Replace("/", "");
+                                                                subPath = subPath.Replace("|", "");
+                                                                CreateSubfolders(fileNode, subPath, '\\', cFolderList);
+                                                            }
+                                                        }
+                                                        catch { }
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    if (oLkr6n6XIh == "Contacts" || oLkr6n6XIh == "Inbox" || oLkr6n6XIh == "Calendar" || oLkr6n6XIh == "Sent" || oLkr6n6XIh == "Trash"
+                                                     || oLkr6n6XIh == "Outbox" || oLkr6n6XIh == "Notes" || oLkr6n6XIh == "Deleted Items" || oLkr6n6XIh == "Drafts" || oLkr6n6XIh == "Journal" || oLkr6n6XIh == "Tasks" || oLkr6n6XIh == "I_Wma_35c_3_Al")
+                                                    {
+                                                        try
+                                                        {
+                                                            cFolderList.folderpath = oLkr6n6XIh;
+                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                            eyfbYlOi5E.Add(cFolderList);
+
+                                                            string subPath = cFolderList.folderpath;
+                                                            subPath = subPath.Replace("'", "");
+                                                            subPath = subPath.Replace("/", "");
+                                                            subPath = subPath.Replace("|", "");
+                                                            CreateSubfolders(fileNode, subPath, '\\', cFolderList);
+                                                        }
+                                                        catch { }
+                                                    }
+                                                    else
+                                                    {
+                                                        try
+                                                        {
+                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                            oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
+                                                            cFolderList.folderpath = oLkr6n6XIh;
+                                                            eyfbYlOi5E.Add(cFolderList);
+                                                            string subPath = cFolderList.folderpath;
+                                                            subPath = subPath.Replace("'", "");
+                                                            subPath = subPath.Replace("/", "");
+                                                            subPath = subPath.Replace("|", "");
+                                                            CreateSubfolders(fileNode, subPath, '\\', cFolderList);
+                                                        }
+                                                        catch { }
+                                                    }
+
+                                                }
+                                            }
+                                        }
+                                    }
+
+                                    catch (Exception)
+                                    {
+                                    }
+                                }
+                            }
+
+                        }
+                        catch { }
+
+
+                        try
+                        {
+                            // Set even when the database failed to open, so the item still gets
+                            // its file node and a folder list.
+                            item.RootNode = fileNode;
+                            item.FolderList = eyfbYlOi5E;
+                        }
+                        catch { }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message.ToString());
+                    }
+                }
+            }
+
+            // Runs once after all files are processed. It selects the first file node and hides
+            // the scanning indicators.
+            if (L84bUlwrmQ.InvokeRequired)
+            {
+                L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                {
+                    G9JbLNKf80.Value = 0;
+                    if (L84bUlwrmQ.Nodes != null && L84bUlwrmQ.Nodes.Count > 0)
+                    {
+                        L84bUlwrmQ.SelectedNode = L84bUlwrmQ.Nodes[0];
+                    }
+                    L84bUlwrmQ.ExpandAll();
+
+                    SNAbvnxVGA.Text = "";
+                    SNAbvnxVGA.Visible = false;
+                    L6bc5NTqRZ.Visible = false;
+                    kO9cXq860R.Text = "Searching for NSF files...";
+                    R0MckD2Wbw.Active = false;
+                }));
+            }
+            else
+            {
+                G9JbLNKf80.Value = 0;
+                if (L84bUlwrmQ.Nodes != null && L84bUlwrmQ.Nodes.Count > 0)
+                {
+                    L84bUlwrmQ.SelectedNode = L84bUlwrmQ.Nodes[0];
+                }
+                L84bUlwrmQ.ExpandAll();
+
+                SNAbvnxVGA.Text = "";
+                SNAbvnxVGA.Visible = false;
+                L6bc5NTqRZ.Visible = false;
+                kO9cXq860R.Text = "Searching for NSF files...";
+                R0MckD2Wbw.Active = false;
+            }
+
+
+            MessageBox.Show("The rescue has started, wait!!!", pd.pd_title);
+        }
+
+        /// <summary>
+        /// The first keyword that matches wins, so the order of these tests matters. For example,
+        /// "Tasks\Work In Progress Section" matches the section test before it reaches "tasks", and
+        /// "Journal Notes" is classified as journal, not notes.
+        /// </summary>
+        public string getFolderClass(string subPath)
+        {
+            // The same three characters are stripped here as in the callers, so the classification
+            // sees the same text that builds the tree.
+            subPath = subPath.Replace("'", "");
+            subPath = subPath.Replace("/", "");
+            subPath = subPath.Replace("|", "");
+
+            string c = TwoReversalBack(838);
+
+            // The test is case-insensitive and uses substrings, so any folder whose name contains
+            // "sent" gets this class.
+            if (subPath.ToLower().Contains("sent"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("inbox"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("trash"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("drafts"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("outbox"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("deleted"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("work in progress section"))
+            {
+                c = TwoReversalBack(116);
+            }
+            else if (subPath.ToLower().Contains("completed assignments section"))
+            {
+                c = TwoReversalBack(414);
+            }
+            else if (subPath.ToLower().Contains("tasks"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("journal"))
+            {
+                c = TwoReversalBack(414);
+            }
+            else if (subPath.ToLower().Contains("notes"))
+            {
+                c = TwoReversalBack(116);
+            }
+            else if (subPath.ToLower().Contains("contacts"))
+            {
+                c = TwoReversalBack(838);
+            }
+            else if (subPath.ToLower().Contains("calendar"))
+            {
+                c = TwoReversalBack(86);
+            }
+            else
+            {
+                c = TwoReversalBack(838);
+            }
+            return c;
+        }
+
+        /// <summary>
+        /// Matching is exact and case-sensitive. Any name not listed gets image 0.
+        /// </summary>
+        public int getImageIndex(string subPath)
+        {
+            subPath = subPath.Replace("'", "");
+            subPath = subPath.Replace("/", "");
+            subPath = subPath.Replace("|", "");
+
+            int i = 0;
+
+            if (subPath == "Inbox")
+            {
+                i = 5;
+            }
+            else if (subPath == "IPF.Contact")
+            {
+                i = 12;
+            }
+            else if (subPath == "IPF.Appointment")
+            {
+                i = 3;
+            }
+            else if (subPath == "Deleted Items")
+            {
+                i = 8;
+            }
+            else if (subPath == "Tasks")
+            {
+                i = 2;
+            }
+            else if (subPath == "IPF.Stickynote")
+            {
+                i = 10;
+            }
+            else if (subPath == "IPF.Journal")
+            {
+                i = 6;
+            }
+            else if (subPath == "Drafts")
+            {
+                i = 4;
+            }
+            else if (subPath == "Outbox")
+            {
+                i = 3;
+            }
+            else if (subPath == "Calendar")
+            {
+                i = 0;
+            }
+            else if (subPath == "Root\\Calendar")
+            {
+                i = 3;
+            }
+            else if (subPath == "Root\\Contacts")
+            {
+                i = 3;
+            }
+            else if (subPath == "Root\\My Contacts")
+            {
+                i = 0;
+            }
+            else if (subPath == "Root\\Notes")
+            {
+                i = 0;
+            }
+            else if (subPath == "Root\\Tasks")
+            {
+                i = 0;
+            }
+            else if (subPath == "Root\\Sent" || subPath.Contains("Root\\Trash") || subPath.Contains("Root\\Deleted"))
+            {
+                i = 7;
+            }
+            else
+            {
+                i = 0;
+            }
+
+            return i;
+        }
+
+        /// <summary>
+        /// Builds one tree branch per separator-split segment. Each node's key is the accumulated
+        /// path with a trailing separator; for example, "Root\Inbox" gives the keys "Root\" and
+        /// "Root\Inbox\". Existing nodes are reused, so folders that share a prefix hang off one
+        /// parent.
+        /// </summary>
+        private void CreateSubfolders(TreeNode rootNode, string _str, char separator, FolderList foldLis)
+        {
+            TreeNode[] nodes;
+            TreeNode currentNode = null;
+            int imageIndex = 0;
+            string path = string.Empty;
+            string[] nodeList = _str.Split(separator);
+
+            for (int i = 0; i < nodeList.Length; i++)
+            {
+                string nodeName = nodeList[i];
+                path += nodeName + separator;
+                // The search covers every descendant of rootNode. A match on the full accumulated
+                // key means the segment already exists.
+                nodes = rootNode.Nodes.Find(path, true);
+
+                if (nodes.Length == 0)
+                {
+                    // The image is chosen from the single segment name, not from the whole path.
+                    imageIndex = getImageIndex(nodeName);
+
+                    // This method runs on the worker thread, so node creation is marshalled to the
+                    // tree's UI thread. The captured currentNode is updated inside the delegate,
+                    // and the synchronous Invoke makes that update visible to the next iteration.
+                    if (L84bUlwrmQ.InvokeRequired)
+                    {
+                        L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                        {
+                            if (currentNode == null)
+                            {
+                                currentNode = rootNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
+                                foldLis.TreeNode = currentNode;
+                                // foldLis ends up pointing at the deepest node created, and
+                                // folderpath is replaced by the tree's FullPath, which includes
+                                // the file node's text. If every segment already exists, foldLis
+                                // is left unchanged.
+                                foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                            }
+                            else
+                            {
+                                currentNode = currentNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
+                                foldLis.TreeNode = currentNode;
+                                foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                            }
+                        }));
+                    }
+                    else
+                    {
+
+                        if (currentNode == null)
+                        {
+                            currentNode = rootNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
+
+                            foldLis.TreeNode = currentNode;
+                            foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                        }
+                        else
+                        {
+
+                            currentNode = currentNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
+                            foldLis.TreeNode = currentNode;
+                            foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                        }
+
+                    }
+                }
+                else
+                {
+                    // When a segment already exists, descent continues from it, so new segments
+                    // attach beneath it.
+                    currentNode = nodes[0];
+                }
+
+            }
+            currentNode = null;
+        }
+    }
+}

@@ -1,0 +1,516 @@
+using Domino;
+using MRG.Controls.UI;
+using Paravit;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using System.Linq;
+using Exception = System.Exception;
+
+namespace WelraVia
+{
+    public partial class Form1 : Form
+    {
+        /// <summary>
+        /// Runs on the worker thread. Every control change goes through Invoke, which blocks until
+        /// the GUI thread has applied it, and the else branch covers a direct call from the GUI
+        /// thread.
+        /// </summary>
+        private void BackgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        {
+            if (L84bUlwrmQ.InvokeRequired)
+            {
+                L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                {
+                    // this runs on the GUI thread
+                    L84bUlwrmQ.Enabled = false;
+                    L6bc5NTqRZ.Visible = true;
+                    R0MckD2Wbw.Active = true;
+                    kO9cXq860R.Text = "Loading";
+                });
+            }
+            else
+            {
+                L84bUlwrmQ.Enabled = false;
+                L6bc5NTqRZ.Visible = true;
+                R0MckD2Wbw.Active = true;
+                kO9cXq860R.Text = "Loading";
+            }
+
+            // The whole folder load runs here, between the "busy" state set above and the restore
+            // below. Any exception inside has already been caught and shown, so the controls are
+            // always re-enabled afterwards.
+            Prepare_Details(YiHbdYVSDu);
+            // Cross thread
+            if (L84bUlwrmQ.InvokeRequired)
+            {
+                L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                {
+                    // this runs on the GUI thread
+                    L84bUlwrmQ.Enabled = true;
+                    L6bc5NTqRZ.Visible = false;
+                    R0MckD2Wbw.Active = false;
+                    vawcaCfTbh.Visible = false;
+                    kO9cXq860R.Text = "Loading";
+                    SNAbvnxVGA.Text = "";
+                    vawcaCfTbh.Visible = false;
+                });
+            }
+            else
+            {
+                L84bUlwrmQ.Enabled = true;
+                L6bc5NTqRZ.Visible = false;
+                R0MckD2Wbw.Active = false;
+                vawcaCfTbh.Visible = false;
+                kO9cXq860R.Text = "Loading";
+                SNAbvnxVGA.Text = "";
+                vawcaCfTbh.Visible = false;
+            }
+
+        }
+        /// <summary>
+        /// Picks a loader by substring of the folder name, and the first match wins. "admin" is
+        /// tested before "mail", so a name such as "adminmail" is loaded as meetings. "names" must
+        /// match exactly. Anything unmatched falls through to load_normal. A null folder does
+        /// nothing.
+        /// </summary>
+        private void Prepare_Details(FolderList e)
+        {
+            try
+            {
+                if (e==null)
+                {
+                    return;
+                }
+
+                oLkr6n6XIh = e.foldername;
+                if (oLkr6n6XIh.IndexOf("admin") != -1)
+                {
+                    load_TDMeeting(oLkr6n6XIh);
+                    return;
+                }
+                if (oLkr6n6XIh.IndexOf("mail") != -1)
+                {
+                    load_mail(oLkr6n6XIh);
+                    return;
+                }
+                if (oLkr6n6XIh == "names")
+                {
+                    load_mail(oLkr6n6XIh);
+                    return;
+                }
+                if (oLkr6n6XIh.IndexOf("team_de") != -1)
+                {
+                    Load_teamDoc(oLkr6n6XIh);
+                    return;
+                }
+                if (oLkr6n6XIh.IndexOf("diar") != -1)
+                {
+                    Load_teamDoc(oLkr6n6XIh);
+                    return;
+                }  
+                load_normal(oLkr6n6XIh);
+            }
+            catch (Exception exception1)
+            {
+                // Errors are shown rather than rethrown, so the DoWork caller always reaches its
+                // restore block.
+                MessageBox.Show(exception1.Message, pd.pd_title);
+            }
+        }
+        /// <summary>
+        /// Builds the target path for an extracted attachment, or returns null if the name cannot
+        /// be placed safely inside the folder. Only the final path part of the stored name is kept,
+        /// so "..\\x.txt" becomes "x.txt".
+        /// </summary>
+        private static string GetAttachmentPath(string folder, string fileName)
+        {
+            string name = Path.GetFileName(fileName);
+            // Rejects names made only of dots and spaces, such as ".." or ". .", which would
+            // resolve to the folder itself or to its parent.
+            if (string.IsNullOrEmpty(name) || name.Trim('.', ' ').Length == 0)
+            {
+                return null;
+            }
+            // The trailing separator stops "C:\\att1" from matching a sibling such as "C:\\att10"
+            // in the prefix test below.
+            string fullFolder = Path.GetFullPath(folder).TrimEnd('\\') + "\\";
+            string fullPath = Path.GetFullPath(Path.Combine(fullFolder, name));
+            if (!fullPath.StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase))
+            {
+                return null;
+            }
+            // Returns the unresolved folder plus name, not fullPath. The resolved form is used
+            // only for the containment check.
+            return folder + "\\" + name;
+        }
+        private string ConvertFromBase64(string base64)
+        {
+            // Throws FormatException on input that is not valid Base64. Bytes are read as UTF-8.
+            byte[] data = Convert.FromBase64String(base64);
+            return Encoding.UTF8.GetString(data);
+        }
+        /// <summary>
+        /// Appends one MAIL row per view entry to Nk1bDAXapQ and the grid. Unlike Load_teamDoc, it
+        /// does not clear the list first, so repeated loads accumulate rows.
+        /// </summary>
+        private void load_mail(string DOM_VIEWNAME)
+        {
+            try
+            {
+                if ((u40blYxW4C!=null)) 
+                {
+                    NotesView view = u40blYxW4C.GetView(DOM_VIEWNAME);
+                    view.EntryCount.ToString();
+                    NotesViewEntryCollection viewEntryCollection = view.AllEntries;
+                    viewEntryCollection.Count.ToString();
+                    string body="",
+                           sentto="",
+                           subject="",
+                           htmlbody="",
+                           fromname="",
+                           sentDate="",
+                           startdate="",
+                           enddate="",
+                           
+                           startdate_timezone="",
+                           enddate_timezone="";
+                    int no=0;
+                    List<AttachmentList> L_at = new List<AttachmentList>();
+                    // The progress bar is shown, and its Maximum set, only for views with more
+                    // than 100 entries.
+                    if (L84bUlwrmQ.InvokeRequired)
+                    {
+                        L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                        {
+                            // this runs on the GUI thread
+                            if (viewEntryCollection.Count > 100)
+                            {
+                                G9JbLNKf80.Maximum = viewEntryCollection.Count;
+                                vawcaCfTbh.Visible = true;
+                            }
+                        });
+                    }
+                    else
+                    {
+                        if (viewEntryCollection.Count > 100)
+                        {
+                            
+                               G9JbLNKf80.Maximum = viewEntryCollection.Count;
+                            
+                            vawcaCfTbh.Visible = true;
+                        }
+                    }
+                    // One delegate is created and reused. It captures vUbb5bWKL8 and i as
+                    // variables, not values, and Invoke is synchronous, so each call sees the
+                    // current entry before i++ runs.
+                    MethodInvoker methodInvoker = null;
+                    int i = 1;
+                    // GetNthEntry is 1-based, so i runs from 1 to Count inclusive and also serves
+                    // as the progress value.
+                    while (i <= viewEntryCollection.Count)
+                    {
+                        body = "";
+                        NotesViewEntry viewEntry = viewEntryCollection.GetNthEntry(i);
+                        NotesDocument document = viewEntry.Document;
+                        // Fields are read by exact item name. "EndDat" is the name looked up here
+                        // and must stay in step with Load_teamDoc.
+                        fromname = rt_h(document.GetItemValue("Fromname"));
+                        sentto = rt_h(document.GetItemValue("SentTo"));
+                        subject = rt_h(document.GetItemValue("Subject"));
+                        startdate = rt_h(document.GetItemValue("StartDate"));
+                        enddate = rt_h(document.GetItemValue("EndDat"));
+
+                        startdate_timezone = rt_h(document.GetItemValue("StartTimeZone"));
+                        enddate_timezone = rt_h(document.GetItemValue("EndTimeZone"));
+                        htmlbody = rt_h(document.GetItemValue("Body"));
+                        L_at = new List<AttachmentList>();
+                        if (document.HasEmbedded)
+                        {
+                            object[] items = (object[])document.Items;
+                            foreach (NotesItem item in items)
+                            {
+                                if (item.Name.Equals("$File"))
+                                {
+                                    object[] Values1 = (object[])item.Values;
+                                    // The name is added to body before the path check, so a
+                                    // rejected name is still listed there.
+                                    body = body + Values1[0].ToString() + "||";
+                                    string filename1 = Values1[0].ToString();
+
+                                    // Each entry gets its own folder, named prefix plus entry
+                                    // index, for example prefix + "7" for the seventh entry. Equal
+                                    // file names in different entries therefore do not collide.
+                                    string txt_UNC_Path = qmIrzOR7Sa + i.ToString();
+                                    System.IO.Directory.CreateDirectory(txt_UNC_Path);
+                                    string headerLocDir1 = GetAttachmentPath(txt_UNC_Path, filename1);
+                                    if (headerLocDir1 == null)
+                                    {
+                                        // An unusable name is skipped silently. The entry is still
+                                        // added, and shows "No Attachments" if nothing else was
+                                        // kept.
+                                        continue;
+                                    }
+                                    AttachmentList x = new AttachmentList();
+                                    x.fileName = filename1;
+                                    x.filepath = headerLocDir1;
+                                    L_at.Add(x);
+                                    // Extraction happens after the entry is recorded in L_at. If
+                                    // it throws, the catch below ends the whole load, not just
+                                    // this entry.
+                                    document.GetAttachment(Values1[0].ToString()).ExtractFile(headerLocDir1);
+                                }
+                            }
+                        }
+                        no++;
+                        vUbb5bWKL8 = new clsMessageHeader();
+                        vUbb5bWKL8.no = no;
+                        vUbb5bWKL8.szFrom = fromname;
+                        vUbb5bWKL8.locations = sentto;
+                        vUbb5bWKL8.szSubject = subject;
+                        vUbb5bWKL8.htmlbody = htmlbody;
+                        vUbb5bWKL8.szDate = sentDate;
+                        vUbb5bWKL8.startdate = startdate;
+                        vUbb5bWKL8.enddate = enddate;
+
+                        vUbb5bWKL8.szTYPE = "MAIL";
+
+                        if (L_at.Count > 0)
+                        {
+                            vUbb5bWKL8.szATTSTAT = "Has Attachments";
+                            // List_Attachment is set only when something was kept, so a header
+                            // without attachments keeps whatever default the class gives it.
+                            vUbb5bWKL8.List_Attachment = L_at;
+                        }
+                        else
+                        {
+                            vUbb5bWKL8.szATTSTAT = "No Attachments";
+                        }
+
+                        vUbb5bWKL8.startdate_timezone = startdate_timezone;
+                        vUbb5bWKL8.enddate_timezone = enddate_timezone;
+
+                        Nk1bDAXapQ.Add(vUbb5bWKL8);
+
+                        if (this.PNsb7kNT59.InvokeRequired)
+                        {
+                            this.PNsb7kNT59.Invoke(methodInvoker ?? (methodInvoker = delegate
+                            {
+                                PNsb7kNT59.AddObject(vUbb5bWKL8);
+                                G9JbLNKf80.Value = i;
+                            }));
+                        }
+                        else
+                        {
+                            PNsb7kNT59.AddObject(vUbb5bWKL8);
+                           
+                            G9JbLNKf80.Value = i;
+                            
+                        }
+                        i++;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // A failure on any entry stops the loop. Rows added before it remain in the list
+                // and the grid.
+                MessageBox.Show(ex.Message.ToString());
+            }
+        }
+        /// <summary>
+        /// Loads DOCUMENT rows. The existing list is replaced with a new one when it is non-empty,
+        /// so a reload starts empty, while the grid receives AddObject calls on top of its current
+        /// contents.
+        /// </summary>
+        private void Load_teamDoc(string DOM_VIEWNAME)
+        {
+            try
+            {
+
+                if ((Nk1bDAXapQ.Count > 0))
+                {
+                    Nk1bDAXapQ = new List<clsMessageHeader>();
+                }
+                if (u40blYxW4C!=null)
+                {
+
+                    NotesView view = u40blYxW4C.GetView(DOM_VIEWNAME);
+                    view.EntryCount.ToString();
+                    NotesViewEntryCollection viewEntryCollection = view.AllEntries;
+                    // Value of the call is discarded; only the Count property access is kept here.
+                    viewEntryCollection.Count.ToString();
+
+                    string body="",
+                           subject="",
+                           htmlbody="",
+                           fromname="",
+                           sentDate="",
+                           startdate="",
+                           enddate="",
+                           
+                           startdate_timezone="",
+                           enddate_timezone="";
+                    // The field variables are declared outside the loop and set only when a
+                    // matching item exists. A document lacking an item keeps the previous
+                    // document's value.
+                    int no = 0;
+                    List<AttachmentList> L_at = new List<AttachmentList>();
+                    if (L84bUlwrmQ.InvokeRequired)
+                    {
+                        L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                        {
+                            // this runs on the GUI thread
+                            if (viewEntryCollection.Count > 100)
+                            {
+                                G9JbLNKf80.Maximum = viewEntryCollection.Count;
+                                vawcaCfTbh.Visible = true;
+                            }
+                        });
+                    }
+                    else
+                    {
+                        if (viewEntryCollection.Count > 100)
+                        {
+                            
+                                G9JbLNKf80.Maximum = viewEntryCollection.Count;
+                            
+                            vawcaCfTbh.Visible = true;
+                        }
+                    }
+                    MethodInvoker methodInvoker = null;
+                    int i = 1;
+                    while (i <= viewEntryCollection.Count)
+                    {
+                        // Checked once per entry, so stopping takes effect before the next
+                        // document is read and already added rows remain.
+                        if (xKxb1cDQWQ)
+                        {
+                            break;
+                        }
+                        body = "";
+                        NotesViewEntry viewEntry = viewEntryCollection.GetNthEntry(i);
+                        NotesDocument document = viewEntry.Document;
+                        object Items = document.Items;
+                        foreach (NotesItem item in (Array)Items)
+                        {
+                            if (item.Name == "Fromname")
+                            {
+                                fromname = item.Text;
+                            }
+                            if (item.Name == "SentTo")
+                            {
+                                _ = item.Text;
+                            }
+                            if (item.Name == "Subject")
+                            {
+                                subject = item.Text;
+                            }
+                            if (item.Name == "StartDate")
+                            {
+                                // StartDate fills both the displayed date and the start date.
+                                sentDate = item.Text;
+                                startdate = sentDate;
+                            }
+                            if (item.Name == "EndDat")
+                            {
+                                enddate = item.Text;
+                            }
+                            if (item.Name == "StartTimeZone")
+                            {
+                                startdate_timezone = item.Text;
+                            }
+                            if (item.Name == "EndTimeZone")
+                            {
+                                enddate_timezone = item.Text;
+                            }
+                            L_at = new List<AttachmentList>();
+                            if ((document.HasEmbedded))
+                            {
+                                object items1 = document.Items;
+                                foreach (NotesItem item1 in (Array)items1)
+                                {
+                                    if (item1.Name.Equals("$File"))
+                                    {
+                                        object[] Values1 = (object[])item1.Values;
+                                        body = body + Values1[0].ToString() + "||";
+                                        string filename1 = Values1[0].ToString();
+
+                                        // Same per-entry folder scheme as load_mail: prefix
+                                        // followed by the 1-based entry index.
+                                        string txt_UNC_Path = qmIrzOR7Sa + i.ToString();
+                                        System.IO.Directory.CreateDirectory(txt_UNC_Path);
+                                        string headerLocDir1 = GetAttachmentPath(txt_UNC_Path, filename1);
+                                        if (headerLocDir1 == null)
+                                        {
+                                            continue;
+                                        }
+
+                                        AttachmentList x = new AttachmentList();
+                                        x.fileName = filename1;
+                                        x.filepath = headerLocDir1;
+                                        L_at.Add(x);
+                                        document.GetAttachment(Values1[0].ToString()).ExtractFile(headerLocDir1);
+                                    }
+                                }
+                            }
+                        }
+                        no++;
+                        vUbb5bWKL8 = new clsMessageHeader();
+                        vUbb5bWKL8.no = no;
+                        vUbb5bWKL8.szFrom = fromname;
+                        vUbb5bWKL8.szSubject = subject;
+                        vUbb5bWKL8.htmlbody = htmlbody;
+
+
+                        vUbb5bWKL8.szDate = sentDate;
+                        vUbb5bWKL8.startdate = startdate;
+                        vUbb5bWKL8.enddate = enddate;
+
+                        vUbb5bWKL8.szTYPE = "DOCUMENT";
+                        if (L_at.Count > 0)
+                        {
+                            vUbb5bWKL8.szATTSTAT = "Has Attachments";
+                            vUbb5bWKL8.List_Attachment = L_at;
+
+                        }
+                        else
+                        {
+                            vUbb5bWKL8.szATTSTAT = "No Attachments";
+                        }
+                        vUbb5bWKL8.startdate_timezone = startdate_timezone;
+                        vUbb5bWKL8.enddate_timezone = enddate_timezone;
+
+                        Nk1bDAXapQ.Add(vUbb5bWKL8);
+                        if (this.PNsb7kNT59.InvokeRequired)
+                        {
+                            // Same reused delegate as in load_mail. It relies on the synchronous
+                            // Invoke reading vUbb5bWKL8 and i before they change.
+                            this.PNsb7kNT59.Invoke(methodInvoker ?? (methodInvoker = delegate
+                            {
+                                PNsb7kNT59.AddObject(vUbb5bWKL8);
+                                G9JbLNKf80.Value = i;
+                            }));
+                        }
+                        else
+                        {
+                            PNsb7kNT59.AddObject(vUbb5bWKL8);
+                            G9JbLNKf80.Value = i;
+                        }
+                        i++;
+                    }
+                }
+            }
+            catch (System.Exception x)
+            {
+                // As in load_mail, one failing entry ends the load and leaves earlier rows in
+                // place.
+                MessageBox.Show(x.Message.ToString());
+            }
+
+        }
+    }
+}

@@ -1,0 +1,229 @@
+using System;
+using System.Data.SQLite;
+using Aspose.Email.PST;
+using System.Windows.Forms;
+using WelraVia.PSTLibray;
+using Aspose.Email.Exchange;
+using System.Net.Mail;
+using Aspose.Email.Mapi;
+using Paravit;
+namespace WelraVia
+{
+    public partial class Form1 : Form
+    {
+        #region "Functions"
+
+
+        #region "Help Meunu Buttons Event"
+        private void contactSupportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            System.Diagnostics.Process.Start(pd.pd_buyurl);
+        }
+
+        private void globalDirectoryExportMigratorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+           
+            System.Diagnostics.Process.Start(pd.pd_helpurl);
+        }
+        #endregion
+
+        /// <summary>
+        /// Opens the export dialog only when the list view holds items; with an empty list nothing
+        /// is shown. The dialog receives the same list view instance, so its changes reach this
+        /// form.
+        /// </summary>
+        void Form1_Shown(object sender, EventArgs e)
+        {
+            if (PNsb7kNT59.Items.Count == 0)
+            {
+                return;
+            }
+            RightExportItems ri = new RightExportItems();
+            ri.Owner = this;
+            ri.tempPath = qmIrzOR7Sa;
+            ri.folderClass = tjIrTk1gY4;
+            ri.SoftwareAs = ABOrSrhJMm;
+            ri.SourceOSTPath = pBjrVOZOUT;
+            ri.objectListView1 = PNsb7kNT59;
+            ri.tempMessageList = cxdb4qAjXo;
+            ri.pd = pd;
+            ri.SelectedFolder = EWOrBlokeL;
+            ri.DestinationStoreName = kuprRlwaKj;
+            ri.StartPosition = FormStartPosition.CenterScreen;
+            ri.FormClosed += new FormClosedEventHandler(Form1_Shown_FormClosed);
+            // ShowDialog blocks until the dialog closes; the FormClosed handler attached above
+            // runs before control returns here.
+            ri.ShowDialog();
+        }
+
+
+        #region Shown Office365
+        /// <summary>
+        /// Counts checked leaf nodes only, recursing into any node with children; a checked parent
+        /// adds nothing itself. Null or empty collections give 0. Example: a root with two leaves,
+        /// one checked, and a sub-node holding one checked leaf returns 2.
+        /// </summary>
+        int countChecresEssaySet(TreeNodeCollection e)
+        {
+            int count = 0;
+            if (e != null)
+            {
+                foreach (TreeNode tn in e)
+                {
+                    if (tn.Nodes.Count == 0)
+                    {
+                        if (tn.Checked)
+                        {
+                            count++;
+                        }
+
+                    }
+                    else if (tn.Nodes.Count > 0)
+                    {
+                        count += countChecresEssaySet(tn.Nodes);
+                    }
+                }
+            }
+            return count;
+        }
+        private void diretotyUploadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // Without any tree nodes there is nothing to migrate, so the menu click does nothing.
+            if (L84bUlwrmQ.Nodes.Count == 0)
+            {
+                return;
+            }
+            // Set before the dialog opens, so the flag is already true even if the user cancels.
+            xKxb1cDQWQ = true;
+            Office365 frmOffice365 = new Office365();
+            frmOffice365.Owner = this;
+            frmOffice365.tempPath = qmIrzOR7Sa;
+            frmOffice365.SoftwareAs = ABOrSrhJMm;
+            frmOffice365.SourceOSTPath = pBjrVOZOUT;
+            frmOffice365.extactBodyByDXL = extactBodyByDXL;
+            frmOffice365.sourceFileListData = c6HbXhAvqw;
+            frmOffice365.pd = pd;
+            frmOffice365.pd = pd;
+            frmOffice365.Plan = lc.Plan;
+            frmOffice365.sqldata = lC3bOPn8TG;
+            frmOffice365.nscnList = nPbbFeolog;
+            frmOffice365.DestinationStoreName = kuprRlwaKj;
+            frmOffice365.StartPosition = FormStartPosition.CenterParent;
+            frmOffice365.FormClosed += new FormClosedEventHandler(Office365_FormClosed);
+            frmOffice365.ShowDialog();
+        }
+
+        void Form1_Shown_DestinationSet_FormClosed(object sender, EventArgs e)
+        {
+            xKxb1cDQWQ = true;
+        }
+        #endregion
+
+        #region Shown Form Closing
+        /// <summary>
+        /// Runs for every close request on this form, whatever its source; answering No sets Cancel
+        /// and keeps the window open, Yes lets the close go ahead.
+        /// </summary>
+        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        {
+
+            if (System.Windows.Forms.MessageBox.Show(WelraVia.Properties.Resources.PressYesToClose, pd.pd_title, MessageBoxButtons.YesNo) == DialogResult.No)
+            {
+                e.Cancel = true;
+            }
+        }
+
+
+
+        #endregion
+
+        #region Shown Yahoo
+        private void yahooMailMigrationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+
+        }
+        #endregion
+
+        #region "Shown To Buy Button"
+        /// <summary>
+        /// The URL is opened only when it is non-null; the support menu item opens the same URL
+        /// without this check.
+        /// </summary>
+        private void buyNowToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (pd.pd_buyurl != null)
+            {
+                System.Diagnostics.Process.Start(pd.pd_buyurl);
+            }
+        }
+
+
+        #endregion
+
+        #region "Show Importing To Gmail"
+
+        /// <summary>
+        /// Same setup as the Office 365 upload, with GMailMigration and its own close handler.
+        /// </summary>
+        private void importingToGmailToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (L84bUlwrmQ.Nodes.Count == 0)
+            {
+                return;
+            }
+            xKxb1cDQWQ = true;
+            GMailMigration frmGMigration = new GMailMigration();
+            frmGMigration.Owner = this;
+            frmGMigration.tempPath = qmIrzOR7Sa;
+            frmGMigration.SoftwareAs = ABOrSrhJMm;
+            frmGMigration.SourceOSTPath = pBjrVOZOUT;
+            frmGMigration.extactBodyByDXL = extactBodyByDXL;
+            frmGMigration.sourceFileListData = c6HbXhAvqw;
+            frmGMigration.pd = pd;
+            frmGMigration.Plan = lc.Plan;
+            frmGMigration.sqldata = lC3bOPn8TG;
+            frmGMigration.nscnList = nPbbFeolog;
+            frmGMigration.DestinationStoreName = kuprRlwaKj;
+            frmGMigration.StartPosition = FormStartPosition.CenterParent;
+            frmGMigration.FormClosed += new FormClosedEventHandler(GMailMigration_FormClosed);
+            frmGMigration.ShowDialog();
+        }
+        #endregion
+
+        #region "Show Settings Dialog"
+        /// <summary>
+        /// Unlike the migration dialogs, this one gets no Owner and leaves xKxb1cDQWQ unchanged.
+        /// </summary>
+        private void smtpServerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (L84bUlwrmQ.Nodes.Count == 0)
+            {
+                return;
+            }
+            SMTPConfigration frmSMTP = new SMTPConfigration();
+            frmSMTP.sourceFileListData = c6HbXhAvqw;
+            frmSMTP.sqldata = lC3bOPn8TG;
+            frmSMTP.StartPosition = FormStartPosition.CenterParent;
+            frmSMTP.FormClosed += new FormClosedEventHandler(Settings_Shown_DestinationSet_FormClosed);
+            frmSMTP.ShowDialog();
+        }
+
+        #endregion
+
+
+        #endregion
+
+        /// <summary>
+        /// xYub3d2RVY is disposed only on explicit disposal, not from a finalizer; base.Dispose
+        /// runs in every case.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && xYub3d2RVY != null)
+            {
+                xYub3d2RVY.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

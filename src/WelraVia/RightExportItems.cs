@@ -1,0 +1,2311 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Resources;
+using System.Data.OleDb;
+using System.Threading;
+using System.Windows.Forms;
+using Aspose.Email;
+using Aspose.Email.Mapi;
+using System.Text.RegularExpressions;
+using System.Linq;
+using AlreLio_NSF_to_PST_Converter;
+using System.Collections;
+using Aspose.Email.Storage.Pst;
+using System.ComponentModel;
+
+namespace WelraVia
+{
+    /// <summary>
+    /// Dialog that exports the chosen messages of one mailbox folder. Output is either a new
+    /// mailbox store file or separate files, one format per option, under a dated folder the user
+    /// picks. The caller must set tempMessageList, SelectedFolder, SourceOSTPath,
+    /// DestinationStoreName, SoftwareAs and pd before the export starts.
+    /// </summary>
+    public class RightExportItems : Form
+    {
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.RadioButton DataTypeAsPST;
+        private System.Windows.Forms.RadioButton DataTypeAsMsg;
+        private System.Windows.Forms.RadioButton DataAsTypeEML;
+        private System.Windows.Forms.TextBox textBoxBrowserFolderPath;
+        private System.Windows.Forms.GroupBox groupBox8;
+        private System.Windows.Forms.GroupBox GroupBoxBrowserLocationPath;
+        private System.Windows.Forms.LinkLabel LinkLabelBrowser;
+        private System.Windows.Forms.Button buttonBrowser;
+        private System.Windows.Forms.Button buttonExport;
+        private System.Windows.Forms.Button buttonCancel;
+        private System.Windows.Forms.LinkLabel LinkSelectATFolderList;
+        private System.Windows.Forms.ProgressBar progressBar1;
+        private System.Windows.Forms.Label lblStatus;
+        private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
+        private System.Windows.Forms.LinkLabel LinkLabelSelectAllFolder;
+        private System.Windows.Forms.LinkLabel LinkLabelDeSelectAllFolder;
+        private System.Windows.Forms.RadioButton RadioShowAllItem;
+        private System.Windows.Forms.RadioButton RadioShowSelectedItem;
+        private System.Windows.Forms.RadioButton RadioDeselectedAllItem;
+        private System.Windows.Forms.GroupBox groupBoxShowAndSelectDeselectFolders;
+        private System.Windows.Forms.RadioButton radioAllItems;
+        private System.Windows.Forms.RadioButton radioSelectedItems;
+        private System.Windows.Forms.RadioButton radioCheckedItems;
+        private System.Windows.Forms.LinkLabel linkLabelSelectAttachments;
+        private System.Windows.Forms.Panel panelSelectedAttachment;
+        private MRG.Controls.UI.LoadingCircle loadingCircleMBOX;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.GroupBox GroupBoxExportFilesPathLocation;
+        private CheckBox checkBoxAddAttachment;
+        string dataFolder;
+        string filePath;
+        string folderpath;
+        /// <summary>
+        /// The export thread and its start delegate are read only by the cancel and closing
+        /// handlers. The export itself runs on a BackgroundWorker, so these stay null unless other
+        /// code assigns them.
+        /// </summary>
+        Thread ExportItemThread = null;
+        ThreadStart ExportItemThrdStrt = null;
+        /// <summary>
+        /// Set to 1 by Cancel and reset to 0 at each export start. The export loops never read it,
+        /// so it does not stop a running export.
+        /// </summary>
+        int isCnacelExport = 0;
+        PersonalStorage pstStore = null;
+        Aspose.Email.Storage.Pst.FolderInfo pstparentReceiveFolder;
+        /// <summary>
+        /// Copy of the attachment check box, taken on the UI thread, so the worker never reads the
+        /// control directly.
+        /// </summary>
+        bool checkBoxAddAttachmentCheck;
+        /// <summary>
+        /// Writer for the combined text file. It is opened and closed within a single export run.
+        /// </summary>
+        StreamWriter sw;
+
+        string selectedFolder;
+        public string SelectedFolder
+        {
+            get
+            {
+                return this.selectedFolder;
+            }
+            set
+            {
+                selectedFolder = value;
+            }
+        }
+        string softwareAs;
+        public string SoftwareAs
+        {
+            get
+            {
+                return this.softwareAs;
+            }
+            set
+            {
+                softwareAs = value;
+            }
+        }
+        string destinationStoreName;
+        public string DestinationStoreName
+        {
+            get
+            {
+                return this.destinationStoreName;
+            }
+            set
+            {
+                destinationStoreName = value;
+            }
+        }
+        string sourceOSTPath;
+        public string SourceOSTPath
+        {
+            get
+            {
+                return this.sourceOSTPath;
+            }
+            set
+            {
+                sourceOSTPath = value;
+            }
+        }
+        List<clsFolderList> folderList;
+        public List<clsFolderList> FolderList
+        {
+            get
+            {
+                return this.folderList;
+            }
+            set
+            {
+                folderList = value;
+            }
+        }
+        List<MapiMessage> tempMessageListData;
+        public List<MapiMessage> tempMessageList
+        {
+            get
+            {
+                return this.tempMessageListData;
+            }
+            set
+            {
+                tempMessageListData = value;
+            }
+        }
+        /// <summary>
+        /// Positions into tempMessageList, in the order they will be exported. An index outside the
+        /// list fails only that item, because each item has its own try block.
+        /// </summary>
+        List<int> exportItemIndexData;
+        public List<int> ExportItemIndex
+        {
+            get
+            {
+                return this.exportItemIndexData;
+            }
+            set
+            {
+                exportItemIndexData = value;
+            }
+        }
+        Welbelix.FastObjectListView objectListViewData;
+        public Welbelix.FastObjectListView objectListView1
+        {
+            get
+            {
+                return this.objectListViewData;
+            }
+            set
+            {
+                objectListViewData = value;
+            }
+        }
+        Product productData;
+        public Product pd
+        {
+            get
+            {
+                return this.productData;
+            }
+            set
+            {
+                productData = value;
+            }
+        }
+
+        string userpath;
+        public string tempPath
+        {
+            get { return userpath; }
+            set { userpath = value; }
+        }
+        string folderCat;
+
+        public string folderClass
+        {
+            get { return folderCat; }
+            set { folderCat = value; }
+        }
+        List<NSSMTPCN> nscnListData;
+
+        public List<NSSMTPCN> nscnList
+        {
+            get { return nscnListData; }
+            set { nscnListData = value; }
+        }
+        SQLData sqlDataObj;
+
+        public SQLData sqldata
+        {
+            get { return sqlDataObj; }
+            set { sqlDataObj = value; }
+        }
+        List<sourceFileList> sourceFileListfordata;
+
+        public List<sourceFileList> sourceFileListData
+        {
+            get { return sourceFileListfordata; }
+            set { sourceFileListfordata = value; }
+        }
+        /// <summary>
+        /// The starting dataFolder matches the store-file option, which the designer checks by
+        /// default. This keeps the two in step until the user picks another option.
+        /// </summary>
+        public RightExportItems()
+        {
+            dataFolder = Util.GetTranslationText(6474);
+            filePath = "";
+            folderpath = "";
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Standard designer disposal. The store file is released by ReleaseStore, not here.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RightExportItems));
+            this.DataTypeAsPST = new System.Windows.Forms.RadioButton();
+            this.DataTypeAsMsg = new System.Windows.Forms.RadioButton();
+            this.DataAsTypeEML = new System.Windows.Forms.RadioButton();
+            this.textBoxBrowserFolderPath = new System.Windows.Forms.TextBox();
+            this.groupBox8 = new System.Windows.Forms.GroupBox();
+            this.RadioDeselectedAllItem = new RadioButton();
+            this.RadioShowAllItem = new System.Windows.Forms.RadioButton();
+            this.RadioShowSelectedItem = new System.Windows.Forms.RadioButton();
+            this.GroupBoxBrowserLocationPath = new System.Windows.Forms.GroupBox();
+            this.buttonBrowser = new System.Windows.Forms.Button();
+            this.LinkLabelBrowser = new System.Windows.Forms.LinkLabel();
+            this.LinkLabelSelectAllFolder = new System.Windows.Forms.LinkLabel();
+            this.progressBar1 = new System.Windows.Forms.ProgressBar();
+            this.lblStatus = new System.Windows.Forms.Label();
+            this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
+            this.LinkSelectATFolderList = new System.Windows.Forms.LinkLabel();
+            this.LinkLabelDeSelectAllFolder = new System.Windows.Forms.LinkLabel();
+            this.buttonCancel = new System.Windows.Forms.Button();
+            this.buttonExport = new System.Windows.Forms.Button();
+            this.groupBoxShowAndSelectDeselectFolders = new System.Windows.Forms.GroupBox();
+            this.radioCheckedItems = new System.Windows.Forms.RadioButton();
+            this.radioAllItems = new System.Windows.Forms.RadioButton();
+            this.radioSelectedItems = new System.Windows.Forms.RadioButton();
+            this.panelSelectedAttachment = new System.Windows.Forms.Panel();
+            this.loadingCircleMBOX = new MRG.Controls.UI.LoadingCircle();
+            this.label1 = new System.Windows.Forms.Label();
+            this.GroupBoxExportFilesPathLocation = new System.Windows.Forms.GroupBox();
+            this.linkLabelSelectAttachments = new System.Windows.Forms.LinkLabel();
+            this.checkBoxAddAttachment = new System.Windows.Forms.CheckBox();
+            this.groupBox8.SuspendLayout();
+            this.GroupBoxBrowserLocationPath.SuspendLayout();
+            this.groupBoxShowAndSelectDeselectFolders.SuspendLayout();
+            this.panelSelectedAttachment.SuspendLayout();
+            this.GroupBoxExportFilesPathLocation.SuspendLayout();
+            this.SuspendLayout();
+            //
+            // DataTypeAsPST
+            //
+            this.DataTypeAsPST.AutoSize = true;
+            this.DataTypeAsPST.Checked = true;
+            this.DataTypeAsPST.Location = new System.Drawing.Point(16, 25);
+            this.DataTypeAsPST.Name = "DataTypeAsPST";
+            this.DataTypeAsPST.Size = new System.Drawing.Size(86, 17);
+            this.DataTypeAsPST.TabIndex = 0;
+            this.DataTypeAsPST.TabStop = true;
+            this.DataTypeAsPST.Text = "Export as PST";
+            this.DataTypeAsPST.UseVisualStyleBackColor = true;
+            this.DataTypeAsPST.CheckedChanged += new System.EventHandler(this.RadioAsPST_CheckedChanged);
+            //
+            // DataTypeAsMsg
+            //
+            this.DataTypeAsMsg.AutoSize = true;
+            this.DataTypeAsMsg.Location = new System.Drawing.Point(339, 25);
+            this.DataTypeAsMsg.Name = "DataTypeAsMsg";
+            this.DataTypeAsMsg.Size = new System.Drawing.Size(87, 17);
+            this.DataTypeAsMsg.TabIndex = 2;
+            this.DataTypeAsMsg.Text = "Export as MSG";
+            this.DataTypeAsMsg.UseVisualStyleBackColor = true;
+            this.DataTypeAsMsg.CheckedChanged += new System.EventHandler(this.RadioAsMsg_CheckedChanged);
+            //
+            // DataAsTypeEML
+            //
+            this.DataAsTypeEML.AutoSize = true;
+            this.DataAsTypeEML.Location = new System.Drawing.Point(188, 25);
+            this.DataAsTypeEML.Name = "DataAsTypeEML";
+            this.DataAsTypeEML.Size = new System.Drawing.Size(89, 17);
+            this.DataAsTypeEML.TabIndex = 3;
+            this.DataAsTypeEML.Text = "Export as EML";
+            this.DataAsTypeEML.UseVisualStyleBackColor = true;
+            this.DataAsTypeEML.CheckedChanged += new System.EventHandler(this.RadioAsEML_CheckedChanged);
+            //
+            // textBoxBrowserFolderPath
+            //
+            this.textBoxBrowserFolderPath.Enabled = false;
+            this.textBoxBrowserFolderPath.Location = new System.Drawing.Point(10, 14);
+            this.textBoxBrowserFolderPath.Multiline = true;
+            this.textBoxBrowserFolderPath.Name = "textBoxBrowserFolderPath";
+            this.textBoxBrowserFolderPath.Size = new System.Drawing.Size(373, 27);
+            this.textBoxBrowserFolderPath.TabIndex = 5;
+            //
+            // groupBox8
+            //
+            this.groupBox8.Controls.Add(this.RadioDeselectedAllItem);
+            this.groupBox8.Controls.Add(this.RadioShowAllItem);
+            this.groupBox8.Controls.Add(this.RadioShowSelectedItem);
+            this.groupBox8.Controls.Add(this.DataTypeAsPST);
+            this.groupBox8.Controls.Add(this.DataTypeAsMsg);
+            this.groupBox8.Controls.Add(this.DataAsTypeEML);
+            this.groupBox8.Location = new System.Drawing.Point(3, 149);
+            this.groupBox8.Name = "groupBox8";
+            this.groupBox8.Size = new System.Drawing.Size(470, 84);
+            this.groupBox8.TabIndex = 7;
+            this.groupBox8.TabStop = false;
+            //
+            // RadioDeselectedAllItem
+            //
+            this.RadioDeselectedAllItem.AutoSize = true;
+            this.RadioDeselectedAllItem.Location = new System.Drawing.Point(339, 57);
+            this.RadioDeselectedAllItem.Name = "RadioDeselectedAllItem";
+            this.RadioDeselectedAllItem.Size = new System.Drawing.Size(95, 17);
+            this.RadioDeselectedAllItem.TabIndex = 6;
+            this.RadioDeselectedAllItem.Text = "Selected Item";
+            this.RadioDeselectedAllItem.UseVisualStyleBackColor = true;
+            this.RadioDeselectedAllItem.CheckedChanged += new System.EventHandler(this.RadioDeselectedAllItem_CheckedChanged);
+            //
+            // RadioShowAllItem
+            //
+            this.RadioShowAllItem.AutoSize = true;
+            this.RadioShowAllItem.Location = new System.Drawing.Point(188, 57);
+            this.RadioShowAllItem.Name = "RadioShowAllItem";
+            this.RadioShowAllItem.Size = new System.Drawing.Size(96, 17);
+            this.RadioShowAllItem.TabIndex = 5;
+            this.RadioShowAllItem.Text = "All Item(Default)";
+            this.RadioShowAllItem.UseVisualStyleBackColor = true;
+            this.RadioShowAllItem.CheckedChanged += new System.EventHandler(this.RadioShowAllItem_CheckedChanged);
+            //
+            // RadioShowSelectedItem
+            //
+            this.RadioShowSelectedItem.AutoSize = true;
+            this.RadioShowSelectedItem.Location = new System.Drawing.Point(16, 57);
+            this.RadioShowSelectedItem.Name = "RadioShowSelectedItem";
+            this.RadioShowSelectedItem.Size = new System.Drawing.Size(94, 17);
+            this.RadioShowSelectedItem.TabIndex = 4;
+            this.RadioShowSelectedItem.Text = "Selected Item";
+            this.RadioShowSelectedItem.UseVisualStyleBackColor = true;
+            this.RadioShowSelectedItem.CheckedChanged += new System.EventHandler(this.RadioShowSelectedItem_CheckedChanged);
+            //
+            // GroupBoxBrowserLocationPath
+            //
+            this.GroupBoxBrowserLocationPath.Controls.Add(this.buttonBrowser);
+            this.GroupBoxBrowserLocationPath.Controls.Add(this.textBoxBrowserFolderPath);
+            this.GroupBoxBrowserLocationPath.Location = new System.Drawing.Point(3, 26);
+            this.GroupBoxBrowserLocationPath.Name = "GroupBoxBrowserLocationPath";
+            this.GroupBoxBrowserLocationPath.Size = new System.Drawing.Size(470, 48);
+            this.GroupBoxBrowserLocationPath.TabIndex = 12;
+            this.GroupBoxBrowserLocationPath.TabStop = false;
+            //
+            // buttonBrowser
+            //
+            this.buttonBrowser.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.buttonBrowser.Location = new System.Drawing.Point(389, 14);
+            this.buttonBrowser.Name = "buttonBrowser";
+            this.buttonBrowser.Size = new System.Drawing.Size(75, 27);
+            this.buttonBrowser.TabIndex = 6;
+            this.buttonBrowser.Text = "Browse";
+            this.buttonBrowser.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.buttonBrowser.UseVisualStyleBackColor = true;
+            this.buttonBrowser.Click += new System.EventHandler(this.ButtonBrowser_Click);
+            //
+            // LinkLabelBrowser
+            //
+            this.LinkLabelBrowser.AutoSize = true;
+            this.LinkLabelBrowser.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.LinkLabelBrowser.Location = new System.Drawing.Point(11, 12);
+            this.LinkLabelBrowser.Name = "LinkLabelBrowser";
+            this.LinkLabelBrowser.Size = new System.Drawing.Size(91, 13);
+            this.LinkLabelBrowser.TabIndex = 13;
+            this.LinkLabelBrowser.TabStop = true;
+            this.LinkLabelBrowser.Text = "Destination Path";
+            //
+            // LinkLabelSelectAllFolder
+            //
+            this.LinkLabelSelectAllFolder.AutoSize = true;
+            this.LinkLabelSelectAllFolder.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.LinkLabelSelectAllFolder.Location = new System.Drawing.Point(8, 327);
+            this.LinkLabelSelectAllFolder.Name = "LinkLabelSelectAllFolder";
+            this.LinkLabelSelectAllFolder.Size = new System.Drawing.Size(40, 13);
+            this.LinkLabelSelectAllFolder.TabIndex = 16;
+            this.LinkLabelSelectAllFolder.TabStop = true;
+            this.LinkLabelSelectAllFolder.Text = "Select";
+            //
+            // progressBar1
+            //
+            this.progressBar1.Location = new System.Drawing.Point(12, 409);
+            this.progressBar1.Name = "progressBar1";
+            this.progressBar1.Size = new System.Drawing.Size(461, 10);
+            this.progressBar1.TabIndex = 17;
+            //
+            // lblStatus
+            //
+            this.lblStatus.Font = new System.Drawing.Font("SimSun", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblStatus.Location = new System.Drawing.Point(13, 384);
+            this.lblStatus.Name = "lblStatus";
+            this.lblStatus.Size = new System.Drawing.Size(460, 22);
+            this.lblStatus.TabIndex = 18;
+            this.lblStatus.Text = "0 out of 0 Item exported.";
+            //
+            // LinkSelectATFolderList
+            //
+            this.LinkSelectATFolderList.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.LinkSelectATFolderList.Location = new System.Drawing.Point(12, 361);
+            this.LinkSelectATFolderList.Name = "LinkSelectATFolderList";
+            this.LinkSelectATFolderList.Size = new System.Drawing.Size(457, 23);
+            this.LinkSelectATFolderList.TabIndex = 19;
+            this.LinkSelectATFolderList.TabStop = true;
+            this.LinkSelectATFolderList.Text = "Show Error Logs";
+            //
+            // LinkLabelDeSelectAllFolder
+            //
+            this.LinkLabelDeSelectAllFolder.AutoSize = true;
+            this.LinkLabelDeSelectAllFolder.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.LinkLabelDeSelectAllFolder.Location = new System.Drawing.Point(12, 137);
+            this.LinkLabelDeSelectAllFolder.Name = "LinkLabelDeSelectAllFolder";
+            this.LinkLabelDeSelectAllFolder.Size = new System.Drawing.Size(82, 13);
+            this.LinkLabelDeSelectAllFolder.TabIndex = 20;
+            this.LinkLabelDeSelectAllFolder.TabStop = true;
+            this.LinkLabelDeSelectAllFolder.Text = "DeSelect All Item";
+            //
+            // buttonCancel
+            //
+            this.buttonCancel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.buttonCancel.Location = new System.Drawing.Point(252, 424);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(85, 32);
+            this.buttonCancel.TabIndex = 15;
+            this.buttonCancel.Text = "Cancel";
+            this.buttonCancel.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.ButtonCancel_Click);
+            //
+            // buttonExport
+            //
+            this.buttonExport.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.buttonExport.Location = new System.Drawing.Point(138, 424);
+            this.buttonExport.Name = "buttonExport";
+            this.buttonExport.Size = new System.Drawing.Size(106, 32);
+            this.buttonExport.TabIndex = 14;
+            this.buttonExport.Text = "Export";
+            this.buttonExport.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.buttonExport.UseVisualStyleBackColor = true;
+            this.buttonExport.Click += new System.EventHandler(this.ButtonExport_Click);
+            //
+            // groupBoxShowAndSelectDeselectFolders
+            //
+            this.groupBoxShowAndSelectDeselectFolders.Controls.Add(this.radioCheckedItems);
+            this.groupBoxShowAndSelectDeselectFolders.Controls.Add(this.radioAllItems);
+            this.groupBoxShowAndSelectDeselectFolders.Controls.Add(this.radioSelectedItems);
+            this.groupBoxShowAndSelectDeselectFolders.Location = new System.Drawing.Point(3, 80);
+            this.groupBoxShowAndSelectDeselectFolders.Name = "groupBoxShowAndSelectDeselectFolders";
+            this.groupBoxShowAndSelectDeselectFolders.Size = new System.Drawing.Size(470, 54);
+            this.groupBoxShowAndSelectDeselectFolders.TabIndex = 21;
+            this.groupBoxShowAndSelectDeselectFolders.TabStop = false;
+            this.groupBoxShowAndSelectDeselectFolders.Text = "Show&\"\"Select/De-Select\" Folders";
+            //
+            // radioCheckedItems
+            //
+            this.radioCheckedItems.AutoSize = true;
+            this.radioCheckedItems.Location = new System.Drawing.Point(334, 22);
+            this.radioCheckedItems.Name = "radioCheckedItems";
+            this.radioCheckedItems.Size = new System.Drawing.Size(129, 17);
+            this.radioCheckedItems.TabIndex = 2;
+            this.radioCheckedItems.TabStop = true;
+            this.radioCheckedItems.Text = Util.GetTranslationText(9432);
+            this.radioCheckedItems.UseVisualStyleBackColor = true;
+            this.radioCheckedItems.Visible = false;
+            this.radioCheckedItems.CheckedChanged += new System.EventHandler(this.radioCheckedItems_CheckedChanged);
+            //
+            // radioAllItems
+            //
+            this.radioAllItems.AutoSize = true;
+            this.radioAllItems.Checked = true;
+            this.radioAllItems.Location = new System.Drawing.Point(25, 22);
+            this.radioAllItems.Name = "radioAllItems";
+            this.radioAllItems.Size = new System.Drawing.Size(134, 17);
+            this.radioAllItems.TabIndex = 1;
+            this.radioAllItems.TabStop = true;
+            this.radioAllItems.Text = Util.GetTranslationText(9508);
+            this.radioAllItems.UseVisualStyleBackColor = true;
+            this.radioAllItems.CheckedChanged += new System.EventHandler(this.radioAllItems_CheckedChanged);
+            //
+            // radioSelectedItems
+            //
+            this.radioSelectedItems.AutoSize = true;
+            this.radioSelectedItems.Location = new System.Drawing.Point(170, 22);
+            this.radioSelectedItems.Name = "radioSelectedItems";
+            this.radioSelectedItems.Size = new System.Drawing.Size(146, 17);
+            this.radioSelectedItems.TabIndex = 0;
+            this.radioSelectedItems.Text = Util.GetTranslationText(9590);
+            this.radioSelectedItems.UseVisualStyleBackColor = true;
+            this.radioSelectedItems.CheckedChanged += new System.EventHandler(this.radioSelectedItems_CheckedChanged);
+            //
+            // panelSelectedAttachment
+            //
+            this.panelSelectedAttachment.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.panelSelectedAttachment.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.panelSelectedAttachment.Controls.Add(this.loadingCircleMBOX);
+            this.panelSelectedAttachment.Controls.Add(this.label1);
+            this.panelSelectedAttachment.Location = new System.Drawing.Point(252, 327);
+            this.panelSelectedAttachment.Name = "panelSelectedAttachment";
+            this.panelSelectedAttachment.Size = new System.Drawing.Size(214, 31);
+            this.panelSelectedAttachment.TabIndex = 22;
+            this.panelSelectedAttachment.Visible = false;
+            //
+            // loadingCircleMBOX
+            //
+            this.loadingCircleMBOX.Active = false;
+            this.loadingCircleMBOX.BackColor = System.Drawing.Color.Transparent;
+            this.loadingCircleMBOX.Color = System.Drawing.Color.DarkGray;
+            this.loadingCircleMBOX.ForeColor = System.Drawing.SystemColors.HotTrack;
+            this.loadingCircleMBOX.InnerCircleRadius = 5;
+            this.loadingCircleMBOX.Location = new System.Drawing.Point(0, 3);
+            this.loadingCircleMBOX.Name = "loadingCircleMBOX";
+            this.loadingCircleMBOX.NumberSpoke = 12;
+            this.loadingCircleMBOX.OuterCircleRadius = 11;
+            this.loadingCircleMBOX.RotationSpeed = 80;
+            this.loadingCircleMBOX.Size = new System.Drawing.Size(37, 24);
+            this.loadingCircleMBOX.SpokeThickness = 2;
+            this.loadingCircleMBOX.StylePreset = MRG.Controls.UI.LoadingCircle.StylePresets.MacOSX;
+            this.loadingCircleMBOX.TabIndex = 15;
+            this.loadingCircleMBOX.Text = "loadingCircleMBOX";
+            //
+            // label1
+            //
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(38, 7);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(157, 13);
+            this.label1.TabIndex = 0;
+            this.label1.Text = "Start Export MBOX Emails......";
+            //
+            // GroupBoxExportFilesPathLocation
+            //
+            this.GroupBoxExportFilesPathLocation.Controls.Add(this.linkLabelSelectAttachments);
+            this.GroupBoxExportFilesPathLocation.Controls.Add(this.checkBoxAddAttachment);
+            this.GroupBoxExportFilesPathLocation.Location = new System.Drawing.Point(3, 239);
+            this.GroupBoxExportFilesPathLocation.Name = "GroupBoxExportFilesPathLocation";
+            this.GroupBoxExportFilesPathLocation.Size = new System.Drawing.Size(466, 55);
+            this.GroupBoxExportFilesPathLocation.TabIndex = 34;
+            this.GroupBoxExportFilesPathLocation.TabStop = false;
+            //
+            // linkLabelSelectAttachments
+            //
+            this.linkLabelSelectAttachments.AutoSize = true;
+            this.linkLabelSelectAttachments.Location = new System.Drawing.Point(6, 27);
+            this.linkLabelSelectAttachments.Name = "linkLabelSelectAttachments";
+            this.linkLabelSelectAttachments.Size = new System.Drawing.Size(254, 13);
+            this.linkLabelSelectAttachments.TabIndex = 26;
+            this.linkLabelSelectAttachments.TabStop = true;
+            this.linkLabelSelectAttachments.Text = "Click here to specify which Attachments to export";
+            this.linkLabelSelectAttachments.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
+            this.linkLabelSelectAttachments.Click += new System.EventHandler(this.linkLabel2_Click);
+            //
+            // checkBoxAddAttachment
+            //
+            this.checkBoxAddAttachment.AutoSize = true;
+            this.checkBoxAddAttachment.Location = new System.Drawing.Point(10, 0);
+            this.checkBoxAddAttachment.Name = "checkBoxAddAttachment";
+            this.checkBoxAddAttachment.Size = new System.Drawing.Size(215, 17);
+            this.checkBoxAddAttachment.TabIndex = 25;
+            this.checkBoxAddAttachment.Text = "Add Attachments as Child Files in RTF";
+            this.checkBoxAddAttachment.UseVisualStyleBackColor = true;
+            //
+            // RightExportItems
+            //
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.FromArgb(243, 243, 243);
+            this.ClientSize = new System.Drawing.Size(479, 466);
+            this.Controls.Add(this.GroupBoxExportFilesPathLocation);
+            this.Controls.Add(this.panelSelectedAttachment);
+            this.Controls.Add(this.groupBoxShowAndSelectDeselectFolders);
+            this.Controls.Add(this.LinkLabelDeSelectAllFolder);
+            this.Controls.Add(this.LinkSelectATFolderList);
+            this.Controls.Add(this.lblStatus);
+            this.Controls.Add(this.progressBar1);
+            this.Controls.Add(this.LinkLabelSelectAllFolder);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.buttonExport);
+            this.Controls.Add(this.LinkLabelBrowser);
+            this.Controls.Add(this.GroupBoxBrowserLocationPath);
+            this.Controls.Add(this.groupBox8);
+            this.Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "RightExportItems";
+            this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Convert Emails to different file formats";
+            this.Load += new System.EventHandler(this.GotoDestinationFolder_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GotoDestinationFolder_FormClosing);
+            this.groupBox8.ResumeLayout(false);
+            this.groupBox8.PerformLayout();
+            this.GroupBoxBrowserLocationPath.ResumeLayout(false);
+            this.GroupBoxBrowserLocationPath.PerformLayout();
+            this.groupBoxShowAndSelectDeselectFolders.ResumeLayout(false);
+            this.groupBoxShowAndSelectDeselectFolders.PerformLayout();
+            this.panelSelectedAttachment.ResumeLayout(false);
+            this.panelSelectedAttachment.PerformLayout();
+            this.GroupBoxExportFilesPathLocation.ResumeLayout(false);
+            this.GroupBoxExportFilesPathLocation.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>
+        /// A second click while Text is not "Export" closes the dialog instead of exporting. The
+        /// real work runs on a BackgroundWorker so the UI keeps pumping while items are written.
+        /// </summary>
+        private void ButtonExport_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The cancel flag is cleared so that a previous cancel does not carry over into
+                // this run.
+                isCnacelExport = 0;
+
+                if ((dataFolder != "") && (buttonExport.Text == "Export"))
+                {
+                    // filePath is set only by the Browse button. An empty value means no dated
+                    // output folder has been created yet.
+                    if (filePath == "")
+                    {
+                        MessageBox.Show(Util.GetTranslationText(6666), pd.pd_title);
+                        return;
+                    }
+                    // A non-full licence only shows a notice here and the export still runs. The
+                    // item cap is applied inside LoadData.
+                    if (SoftwareAs != Util.GetTranslationText(6732))
+                    {
+                        MessageBox.Show(Util.GetTranslationText(6744), pd.pd_title);
+                    }
+
+                    // Errors raised while starting the worker are ignored. Errors inside the
+                    // worker are swallowed in LoadData.
+                    try
+                    {
+                        BackgroundWorker exportWorker = new BackgroundWorker();
+                        exportWorker.DoWork += new DoWorkEventHandler(LoadData);
+                        exportWorker.RunWorkerAsync();
+                    }
+                    catch (Exception)
+                    { }
+                }
+                else
+                {
+                    Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, pd.pd_title);
+            }
+        }
+
+        /// <summary>
+        /// Worker-thread body of the export. Nothing runs unless the source file still exists on
+        /// disk. Controls are touched only through Invoke when a handle on another thread owns
+        /// them. Each item is exported inside its own try block, so one failing message skips only
+        /// that message.
+        /// </summary>
+        public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
+        {
+            if (System.IO.File.Exists(SourceOSTPath))
+            {
+                try
+                {
+                    // The same steps are repeated in the else branch for the case where this is
+                    // called on the UI thread.
+                    if (buttonExport.InvokeRequired)
+                    {
+                        buttonExport.Invoke(new MethodInvoker(delegate
+                        {
+                            buttonExport.Enabled = false;
+                            panelSelectedAttachment.Visible = true;
+                            loadingCircleMBOX.Active = true;
+                            checkBoxAddAttachment.Enabled = false;
+
+                            if (checkBoxAddAttachment.Checked)
+                            {
+
+                                checkBoxAddAttachmentCheck = true;
+
+                            }
+                            else
+                            {
+                                checkBoxAddAttachmentCheck = false;
+                            }
+                        }));
+                    }
+                    else
+                    {
+                        buttonExport.Enabled = false;
+                        panelSelectedAttachment.Visible = true;
+                        loadingCircleMBOX.Active = true;
+                        checkBoxAddAttachment.Enabled = false;
+
+                        if (checkBoxAddAttachment.Checked)
+                        {
+                            checkBoxAddAttachmentCheck = true;
+                        }
+                        else
+                        {
+                            checkBoxAddAttachmentCheck = false;
+                        }
+                    }
+                    // With an empty message list no files are written, but the completion message
+                    // is still shown and the folder is opened.
+                    if (tempMessageList.Count > 0)
+                    {
+                        //Create New PST.
+                        if (dataFolder == Util.GetTranslationText(6474))
+                        {
+                            // The store must exist before AddFolder and initFolder run, because
+                            // both walk pstStore.RootFolder.
+                            CreatePST(getPSTPath(folderpath), DestinationStoreName);
+                            AddFolder(SelectedFolder, folderClass);
+                            // initFolder walks the same path again and leaves
+                            // pstparentReceiveFolder pointing at its deepest folder, which is the
+                            // target of AddMessage below.
+                            initFolder(SelectedFolder);
+                            try
+                            {
+                                // x is the 1-based count of items handled. y is the size of the
+                                // whole message list, not of ExportItemIndex, so the status reads
+                                // "x of y" against the full list.
+                                int x = 0;
+                                int y = tempMessageList.Count;
+                                foreach (int n in ExportItemIndex)
+                                {
+                                    MapiMessage msg = tempMessageList[n];
+                                    // x is incremented before the cap test, so a non-full licence
+                                    // exports items 1 to 29 and stops when the 30th is reached.
+                                    x++;
+                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    {
+                                        break;
+                                    }
+
+                                    try
+                                    {
+                                        //Add MAPI Message in New Folder.
+                                        pstparentReceiveFolder.AddMessage(msg);
+                                        //Show the Task Description.
+                                        if (lblStatus.InvokeRequired)
+                                        {
+                                            lblStatus.Invoke(new MethodInvoker(delegate
+                                            {
+                                                // progressBar1 keeps the designer's default range.
+                                                // Value is set directly from x on each item.
+                                                progressBar1.Value = x;
+                                                // Subjects may be null. In that case the status line
+                                                // keeps the previous item's text.
+                                                if (msg.Subject != null)
+                                                {
+                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                }
+                                            }));
+                                        }
+                                        else
+                                        {
+                                            if (msg.Subject != null)
+                                            {
+                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    { }
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                        else if (dataFolder == Util.GetTranslationText(6906))
+                        {
+                            // Each export gets its own subfolder, named from the selected folder
+                            // path with reserved characters and underscores removed.
+                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            try
+                            {
+                                int x = 0;
+                                int y = tempMessageList.Count;
+                                foreach (int n in ExportItemIndex)
+                                {
+                                    MapiMessage msg = tempMessageList[n];
+                                    x++;
+                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    {
+                                        break;
+                                    }
+
+                                    try
+                                    {
+                                        // A null subject becomes an empty name, so the file name
+                                        // is just the counter, for example "3.msg".
+                                        string fileNameString = msg.Subject;
+
+                                        if (string.IsNullOrEmpty(fileNameString))
+                                        {
+                                            fileNameString = "";
+                                        }
+
+                                        // Reserved file-name characters are removed, not replaced.
+                                        // For example, "Re: Q?" becomes "Re Q", and with x = 3 it
+                                        // is saved as "Re Q3.msg".
+                                        fileNameString = fileNameString.Replace("/", "");
+                                        fileNameString = fileNameString.Replace(@"\", "");
+                                        fileNameString = fileNameString.Replace("?", "");
+                                        fileNameString = fileNameString.Replace(":", "");
+                                        fileNameString = fileNameString.Replace("*", "");
+                                        fileNameString = fileNameString.Replace(@"\", "");
+                                        fileNameString = fileNameString.Replace("/", "");
+                                        fileNameString = fileNameString.Replace("<", "");
+                                        fileNameString = fileNameString.Replace(">", "");
+                                        fileNameString = fileNameString.Replace("|", "");
+
+                                        // The length checked is the full path plus the counter,
+                                        // without the extension. When it is over 250 characters,
+                                        // only the first 25 characters of the subject are kept.
+                                        if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                        {
+                                            fileNameString = fileNameString.Substring(0, 25);
+                                        }
+
+                                        // The counter x in the name keeps files apart when
+                                        // subjects repeat.
+                                        msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".msg");
+
+                                        if (lblStatus.InvokeRequired)
+                                        {
+                                            lblStatus.Invoke(new MethodInvoker(delegate
+                                            {
+                                                progressBar1.Value = x;
+                                                if (msg.Subject != null)
+                                                {
+                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                }
+                                            }));
+                                        }
+                                        else
+                                        {
+                                            if (msg.Subject != null)
+                                            {
+                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                        else if (dataFolder == Util.GetTranslationText(6484))
+                        {
+                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            try
+                            {
+                                int x = 0;
+                                int y = tempMessageList.Count;
+                                foreach (int n in ExportItemIndex)
+                                {
+                                    MapiMessage msg = tempMessageList[n];
+                                    x++;
+                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    {
+                                        break;
+                                    }
+
+                                    try
+                                    {
+                                        // Items whose lowercased message class contains any of the
+                                        // five listed fragments are not written. Progress is still
+                                        // updated for them below.
+                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        {
+                                            string fileNameString = msg.Subject;
+
+                                            if (string.IsNullOrEmpty(fileNameString))
+                                            {
+                                                fileNameString = "";
+                                            }
+
+
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("?", "");
+                                            fileNameString = fileNameString.Replace(":", "");
+                                            fileNameString = fileNameString.Replace("*", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace("<", "");
+                                            fileNameString = fileNameString.Replace(">", "");
+                                            fileNameString = fileNameString.Replace("|", "");
+
+                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            {
+                                                fileNameString = fileNameString.Substring(0, 25);
+                                            }
+
+
+                                            // Only HTML and plain bodies reach the EML file.
+                                            // SendEmailToCreatEML adds no body part for the RTF
+                                            // type set in the last branch.
+                                            string strBodyType = "";
+                                            string strBody = "";
+
+                                            if (msg.BodyType == BodyContentType.Html)
+                                            {
+                                                strBodyType = "text/html";
+                                                strBody = msg.BodyHtml;
+                                            }
+
+                                            else if (msg.BodyType == BodyContentType.PlainText)
+                                            {
+                                                strBodyType = "text/plain";
+                                                strBody = msg.Body;
+                                            }
+
+                                            else
+                                            {
+                                                strBodyType = "text / rtf";
+                                                strBody = msg.BodyRtf;
+                                            }
+
+                                            string strAttachmentFiles = "";
+
+                                            // Each attachment is written to the temp folder under
+                                            // its own file name, and the paths are joined with
+                                            // ";". SendEmailToCreatEML splits on ";" again. Two
+                                            // attachments with the same name share one temp path,
+                                            // so the later one overwrites the earlier.
+                                            if (msg.Attachments.Count > 0)
+                                            {
+                                                foreach (MapiAttachment attachment in msg.Attachments)
+                                                {
+                                                    try
+                                                    {
+                                                        var atchFileNames = System.IO.Path.GetTempPath() + System.IO.Path.GetFileName(attachment.FileName);
+
+                                                        //save attachment file with the help of ByteArray .
+                                                        ByteArrayToFile(atchFileNames, attachment.BinaryData);
+                                                        //strAttachmentFile name save in string format.
+                                                        strAttachmentFiles += atchFileNames + ";";
+                                                    }
+                                                    catch
+                                                    { }
+                                                }
+                                            }
+
+                                            // The sender becomes "Name<address>" when an address
+                                            // exists, so the "<" split in SendEmailToCreatEML can
+                                            // separate the two parts.
+                                            string strSenderInfo = msg.SenderName;
+                                            if (msg.SenderEmailAddress != "" && msg.SenderEmailAddress != null)
+                                            {
+                                                strSenderInfo += "<" + msg.SenderEmailAddress + ">";
+                                            }
+
+
+                                            string strTo = "";
+                                            string strCC = "";
+                                            string strBCC = "";
+
+                                            // Each recipient is added as "Name<address>;".
+                                            // SendEmailToCreatEML splits first on ";" and then on
+                                            // "<". A recipient whose type is not To, Cc or Bcc is
+                                            // dropped.
+                                            foreach (MapiRecipient recipient in msg.Recipients)
+                                            {
+                                                if (recipient.RecipientType == MapiRecipientType.MAPI_TO)
+                                                {
+                                                    strTo += recipient.DisplayName + "<" + recipient.EmailAddress + ">;";
+                                                }
+
+
+                                                if (recipient.RecipientType == MapiRecipientType.MAPI_CC)
+                                                {
+                                                    strCC += recipient.DisplayName + "<" + recipient.EmailAddress + ">;";
+                                                }
+
+                                                if (recipient.RecipientType == MapiRecipientType.MAPI_BCC)
+                                                {
+                                                    strBCC += recipient.DisplayName + "<" + recipient.EmailAddress + ">;";
+                                                }
+                                            }
+
+                                            // This file name has no counter, unlike the other
+                                            // branches.
+                                            SendEmailToCreatEML(SourceOSTPathData + @"\" + fileNameString + ".eml", msg.Headers.ToString(),
+                                             strBody, strBodyType, strAttachmentFiles, strSenderInfo, strTo, strCC, strBCC, msg.DeliveryTime.ToString(), msg.Subject);
+                                        }
+
+
+                                        if (lblStatus.InvokeRequired)
+                                        {
+                                            lblStatus.Invoke(new MethodInvoker(delegate
+                                            {
+                                                progressBar1.Value = x;
+                                                if (msg.Subject != null)
+                                                {
+                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                }
+                                            }));
+                                        }
+                                        else
+                                        {
+                                            if (msg.Subject != null)
+                                            {
+                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                        else if (dataFolder == Util.GetTranslationText(7044))
+                        {
+                            // Reserved characters are removed first, then one more configured
+                            // sequence becomes "_". The RTF file is named after the created
+                            // folder's own name with further characters mapped to "_".
+                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            SourceOSTPathData = SourceOSTPathData.Replace(Util.GetTranslationText(1878), "_");
+                            DirectoryInfo di = System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            String outlookFilesDestination = di.Name.Replace(Util.GetTranslationText(6916), "_").Replace(@"\", "_").Replace(Util.GetTranslationText(6940), "_").Replace(Util.GetTranslationText(1878), "_");
+                            string filePath1 = SourceOSTPathData + @"\" + outlookFilesDestination + ".rtf";
+                            // One writer collects every item of this run into a single file. It is
+                            // closed only after the loop.
+                            sw = new StreamWriter(filePath1);
+
+                            try
+                            {
+                                int x = 0;
+                                int y = tempMessageList.Count;
+
+
+                                foreach (int n in ExportItemIndex)
+                                {
+                                    MapiMessage msg = tempMessageList[n];
+                                    x++;
+                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    {
+                                        break;
+                                    }
+
+                                    try
+                                    {
+                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        {
+
+                                            string fileNameString = msg.Subject;
+
+                                            if (string.IsNullOrEmpty(fileNameString))
+                                            {
+                                                fileNameString = "";
+                                            }
+
+
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("?", "");
+                                            fileNameString = fileNameString.Replace(":", "");
+                                            fileNameString = fileNameString.Replace("*", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace("<", "");
+                                            fileNameString = fileNameString.Replace(">", "");
+                                            fileNameString = fileNameString.Replace("|", "");
+
+                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            {
+                                                fileNameString = fileNameString.Substring(0, 25);
+                                            }
+
+                                            string emlFileName = SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".eml";
+                                            // Each message is saved as a temporary EML beside the
+                                            // output file. It is then read back, appended between
+                                            // separator strings, and deleted, so only the combined
+                                            // file remains.
+                                            msg.Save(emlFileName, SaveOptions.DefaultEml);
+                                            try
+                                            {
+                                                if (System.IO.File.Exists(emlFileName))
+                                                {
+                                                    string itemHeader = Util.GetTranslationText(7076);
+                                                    string emlFile = emlFileName;
+                                                    // The reader is closed before File.Delete, because
+                                                    // the delete would fail while the file is still
+                                                    // open.
+                                                    StreamReader emlReader = new StreamReader(emlFile);
+                                                    string emlContent = emlReader.ReadToEnd();
+                                                    emlReader.Close();
+                                                    sw.Write(itemHeader);
+                                                    sw.Write(Util.GetTranslationText(7094));
+                                                    sw.Write(emlContent);
+                                                    sw.Write(Util.GetTranslationText(7094));
+                                                    System.IO.File.Delete(emlFile);
+                                                }
+                                            }
+                                            catch
+                                            { }
+                                        }
+                                        if (lblStatus.InvokeRequired)
+                                        {
+                                            lblStatus.Invoke(new MethodInvoker(delegate
+                                            {
+                                                progressBar1.Value = x;
+                                                if (msg.Subject != null)
+                                                {
+                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                }
+                                            }));
+                                        }
+                                        else
+                                        {
+                                            if (msg.Subject != null)
+                                            {
+                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                }
+                            }
+                            catch
+                            { }
+
+                            sw.Close();
+                        }
+                        else if (dataFolder == Util.GetTranslationText(7102))
+                        {
+                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            try
+                            {
+                                int x = 0;
+                                int y = tempMessageList.Count;
+                                foreach (int n in ExportItemIndex)
+                                {
+                                    MapiMessage msg = tempMessageList[n];
+                                    x++;
+                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    {
+                                        break;
+                                    }
+
+                                    try
+                                    {
+                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        {
+
+
+                                            string fileNameString = msg.Subject;
+
+                                            if (string.IsNullOrEmpty(fileNameString))
+                                            {
+                                                fileNameString = "";
+                                            }
+
+
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("?", "");
+                                            fileNameString = fileNameString.Replace(":", "");
+                                            fileNameString = fileNameString.Replace("*", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace("<", "");
+                                            fileNameString = fileNameString.Replace(">", "");
+                                            fileNameString = fileNameString.Replace("|", "");
+
+                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            {
+                                                fileNameString = fileNameString.Substring(0, 25);
+                                            }
+
+                                            // Same naming rules as the other branches. The
+                                            // extension comes from a translation entry and the
+                                            // saved format is EMLX.
+                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + Util.GetTranslationText(7114), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                        }
+                                        if (lblStatus.InvokeRequired)
+                                        {
+                                            lblStatus.Invoke(new MethodInvoker(delegate
+                                            {
+                                                progressBar1.Value = x;
+                                                if (msg.Subject != null)
+                                                {
+                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                }
+                                            }));
+                                        }
+                                        else
+                                        {
+                                            if (msg.Subject != null)
+                                            {
+                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    { }
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                        else if (dataFolder == "text/html")
+                        {
+                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            try
+                            {
+                                int x = 0;
+                                int y = tempMessageList.Count;
+                                foreach (int n in ExportItemIndex)
+                                {
+                                    MapiMessage msg = tempMessageList[n];
+                                    x++;
+                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    {
+                                        break;
+                                    }
+
+                                    try
+                                    {
+                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
+                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        {
+
+
+                                            string fileNameString = msg.Subject;
+
+                                            if (string.IsNullOrEmpty(fileNameString))
+                                            {
+                                                fileNameString = "";
+                                            }
+
+
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("?", "");
+                                            fileNameString = fileNameString.Replace(":", "");
+                                            fileNameString = fileNameString.Replace("*", "");
+                                            fileNameString = fileNameString.Replace(@"\", "");
+                                            fileNameString = fileNameString.Replace("/", "");
+                                            fileNameString = fileNameString.Replace("<", "");
+                                            fileNameString = fileNameString.Replace(">", "");
+                                            fileNameString = fileNameString.Replace("|", "");
+
+                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            {
+                                                fileNameString = fileNameString.Substring(0, 25);
+                                            }
+
+                                            // Saved with the library's default HTML options. The
+                                            // extension comes from a translation entry.
+                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + Util.GetTranslationText(7128), SaveOptions.DefaultHtml);
+                                        }
+
+                                        if (lblStatus.InvokeRequired)
+                                        {
+                                            lblStatus.Invoke(new MethodInvoker(delegate
+                                            {
+                                                progressBar1.Value = x;
+                                                if (msg.Subject != null)
+                                                {
+                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                }
+                                            }));
+                                        }
+                                        else
+                                        {
+                                            if (msg.Subject != null)
+                                            {
+                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    { }
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                    }
+
+                    // The finishing steps run on the UI thread: the controls are reset, the
+                    // completion message is shown, and the output folder opens through the shell.
+                    if (buttonExport.InvokeRequired)
+                    {
+                        buttonExport.Invoke(new MethodInvoker(delegate
+                        {
+                            buttonExport.Enabled = true;
+                            progressBar1.Value = 0;
+                            LinkSelectATFolderList.Text = "";
+                            panelSelectedAttachment.Visible = false;
+                            loadingCircleMBOX.Active = false;
+                            checkBoxAddAttachment.Enabled = true;
+
+                            lblStatus.Text = Util.GetTranslationText(7142);
+                            MessageBox.Show(Util.GetTranslationText(7142), pd.pd_title);
+
+                            // Process.Start on a folder path opens it in the default file manager.
+                            System.Diagnostics.Process.Start(filePath);
+                        }));
+                    }
+                    else
+                    {
+                        buttonExport.Enabled = true;
+                        progressBar1.Value = 0;
+                        LinkSelectATFolderList.Text = "";
+                        panelSelectedAttachment.Visible = false;
+                        loadingCircleMBOX.Active = false;
+                        // On this path the attachment box is left disabled, while the Invoke path
+                        // above re-enables it.
+                        checkBoxAddAttachment.Enabled = false;
+
+                        lblStatus.Text = Util.GetTranslationText(7142);
+                        MessageBox.Show(Util.GetTranslationText(7142), pd.pd_title);
+
+                        System.Diagnostics.Process.Start(filePath);
+                    }
+
+                    // Runs after every format. For the file formats pstStore may be null, and the
+                    // resulting exception is swallowed inside ReleaseStore.
+                    ReleaseStore();
+                }
+                catch
+                {
+                }
+            }
+        }
+        // remove the special characters
+        private string JunkToHexIdentify(string temstr)
+        {
+            // Removes the reserved path characters and every underscore. For example, "In/box_1"
+            // becomes "Inbox1". Only "/" and "\" split paths, so a folder path becomes a single
+            // directory name.
+            temstr = temstr.Replace("/", "");
+            temstr = temstr.Replace(@"\", "");
+            temstr = temstr.Replace("?", "");
+            temstr = temstr.Replace(":", "");
+            temstr = temstr.Replace("*", "");
+            temstr = temstr.Replace("/", "");
+            temstr = temstr.Replace("<", "");
+            temstr = temstr.Replace(">", "");
+            temstr = temstr.Replace("|", "");
+
+
+            return temstr.Replace("_", string.Empty);
+
+
+        }
+        // writes a byte array to a file
+        public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
+        {
+            // FileMode.Create overwrites any existing file. The method returns false, after
+            // writing to the console, on any error, including a null array.
+            try
+            {
+                // Open file for writing
+                System.IO.FileStream _FileStream =
+                   new System.IO.FileStream(_FileName, System.IO.FileMode.Create,
+                                            System.IO.FileAccess.Write);
+                // Writes a block of bytes to this stream using data from
+                // a byte array.
+                _FileStream.Write(_ByteArray, 0, _ByteArray.Length);
+
+                // close file stream
+                _FileStream.Close();
+
+                return true;
+            }
+            catch (Exception _Exception)
+            {
+                // Error
+                Console.WriteLine("Exception caught in process: {0}",
+                                  _Exception.ToString());
+            }
+            // error occured, return false
+            return false;
+        }
+
+        //geting folder full path here 
+        public string initFolder(string FolderPath)
+        {
+            // Walks FolderPath segment by segment from the store root. It reuses a child whose
+            // display name matches and otherwise creates a plain subfolder. When several children
+            // share a name, the last one enumerated is used.
+            try
+            {
+                // Split uses the platform separator, so "Inbox\Work" yields two levels. An empty
+                // segment is looked up and created like any other name.
+                string[] folds = FolderPath.Split(Path.DirectorySeparatorChar);
+                Aspose.Email.Storage.Pst.FolderInfo root1 = pstStore.RootFolder;
+                foreach (string fold in folds)
+                {
+                    if (pstStore != null)
+                    {
+                        try
+                        {
+                            IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = root1.EnumerateFolders();
+                            bool isfound = false;
+                            foreach (Aspose.Email.Storage.Pst.FolderInfo subdir in subFolders)
+                            {
+                                if (subdir.DisplayName == fold)
+                                {
+                                    isfound = true;
+                                    root1 = subdir;
+                                }
+                            }
+
+                            if (!isfound)
+                            {
+                                root1 = root1.AddSubFolder(fold);
+                            }
+                        }
+                        catch { }
+                    }
+                }
+                // Becomes the target folder for AddMessage. If an exception occurs before this
+                // line, the previous value is kept.
+                pstparentReceiveFolder = root1;
+            }
+            catch
+            {
+
+            }
+            // This line is outside the try block. If no folder was ever set, it throws to the
+            // caller.
+            return pstparentReceiveFolder.RetrieveFullPath();
+        }
+        public void CreatePST(string Path, string PSTStoreName)
+        {
+            // An existing store is opened writable rather than replaced. New stores use the
+            // Unicode format.
+            if (!System.IO.File.Exists(Path))
+            {
+                pstStore = PersonalStorage.Create(Path, FileFormatVersion.Unicode);
+            }
+            else
+            {
+                pstStore = PersonalStorage.FromFile(Path, true);
+            }
+
+
+            // The store is renamed and the predefined folders are created only when a store name
+            // is given. A failure on any predefined folder skips the rest.
+            if (PSTStoreName != "")
+            {
+                pstStore.Store.ChangeDisplayName(PSTStoreName);
+                try
+                {
+                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(332), StandardIpmFolder.Appointments);
+                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(260), StandardIpmFolder.Contacts);
+                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(498), StandardIpmFolder.Journal);
+                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(54), StandardIpmFolder.Inbox);
+                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(7272), StandardIpmFolder.Outbox);
+                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(134), StandardIpmFolder.SentItems);
+                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(244), StandardIpmFolder.Tasks);
+                }
+                catch
+                { }
+            }
+        }
+
+        /// <summary>
+        /// Frees the store file handle so the output can be opened elsewhere. A null store is
+        /// ignored.
+        /// </summary>
+        public void ReleaseStore()
+        {
+            try
+            {
+                pstStore.Dispose();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Ensures that every level of folderPath exists in the store. It returns the root path,
+        /// not the path of the folder it created.
+        /// </summary>
+        public string AddFolder(string folderPath, string FolderType)
+        {
+            string[] folds = folderPath.Split(Path.DirectorySeparatorChar);
+            // Each pair of accepted type names is reduced to one container type before any folder
+            // is created.
+            if (FolderType == Util.GetTranslationText(7288) || FolderType == Util.GetTranslationText(790))
+            {
+                FolderType = Util.GetTranslationText(352);
+            }
+            else if (FolderType == Util.GetTranslationText(7314) || FolderType == Util.GetTranslationText(886))
+            {
+                FolderType = Util.GetTranslationText(7334);
+            }
+            else if (FolderType == Util.GetTranslationText(602) || FolderType == Util.GetTranslationText(874))
+            {
+                FolderType = Util.GetTranslationText(614);
+            }
+            else if (FolderType == Util.GetTranslationText(420) || FolderType == Util.GetTranslationText(7362))
+            {
+                FolderType = Util.GetTranslationText(434);
+            }
+            else if (FolderType == Util.GetTranslationText(2032) || FolderType == Util.GetTranslationText(772))
+            {
+                FolderType = Util.GetTranslationText(280);
+            }
+
+            // This dereferences pstStore before the null check inside the loop, so CreatePST must
+            // have run first.
+            Aspose.Email.Storage.Pst.FolderInfo root1 = pstStore.RootFolder;
+            foreach (string fold in folds)
+            {
+                if (pstStore != null)
+                {
+                    try
+                    {
+                        IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = root1.EnumerateFolders();
+                        bool isfound = false;
+                        foreach (Aspose.Email.Storage.Pst.FolderInfo subdir in subFolders)
+                        {
+                            if (subdir.DisplayName == fold)
+                            {
+                                isfound = true;
+                                root1 = subdir;
+                            }
+                        }
+
+                        if (!isfound)
+                        { 
+                            // With no type given, the type is chosen from the name of the first
+                            // missing level. FolderType is then no longer empty, so deeper new
+                            // levels reuse that type.
+                            if (FolderType == "")
+                            {
+                                if (fold == Util.GetTranslationText(54))
+                                {
+                                    FolderType = Util.GetTranslationText(1826);
+                                }
+                                else if (fold == Util.GetTranslationText(260))
+                                {
+                                    FolderType = Util.GetTranslationText(280);
+                                }
+                                else if (fold == Util.GetTranslationText(332))
+                                {
+                                    FolderType = Util.GetTranslationText(352);
+                                }
+                                else if (fold == Util.GetTranslationText(498))
+                                {
+                                    FolderType = Util.GetTranslationText(7334);
+                                }
+                                else if (fold == Util.GetTranslationText(420))
+                                {
+                                    FolderType = Util.GetTranslationText(434);
+                                }
+                                else if (fold == Util.GetTranslationText(7374))
+                                {
+                                    FolderType = Util.GetTranslationText(614);
+                                }
+                                else
+                                {
+                                    FolderType = Util.GetTranslationText(1826);
+                                }
+                            }
+
+                            // Later segments are created under the folder found or added here.
+                            root1 = root1.AddSubFolder(fold, FolderType);
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+            return pstStore.RootFolder.RetrieveFullPath();
+        }
+
+        // build an EML file from the message parts
+        private string SendEmailToCreatEML(string fN, string EmlHeaders, string bodyString, string strBodyType,
+          string attachString, string SenderInfo, string ToInfo, string CcInfo,
+         string BccInfo, string sentDateInfo, string Subject)
+        {
+            // Builds an EML file by hand from the parts gathered in LoadData. Every step has its
+            // own try block, so bad addresses or dates only leave that header out. fN is returned
+            // whether or not the file was written.
+            string attachFilename = "";
+            try
+            {
+                Mime mimeMessage = new Mime();
+
+                MimeEntity entity = mimeMessage.MainEntity;
+
+                // To     
+                entity.To = new AddressList();
+
+                ToInfo.Trim();
+
+                // Entries look like "Name<address>". Splitting on "<" gives the name first and the
+                // address, with its closing ">", second.
+                if (ToInfo != "")
+                {
+                    try
+                    {
+                        string[] ToInfoList = ToInfo.Split(';');
+                        foreach (string ToInfoItem in ToInfoList)
+                        {
+                            if (ToInfoItem != "")
+                            {
+                                string[] username_domain = System.Text.RegularExpressions.Regex.Split(ToInfoItem, "<");
+                                int username_domain_count = 0;
+                                string ToPeopleName = "";
+                                string ToPeopleEmail = "";
+                                username_domain_count = username_domain.Length;
+                                // An entry without "<" is passed whole to MailboxAddress. An empty
+                                // display name falls back to the address.
+                                if (username_domain_count == 1)
+                                {
+                                    MailboxAddress mail = new MailboxAddress(ToInfoItem);
+                                    if (mail.DisplayName == "")
+                                    {
+                                        mail.DisplayName = mail.EmailAddress;
+                                    }
+                                    entity.To.Add(mail);
+                                }
+                                else
+                                {
+                                    if (username_domain_count > 1)
+                                    {
+                                        ToPeopleName = username_domain[0];
+                                        // Doubled single quotes, "<" and "~" are removed from the
+                                        // name. "/" and ">" are replaced by a configured string.
+                                        ToPeopleName = ToPeopleName.Replace(@"''", "");
+                                        ToPeopleName = ToPeopleName.Replace(@"<", "");
+                                        ToPeopleName = ToPeopleName.Replace(@"~", "");
+                                        ToPeopleName = ToPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        ToPeopleName = ToPeopleName.Trim();
+                                        ToPeopleEmail = username_domain[1];
+                                        ToPeopleEmail = ToPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                    }
+                                    // When the name and address are equal, only one argument is
+                                    // given, so the address is not written twice.
+                                    if (ToPeopleName == ToPeopleEmail)
+                                    {
+                                        MailboxAddress mail = new MailboxAddress(ToPeopleName);
+                                        if (mail.DisplayName == "")
+                                        {
+                                            mail.DisplayName = mail.EmailAddress;
+                                        }
+                                        entity.To.Add(mail);
+                                    }
+                                    else
+                                    {
+
+                                        entity.To.Add(new MailboxAddress(ToPeopleName, ToPeopleEmail));
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    catch
+                    { }
+                }
+
+
+                // Cc
+                entity.Cc = new AddressList();
+
+                CcInfo.Trim();
+
+                if (CcInfo != "")
+                {
+                    try
+                    {
+                        string[] CcInfoList = CcInfo.Split(';');
+                        foreach (string CcInfoItem in CcInfoList)
+                        {
+                            if (CcInfoItem != "")
+                            {
+                                string[] username_domain = System.Text.RegularExpressions.Regex.Split(CcInfoItem, "<");
+                                int username_domain_count = 0;
+                                string CcPeopleName = "";
+                                string CcPeopleEmail = "";
+                                username_domain_count = username_domain.Length;
+                                if (username_domain_count == 1)
+                                {
+                                    MailboxAddress mail = new MailboxAddress(CcInfoItem);
+                                    if (mail.DisplayName == "")
+                                    {
+                                        mail.DisplayName = mail.EmailAddress;
+                                    }
+                                    entity.Cc.Add(mail);
+                                }
+                                else
+                                {
+                                    if (username_domain_count > 1)
+                                    {
+                                        CcPeopleName = username_domain[0];
+                                        CcPeopleName = CcPeopleName.Replace(@"''", "");
+                                        CcPeopleName = CcPeopleName.Replace(@"<", "");
+                                        CcPeopleName = CcPeopleName.Replace(@"~", "");
+                                        CcPeopleName = CcPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        CcPeopleName = CcPeopleName.Trim();
+                                        CcPeopleEmail = username_domain[1];
+                                        CcPeopleEmail = CcPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                    }
+                                    if (CcPeopleName == CcPeopleEmail)
+                                    {
+                                        MailboxAddress mail = new MailboxAddress(CcPeopleName);
+                                        if (mail.DisplayName == "")
+                                        {
+                                            mail.DisplayName = mail.EmailAddress;
+                                        }
+                                        entity.Cc.Add(mail);
+                                    }
+                                    else
+                                    {
+                                        entity.Cc.Add(new MailboxAddress(CcPeopleName, CcPeopleEmail));
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    catch
+                    { }
+                }
+
+                // Bcc
+                entity.Bcc = new AddressList();
+                BccInfo.Trim();
+
+                if (BccInfo != "")
+                {
+                    try
+                    {
+                        string[] BccInfoList = BccInfo.Split(';');
+                        foreach (string BccInfoItem in BccInfoList)
+                        {
+                            if (BccInfoItem != "")
+                            {
+                                string[] username_domain = System.Text.RegularExpressions.Regex.Split(BccInfoItem, "<");
+                                int username_domain_count = 0;
+                                string BccPeopleName = "";
+                                string BccPeopleEmail = "";
+                                username_domain_count = username_domain.Length;
+                                if (username_domain_count == 1)
+                                {
+                                    MailboxAddress mail = new MailboxAddress(BccInfoItem);
+                                    if (mail.DisplayName == "")
+                                    {
+                                        mail.DisplayName = mail.EmailAddress;
+                                    }
+                                    entity.Bcc.Add(mail);
+                                }
+                                else
+                                {
+                                    if (username_domain_count > 1)
+                                    {
+                                        BccPeopleName = username_domain[0];
+                                        BccPeopleName = BccPeopleName.Replace(@"''", "");
+                                        BccPeopleName = BccPeopleName.Replace(@"<", "");
+                                        BccPeopleName = BccPeopleName.Replace(@"~", "");
+                                        BccPeopleName = BccPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        BccPeopleName = BccPeopleName.Trim();
+                                        BccPeopleEmail = username_domain[1];
+                                        BccPeopleEmail = BccPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                    }
+                                    if (BccPeopleName == BccPeopleEmail)
+                                    {
+                                        MailboxAddress mail = new MailboxAddress(BccPeopleName);
+                                        if (mail.DisplayName == "")
+                                        {
+                                            mail.DisplayName = mail.EmailAddress;
+                                        }
+                                        entity.Bcc.Add(mail);
+                                    }
+                                    else
+                                    {
+                                        entity.Bcc.Add(new MailboxAddress(BccPeopleName, BccPeopleEmail));
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    catch
+                    { }
+                }
+
+
+                // SenderInfo                
+                if (SenderInfo != "")
+                {
+                    try
+                    {
+                        // From is set only when a sender string exists. An entry without "<" uses
+                        // the same text as both name and address.
+                        entity.From = new AddressList();
+                        SenderInfo.Trim();
+                        string[] FromInfoList = SenderInfo.Split(';');
+                        foreach (string FromInfoItem in FromInfoList)
+                        {
+                            if (FromInfoItem != "")
+                            {
+                                string[] username_domain = System.Text.RegularExpressions.Regex.Split(FromInfoItem, "<");
+                                int username_domain_count = 0;
+                                username_domain_count = username_domain.Length;
+                                if (username_domain_count == 1)
+                                {
+                                    entity.From.Add(new MailboxAddress(FromInfoItem, FromInfoItem));
+                                }
+                                else
+                                {
+                                    string FromPeopleName = "";
+                                    string FromPeopleEmail = "";
+                                    if (username_domain_count > 1)
+                                    {
+                                        FromPeopleName = username_domain[0];
+                                        FromPeopleName = FromPeopleName.Replace(@"''", "");
+                                        FromPeopleName = FromPeopleName.Replace(@"<", "");
+                                        FromPeopleName = FromPeopleName.Replace(@"~", "");
+                                        FromPeopleName = FromPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        FromPeopleName = FromPeopleName.Trim();
+                                        FromPeopleEmail = username_domain[1];
+                                        FromPeopleEmail = FromPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                    }
+                                    if (FromPeopleName == FromPeopleEmail)
+                                    {
+                                        entity.From.Add(new MailboxAddress(FromPeopleName, FromPeopleName));
+                                    }
+                                    else
+                                    {
+                                        entity.From.Add(new MailboxAddress(FromPeopleName, FromPeopleEmail));
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    catch
+                    { }
+                }
+
+
+                // SendTimeInfo                
+                if (sentDateInfo != null && sentDateInfo != "")
+                {
+                    try
+                    {
+                        // DateTime.Parse uses the current culture. This matches
+                        // DeliveryTime.ToString() on the same machine, and a parse failure leaves
+                        // the Date header unset.
+                        entity.Date = System.DateTime.Parse(sentDateInfo);
+                    }
+                    catch
+                    { }
+                }
+
+                //Subject
+                if (Subject != null)
+                {
+                    entity.Subject = Subject;
+                }
+
+                try
+                {
+                    // The message is multipart/mixed even with no attachments. Attachment parts
+                    // are added before the body part.
+                    entity.ContentType = MediaType_enum.Multipart_mixed;
+
+                    if (attachString != "")
+                    {
+                        string[] strPaths = System.Text.RegularExpressions.Regex.Split(attachString, ";");
+                        foreach (string strPath in strPaths)
+                        {
+                            if (strPath != "")
+                            {
+                                attachFilename = System.IO.Path.GetFileName(strPath);
+                                MimeEntity mimeNode = entity.ChildEntities.Add();
+                                mimeNode.ContentType = MediaType_enum.Application_octet_stream;
+                                mimeNode.ContentDisposition = ContentDisposition_enum.Attachment;
+                                mimeNode.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+
+                                mimeNode.ContentDisposition_FileName = attachFilename;
+
+                                // The attachment bytes are read from the temp file written by
+                                // ByteArrayToFile in LoadData.
+                                mimeNode.DataFromFile(strPath);
+                            }
+                        }
+                    }
+                }
+                catch { }
+
+                try
+                {
+                    MimeEntity combineNode = entity.ChildEntities.Add();
+
+                    // Only the plain and HTML types get a body part. Any other type leaves an
+                    // empty part.
+                    if (strBodyType == "text/plain")
+                    {
+                        combineNode.ContentType = MediaType_enum.Text_plain;
+                        combineNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        combineNode.ContentDisposition = ContentDisposition_enum.Inline;
+                        combineNode.DataText = bodyString;
+                    }
+                    else if (strBodyType == "text/html")
+                    {
+                        combineNode.ContentType = MediaType_enum.Text_html;
+                        combineNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        combineNode.ContentDisposition = ContentDisposition_enum.Inline;
+                        combineNode.DataText = bodyString;
+                    }
+                }
+                catch { }
+
+                mimeMessage.ToFile(fN);
+            }
+            catch { }
+            return fN;
+        }
+
+        //function for convert HTML to Plain Text only 
+        public static string ConvertHtmlToText(string source)
+        {
+            var result = source.Replace(Util.GetTranslationText(7394), Util.GetTranslationText(7056));
+            result = result.Replace(Util.GetTranslationText(7400), Util.GetTranslationText(7056));
+            result = result.Replace(Util.GetTranslationText(7406), string.Empty);
+            result = Regex.Replace(result, Util.GetTranslationText(7412), Util.GetTranslationText(7056));
+            result = Regex.Replace(result, Util.GetTranslationText(7424), Util.GetTranslationText(7462), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7478), Util.GetTranslationText(7528), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7546), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7588), Util.GetTranslationText(7630), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7650), Util.GetTranslationText(7704), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7726), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7776), Util.GetTranslationText(7816), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7834), Util.GetTranslationText(7886), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7906), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7952), Util.GetTranslationText(7406), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(7986), Util.GetTranslationText(7094), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8014), Util.GetTranslationText(7094), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8042), Util.GetTranslationText(8078), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8090), Util.GetTranslationText(8078), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8124), Util.GetTranslationText(8156), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8164), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8182), Util.GetTranslationText(7056), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8198), Util.GetTranslationText(8214), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8224), Util.GetTranslationText(6922), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8244), Util.GetTranslationText(748), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8264), Util.GetTranslationText(8282), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8294), Util.GetTranslationText(1878), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(6922), Util.GetTranslationText(6922), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(748), Util.GetTranslationText(748), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8312), Util.GetTranslationText(8328), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8338), Util.GetTranslationText(8352), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8362), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8386), Util.GetTranslationText(8156), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8410), Util.GetTranslationText(8434), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8442), Util.GetTranslationText(8466), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8474), Util.GetTranslationText(8498), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8506), Util.GetTranslationText(8156), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, Util.GetTranslationText(8530), Util.GetTranslationText(8498), RegexOptions.IgnoreCase);
+            string junkString = Util.GetTranslationText(8548);
+            string junkString1 = Util.GetTranslationText(8558);
+            // Each pass grows both search strings by one more unit, so longer runs are replaced on
+            // later passes. The number of passes follows the current length of result.
+            for (int i = 0; i < result.Length; i++)
+            {
+                result = result.Replace(junkString, Util.GetTranslationText(8156));
+                result = result.Replace(junkString1, Util.GetTranslationText(8572));
+                junkString += Util.GetTranslationText(7394);
+                junkString1 += Util.GetTranslationText(7406);
+
+            }
+
+            return result;
+        }
+
+        public string RemoveSpecialCharacters(string str)
+        {
+            // Replaces every match of the configured pattern with the configured replacement
+            // string.
+            return Regex.Replace(str, Util.GetTranslationText(8584), Util.GetTranslationText(7056), RegexOptions.Compiled);
+        }
+
+        /// <summary>
+        /// Depth-first search by TreeNode.FullPath. The first match in node order wins, and it
+        /// returns null when none is found.
+        /// </summary>
+        public TreeNode GetNodeFromPath(TreeNodeCollection nodes, string path)
+        {
+            TreeNode foundNode = null;
+            foreach (TreeNode node in nodes)
+            {
+                if (node.FullPath == path)
+                {
+                    return node;
+                }
+                if (node.Nodes.Count > 0)
+                {
+                    foundNode = GetNodeFromPath(node.Nodes, path);
+                }
+                if (foundNode != null)
+                {
+                    return foundNode;
+                }
+            }
+            return null;
+        }
+
+        //count string
+        private int EAddStringInt(string r)
+        {
+            int VheaderCount = 0;
+
+            try
+            {
+                VheaderCount = r.Length;
+            }
+            catch
+            {
+
+            }
+
+            return VheaderCount;
+        }
+
+        private void ButtonBrowser_Click(object sender, System.EventArgs e)
+        {
+            // Each OK creates a new timestamped subfolder under the chosen folder. The time text
+            // has "/", ":" and spaces removed and "-" turned into "_", so it is valid in a path.
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            DialogResult result = fbd.ShowDialog();
+
+            if (result == DialogResult.OK)
+            {
+                // A trailing "\" is kept on filePath, so later joins with @"\" produce a double
+                // separator, which Windows accepts.
+                filePath = fbd.SelectedPath;
+                string todaydatetime = System.DateTime.Now.ToString();
+                todaydatetime = todaydatetime.Replace(@"/", "");
+                todaydatetime = todaydatetime.Replace(":", "");
+                todaydatetime = todaydatetime.Replace(" ", "");
+                todaydatetime = todaydatetime.Replace(@"-", "_");
+                todaydatetime = todaydatetime.Replace(@"-", "_");
+                filePath = filePath + Util.GetTranslationText(8624) + todaydatetime + @"\";
+                Directory.CreateDirectory(filePath);
+                textBoxBrowserFolderPath.Text = filePath;
+            }
+        }
+
+        /// <summary>
+        /// The parameter is not used. The store goes into filePath under DestinationStoreName. If
+        /// that file already exists, the current time with some characters stripped is added before
+        /// the extension, so an earlier export is not reused.
+        /// </summary>
+        public string getPSTPath(string SelectedFolder)
+        {
+            string pstPath = filePath + @"\" + DestinationStoreName + Util.GetTranslationText(8646);
+            if (System.IO.File.Exists(pstPath))
+            {
+                string todaydatetime = System.DateTime.Now.ToString();
+                todaydatetime = todaydatetime.Replace(Util.GetTranslationText(6916), "");
+                todaydatetime = todaydatetime.Replace(@"\", "");
+                todaydatetime = todaydatetime.Replace(Util.GetTranslationText(1878), "");
+                todaydatetime = todaydatetime.Replace(Util.GetTranslationText(6940), "");
+                pstPath = filePath + @"\" + DestinationStoreName + todaydatetime + Util.GetTranslationText(8646);
+            }
+            return pstPath;
+        }
+
+        /// <summary>
+        /// CheckedChanged fires for both the option being checked and the one being cleared.
+        /// dataFolder keeps whichever handler ran last.
+        /// </summary>
+        private void RadioAsPST_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dataFolder = Util.GetTranslationText(6474);
+        }
+
+        private void RadioShowSelectedItem_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dataFolder = Util.GetTranslationText(7102);
+        }
+
+        private void RadioShowAllItem_CheckedChanged(object sender, EventArgs e)
+        {
+            dataFolder = Util.GetTranslationText(7044);
+        }
+
+        private void RadioAsEML_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dataFolder = Util.GetTranslationText(6906);
+        }
+
+        private void RadioAsMsg_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dataFolder = Util.GetTranslationText(6484);
+        }
+
+        /// <summary>
+        /// This option uses the literal "text/html" as its key, and LoadData compares against the
+        /// same literal.
+        /// </summary>
+        private void RadioDeselectedAllItem_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dataFolder = "text/html";
+        }
+
+        private void ButtonCancel_Click(object sender, EventArgs e)
+        {
+            // Only a Yes answer sets the flag and closes the dialog.
+            System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(Util.GetTranslationText(8658), Util.GetTranslationText(8706), MessageBoxButtons.YesNo);
+            if (dr == System.Windows.Forms.DialogResult.Yes)
+            {
+                isCnacelExport = 1;
+                try
+                {
+                    // ExportItemThread is dereferenced before its null test. When it is null, the
+                    // exception is caught and the dialog still closes.
+                    if ((ExportItemThread.ThreadState).ToString() == (ThreadState.Running).ToString() && ExportItemThread != null)
+                    {
+                        ExportItemThread.Suspend();
+                        ExportItemThrdStrt = null;
+                    }
+                }
+                catch
+
+                {
+                }
+                this.Close();
+            }
+
+
+        }
+
+        //Form closing (cross button)
+        private void GotoDestinationFolder_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        {
+            try
+            {
+                if ((ExportItemThread.ThreadState).ToString() == (ThreadState.Running).ToString() && ExportItemThread != null)
+                {
+                    ExportItemThread.Suspend();
+                    ExportItemThrdStrt = null;
+                }
+            }
+            catch
+            {
+
+            }
+        }
+
+        /// <summary>
+        /// Exports every message, in list order. The index is used only as a position, so the loop
+        /// value is ignored.
+        /// </summary>
+        private void radioAllItems_CheckedChanged(object sender, EventArgs e)
+        {
+            List<int> listItemIndex = new List<int>();
+            int iItemCount = 0;
+            foreach (MapiMessage Messages in tempMessageList)
+            {
+                listItemIndex.Add(iItemCount);
+                iItemCount++;
+            }
+            ExportItemIndex = listItemIndex;
+        }
+
+        private void radioSelectedItems_CheckedChanged(object sender, EventArgs e)
+        {
+            List<int> listItemIndex = new List<int>();
+            // Selected list-view positions are taken as positions in tempMessageList, so both must
+            // hold the same items in the same order.
+            ListView.SelectedIndexCollection selectedIndices = objectListView1.SelectedIndices;
+            int iItemCount;
+            foreach (object selectedIndex in selectedIndices)
+            {
+                iItemCount = int.Parse(selectedIndex.ToString());
+                listItemIndex.Add(iItemCount);
+            }
+            ExportItemIndex = listItemIndex;
+        }
+
+        /// <summary>
+        /// On open, every message is preselected, matching the default "all items" option.
+        /// </summary>
+        private void GotoDestinationFolder_Load(object sender, EventArgs e)
+        {
+            List<int> listItemIndex = new List<int>();
+            int iItemCount = 0;
+            foreach (MapiMessage Messages in tempMessageList)
+            {
+                listItemIndex.Add(iItemCount);
+                iItemCount++;
+            }
+            ExportItemIndex = listItemIndex;
+        }
+
+        private void radioCheckedItems_CheckedChanged(object sender, EventArgs e)
+        {
+            List<int> listItemIndex = new List<int>();
+            IList lstCheckedObject = objectListView1.CheckedObjects;
+            int iItemCount;
+            // Checked rows give their index through clsMessageHeader.no. A row of any other type
+            // throws an InvalidCastException here.
+            foreach (clsMessageHeader mediaData in lstCheckedObject)
+            {
+                iItemCount = int.Parse(mediaData.no.ToString());
+                listItemIndex.Add(iItemCount);
+            }
+            ExportItemIndex = listItemIndex;
+        }
+
+        private void linkLabel2_Click(object sender, EventArgs e)
+        {
+            SMTPConfigration smtpConfigration = new SMTPConfigration();
+            smtpConfigration.sourceFileListData = sourceFileListData;
+            smtpConfigration.sqldata = sqldata;
+            smtpConfigration.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            smtpConfigration.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object ob, System.Windows.Forms.FormClosedEventArgs args) =>
+            {
+                // nscnList is replaced only when the dialog returns a non-empty list, so
+                // cancelling keeps the earlier choice.
+                if (smtpConfigration.nscnList != null && smtpConfigration.nscnList.Count > 0)
+                {
+                    nscnList = smtpConfigration.nscnList;
+                }
+            });
+            smtpConfigration.ShowDialog();
+        }
+
+        private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            // The link's click also raises Click, which opens the dialog. This forwards
+            // LinkClicked to the same method.
+            linkLabel2_Click(null, null);
+        }
+    }
+}

@@ -1,0 +1,628 @@
+using Aspose.Email.Mapi;
+using Domino;
+using Microsoft.Win32;
+using MRG.Controls.UI;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using MailMessage = System.Net.Mail.MailMessage;
+using MapiCalendar = Aspose.Email.Mapi.MapiCalendar;
+using MapiContact = Aspose.Email.Mapi.MapiContact;
+using MapiEmbeddedMessage = Aspose.Email.Mapi.MapiEmbeddedMessage;
+using MapiMessage = Aspose.Email.Mapi.MapiMessage;
+using MapiNote = Aspose.Email.Mapi.MapiNote;
+using MapiTask = Aspose.Email.Mapi.MapiTask;
+
+namespace WelraVia
+{
+    public partial class SaveData : Form
+    {
+        /// <summary>
+        /// Chooses whether item bodies are taken via DXL; the value is only stored here.
+        /// </summary>
+        public bool extactBodyByDXL
+        {
+            get { return AFGW3dKC0l; }
+            set { AFGW3dKC0l = value; }
+        }
+
+     public List<sourceFileList> sourceFileListData { get => GpYWyoVhgm; set => GpYWyoVhgm = value; }
+        public TreeView treeView { get => yJvWHX4H3i; set => yJvWHX4H3i = value; }
+        public string SoftwareAs { get => QmKWjL6flS; set => QmKWjL6flS = value; }
+        public string DestinationStoreName { get => JxDWKFpNrn; set => JxDWKFpNrn = value; }
+        public string SourceOSTPath { get => OdfWEsFKbR; set => OdfWEsFKbR = value; }
+        public List<FolderList> folderList { get => c9KW29Eruk; set => c9KW29Eruk = value; }
+        public Product pd { get => d5sWp1aWLo; set => d5sWp1aWLo = value; }
+        public string tempPath { get => J6YWImxNHA; set => J6YWImxNHA = value; }
+        public NotesSession session1 { get => h1tWi9mE84; set => h1tWi9mE84 = value; }
+        public NotesDatabase database { get => t0BW9Fa8Lq; set => t0BW9Fa8Lq = value; }
+        public List<NSSMTPCN> nscnList { get => BaTWgYX08R; set => BaTWgYX08R = value; }
+        public SQLData sqldata { get { return buVWqQ3SYj; } set { buVWqQ3SYj = value; } }
+        /// <summary>
+        /// Fields are set before InitializeComponent, so the export target defaults to "PST" and
+        /// the tree-node and export-option lists exist before any designer-wired handler can run.
+        /// </summary>
+        public SaveData()
+        {
+          TNC8U7Vs4g = "PST";
+          utCWANaBFr = "";
+          AbgW5FTHbj = new Point(0, 0);
+          hilWan0U7K = new List<TreeNode>();
+          dHXWkFxlk8 = new List<ExportDataOption>();
+          InitializeComponent();
+        }
+
+        /// <summary>
+        /// The offset inside the form is remembered at press time so the window keeps its position
+        /// under the cursor while dragged.
+        /// </summary>
+        private void SaveData_MouseDown(object sender, MouseEventArgs e)
+        {
+            wlaWDSUCmA = true;
+            AbgW5FTHbj = new Point(e.X, e.Y);
+        }
+
+        private void SaveData_MouseUp(object sender, MouseEventArgs e)
+        {
+            wlaWDSUCmA = false;
+        }
+
+        private void SaveData_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (wlaWDSUCmA)
+            {
+                var mousePos = PointToScreen(e.Location);
+                // Subtracting the press offset keeps the window from jumping so its corner sits at
+                // the pointer.
+                Location = new Point(mousePos.X - AbgW5FTHbj.X, mousePos.Y - AbgW5FTHbj.Y);
+            }
+        }
+
+        /// <summary>
+        /// Returns true only if a Notes session COM type can be resolved; any exception leaves the
+        /// type null and gives false.
+        /// </summary>
+        private bool DominoPresentCheck()
+        {
+            Type objDomino = null;
+            try
+            {
+                // The version-neutral ProgID is tried first; the registry lookup below runs only
+                // when it is not registered.
+                objDomino = Type.GetTypeFromProgID("Lotus.Notes.NotesSession", false);
+                if (objDomino == null)
+                {
+                    RegistryKey objSubKey = null;
+                    try
+                    {
+                        objSubKey = Registry.CurrentUser.OpenSubKey("Software\\Lotus\\Notes", false);
+                        if ((objSubKey != null))
+                        {
+                            double dblVersion = 0;
+                            double dblChkVersion = 0;
+                            string[] SubKeyArr = objSubKey.GetSubKeyNames();
+                            for (int i = 0; i < SubKeyArr.Length; i++)
+                            {
+                                if ((dblChkVersion > dblVersion))
+                                {
+                                    dblVersion = dblChkVersion;
+                                }
+                            }
+                            objSubKey.Close();
+                            if ((dblVersion != 0))
+                            {
+                                // The version's dots become underscores in the ProgID, e.g. 8.5
+                                // gives "Lotus.Notes.8_5".
+                                objDomino = Type.GetTypeFromProgID("Lotus.Notes." + dblVersion.ToString().Replace(".", "_"), false);
+                            }
+                        }
+                    }
+                    catch
+                    {
+                        // The key is closed on failure as well, so the registry handle is not held
+                        // after an error.
+                        if ((objSubKey != null))
+                        {
+                            objSubKey.Close();
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+            if ((objDomino == null))
+            {
+                return false;
+            }
+            else
+            {
+                return true;
+            }
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                NfXWPmtVCT = 0;
+                // An empty or null destination stops here, before any worker is started.
+                if ((hXZ8Ld9B5U == "") || (hXZ8Ld9B5U == null))
+                {
+                    MessageBox.Show(getDirPath,  pd.pd_title);
+                    return;
+                }
+
+                if (dmY8Xky7CB.Text == "Export")
+                {
+                    // The message is informational; the export below still starts after it.
+                    if (SoftwareAs != "Full")
+                    {
+                        MessageBox.Show("Please activate the full version to export all items.",  pd.pd_title);
+                    }
+
+                    try
+                    {
+                        BackgroundWorker w = new BackgroundWorker();
+                        // Export runs on a worker thread, so LoadData must reach controls through
+                        // Invoke.
+                        w.DoWork += new DoWorkEventHandler(LoadData);
+                        w.RunWorkerAsync();
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+                else
+                {
+                    Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, pd.pd_title);
+            }
+        }
+
+
+        /// <summary>
+        /// Both bounds are exclusive: a time equal to fromTime or toTime gives false.
+        /// </summary>
+        private bool IsBetween(DateTime currTime, DateTime fromTime, DateTime toTime)
+        {
+            return (fromTime < currTime && currTime < toTime);
+        }
+
+        /// <summary>
+        /// Returns false both when the matching node is unchecked and when no node has that path.
+        /// </summary>
+        private bool getcheckedtreenode(string path)
+        {
+            bool f = false;
+            foreach (var ls in hilWan0U7K)
+            {
+                if (ls.FullPath == path)
+                {
+                    if (ls.Checked == false)
+                    {
+                        f = false;
+                        break;
+                    }
+                    else
+                    {
+                        f = true;
+                        break;
+                    }
+                }
+            }
+            return f;
+        }
+        /// <summary>
+        /// Every branch ends in return false, so the loop always visits every child and the whole
+        /// subtree takes the same checked state.
+        /// </summary>
+        private bool SelectChildNodes(TreeNode fsSource, bool val)
+        {
+            if (fsSource.Nodes.Count == 0)
+            {
+                return false;
+            }
+
+            foreach (TreeNode child in fsSource.Nodes)
+            {
+                child.Checked = val;
+
+                if (SelectChildNodes(child, val))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        private void TreeView_AfterCheck(object sender, TreeViewEventArgs e)
+        {
+            yHu8jqsKLe.Invoke((MethodInvoker)delegate ()
+            {
+                // The handler is detached while children are set, so each child.Checked change
+                // does not raise AfterCheck again and recurse through the subtree once per node.
+                yHu8jqsKLe.AfterCheck -= new TreeViewEventHandler(this.TreeView_AfterCheck);
+            });
+            if (e.Node.Checked)
+            {
+                SelectChildNodes(e.Node, true);
+            }
+            else
+            {
+                SelectChildNodes(e.Node, false);
+            }
+
+            yHu8jqsKLe.Invoke((MethodInvoker)delegate ()
+            {
+                // Reattached afterwards so later user clicks are handled again.
+                yHu8jqsKLe.AfterCheck += new TreeViewEventHandler(this.TreeView_AfterCheck);
+            });
+
+        }
+
+        #region Export
+        public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
+        {
+            if (sourceFileListData != null)
+            {
+                try
+                {
+                    int FilteryearLimit = 1;
+                    // When called from the worker, InvokeRequired is true and the UI changes go
+                    // through Invoke; the else branch covers a direct call on the UI thread.
+                    if (dmY8Xky7CB.InvokeRequired)
+                    {
+                        dmY8Xky7CB.Invoke((MethodInvoker)delegate ()
+                        {
+                            dmY8Xky7CB.Enabled = false;
+                            FilteryearLimit = Convert.ToInt32(T1p8fdjO9N.Text);
+                            iet8Sa8OdX.Visible = true;
+                            XD68QXY39M.Active = true;
+                            UCk8RTLfWU.Enabled = false;
+                            k7Y8BM6RvT.Enabled = false;
+                        });
+                    }
+                    else
+                    {
+                        dmY8Xky7CB.Enabled = false;
+                        TIa81QBHVx.Enabled = false;
+                        jmd8uOjKNS.Enabled = false;
+                        yHu8jqsKLe.Enabled = false;
+                        RHd8ZdDITq.Enabled = false;
+                        FilteryearLimit = Convert.ToInt32(T1p8fdjO9N.Text);
+                        iet8Sa8OdX.Visible = true;
+                        XD68QXY39M.Active = true;
+                        UCk8RTLfWU.Enabled = false;
+                        k7Y8BM6RvT.Enabled = false;
+                        // The checkbox state is saved so the error path can put it back.
+                        if (UCk8RTLfWU.Checked)
+                        {
+                            mrbWFcCAeL = true;
+                        }
+                        else
+                        {
+                            mrbWFcCAeL = false;
+                        }
+                    }
+
+                    foreach (var sfl in sourceFileListData)
+                    {
+                        session1 = sfl.session;
+                        database = sfl.database;
+                        a9PWX4rkSr = sfl.exporter;
+                        folderList = sfl.ExportMessageFolderList;
+                        DestinationStoreName = sfl.FileName;
+                        e4sW8EiKhP = "";
+                        // Each source file gets its own PST, created before its folders are
+                        // written.
+                        if (TNC8U7Vs4g == "PST")
+                        {
+                            CreatePST(getPSTPath(utCWANaBFr), DestinationStoreName);
+                        }
+
+                        foreach (var flist in folderList)
+                        {
+                            try
+                            {
+                                if (LEd8FQQUOn.InvokeRequired)
+                                {
+                                    LEd8FQQUOn.Invoke((MethodInvoker)delegate ()
+                                    {
+                                        dtk8HTDGqV.Text = getProcessStatus + flist.folderpath;
+                                        if (!string.IsNullOrEmpty(flist.folderpath))
+                                        {
+                                            // The source file path is stripped so the folder path
+                                            // is relative to the database, e.g. "C:\a.nsf\Inbox"
+                                            // becomes "\Inbox" when FilePath is "C:\a.nsf".
+                                            flist.folderpath = flist.folderpath.Replace(sfl.FilePath, "");
+                                        }
+                                    });
+                                }
+                                else
+                                {
+                                    dtk8HTDGqV.Text = getProcessStatus + flist.folderpath;
+                                    if (!string.IsNullOrEmpty(flist.folderpath))
+                                    {
+                                        flist.folderpath = flist.folderpath.Replace(sfl.FilePath, "");
+                                    }
+                                }
+                                // Unchecked folders are skipped for export, but their status text
+                                // and path trimming above have already run.
+                                if (flist.TreeNode.Checked)
+                                {
+                                    try
+                                    {
+                                        if (TNC8U7Vs4g == "PST")
+                        {
+                                            if ((fv98n619f9.Checked) && (FilteryearLimit != 0))
+                                            {
+                                                // The limit is a count of gigabytes turned into
+                                                // bytes, e.g. 1 gives 1073741824.
+                                                WDuWrXipuA = FilteryearLimit * 1024 * 1024 * 1024;
+                                                if ((WDuWrXipuA > 0))
+                                                {
+                                                    FileInfo fInfo = new FileInfo(ctUWWx7pZr);
+                                                    long length = fInfo.Length;
+                                                    // The size is checked only before each folder, so a
+                                                    // new PST starts between folders and a file can pass
+                                                    // the limit by up to one folder's content.
+                                                    if ((length >= WDuWrXipuA))
+                                                    {
+                                                        CreatePST(getPSTPath(utCWANaBFr), DestinationStoreName);
+                                                    }
+                                                }
+                                            }
+
+                                            // A failure in one folder is swallowed so the
+                                            // remaining folders still export.
+                                            try
+                                            {
+                                                // The folder must exist in the store and be selected
+                                                // before items are written into it.
+                                                AddFolder(flist.folderpath, flist.type);
+                                                initFolder(flist.folderpath.ToString());
+                                                NSFDataExport(flist.foldername, "");
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                        else if ((TNC8U7Vs4g == "MSG" || (TNC8U7Vs4g == "EML")) || (TNC8U7Vs4g == "EMLX") || (TNC8U7Vs4g == "HTML"))
+                        {
+                                            try
+                                            {
+                                                // The other formats write each folder into a
+                                                // directory of the same relative path under the
+                                                // destination.
+                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+                                                Directory.CreateDirectory(filePath);
+                                                NSFDataExport(flist.foldername, filePath);
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                        else if (TNC8U7Vs4g == "MBOX")
+                        {
+                                            try
+                                            {
+                                                string filePath2 = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+                                                Directory.CreateDirectory(filePath2);
+                                                NSFDataExport(flist.foldername, filePath2);
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                        else if (TNC8U7Vs4g == "CSV")
+                        {
+                                            try
+                                            {
+                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.foldername.ToString());
+                                                filePath = filePath.Replace("1/n0", "Inbox");
+                                                Directory.CreateDirectory(filePath);
+                                                // CSV covers mail only; folders whose type contains
+                                                // any of these substrings, compared
+                                                // case-insensitively, are skipped.
+                                                if ((!flist.type.ToLower().Contains("contact")) && (!flist.type.ToLower().Contains("calender")) && (!flist.type.ToLower().Contains("task")) && (!flist.type.ToLower().Contains("note")) && (!flist.type.ToLower().Contains("journal")))
+                                                {
+                                                    NSFDataExport(flist.foldername, filePath);
+                                                }
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                        else if (TNC8U7Vs4g == "MHT")
+                        {
+                                            try
+                                            {
+                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+                                                Directory.CreateDirectory(filePath);
+                                                NSFDataExport(flist.foldername, filePath);
+                                            }
+                                            catch
+                                            {
+                                            }
+                                        }
+                                        else if (TNC8U7Vs4g == "PDF")
+                        {
+                                            try
+                                            {
+                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+
+                                                Directory.CreateDirectory(filePath);
+                                                NSFDataExport(flist.foldername, filePath);
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                    }
+                                    catch (Exception)
+                                    {
+                                    }
+                                }
+                            }
+                            catch
+                            {
+
+                            }
+                        }
+                        // The store is released after each source file so the next file's
+                        // CreatePST starts on a fresh store.
+                        try
+                        {
+                            if (TNC8U7Vs4g == "PST")
+                        {
+                                ReleaseStore();
+                            }
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                    if (dmY8Xky7CB.InvokeRequired)
+                    {
+                        dmY8Xky7CB.Invoke((MethodInvoker)delegate ()
+                        {
+                            dmY8Xky7CB.Enabled = true;
+                            yHu8jqsKLe.Enabled = true;
+                            TIa81QBHVx.Enabled = true;
+                            jmd8uOjKNS.Enabled = true;
+                            LEd8FQQUOn.Value = 0;
+                            dtk8HTDGqV.Text = "";
+                            iet8Sa8OdX.Visible = false;
+                            XD68QXY39M.Active = false;
+                            RHd8ZdDITq.Enabled = true;
+                            UCk8RTLfWU.Enabled = true;
+                            k7Y8BM6RvT.Enabled = true;
+                            dmY8Xky7CB.Text = "Close";
+                            qKN83UqJkq.Text = "Conversion completed successfully.";
+                            MessageBox.Show("Conversion completed successfully.", pd.pd_title);
+                            // Opens the destination folder once every source file is done.
+                            Process.Start(hXZ8Ld9B5U);
+                        });
+                    }
+                    else
+                    {
+                        dmY8Xky7CB.Enabled = true;
+                        yHu8jqsKLe.Enabled = true;
+                        TIa81QBHVx.Enabled = true;
+                        jmd8uOjKNS.Enabled = true;
+                        RHd8ZdDITq.Enabled = true;
+                        LEd8FQQUOn.Value = 0;
+                        dtk8HTDGqV.Text = "";
+                        iet8Sa8OdX.Visible = false;
+                        XD68QXY39M.Active = false;
+                        k7Y8BM6RvT.Enabled = true;
+                        dmY8Xky7CB.Text = "Close";
+                        qKN83UqJkq.Text = "Conversion completed successfully.";
+                        MessageBox.Show("Conversion completed successfully.", pd.pd_title);
+                        Process.Start(hXZ8Ld9B5U);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    if (dmY8Xky7CB.InvokeRequired)
+                    {
+                        dmY8Xky7CB.Invoke((MethodInvoker)delegate ()
+                        {
+                            dmY8Xky7CB.Enabled = true;
+                            yHu8jqsKLe.Enabled = true;
+                            TIa81QBHVx.Enabled = true;
+                            jmd8uOjKNS.Enabled = true;
+                            LEd8FQQUOn.Value = 0;
+                            dtk8HTDGqV.Text = "";
+                            iet8Sa8OdX.Visible = false;
+                            XD68QXY39M.Active = false;
+                            qKN83UqJkq.Text = "Error: " + ex.Message;
+                            RHd8ZdDITq.Enabled = true;
+                            k7Y8BM6RvT.Enabled = true;
+                            UCk8RTLfWU.Enabled = true;
+                            // Restores the checkbox to the state saved at the start of the export.
+                            if (mrbWFcCAeL == true)
+                            {
+                                UCk8RTLfWU.Checked = true;
+                            }
+                            else
+                            {
+                                UCk8RTLfWU.Checked = false;
+                            }
+
+                        });
+                    }
+                    else
+                    {
+                        dmY8Xky7CB.Enabled = true;
+                        yHu8jqsKLe.Enabled = true;
+                        TIa81QBHVx.Enabled = true;
+                        jmd8uOjKNS.Enabled = true;
+                        RHd8ZdDITq.Enabled = true;
+                        LEd8FQQUOn.Value = 0;
+                        dtk8HTDGqV.Text = "";
+                        iet8Sa8OdX.Visible = false;
+                        XD68QXY39M.Active = false;
+                        qKN83UqJkq.Text = "Error: " + ex.Message;
+                        UCk8RTLfWU.Enabled = true;
+                    }
+                }
+            }
+        }
+
+        public void NSFDataExport(string NSFFolder, string DestPath)
+        {
+            if (NSFFolder.IndexOf("Contacts") != -1)
+            {
+                Execute_Contact_PST(NSFFolder, DestPath);
+                return;
+            }
+
+            if (NSFFolder.IndexOf("Calendar") != -1)
+            {
+                Execute_Calender_PST(NSFFolder, DestPath);
+                return;
+            }
+
+            if (NSFFolder == "($Alarms)")
+            {
+                Execute_Calender_PST(NSFFolder, DestPath);
+                return;
+            }
+
+            if (NSFFolder.IndexOf("Tasks") != -1)
+            {
+                Execute_Task_PST(NSFFolder, DestPath);
+                return;
+            }
+
+            if (NSFFolder.IndexOf("ToDo") != -1)
+            {
+                Execute_Task_PST(NSFFolder, DestPath);
+                return;
+            }
+
+            ExportNSFFolder(NSFFolder, DestPath);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,560 @@
+using System;
+using System.IO;
+using System.Data;
+using System.Drawing;
+using System.Timers;
+using System.Data.SQLite;
+using System.ComponentModel;
+using System.Windows.Forms;
+using MarkupConverter;
+
+namespace WelraVia
+{
+    public partial class SaveData : Form
+    {
+        /// <summary>
+        /// Exports the entries of the named view as tasks, either into the open Outlook data file
+        /// or as one .mbox-named file per entry. Every failure is swallowed, so a bad entry is
+        /// skipped and a bad view or database ends the export silently.
+        /// </summary>
+        private void SaveStickyNotes(string db_path, string outfilepath)
+        {
+            try
+            {
+                if (database != null)
+                {
+                    Domino.NotesView view = database.GetView(db_path);
+                    int newcount = 0;
+                    int count = view.EntryCount;
+                    count.ToString();
+                    Domino.NotesViewEntryCollection collection = view.AllEntries;
+                    collection.Count.ToString();
+                    string Category = "";
+                    string MailBox = "";
+                    string Subject = "";
+                    string Note_Body = "";
+                    string Body = "";
+                    // Only the "Outlook for Mac" edition exports the whole view; every other value
+                    // of SoftwareAs caps the run at 30 entries, e.g. a view of 120 entries yields
+                    // 30 items.
+                    if (SoftwareAs != "Outlook for Mac")
+                    {
+                        if (collection.Count > 30)
+                            newcount = 30;
+                        else
+                            newcount = collection.Count;
+                    }
+                    else
+                    {
+                        newcount = collection.Count;
+                    }
+                    // The export may run off the UI thread, so the progress bar is only touched
+                    // through Invoke when required.
+                    if (LEd8FQQUOn.InvokeRequired)
+                    {
+                        LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Maximum = newcount; }));
+                    }
+                    else
+                    {
+                        LEd8FQQUOn.Maximum = newcount;
+                    }
+
+                    // Notes view collections are 1-based, so j runs from 1 to newcount inclusive;
+                    // j also doubles as the progress value and as the per-entry suffix in file and
+                    // temp folder names.
+                    for (int j = 1; j <= newcount; j++)
+                    {
+                        try
+                        {
+                            // Reset per entry so attachment names from the previous note do not
+                            // carry over.
+                            Note_Body = "";
+                            // Subject, Category and MailBox are declared outside the loop and only
+                            // set when the item exists, so a note missing one of these items keeps
+                            // the value from the previous note.
+                            Domino.NotesViewEntry viewEntry = collection.GetNthEntry(j);
+                            Domino.NotesDocument notesDocument = viewEntry.Document;
+                            object items = notesDocument.Items;
+                            Array itema = (Array)items;
+                            for (int i = 0; i < itema.Length; i++)
+                            {
+                                Domino.NotesItem notesItem = (Domino.NotesItem)itema.GetValue(i);
+                                if (notesItem.Name == "$NoteColor")
+                                {
+                                    string Color = notesItem.Text;
+                                }
+                                if (notesItem.Name == "Categories")
+                                {
+                                    string Category1 = notesItem.Text;
+                                }
+                                // The task subject is taken from the note's creation date text
+                                // rather than a title item.
+                                if (notesItem.Name == "CreatedDate")
+                                {
+                                    Subject = notesItem.Text;
+                                }
+                                // The last-modified text becomes the task start date; the value is
+                                // kept in Category, which is what the parse below reads.
+                                if (notesItem.Name == "LastModifiedDate")
+                                {
+                                    Body = notesItem.Text;
+                                    Category = Body;
+                                }
+                                // The window-location text is what the parse below tries as the
+                                // due date; when it is not a date the due date is simply left
+                                // unset.
+                                if (notesItem.Name == "NoteWindowLocation")
+                                {
+                                    MailBox = notesItem.Text;
+                                }
+                                if (notesItem.Name == "DBFileName")
+                                {
+                                    string DBFileName = notesItem.Text;
+                                }
+                                if (notesItem.Name == "OriginalFolder")
+                                {
+                                    string OriginalFolder = notesItem.Text;
+                                }
+                                if (notesItem.Name == "Body")
+                                {
+                                    string NoteText = notesItem.Text;
+                                }
+                            }
+                            if (TNC8U7Vs4g == "Outlook")
+                            {
+
+                                Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
+                                if (ap != null)
+                                {
+                                    try
+                                    {
+                                        ap.Subject = Subject;
+                                        try
+                                        {
+                                            // Empty or unparseable dates are ignored so one bad
+                                            // field does not drop the whole task. DateTime.Parse
+                                            // follows the current culture, so the same text can
+                                            // parse differently on another machine.
+                                            if (Category != "")
+                                            {
+                                                ap.StartDate = DateTime.Parse(Category);
+                                            }
+                                        }
+                                        catch
+                                        {
+
+                                        }
+                                        try
+                                        {
+                                            if (MailBox != "")
+                                            {
+                                                ap.DueDate = DateTime.Parse(MailBox);
+                                            }
+                                        }
+                                        catch
+                                        {
+
+                                        }
+                                        // Each $FILE item carries the attachment's name as its
+                                        // first value; the file is extracted under a temp folder
+                                        // named after j, then read back into the item.
+                                        if (notesDocument.HasEmbedded)
+                                        {
+                                            object[] objj = (object[])notesDocument.Items;
+                                            foreach (Domino.NotesItem itemm in objj)
+                                            {
+                                                if (itemm.Name.Equals("$FILE"))
+                                                {
+                                                    object[] attchMentName8 = (object[])itemm.Values;
+                                                    Note_Body = Note_Body + attchMentName8[0].ToString() + "\n";
+                                                    string attchMentName = attchMentName8[0].ToString();
+                                                    // tempPath is joined without a separator, so it must
+                                                    // already end with one for the folder to sit inside
+                                                    // it, e.g. "C:\\tmp\\" and j = 7 give "C:\\tmp\\7".
+                                                    string attchfiles = tempPath + j.ToString();
+                                                    Directory.CreateDirectory(attchfiles);
+                                                    // Path.GetFileName strips any directory part stored
+                                                    // in the attachment name so the file lands inside
+                                                    // the per-entry folder.
+                                                    string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
+                                                    Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
+                                                    emb1.ExtractFile(dessss3);
+                                                    try
+                                                    {
+                                                        // A failure to attach one file is ignored and the
+                                                        // task is still written with the remaining
+                                                        // attachments.
+                                                        ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                    }
+                                                    catch
+                                                    {
+
+                                                    }
+                                                }
+                                            }
+                                          
+                                        }
+                                        // Adds the task to the folder held by j3HWdMqN6n; when
+                                        // this throws, the entry is skipped but progress still
+                                        // advances.
+                                        j3HWdMqN6n.AddMapiMessageItem(ap);
+                                    }
+                                    catch
+                                    {
+                                    }
+                                }
+                            }
+                            else if (TNC8U7Vs4g == "MBOX")
+                            {
+                                string name = Subject;
+                                if (name == "")
+                                {
+                                    name = Subject;
+                                }
+                                // The subject is stripped of characters before it becomes part of
+                                // a file name; an empty subject gives a name such as "(3).mbox".
+                                name = RemoveSpecialCharacters(name);
+                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + ").mbox";
+                                // Paths over 250 characters are shortened by cutting the name to
+                                // 50 characters. Substring throws when the cleaned name is shorter
+                                // than 50, so the entry is then dropped by the enclosing catch; a
+                                // long output folder alone can cause this.
+                                if (paths.Length > 250)
+                                {
+                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + ").mbox";
+                                }
+                                Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
+
+                                if (ap != null)
+                                {
+                                    try
+                                    {
+                                        ap.Subject = Subject;
+                                        try
+                                        {
+                                            if (Category != "")
+                                            {
+                                                ap.StartDate = DateTime.Parse(Category);
+                                            }
+                                        }
+                                        catch
+                                        {
+
+                                        }
+                                        try
+                                        {
+                                            if (MailBox != "")
+                                            {
+                                                ap.DueDate = DateTime.Parse(MailBox);
+                                            }
+                                        }
+                                        catch
+                                        {
+
+                                        }
+                                        if (notesDocument.HasEmbedded)
+                                        {
+                                            object[] objj = (object[])notesDocument.Items;
+                                            foreach (Domino.NotesItem itemm in objj)
+                                            {
+                                                if (itemm.Name.Equals("$FILE"))
+                                                {
+                                                    object[] attchMentName8 = (object[])itemm.Values;
+                                                    Note_Body = Note_Body + attchMentName8[0].ToString() + "\n";
+                                                    string attchMentName = attchMentName8[0].ToString();
+                                                    string attchfiles = tempPath + j.ToString();
+                                                    Directory.CreateDirectory(attchfiles);
+                                                    string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
+                                                    Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
+                                                    emb1.ExtractFile(dessss3);
+                                                    try
+                                                    {
+                                                        ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                    }
+                                                    catch
+                                                    {
+
+                                                    }
+                                                }
+                                            }
+                                           
+                                        }
+                                        // The task is written in MSG format even though the file
+                                        // name ends in .mbox.
+                                        ap.Save(paths, Aspose.Email.Mapi.TaskSaveFormat.Msg);
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                }
+                            }
+                            // Progress is reported after each entry whether or not it was written,
+                            // so Value never exceeds the Maximum set above.
+                            if (LEd8FQQUOn.InvokeRequired)
+                            {
+                                LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Value = j; qKN83UqJkq.Text = "Data Migrated : " + j.ToString() + "\n" + "" + Subject; }));
+                            }
+                            else
+                            {
+                                LEd8FQQUOn.Value = j;
+                                qKN83UqJkq.Text = "Data Migrated : " + j.ToString() + "\n" + "" + Subject;
+                            }
+
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Exports the entries of the named view as appointments, either into the open Outlook data
+        /// file or as one file per entry whose extension is the chosen format name. Like the
+        /// sticky-note export, all errors are swallowed per entry and per call.
+        /// </summary>
+        private void SaveCalendar(string db_path, string outfilepath)
+        {
+            try
+            {
+                if (database != null)
+                {
+                    Domino.NotesView view = database.GetView(db_path);
+                    int newcount = 0;
+                    int count = view.EntryCount;
+                    count.ToString();
+                    Domino.NotesViewEntryCollection collection = view.AllEntries;
+                    collection.Count.ToString();
+                    string StartTime = "";
+                    string EndTime = "";
+                    string Subject = "";
+                    string Location = "";
+                    string NoteBody = "";
+                    string Body = "";
+                    // Same 30-entry cap as the sticky-note export; only "Outlook for Mac" exports
+                    // every entry.
+                    if (SoftwareAs != "Outlook for Mac")
+                    {
+                        if (collection.Count > 30)
+                            newcount = 30;
+                        else
+                            newcount = collection.Count;
+                    }
+                    else
+                    {
+                        newcount = collection.Count;
+                    }
+                    if (LEd8FQQUOn.InvokeRequired)
+                    {
+                        LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Maximum = newcount; }));
+                    }
+                    else
+                    {
+                        LEd8FQQUOn.Maximum = newcount;
+                    }
+
+                    for (int j = 1; j <= newcount; j++)
+                    {
+                        try
+                        {
+                            // Body only collects attachment names and is reset here for each
+                            // entry; the appointment body itself comes from NoteBody.
+                            Body = "";
+                            Domino.NotesViewEntry viewEntry = collection.GetNthEntry(j);
+                            Domino.NotesDocument notesDocument = viewEntry.Document;
+                            // Items are read by name on every entry, so a missing item yields
+                            // whatever the helper returns for an empty value instead of a stale
+                            // one. The results of the DocName, CalendarType and TaskComplete reads
+                            // are discarded.
+                            NoteBody = ReplaceTextSlash(notesDocument.GetItemValue("Body"));
+                            ReplaceText(notesDocument.GetItemValue("DocName"));
+                            Location = ReplaceTextSlash(notesDocument.GetItemValue("Location"));
+                            Subject = ReplaceTextSlash(notesDocument.GetItemValue("$Subject"));
+                            StartTime = ReplaceTextSlash(notesDocument.GetItemValue("DocStartTime"));
+                            EndTime = ReplaceTextSlash(notesDocument.GetItemValue("DocEndTime"));
+                            ReplaceTextSlash(notesDocument.GetItemValue("CalendarType"));
+                            ReplaceTextSlash(notesDocument.GetItemValue("TaskComplete"));
+                            if (TNC8U7Vs4g == "Outlook")
+                            {
+                                Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
+                                try
+                                {
+                                    ap.Subject = Subject;
+                                    ap.Location = Location;
+                                    ap.Body = NoteBody;
+                                    try
+                                    {
+                                        // An empty or unparseable start or end time leaves that
+                                        // date unset instead of failing the appointment.
+                                        if (StartTime != "")
+                                        {
+                                            ap.StartDate = DateTime.Parse(StartTime);
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                    try
+                                    {
+                                        if (EndTime != "")
+                                        {
+                                            ap.EndDate = DateTime.Parse(EndTime);
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                    if (notesDocument.HasEmbedded)
+                                    {
+                                        object[] objj = (object[])notesDocument.Items;
+                                        foreach (Domino.NotesItem itemm in objj)
+                                        {
+                                            if (itemm.Name.Equals("$FILE"))
+                                            {
+                                                object[] attchMentName8 = (object[])itemm.Values;
+                                                Body = Body + attchMentName8[0].ToString() + "\n";
+                                                string attchMentName = attchMentName8[0].ToString();
+                                                string attchfiles = tempPath + j.ToString();
+                                                Directory.CreateDirectory(attchfiles);
+                                                string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
+                                                Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
+                                                emb1.ExtractFile(dessss3);
+                                                try
+                                                {
+                                                    ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                }
+                                                catch
+                                                {
+
+                                                }
+                                            }
+                                        }
+                                      
+                                    }
+                                    j3HWdMqN6n.AddMapiMessageItem(ap);
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            else if (TNC8U7Vs4g == "MBOX" || TNC8U7Vs4g == "EML")
+                            {
+                                string name = Subject;
+                                if (name == "")
+                                {
+                                    name = Subject;
+                                }
+                                name = RemoveSpecialCharacters(name);
+                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + ")."+ TNC8U7Vs4g;
+                                // The same 250-character shortening applies here, and it throws
+                                // for cleaned names under 50 characters, which skips the entry.
+                                if (paths.Length > 250)
+                                {
+                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + ")." + TNC8U7Vs4g;
+                                }
+                                Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
+
+                                try
+                                {
+                                    // The file export does not set the appointment body, unlike
+                                    // the Outlook branch.
+                                    ap.Subject = Subject;
+                                    ap.Location = Location;
+                                    try
+                                    {
+                                        if (StartTime != "")
+                                        {
+                                            ap.StartDate = DateTime.Parse(StartTime);
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                    try
+                                    {
+                                        if (EndTime != "")
+                                        {
+                                            ap.EndDate = DateTime.Parse(EndTime);
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                    if (notesDocument.HasEmbedded)
+                                    {
+                                        object[] objj = (object[])notesDocument.Items;
+                                        foreach (Domino.NotesItem itemm in objj)
+                                        {
+                                            if (itemm.Name.Equals("$FILE"))
+                                            {
+                                                object[] attchMentName8 = (object[])itemm.Values;
+                                                Body = Body + attchMentName8[0].ToString() + "\n";
+                                                string attchMentName = attchMentName8[0].ToString();
+                                                string attchfiles = tempPath + j.ToString();
+                                                Directory.CreateDirectory(attchfiles);
+                                                string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
+                                                Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
+                                                emb1.ExtractFile(dessss3);
+                                                try
+                                                {
+                                                    ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                }
+                                                catch
+                                                {
+
+                                                }
+                                            }
+                                        }
+                                    }
+                                    // EML output is actually written as iCalendar; MBOX output is
+                                    // written as MSG. Neither matches the file extension.
+                                    if (TNC8U7Vs4g == "EML")
+                                    {
+                                        ap.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+                                    }
+                                    else
+                                    {
+                                        ap.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+                                    }
+                                }
+                                catch
+                                {
+
+                                }
+                            }
+                            // Progress is shown after every entry, including ones whose export
+                            // failed.
+                            if (LEd8FQQUOn.InvokeRequired)
+                            {
+                                LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Value = j; qKN83UqJkq.Text = "Data Migrated : " + j.ToString(); }));
+                            }
+                            else
+                            {
+                                LEd8FQQUOn.Value = j;
+                                qKN83UqJkq.Text = "Data Migrated : " + j.ToString();
+                            }
+
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                }
+            }
+            catch (Exception er)
+            {
+            }
+        }
+    }
+}

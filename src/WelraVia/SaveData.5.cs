@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Aspose.Email.Mail;
+using System.Data.SQLite;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms.VisualStyles;
+using Aspose.Email;
+using Domino;
+using System.Net.Mail;
+using ExportAlreLio;
+
+namespace WelraVia
+{
+    public partial class SaveData : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// method to extract body from DXL
+        /// </summary>
+        public string extactDXLBody(NotesDocument doc)
+        {
+            // Every failure below is swallowed, so callers get an empty string instead of an
+            // exception, whether the exporter is missing or the export fails.
+            string StrBody = "";
+            try
+            {
+                if (a9PWX4rkSr != null && database != null)
+                {
+                    var dxldata = new dxlfiledataobject();
+                    string strdxlitemBody = "";
+                    // The Body item is copied onto a scratch document so the export holds only
+                    // that item, not the whole source message.
+                    NotesDocument docDXL = database.CreateDocument();
+                    try
+                    {
+                        docDXL.CopyItem(doc.GetFirstItem("Body"), "Body");
+                        strdxlitemBody = a9PWX4rkSr.Export(docDXL);
+                        // The namespace attribute is stripped from the exported text before
+                        // parsing, so element names reach DXLParser without it.
+                        strdxlitemBody = strdxlitemBody.Replace(" xmlns:domino=\"http://www.lotus.com/dxl\"", "");
+                        var lines = strdxlitemBody.Split('\n');
+                        DXLParser objDXLParser = new DXLParser();
+                        dxldata = objDXLParser.ReadDXL(lines);
+
+                        // The scratch document is removed as soon as parsing is done, and a failed
+                        // removal is ignored so it cannot discard a body already read.
+                        try { docDXL.Remove(true); } catch { }
+                        if (dxldata != null && dxldata.dxldata != null)
+                        {
+                            foreach (NodeDataValue dxlnodedata in dxldata.dxldata)
+                            {
+                                // Only the first node keyed "Body" is used; any later ones are
+                                // ignored.
+                                if (dxlnodedata.Key == "Body")
+                                {
+                                    StrBody = dxlnodedata.Value;
+                                    break;
+                                }
+                            }
+                        }
+
+
+                    }
+                    catch
+                    {
+                    }
+
+                }
+            }
+            catch
+            {
+            }
+            return StrBody;
+        }
+        /// <summary>
+        /// Returns null for a null input, and an empty list when the value is not an object array
+        /// or holds no entries. Empty entries are skipped, and each other entry yields one
+        /// NSFEmailAddress whose DisplayString keeps the raw text.
+        /// </summary>
+        private List<NSFEmailAddress> returnMailstobjects(object vntemailarray)
+        {
+            var lstemailArray = new List<NSFEmailAddress>();
+            string strDisplayaddress = "";
+            if (vntemailarray == null)
+            {
+                return null;
+            }
+            try
+            {
+                vntemailarray.GetType();
+                object[] o = (object[])vntemailarray;
+
+                if (o.Count() > 0)
+                {
+                    foreach (object ob in o)
+                    {
+                        strDisplayaddress = ob.ToString();
+                        if (!string.IsNullOrEmpty(strDisplayaddress))
+                        {
+                            var objEmails = new NSFEmailAddress();
+                            objEmails.DisplayString = strDisplayaddress;
+                            try
+                            {
+                                // Only quoted entries are cleaned before parsing; unquoted ones go
+                                // straight to MailAddress and are cleaned only if that parse
+                                // throws.
+                                if (strDisplayaddress.ToLower().Contains("\""))
+                                {
+                                    if (mrbWFcCAeL)
+                                    {
+                                        strDisplayaddress = checkEmailValidityConvertToDot(strDisplayaddress);
+                                    }
+                                    strDisplayaddress = strDisplayaddress.Replace("\"", "");
+
+                                    strDisplayaddress = strDisplayaddress.Replace("O=RENROVAN", "");
+                                    // Routing markers become "/" so the split below keeps just the
+                                    // text before the first marker or slash.
+                                    strDisplayaddress = strDisplayaddress.Replace("EX:", "/");
+
+                                    strDisplayaddress = strDisplayaddress.Replace("EXCH:", "/");
+                                    if (strDisplayaddress.Contains("/"))
+                                    {
+                                        strDisplayaddress = strDisplayaddress.Split('/')[0];
+                                    }
+                                }
+                                // MailAddress throws on text it cannot parse; the catch then falls
+                                // back to the cleaned raw string.
+                                System.Net.Mail.MailAddress objmail = new System.Net.Mail.MailAddress(strDisplayaddress);
+                                objEmails.Address = objmail.Address;
+                                objEmails.Name = objmail.DisplayName;
+                                // With no display name, the address doubles as the name so Name is
+                                // never left empty after a successful parse.
+                                if (string.IsNullOrEmpty(objmail.DisplayName))
+                                {
+                                    objEmails.Name = objmail.Address;
+                                }
+                            }
+                            catch
+                            {
+                                if (!string.IsNullOrEmpty(strDisplayaddress))
+                                {
+                                    strDisplayaddress = strDisplayaddress.Replace("\"", "");
+
+                                    strDisplayaddress = strDisplayaddress.Replace("O=RENROVAN", "");
+                                    strDisplayaddress = strDisplayaddress.Replace("EX:", "/");
+                                    strDisplayaddress = strDisplayaddress.Replace("EXCH:", "/");
+                                }
+                                if (strDisplayaddress.Contains("/"))
+                                {
+                                    strDisplayaddress = strDisplayaddress.Split('/')[0];
+                                }
+                                // The fallback fills Name only when the parse set neither field,
+                                // so values taken from a successful parse are not overwritten.
+                                if (string.IsNullOrEmpty(objEmails.Address) && string.IsNullOrEmpty(objEmails.Name))
+                                {
+                                    objEmails.Name = strDisplayaddress;
+                                    objEmails.DisplayString = strDisplayaddress;
+                                }
+                            }
+
+                            lstemailArray.Add(objEmails);
+                        }
+                    }
+                }
+
+            }
+            catch
+            {
+
+            }
+
+
+
+            return lstemailArray;
+        }
+    }
+}

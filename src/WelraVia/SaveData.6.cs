@@ -1,0 +1,624 @@
+using Aspose.Email.Mapi;
+using MarkupConverter;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace WelraVia
+{
+    public partial class SaveData : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// Walks every entry of the named view and writes each one to folderbackupPath in the
+        /// format held in TNC8U7Vs4g. Any failure for a single item is caught inside the loop, so
+        /// that item is skipped and the rest still export.
+        /// </summary>
+        private void ExportViewItems(
+              string CategoriesOrSubjectOrBodyOrFieldName,
+              string folderbackupPath)
+        {
+            string strPathName = "printClick";
+            Aspose.Email.Storage.Mbox.MboxrdStorageWriter writer = null;
+            try
+            {
+
+                int i = 1;
+                if (database != null)
+                {
+                    Domino.NotesView view = database.GetView(CategoriesOrSubjectOrBodyOrFieldName);
+                    List<AttachmentList> attachmentList = new List<AttachmentList>();
+                    Domino.NotesViewEntryCollection docCollection = view.AllEntries;
+                    // Form controls may only be changed on the thread that created them. When this
+                    // runs on a worker thread, the change is marshalled through Invoke.
+                    if (yHu8jqsKLe.InvokeRequired)
+                        yHu8jqsKLe.Invoke((MethodInvoker)delegate
+                        {
+                            // The maximum is never below 100, so setting LEd8FQQUOn.Value = index
+                            // later cannot exceed it. For example, a 40-entry view gets a maximum
+                            // of 100, and a 250-entry view gets 250.
+                            if (docCollection.Count > 100)
+                                LEd8FQQUOn.Maximum = docCollection.Count;
+                            else
+                                LEd8FQQUOn.Maximum = 100;
+                        });
+                    else
+                    {
+                        if (docCollection.Count > 100)
+                            LEd8FQQUOn.Maximum = docCollection.Count;
+                        else
+                            LEd8FQQUOn.Maximum = 100;
+                    }
+
+
+
+                    // In the trial edition, i is capped at 30. A view with 12 entries still
+                    // exports all 12, and one with 500 entries exports only the first 30.
+                    if (SoftwareAs == "Demo")
+                    {
+                        if (docCollection.Count > 30)
+                            i = 30;
+                        else
+                            i = docCollection.Count;
+                    }
+                    else
+                        i = docCollection.Count;
+
+                    string ImportfilePath = "";
+                    // One MBOX file per view is named after the view. Every item goes into this
+                    // single writer, which is disposed only after the loop.
+                    if (TNC8U7Vs4g == "Mbox")
+                    {
+                        ImportfilePath = folderbackupPath + @"\" + CategoriesOrSubjectOrBodyOrFieldName + ".mbox";
+                        writer = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(ImportfilePath, true);
+                    }
+                    // Domino view entry positions start at 1, so the loop runs from 1 to i
+                    // inclusive. The same index also names temp folders and output files.
+                    for (int index = 1; index <= i; index++)
+                    {
+                        try
+                        {
+                            // This flag is checked before each item, so stopping takes effect
+                            // between items, never partway through one.
+                            if (zw7WOmvS0F)
+                            {
+                                break;
+                            }
+                            #region ADODBValue
+                            #region DXLReader
+
+                            // body gets the plain-text parts and Receiveddaytime gets the HTML
+                            // parts. When no plain text is found, the HTML is used as the message
+                            // body.
+                            string body = "", bodycontent = "", RawContent = "",
+                                Receiveddaytime = "";
+                            try
+                            {
+                                Domino.NotesViewEntry ventry = docCollection.GetNthEntry(index);
+                                if (ventry != null)
+                                {
+                                    Domino.NotesDocument doc = ventry.Document;
+                                    Domino.NotesItem item = doc.GetFirstItem("Body");
+                                    string toBody = "";
+                                    if (item != null)
+                                    {
+                                        Domino.NotesMIMEEntity MIMEEntity = item.GetMIMEEntity();
+                                        if (MIMEEntity != null)
+                                        {
+                                            // A multipart body is searched part by part. A
+                                            // single-part body is read directly from the top
+                                            // entity.
+                                            if (MIMEEntity.ContentType.ToLower().ToString() == "multipart")
+                                            {
+                                                Domino.NotesMIMEEntity e = MIMEEntity.GetFirstChildEntity();
+                                                while (e != null)
+                                                {
+                                                    if (e.Encoding.ToString() == "QuotedPrintable")
+                                                    {
+                                                        if (e.ContentSubType.ToLower().ToString() == "plain")
+                                                        {
+                                                            // For a quoted-printable plain part, soft line
+                                                            // breaks ("=" followed by CRLF) are reduced to "=".
+                                                            // The broader cleanup of escape sequences happens
+                                                            // later, on the combined body.
+                                                            bodycontent = e.ContentAsText;
+                                                            bodycontent = SolidBody(bodycontent);
+                                                            bodycontent = bodycontent.Replace("=\r\n", "=");
+                                                            bodycontent = bodycontent.Replace("=" + Environment.NewLine, "");
+                                                            toBody += bodycontent;
+
+                                                        }
+                                                        else if (e.ContentSubType.ToLower().ToString() == "html")
+                                                        {
+                                                            bodycontent = e.ContentAsText;
+                                                            // html body content    
+
+                                                            RawContent += SolidBody(bodycontent);
+                                                        }
+                                                    }
+                                                    else
+                                                    {
+                                                        if (e.ContentSubType.ToLower().ToString() == "plain")
+                                                        {
+                                                            bodycontent = e.ContentAsText;
+                                                            bodycontent = bodycontent.Replace("=\r\n", "=");
+                                                            bodycontent = bodycontent.Replace("=" + Environment.NewLine, "");
+                                                            toBody += bodycontent;
+
+                                                        }
+                                                        else if (e.ContentSubType.ToLower().ToString() == "html")
+                                                        {
+                                                            bodycontent = e.ContentAsText;
+                                                            // html body content    
+
+                                                            RawContent += bodycontent;
+                                                        }
+                                                    }
+
+                                                    // The search goes depth-first: children first, then
+                                                    // the next sibling, then the parent's next sibling.
+                                                    // It climbs only one level, so a part whose parent
+                                                    // has no next sibling ends the loop.
+                                                    Domino.NotesMIMEEntity next = e.GetFirstChildEntity();
+                                                    if (next == null)
+                                                    {
+                                                        next = e.GetNextSibling();
+                                                        if (next == null)
+                                                        {
+                                                            next = e.GetParentEntity();
+                                                            if (next != null)
+                                                            {
+                                                                next = next.GetNextSibling();
+                                                            }
+                                                        }
+                                                    }
+                                                    e = next;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                // For a single-part quoted-printable plain body,
+                                                // every "=" is stripped. This goes further than the
+                                                // multipart branch, which keeps the "=" characters.
+                                                if (MIMEEntity.Encoding.ToString() == "QuotedPrintable")
+                                                {
+                                                    try
+                                                    {
+                                                        if (MIMEEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                        {
+                                                            bodycontent = MIMEEntity.ContentAsText;
+                                                            bodycontent = SolidBody(bodycontent);
+                                                            bodycontent = bodycontent.Replace("=\r\n", "=");
+                                                            bodycontent = bodycontent.Replace("=", "");
+                                                            toBody += bodycontent;
+                                                        }
+                                                        else if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
+                                                        {
+                                                            bodycontent = MIMEEntity.ContentAsText;
+                                                            RawContent += SolidBody(bodycontent);
+                                                        }
+                                                    }
+                                                    catch (Exception Ex)
+                                                    {
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    try
+                                                    {
+                                                        if (MIMEEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                        {
+                                                            // A non-quoted-printable plain body replaces toBody
+                                                            // outright instead of being appended.
+                                                            toBody = MIMEEntity.ContentAsText;
+                                                        }
+                                                        else if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
+                                                        {
+                                                            RawContent += MIMEEntity.ContentAsText;
+                                                        }
+                                                    }
+                                                    catch (Exception Ex)
+                                                    {
+                                                    }
+                                                }
+                                                // If the entity yields no text, the item's own text
+                                                // rendering is used instead.
+                                                if (toBody == null)
+                                                {
+                                                    toBody = item.Text;
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            // A Body item that is not MIME is rich text. It is
+                                            // read either through DXL or from the raw item values,
+                                            // depending on extactBodyByDXL.
+                                            try
+                                            {
+                                                if (extactBodyByDXL)
+                                                {
+                                                    toBody = extactDXLBody(doc);
+                                                }
+                                                else
+                                                {
+                                                    RawContent = item.Values.ToString();
+                                                }
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                        body = toBody;
+                                        Receiveddaytime = RawContent;
+                                    }
+                                }
+                                ventry = null;
+                            }
+                            catch (Exception Ex)
+                            {
+                            }
+                            #endregion
+                            #region EntityReading                            
+                            // The entry is fetched again by the same index. A failure while
+                            // reading the body therefore does not stop the headers and attachments
+                            // from being read.
+                            Domino.NotesViewEntry entry = docCollection.GetNthEntry(index);
+                            string subject = "";
+                            List<NSFEmailAddress> TO = null;
+                            List<NSFEmailAddress> CC = null;
+                            List<NSFEmailAddress> BCC = null;
+                            List<NSFEmailAddress> from = null;
+                            String stringSendon = "";
+                            object objectSentOn = null;
+                            if (entry != null)
+                            {
+                                try
+                                {
+                                    Domino.NotesDocument document = entry.Document;
+                                    subject = capitalizefirstcharacter(document.GetItemValue("Subject"));
+                                    TO = capitalizename(document.GetItemValue("SendTo"));
+                                    CC = capitalizename(document.GetItemValue("CopyTo"));
+                                    BCC = capitalizename(document.GetItemValue("BlindCopyTo"));
+                                    from = capitalizename(document.GetItemValue("From"));
+                                    // The sent date comes from PostedDate. It falls back to
+                                    // DeliveredDate when PostedDate is empty or null, so messages
+                                    // received but not sent still get a date.
+                                    stringSendon = capitalizefirstcharacter(document.GetItemValue("PostedDate"));
+                                    objectSentOn = document.GetReceivedItemText();
+                                    if (stringSendon == "" || stringSendon == null)
+                                    {
+                                        stringSendon = capitalizefirstcharacter(document.GetItemValue("DeliveredDate"));
+                                    }
+                                    // The list is rebuilt for each document, so attachments from
+                                    // the previous item are never carried into this one.
+                                    attachmentList = new List<AttachmentList>();
+
+                                    if (document.HasEmbedded)
+                                    {
+                                        object[] rtItems = (object[])document.Items;
+
+                                        foreach (Domino.NotesItem itemvalue in rtItems)
+                                        {
+                                            // Only items named "$File" hold attachments. Their
+                                            // first value is the attachment name used for both
+                                            // extraction and display.
+                                            if (itemvalue.Name.Equals("$File"))
+                                            {
+                                                object[] FileName = (object[])itemvalue.Values;
+                                                string outputFileName = FileName[0].ToString();
+                                                // Each item gets its own temp folder named after its
+                                                // index. Attachments with the same file name from
+                                                // different messages therefore do not overwrite each
+                                                // other.
+                                                string outputfilePath = tempPath + index.ToString();
+                                                Directory.CreateDirectory(outputfilePath);
+                                                // Only the file-name part is kept. The resolved full
+                                                // path must also stay inside the item's temp folder,
+                                                // otherwise the attachment is skipped. An empty name
+                                                // is skipped as well.
+                                                string entryName = Path.GetFileName(outputFileName);
+                                                var filePath = outputfilePath + @"\" + entryName;
+                                                string fullFolder = Path.GetFullPath(outputfilePath).TrimEnd('\\') + @"\";
+                                                if (string.IsNullOrEmpty(entryName) || !Path.GetFullPath(filePath).StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase))
+                                                    continue;
+                                                AttachmentList attachlistvalue = new AttachmentList();
+                                                attachlistvalue.fileName = outputFileName;
+                                                attachlistvalue.filepath = filePath;
+                                                attachmentList.Add(attachlistvalue);
+                                                // The file is extracted only after it has been
+                                                // recorded in attachmentList. If extraction throws,
+                                                // the entry remains listed but the rest of the
+                                                // document's attachments are abandoned by the catch.
+                                                document.GetAttachment(FileName[0].ToString()).ExtractFile(filePath);
+                                            }
+                                        }
+                                    }
+
+                                }
+                                catch (Exception Ex)
+                                {
+                                }
+                            }
+                            entry = null;
+                            #endregion
+                            #region EmailConvertor
+
+                            // When plain text exists, it gets a fixed series of removals of
+                            // leftover quoted-printable sequences. The order matters: "=C2=A0"
+                            // must be removed before "=C2" and "=A0" separately. "3D" is removed
+                            // before "=3D20", so that later replacement only applies to text that
+                            // never contained "3D".
+                            if (!string.IsNullOrEmpty(body))
+                            {
+                                strPathName = "printClick";
+                                body = body.Replace("[IG]", "");
+                                body = body.Replace("[EMAIL", "");
+                                body = body.Replace("=\r\n", "");
+                                body = body.Replace("=3C", "");
+                                body = body.Replace("=3E", "");
+                                body = body.Replace("=2D", "-");
+                                body = body.Replace("=C2=A0", "");
+                                body = body.Replace("=C2", "");
+                                body = body.Replace("=A0", "");
+                                body = body.Replace("&nbsp;", "");
+                                body = body.Replace("3D7B", "");
+                                body = body.Replace("3D22", "");
+                                body = body.Replace("3D", "");
+                                body = body.Replace("=7E", "");
+                                body = body.Replace("=3D20", "");
+                                body = body.Replace("==\r\n", "");
+                            }
+                            else
+                            {
+                                // "PDF" in strPathName tells emlMsgCreationIn2070 that the body is
+                                // the HTML content rather than plain text.
+                                strPathName = "PDF";
+                                body = Receiveddaytime;
+                            }
+                            // checkdate true means the item is outside the chosen range and is not
+                            // written. If the date cannot be parsed, checkdate stays false and the
+                            // item is exported anyway.
+                            bool checkdate = false;
+                            if (V6287Eq4X0.Checked == true)
+                            {
+                                try
+                                {
+                                    DateTime dtaas = DateTime.Parse(stringSendon);
+                                    if (datecheck(dtaas, TR38ok6GDw.Value, HM48N1CPMi.Value) == true)
+                                        checkdate = false;
+                                    else
+                                        checkdate = true;
+                                }
+                                catch { }
+                            }
+                            if (checkdate == false)
+                            {
+                              
+                                if (TNC8U7Vs4g == "EML_")
+                                {
+                                    // The same temp EML path is reused for every item. AddMail
+                                    // must consume it before the next iteration overwrites it.
+                                    string tempfilePath = tempPath + @"Eml_.eml";
+                                    emlMsgCreationIn2070(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    AddMail(tempfilePath);
+                                }
+                                else if (TNC8U7Vs4g == "msg")
+                                {
+                                    string emlfileName = subject;
+                                    emlfileName = RemoveSpecialCharacters(emlfileName);
+                                    string msgfilePath = folderbackupPath + @"\" + emlfileName + ".";
+                                    #region filelength
+                                    // Paths over 250 characters fall back to the first 50
+                                    // characters of the cleaned subject. Substring(0, 50) throws
+                                    // for subjects shorter than 50. The per-item catch then
+                                    // absorbs that, and the item is not written.
+                                    if ((msgfilePath + @"" + index.ToString() + ".msg").Length > 250)
+                                      msgfilePath = folderbackupPath + @"\" + (emlfileName.Substring(0, 50)) + ".";
+                                    #endregion
+                                    // The index is added to the file name, so messages with
+                                    // identical subjects get distinct files. For example,
+                                    // "Report.7.msg" and "Report.8.msg".
+                                    emlMsgCreationIn2070(msgfilePath + @"" + index.ToString() + ".msg", "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+
+                                }
+                                else if (TNC8U7Vs4g == "Text" || TNC8U7Vs4g == "iPhoneBackup" || TNC8U7Vs4g == "HTML")
+                                {
+                                    // These three formats are first built as EML, then parsed back
+                                    // and converted to a MAPI message, which is saved in the
+                                    // target format.
+                                    string tempfilePath = tempPath + @"Eml_.eml";
+                                    emlMsgCreationIn2070(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+
+                                    string emlfileName = subject;
+                                    emlfileName = RemoveSpecialCharacters(emlfileName);
+                                    string filePath = folderbackupPath + @"\" + emlfileName + ".";
+                                    #region
+                                    if ((filePath + @"" + index.ToString() + "." + TNC8U7Vs4g).Length > 250)
+                                       filePath = folderbackupPath + @"\" + (emlfileName.Substring(0, 50)) + ".";
+                                    #endregion
+                                    try
+                                    {
+                                        Mime v = Mime.Parse(tempfilePath);
+                                        MimeEntity[] n = v.MimeEntities;
+                                        Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tempfilePath);
+                                        MapiMessage mapiMessage = MapiMessage.FromMailMessage(message, MapiConversionOptions.UnicodeFormat);
+                                        if (n != null)
+                                        {
+                                            #region Attachment
+                                            try
+                                            {
+                                                // Header copying and the read flag are best-effort.
+                                                // A failure here still lets the attachments and body
+                                                // be set.
+                                                GetMessageHeader(v, mapiMessage);
+                                                subject = v.MainEntity.Subject;
+                                                mapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
+                                            }
+                                            catch
+                                            {
+                                            }
+                                            #endregion //Attachment
+                                            // Only MIME attachments with a Content-Disposition
+                                            // file name are copied. If adding the decoded data
+                                            // fails, the encoded data is tried as a second
+                                            // attempt.
+                                            for (int preffilecount = v.Attachments.Length, preffiletempcount = 0; preffiletempcount < preffilecount; preffiletempcount++)
+                                            {
+                                                if (v.Attachments[preffiletempcount].ContentDisposition_FileName != null)
+                                                {
+                                                    try
+                                                    {
+                                                        mapiMessage.Attachments.Add(v.Attachments[preffiletempcount].ContentDisposition_FileName, v.Attachments[preffiletempcount].Data);
+                                                    }
+                                                    catch
+                                                    {
+                                                        try
+                                                        {
+                                                            mapiMessage.Attachments.Add(v.Attachments[preffiletempcount].ContentDisposition_FileName, v.Attachments[preffiletempcount].DataEncoded);
+                                                        }
+                                                        catch
+                                                        {
+                                                        }
+                                                    }
+                                                }
+                                            }                                            
+
+                                            try
+                                            {
+                                                // Body precedence is: the HTML part first, then text
+                                                // that contains "<html" treated as HTML, then plain
+                                                // text. Only when neither HTML nor text exists are
+                                                // raw part bytes used.
+                                                if (v.BodyHtml != null)
+                                                    mapiMessage.SetBodyContent(v.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
+                                                else if (v.BodyText != null)
+                                                {
+                                                    if (v.BodyText.Contains("<html"))
+                                                    {
+                                                        mapiMessage.SetBodyContent(v.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
+                                                    }
+                                                    else
+                                                    {
+                                                        mapiMessage.SetBodyContent(v.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    int partsCount = v.MimeEntities.Length;
+                                                    if (partsCount > 0)
+                                                    {
+                                                        // Each part with data overwrites the body, so the
+                                                        // last such part is the one kept.
+                                                        for (int partcounter = 0; partcounter < partsCount; partcounter++)
+                                                        {
+                                                            MimeEntity mimePart = v.MimeEntities[partcounter];
+                                                            if (mimePart.Data != null)
+                                                            {
+                                                                byte[] tempByte = mimePart.Data;
+                                                                mapiMessage.SetBodyContent(ConvertByteToString(tempByte), Aspose.Email.Mapi.BodyContentType.PlainText);
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                        // Conversion into Different files
+                                        if (TNC8U7Vs4g == "Text")
+                                        {
+                                            // Save single item to EMLX
+                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                        }
+                                        else if (TNC8U7Vs4g == "iPhoneBackup")
+                                        {
+                                            // Save single item to HTML
+                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
+                                        }
+                                        else if (TNC8U7Vs4g == "HTML")
+                                        {
+                                            // Save single item to MSG
+                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormat));
+                                        }
+                                    }
+                                    catch
+                                    {
+                                    }
+
+
+                                }
+                                else if (TNC8U7Vs4g == "Mbox")
+                                {
+
+                                    try
+                                    {
+                                        string emlfileName = subject;
+                                        emlfileName = RemoveSpecialCharacters(emlfileName);
+                                        // The temp EML carries the cleaned subject and the index,
+                                        // which keeps names unique within one run. The same
+                                        // 250-to-50-character fallback as the MSG branch applies.
+                                        string temporaryEMLpath = tempPath + @"\" + emlfileName + "." + index.ToString() + ".eml";
+
+                                        #region
+                                        if (temporaryEMLpath.Length > 250)
+                                            temporaryEMLpath = tempPath + @"\" + (emlfileName.Substring(0, 50)) + "." + index.ToString() + ".eml";
+                                        #endregion
+
+                                        emlMsgCreationIn2070(temporaryEMLpath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                        // The EML is reloaded as a MailMessage because the MBOX
+                                        // writer takes a message object, not a file path. The temp
+                                        // file is deleted only after the write succeeds.
+                                        Aspose.Email.MailMessage import_Message = Aspose.Email.MailMessage.Load(temporaryEMLpath);
+                                        writer.WriteMessage(import_Message);
+                                        File.Delete(temporaryEMLpath);
+                                    }
+                                    catch { }
+                                }
+                            }
+                            #endregion
+                            #endregion
+                            // Status and LEd8FQQUOn are updated after every item, including items
+                            // skipped by the date filter. The value stays within the maximum set
+                            // before the loop.
+                            if (yHu8jqsKLe.InvokeRequired)
+                                yHu8jqsKLe.Invoke((MethodInvoker)delegate
+                                {
+                                    qKN83UqJkq.Text = "Exporting Email Item: " + subject;
+                                    LEd8FQQUOn.Value = index;
+                                });
+                            else
+                            {
+                                qKN83UqJkq.Text = "Exporting Email Item: " + subject;
+                                LEd8FQQUOn.Value = index;
+                            }
+                        }
+                        catch
+                        {
+                        }
+                    }
+                    // Disposing the writer finishes the MBOX file. A failure here is swallowed,
+                    // and the messages already written stay as they are.
+                    if (TNC8U7Vs4g == "Mbox")
+                    {
+                        try
+                        {
+                            writer.Dispose();
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                }
+            }
+            catch (Exception Ex)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,348 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using System.Threading;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using System.Data.SqlTypes;
+using System.Text;
+using System.Linq;
+namespace WelraVia
+{
+    public partial class SaveData : Form
+    {
+        /// <summary>
+        /// Each pattern strips a whole element with its content before the lone-tag patterns below
+        /// run. Lone-tag patterns such as the ones at 32, 41 and 43 must stay after their paired
+        /// versions, or the opening tag would go first and its content would be left behind. A null
+        /// source throws here.
+        /// </summary>
+        public static string ConvertHtmlToText(string source)
+        {
+            // Line breaks become newlines before any tag stripping, so they survive as plain-text
+            // breaks.
+            string result = source.Replace("<br>", "\n");
+            result = result.Replace("<BR>", "\n");
+            result = result.Replace("<li>", string.Empty);
+
+            // The '.' character does not match a newline, so (.|\n) and [\s\S] let a block span
+            // several lines. The opening-tag parts like <script.*?> still have to sit on one line.
+            result = System.Text.RegularExpressions.Regex.Replace(result, "<style>(.|\n)*?</style>", "");
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<xml>(.|\n)*?</xml>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<head>([\s\S]*?)<\/head>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<script.*?>([\s\S]*?)<\/script>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<script.*?\/>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<link>([\s\S]*?)<\/link>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<object.*?>([\s\S]*?)<\/object>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<object.*?>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<title.*?>([\s\S]*?)<\/title>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<comment>([\s\S]*?)<\/comment>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<!--([\s\S]*?)-->", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<w:wrapper.*?>([\s\S]*?)<\/w:wrapper>", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<META.*?>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<meta.*?>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<noscript.*?>([\s\S]*?)<\/noscript>", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<blockquote>([\s\S]*?)<\/blockquote>", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<blockquote>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<iframe>([\s\S]*?)<\/iframe>", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<script.*?>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"<noscript.*?>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            // Runs of two or more spaces are removed outright rather than collapsed. "a  b"
+            // becomes "ab".
+            result = System.Text.RegularExpressions.Regex.Replace(result, @" {2,}", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            // This drops any '&' followed by one to six characters and a ';'. For example, "&amp;"
+            // and "&nbsp;" both vanish, along with the text between a stray '&' and a nearby ';'.
+            result = System.Text.RegularExpressions.Regex.Replace(result, @"&.{1,6};", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+
+            string testt = "&nbsp;";
+            string testt2 = "&#160;";
+            // Each pass widens the searched run by one more entity. Pass i looks for i+1 repeated
+            // "&nbsp;" or "&#160;" entities.
+            for (int i = 0; i < result.Length; i++)
+            {
+                result = result.Replace(testt, " ");
+                result = result.Replace(testt2, "");
+                testt += "&nbsp;";
+                testt2 += "&#160;";
+            }
+            return result;
+
+        }
+        /// <summary>
+        /// Keeps only ASCII letters, digits, '_' and '.'. For example, "my file-1.pst" becomes
+        /// "myfile1.pst".
+        /// </summary>
+        public string RemoveSpecialCharacters(string str)
+        {
+            return Regex.Replace(str, @"[^a-zA-Z0-9_.]+", "", RegexOptions.Compiled);
+        }
+        /// <summary>
+        /// Throws FormatException on input that is not valid Base64. The decoded bytes are read as
+        /// UTF-8.
+        /// </summary>
+        string Base64Decode(string base64EncodedData)
+        {
+            var base64EncodedBytes = System.Convert.FromBase64String(base64EncodedData);
+            return System.Text.Encoding.UTF8.GetString(base64EncodedBytes);
+        }
+        /// <summary>
+        /// Joins a list value into one comma-separated string. For example, {"a","b"} gives "a,b",
+        /// a single element gives its ToString(), and an empty array gives "". A null value returns
+        /// the marker text "[LIST] = NULL".
+        /// </summary>
+        private string createString(object lis)
+        {
+            string myTempBuffer = "";
+            if (lis == null)
+            {
+                return "[LIST] = NULL";
+            }
+            try
+            {
+                Type t = lis.GetType();
+
+                // If the value is not an object[], the cast throws and the catch below returns "".
+                // Inside the loop, a non-string element throws as well, and the catch then returns
+                // whatever was joined up to that point.
+                object[] arrayLis = (object[])lis;
+
+                if (arrayLis.Count() != 0)
+                {
+                    if (arrayLis.Count() == 1)
+                    {
+                        myTempBuffer = arrayLis[0].ToString();
+                    }
+                    else
+                    {
+                        foreach (string li in arrayLis)
+                        {
+                            myTempBuffer = myTempBuffer + li + ",";
+                        }
+                        if (myTempBuffer.Length > 0)
+                        {
+                            myTempBuffer = myTempBuffer.Substring(0, myTempBuffer.Length - 1);
+                        }
+                    }
+                }
+                if (String.IsNullOrEmpty(myTempBuffer) == false)
+                {
+                    myTempBuffer = myTempBuffer.Replace("\0", "");
+                    myTempBuffer = myTempBuffer.Replace("\x00", "");
+                    myTempBuffer = myTempBuffer.Replace("?", "");
+                    myTempBuffer = myTempBuffer.Replace("Û", "");
+                }
+            }
+            catch
+            { }
+            return myTempBuffer;
+        }
+        /// <summary>
+        /// Depth-first search that returns the first node whose FullPath matches. FullPath is built
+        /// with the TreeView's PathSeparator, so path must use that same separator. Returns null
+        /// when nothing matches.
+        /// </summary>
+        public TreeNode GetNodeFromPath(TreeNodeCollection nodes, string path)
+        {
+            TreeNode resultNode = null;
+
+            foreach (TreeNode node in nodes)
+            {
+                if (node.FullPath == path)
+                {
+                    return node;
+                }
+                else
+                {
+                    if (node.Nodes.Count > 0)
+                    {
+                        resultNode = GetNodeFromPath(node.Nodes, path); // Will stop at first match
+                    }
+                }
+                if (resultNode != null)
+                {
+                    return resultNode;
+                }
+            }
+            return null;
+        }
+        /// <summary>
+        /// Every selection creates a new timestamped NSFtoPST_Recovery_ subfolder inside the chosen
+        /// folder. The stored path ends with a backslash. The timestamp comes from the current
+        /// culture's format with separators removed.
+        /// </summary>
+        private void button2_Click_1(object sender, EventArgs e)
+        {
+            FolderBrowserDialog fbDialog = new FolderBrowserDialog();
+            System.Windows.Forms.DialogResult result = fbDialog.ShowDialog();
+            if (result == System.Windows.Forms.DialogResult.OK)
+            {
+                hXZ8Ld9B5U = fbDialog.SelectedPath;
+
+                string dt = System.DateTime.Now.ToString();
+                dt = dt.Replace("/", "");
+                dt = dt.Replace(":", "");
+                dt = dt.Replace(" ", "");
+                dt = dt.Replace("AM", "_AM");
+                dt = dt.Replace("PM", "_PM");
+                hXZ8Ld9B5U = hXZ8Ld9B5U + "\\NSFtoPST_Recovery_" + dt + "\\";
+                System.IO.Directory.CreateDirectory(hXZ8Ld9B5U);
+                zxs8DaRgbZ.Text = hXZ8Ld9B5U;
+            }
+
+        }
+        /// <summary>
+        /// Builds the full output path and records it in ctUWWx7pZr. When fv98n619f9 is checked,
+        /// each call takes the next number. With DestinationStoreName "Mail.pst" and gUaWlgyCJW at
+        /// 2, the name is "Mail_2.pst", and the counter moves to 3.
+        /// </summary>
+        public string getPSTPath(string SelectedFolder)
+        {
+            if (fv98n619f9.Checked)
+            {
+                e4sW8EiKhP = DestinationStoreName;
+                // Only the exact ".pst" and ".PST" spellings are stripped before the number is
+                // added. A mixed case such as ".Pst" stays in the name.
+                e4sW8EiKhP = e4sW8EiKhP.Replace(".pst", "");
+                e4sW8EiKhP = e4sW8EiKhP.Replace(".PST", "");
+                e4sW8EiKhP = e4sW8EiKhP + "_" + gUaWlgyCJW.ToString() + ".pst";
+                gUaWlgyCJW++;
+            }
+            else
+            {
+                e4sW8EiKhP = DestinationStoreName;
+            }
+            string destinationPST = hXZ8Ld9B5U + "\\" + e4sW8EiKhP + "";
+
+            // An existing file is never overwritten. Instead, a culture-formatted current time
+            // with '/', '\', spaces and ':' removed is appended after the name.
+            if (File.Exists(destinationPST))
+            {
+                string dt;
+                DateTime Time = DateTime.Now;
+                dt = Time.ToString();
+                dt = dt.Replace("/", "");
+                dt = dt.Replace("\\", "");
+                dt = dt.Replace(" ", "");
+                dt = dt.Replace(":", "");
+                destinationPST = hXZ8Ld9B5U + "\\" + e4sW8EiKhP + dt + ".pst";
+            }
+            ctUWWx7pZr = destinationPST;
+            return destinationPST;
+        }
+
+        private void btnAbort_Click(object sender, EventArgs e)
+        {
+            DialogResult dialogResult = MessageBox.Show("Are you sure to abort the NSF to PST conversion? ", pd.pd_title, MessageBoxButtons.YesNo);
+            if (dialogResult == DialogResult.Yes)
+            {
+                // The flag is set before the worker is touched, so it is already raised even if
+                // the suspend attempt below throws.
+                NfXWPmtVCT = 1; // it means Abort Button was pressed
+                try
+                {
+                    // Thread state is compared as text. Any exception, including a null thread, is
+                    // swallowed so that Close still runs.
+                    if ((JII8zo8eF9.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.JII8zo8eF9 != null)
+                    {
+                        this.JII8zo8eF9.Suspend();
+                        this.Qn1WYSuaSr = null;
+                    }
+                }
+                catch
+                { }
+                // Close raises FormClosing, which repeats the same running-thread check.
+                this.Close();
+            }
+
+        }
+        /// <summary>
+        /// Runs on every close, not only after an abort, so a running worker is suspended whenever
+        /// the form goes away.
+        /// </summary>
+        private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
+        {
+
+            try
+            {
+                if ((JII8zo8eF9.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.JII8zo8eF9 != null)
+                {
+                    this.JII8zo8eF9.Suspend();
+                    this.Qn1WYSuaSr = null;
+                }
+            }
+            catch
+            { }
+        }
+
+        /// <summary>
+        /// Checks run top to bottom and the first match wins. For example, a TypeName containing
+        /// the proptag or mailheader URL returns 2 before the later branch offering 8 is reached.
+        /// Unmatched ids fall through to 10. TypeName is read only after the TypeId checks fail,
+        /// and a null TypeName throws at that point.
+        /// </summary>
+        private int EncodingType(string TypeId, string TypeName)
+        {
+            int nReturnValue = 0;
+            //For Text property values
+            if (TypeId == this.ProductName)
+                nReturnValue = 0;//Text Type
+
+            //For byte property values
+            else if (TypeId == ("{00020329-0000-0000-C000-000000000046}") || TypeId == ("{00020329-0000-0000-C000-000000000046}"))
+                nReturnValue = 3;//byte Type
+
+            //For long property values
+            else if (TypeId == ("{6ED8DA90-450B-101B-98DA-00AA003F1305}") || TypeId == ("{6ED8DA90-450B-101B-98DA-00AA003F1305}"))
+                nReturnValue = 10;//long Type
+            else if (TypeId == ("{00062008-0000-0000-C000-000000000046}"))
+                nReturnValue = 9;//long Type
+
+            //For date time property values
+            else if (TypeId == ("{00020861-0000-0000-C000-000000000046}"))
+                nReturnValue = 7;//DateTime Type
+
+            //for boolean property values
+            else if (TypeId == ("{00020906-0000-0000-C000-000000000046}"))
+                nReturnValue = 5;//boolean Type
+
+            //For unhandled property values
+            else if (TypeId == ("PT_UNSPECIFIED"))
+                nReturnValue = 10;//long Type
+
+            //For currency property values
+            else if (TypeId == ("{00062002-0000-0000-C000-000000000046}"))
+                nReturnValue = 4;//currency Type
+
+            //For smi property values
+            else if (TypeId == ("{0006200A-0000-0000-C000-000000000046}") || TypeName.Contains("http://schemas.microsoft.com/mapi/proptag/") || TypeName.Contains("urn:schemas:mailheader:"))
+                nReturnValue = 2;//smi Type
+
+            //For utf property values
+            else if (TypeId == ("{00020386-0000-0000-C000-000000000046}") || TypeName.Contains("http://schemas.microsoft.com/mapi/string/{00020329-0000-0000-C000-000000000046}/"))
+                nReturnValue = 1;//utf Type
+
+            //For long property values
+            else if (TypeId == ("{00020381-9999-9999-9999-999999999999}") || TypeName.Contains("http://schemas.microsoft.com/mapi/proptag/") || TypeName.Contains("urn:schemas:mailheader:"))
+                nReturnValue = 8;//long Type
+
+            //For stream property values
+            else if (TypeId == ("{0002038A-0000-0000-C000-000000000046}") || TypeName.Contains("http://schemas.microsoft.com/mapi/string/{00020328-0000-0000-C000-000000000046}/"))
+                nReturnValue = 6;
+
+            //For extension mapi values
+            else if (TypeId == (""))
+                nReturnValue = 10;//long Type
+
+
+            else
+                nReturnValue = 10;//long Type
+
+            return nReturnValue;
+        }
+
+
+
+    }
+
+}

@@ -1,0 +1,691 @@
+using System;
+using System.Windows.Forms;
+using System.Data.SQLite;
+using System.Collections.Generic;
+using Paravit;
+
+using System.Diagnostics;
+using MRG.Controls.UI;
+using System.Security.Principal;
+
+
+namespace WelraVia
+{
+    public partial class SaveData : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// Builds nested nodes under nd from the backslash-separated folderpath of each entry in
+        /// folderList. rtvalue selects which entries are added. Only "EmailFormat" adds every
+        /// entry. The other values add only entries whose type contains the matching word, compared
+        /// in lower case. Any other value adds nothing. Entries with a null folderpath are skipped.
+        /// </summary>
+        private void PopulateTree(string rtvalue, TreeNode nd)
+        {
+            char ch = '\\';
+            foreach (FolderList list in folderList)
+            {
+                if (rtvalue == "EmailFormat")
+                {
+                    string root = "";
+                    TreeNode treeNd = null;
+                    string path = list.folderpath;
+                    if (path != null)
+                    {
+                        // Removing the root node's text leaves a path relative to this source
+                        // file, so the tree does not repeat the file path that is already shown as
+                        // the parent node. Every occurrence of that text is removed, not only the
+                        // leading one.
+                        path = path.Replace(nd.Text, "");
+                        foreach (string fl in path.Split(ch))
+                        {
+                            // Empty segments are skipped. They come from leading, trailing or
+                            // doubled backslashes, and from a path that was the root text itself.
+                            if (fl != "")
+                            {
+                                string text = fl;
+                                // These markers are removed from the segment before the key is
+                                // built. Two paths that differ only by a marker therefore map to
+                                // the same node.
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                // The key gets a trailing backslash after each segment. For
+                                // "Inbox\Work" this gives "Inbox\" and then "Inbox\Work\", so each
+                                // level has its own key for Find.
+                                root = root + text + ch;
+                                int imageIndex = Getimageindex(text, list.type);
+                                // The accumulated key, e.g. "Inbox\Work\", is searched across the
+                                // whole subtree. If a node with that key already exists, it is
+                                // reused, so folders shared by several entries appear once.
+                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                // When the key is not found, the segment is created under the node
+                                // from the previous level. For the first segment it is created
+                                // directly under the root.
+                                if (tr.Length == 0)
+                                {
+                                    if (treeNd == null)
+                                    {
+                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        // The entry records only the nodes it creates. If the
+                                        // deepest segment was already present, the entry keeps
+                                        // whatever TreeNode it had before.
+                                        list.TreeNode = treeNd;
+                                    }
+                                    else
+                                    {
+                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                }
+                                else
+                                {
+                                    // When the node exists, the walk moves onto it so later
+                                    // segments nest under it instead of under the root.
+                                    treeNd = tr[0];
+                                }
+                                treeNd.Expand();
+                            }
+                        }
+                    }
+                }
+                else if (rtvalue == "EmailExchange")
+                {
+                    string root = "";
+                    TreeNode treeNd = null;
+                    string path = list.folderpath;
+                    // A type containing "mail" in any case passes this check, so every type
+                    // holding that word is included here.
+                    if (path != null && list.type.ToLower().Contains("mail"))
+                    {
+                        path = path.Replace(nd.Text, "");
+                        foreach (string fl in path.Split(ch))
+                        {
+                            if (fl != "")
+                            {
+                                string text = fl;
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                root = root + text + ch;
+                                int imageIndex = Getimageindex(text, list.type);
+                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                if (tr.Length == 0)
+                                {
+
+                                    if (treeNd == null)
+                                    {
+                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                    else
+                                    {
+                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                }
+                                else
+                                {
+                                    treeNd = tr[0];
+                                }
+                                treeNd.Expand();
+                            }
+                        }
+                    }
+                }
+
+                else if (rtvalue == "Task")
+                {
+                    string root = "";
+                    TreeNode treeNd = null;
+                    string path = list.folderpath;
+                    if (path != null && list.type.ToLower().Contains("task"))
+                    {
+                        path = path.Replace(nd.Text, "");
+                        foreach (string fl in path.Split(ch))
+                        {
+                            if (fl != "")
+                            {
+                                string text = fl;
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                root = root + text + ch;
+                                int imageIndex = Getimageindex(text, list.type);
+                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                if (tr.Length == 0)
+                                {
+                                    if (treeNd == null)
+                                    {
+                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                    else
+                                    {
+                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                }
+                                else
+                                {
+                                    treeNd = tr[0];
+                                }
+                                treeNd.Expand();
+                            }
+                        }
+                    }
+                }
+
+                else if (rtvalue == "Contact")
+                {
+                    string root = "";
+                    TreeNode treeNd = null;
+                    string path = list.folderpath;
+                    if (path != null && list.type.ToLower().Contains("contact"))
+                    {
+                        path = path.Replace(nd.Text, "");
+                        foreach (string fl in path.Split(ch))
+                        {
+                            if (fl != "")
+                            {
+                                string text = fl;
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                root = root + text + ch;
+                                int imageIndex = Getimageindex(text, list.type);
+                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                if (tr.Length == 0)
+                                {
+                                    if (treeNd == null)
+                                    {
+                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                    else
+                                    {
+                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                }
+                                else
+                                {
+                                    treeNd = tr[0];
+                                }
+                                treeNd.Expand();
+                            }
+                        }
+                    }
+                }
+                else if (rtvalue == "Note")
+                {
+                    string root = "";
+                    TreeNode treeNd = null;
+                    string path = list.folderpath;
+                    if (path != null && list.type.ToLower().Contains("note"))
+                    {
+                        path = path.Replace(nd.Text, "");
+                        foreach (string fl in path.Split(ch))
+                        {
+                            if (fl != "")
+                            {
+                                string text = fl;
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                root = root + text + ch;
+                                int imageIndex = Getimageindex(text, list.type);
+                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                if (tr.Length == 0)
+                                {
+                                    if (treeNd == null)
+                                    {
+                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                    else
+                                    {
+                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                }
+                                else
+                                {
+                                    treeNd = tr[0];
+                                }
+                                treeNd.Expand();
+                            }
+                        }
+                    }
+                }
+                else if (rtvalue == "other")
+                {
+                    string root = "";
+                    TreeNode treeNd = null;
+                    string path = list.folderpath;
+                    if (path != null && list.type.ToLower().Contains("other"))
+                    {
+                        path = path.Replace(nd.Text, "");
+                        foreach (string fl in path.Split(ch))
+                        {
+                            if (fl != "")
+                            {
+                                string text = fl;
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                root = root + text + ch;
+                                int imageIndex = Getimageindex(text, list.type);
+                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                if (tr.Length == 0)
+                                {
+                                    if (treeNd == null)
+                                    {
+                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                    else
+                                    {
+                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        list.TreeNode = treeNd;
+                                    }
+                                }
+                                else
+                                {
+                                    treeNd = tr[0];
+                                }
+                                treeNd.Expand();
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        #region events
+
+        void BtncancelClick(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+
+        void SaveDataLoad(object sender, EventArgs e)
+        {
+            // Fills the export-option list. The first option, All Emails, is the only one
+            // pre-checked, and index 0 is selected after the list is loaded so the same option is
+            // both selected and checked.
+            ExportDataOption eoption = new ExportDataOption();
+            eoption.exportcheck = true;
+            eoption.ExportOption = "All Emails";
+            eoption.ExportDesc = "Export All Email";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Email Range";
+            eoption.ExportDesc = "Export specific Email(s)";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Email Date Before";
+            eoption.ExportDesc = "Export Email Before selected Date";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Email Date After";
+            eoption.ExportDesc = "Export Email After Selected Date";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Email Date Range";
+            eoption.ExportDesc = "Export Email Between Selected Date";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Selective Contact(s)";
+            eoption.ExportDesc = "Export Contact by Selection";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Selective Note(s)";
+            eoption.ExportDesc = "Export Note(s) by Selection";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Selective Task(s)";
+            eoption.ExportDesc = "Export Task(s) by Selection";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Specific Folders(s)";
+            eoption.ExportDesc = "Export only selected Folder(s)";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Other Item(s)";
+            eoption.ExportDesc = "Export other Item(s)";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Email Range";
+            eoption.ExportDesc = "Export specific Email(s)";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Send Email by Name";
+            eoption.ExportDesc = "Send Email by Name";
+            dHXWkFxlk8.Add(eoption);
+            eoption = new ExportDataOption();
+            eoption.ExportOption = "Send Email by Email ID";
+            eoption.ExportDesc = "Send Email by Email ID";
+            dHXWkFxlk8.Add(eoption);
+
+            // Objects are added in the order they were created, so the list shows them in that
+            // order. Index 0 selected below is "All Emails".
+            z6C8mmaeVT.AddObjects(dHXWkFxlk8);
+            z6C8mmaeVT.SelectedIndex = 0;
+            // This starts in the same state as the handler that sets "EmailFormat" and shows
+            // jmd8uOjKNS.
+            TNC8U7Vs4g = "EmailFormat";
+            // Each source file gets its own root node, keyed and labelled by its file path with
+            // image 10. The folderList field is reassigned before PopulateTree because that method
+            // reads the field rather than taking a parameter.
+            foreach (sourceFileList slist in sourceFileListData)
+            {
+                List<FolderList> fll = new List<FolderList>();
+                fll = slist.FolderList;
+                folderList = fll;
+                TreeNode parentNode = yHu8jqsKLe.Nodes.Add(slist.FilePath, slist.FilePath, 10, 10);
+                PopulateTree("EmailFormat", parentNode);
+                // The same list instance that was just used to fill the tree is stored as the
+                // export folder list. TreeNode values set during PopulateTree are therefore
+                // visible through it.
+                slist.ExportMessageFolderList = fll;
+                // Every source file root starts out checked.
+                parentNode.Checked = true;
+            }
+
+            yHu8jqsKLe.ExpandAll();
+            // FindString matches the first entry that begins with "1". If no entry matches, it
+            // returns -1 and leaves nothing selected.
+            int Index = T1p8fdjO9N.FindString("1");
+            T1p8fdjO9N.SelectedIndex = Index;
+        }
+
+        #endregion
+
+
+
+        #region private fuction
+
+        void R1RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "EmailFormat";
+            jmd8uOjKNS.Visible = true;
+        }
+
+        void R2RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "EmailExchange";
+            jmd8uOjKNS.Visible = false;
+        }
+
+
+        void R3RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "Task";
+            jmd8uOjKNS.Visible = false;
+        }
+
+        void R4RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "Contact";
+            jmd8uOjKNS.Visible = false;
+        }
+
+        void R5RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "Note";
+            jmd8uOjKNS.Visible = false;
+        }
+
+        void R6RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "Option6";
+            jmd8uOjKNS.Visible = false;
+        }
+
+        void RdbOptionClick(object sender, EventArgs e)
+        {
+        }
+
+        void R7RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "Option7";
+            jmd8uOjKNS.Visible = false;
+        }
+
+        void R8RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "Option8";
+            jmd8uOjKNS.Visible = false;
+        }
+
+        void CmbStatusValidating(object sender, EventArgs e)
+        {
+            try
+            {
+
+                // The empty case is allowed. Negative numbers and anything Convert.ToInt32
+                // rejects, such as text or values outside the Int32 range, reset the box to 4000
+                // and keep focus on it.
+                if (T1p8fdjO9N.Text != "" && Convert.ToInt32(T1p8fdjO9N.Text) < 0)
+                {
+
+                    MessageBox.Show("Please Provide a valid Number Between 0 to 2147483647 ", "Error");
+                    T1p8fdjO9N.Text = "4000";
+                    T1p8fdjO9N.Focus();
+                }
+            }
+            catch
+            {
+                MessageBox.Show("Please Provide a valid Number Between 0 to 2147483647 ", "Error");
+                T1p8fdjO9N.Text = "4000";
+                T1p8fdjO9N.Focus();
+            }
+        }
+
+        void TxtRecepientIDValidating(object sender, EventArgs e)
+        {
+        }
+
+
+
+        void TxtmtapassExportDataOptionActivated(object sender, EventArgs e)
+        {
+        }
+
+        void R9RdbEnableCheckedChanged(object sender, EventArgs e)
+        {
+            TNC8U7Vs4g = "Option9";
+            jmd8uOjKNS.Visible = false;
+        }
+
+        void CmbTaskOptionsSelectedValueChanged(object sender, EventArgs e)
+        {
+        }
+
+        void CmbTaskOptionsSelectedIndexChanged(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Keeps single-choice behaviour. The selected row becomes checked, and every other row is
+        /// unchecked.
+        /// </summary>
+        void ObjListView1SelectedIndexChanged(object sender, EventArgs e)
+        {
+            OLVListItem item = z6C8mmaeVT.SelectedItem;
+            if (item != null)
+            {
+                item.Checked = true;
+                // The array is built from the current objects. The selected row object is removed
+                // from it so that UncheckObjects leaves that row alone.
+                var unSelectable = ObjectListView.EnumerableToArray(z6C8mmaeVT.Objects, true);
+                unSelectable.Remove(item.RowObject);
+                z6C8mmaeVT.UncheckObjects(unSelectable);
+            }
+            object selobj = z6C8mmaeVT.SelectedObject;
+
+            if (selobj == null)
+            {
+                return;
+            }
+            ExportDataOption tmpExportDataOption = (ExportDataOption)selobj;
+            // The option name is stored in lower case. The comparison below must therefore use the
+            // lower-case text, including the "folderss" spelling, exactly as it is written in
+            // SaveDataLoad.
+            TNC8U7Vs4g = tmpExportDataOption.ExportOption.ToLower();
+            // jmd8uOjKNS is enabled only for the folder option and disabled for every other
+            // option.
+            if (TNC8U7Vs4g == "specific folders(s)")
+            {
+                jmd8uOjKNS.Enabled = true;
+            }
+            else
+            {
+                jmd8uOjKNS.Enabled = false;
+            }
+
+        }
+
+        /// <summary>
+        /// This mirrors the selection handler. Checking a row selects it and unchecks the rest.
+        /// Unchecking a row does nothing, so it is possible to have no row checked.
+        /// </summary>
+        void ObjListView1ItemChecked(object sender, ItemCheckedEventArgs e)
+        {
+            OLVListItem item = e.Item as OLVListItem;
+            if (item != null && e.Item.Checked)
+            {
+                z6C8mmaeVT.SelectedItem = item;
+                var unSelectable = ObjectListView.EnumerableToArray(z6C8mmaeVT.Objects, true);
+                unSelectable.Remove(item.RowObject);
+                z6C8mmaeVT.UncheckObjects(unSelectable);
+            }
+        }
+
+        /// <summary>
+        /// Returns a display form of an address. Only the first part before '/' is kept, with "CN="
+        /// and "Extn=" removed. When a matching entry has an SMTP address, it is appended in
+        /// brackets. If there is no match, or the lookup throws, the input is returned unchanged.
+        /// </summary>
+        private string Getemailusingname(string name)
+        {
+            string email = name;
+
+            try
+            {
+
+                if (nscnList != null)
+                {
+
+                    foreach (NSSMTPCN ns in nscnList)
+                    {
+
+                        // Only an exact, case-sensitive match on cn_address counts. The first
+                        // match ends the loop.
+                        if (ns.cn_address != null && ns.cn_address == name)
+                        {
+                            string namestring = name.Split(new char[] { '/' })[0];
+                            namestring = namestring.Replace("CN=", "");
+                            namestring = namestring.Replace("Extn=", "");
+
+                            if (!string.IsNullOrEmpty(ns.smtp_address))
+                            {
+                                email = namestring + "(" + ns.smtp_address + ")";
+                                break;
+                            }
+                            else
+                            {
+                                email = namestring;
+                                break;
+                            }
+
+                        }
+                    }
+
+
+                }
+                else
+                {
+                    // Without a lookup list, the name is always reduced in this way, even when no
+                    // match is possible.
+                    string namestring = name.Split(new char[] { '/' })[0];
+                    namestring = namestring.Replace("CN=", "");
+                    namestring = namestring.Replace("Extn=", "");
+
+                    email = namestring;
+
+                }
+            }
+            catch
+            {
+
+            }
+
+            return email;
+        }
+
+
+        void BtnSaveMTAclick(object sender, EventArgs e)
+        {
+            // The dialog receives the same source list and data objects that this form holds, not
+            // copies of them. ShowDialog blocks this form until the dialog is closed.
+            SMTPConfigration mf = new SMTPConfigration();
+            mf.sourceFileListData = sourceFileListData;
+            mf.sqldata = sqldata;
+
+            mf.StartPosition = FormStartPosition.CenterParent;
+            mf.FormClosed += new FormClosedEventHandler(mf_FormClosed);
+            mf.ShowDialog();
+        }
+
+        void mf_FormClosed(object sender, FormClosedEventArgs e)
+        {
+
+        }
+
+        void LinkLabel1LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            // Passes null for sender and args. BtnSaveMTAclick does not read either of them.
+            BtnSaveMTAclick(null, null);
+        }
+        #endregion
+
+        void SaveTreeNodeData()
+        {
+            // BeginUpdate must be paired with EndUpdate through RefreshTreeNodeData, otherwise the
+            // tree stops repainting.
+            yHu8jqsKLe.BeginUpdate();
+        }
+        void RefreshTreeNodeData()
+        {
+            yHu8jqsKLe.EndUpdate();
+        }
+        /// <summary>
+        /// Returns the form to its idle state once conversion ends. The controls are re-enabled,
+        /// progress is reset to 0, and the button text goes back to "Convert".
+        /// </summary>
+        void viewresult()
+        {
+            dmY8Xky7CB.Enabled = true;
+            yHu8jqsKLe.Enabled = true;
+            TIa81QBHVx.Enabled = true;
+            jmd8uOjKNS.Enabled = true;
+            RHd8ZdDITq.Enabled = true;
+            LEd8FQQUOn.Value = 0;
+            dtk8HTDGqV.Text = "";
+            iet8Sa8OdX.Visible = false;
+            XD68QXY39M.Active = false;
+
+            k7Y8BM6RvT.Enabled = true;
+            dmY8Xky7CB.Text = "Convert";
+            qKN83UqJkq.Text = "Convert process completed";
+
+            // The message box is modal. The process starts only after the user dismisses it.
+            MessageBox.Show("Export Process completed successfully", pd.pd_title);
+            // Process.Start opens hXZ8Ld9B5U through the shell. It throws if that value is null or
+            // empty, or if the target cannot be opened.
+            Process.Start(hXZ8Ld9B5U);
+        }
+    }
+}
