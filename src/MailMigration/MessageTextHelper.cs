@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace MailMigration {
-    partial class MessageTextHelper {
+namespace WDEj9QdHhIMZ0GDGfU {
+    /// <summary>
+    /// The text helpers of eLndiNJBd9ymHPHRLK, kept in their own file.
+    /// </summary>
+    partial class eLndiNJBd9ymHPHRLK {
         string[] separators;
         List<string> items;
 

@@ -14,6 +14,10 @@ namespace TextProcessing
         /// Used to cut text item values at the first CRLF.
         /// </summary>
         string[] StringSeperators = new string[] { "\r\n" };
+
+        WelraVia.NodeDataValue GetNode(string key, string value, string type) => new WDEj9QdHhIMZ0GDGfU.eLndiNJBd9ymHPHRLK().oIAASikqjA(key, value, type);
+
+        string walkTreenode(XmlNode node) => new WDEj9QdHhIMZ0GDGfU.eLndiNJBd9ymHPHRLK().OuNAt0fNCe(node);
         /// <summary>
         /// Builds one dxlfiledataobject from the lines of an exported document: doctype, field
         /// values in document order, and decoded attachments. Returns null if anything throws.
@@ -254,7 +258,7 @@ namespace TextProcessing
                                                                 // on CRLF with empty pieces dropped. Worked example:
                                                                 // "Re: hello\r\nmore" keeps "Re: hello", and a value
                                                                 // with no non-empty line becomes "".
-                                                                valueString = cleanupstring(valueString);
+                                                                valueString = CleanText(valueString);
                                                                 String Spliter = " " + ((char)0x0D);
 
                                                                 string strvaluestring = valueString.Replace(Spliter, "");
@@ -400,7 +404,7 @@ namespace TextProcessing
             {
                 string strDataKey = dxltreevalue.Key.ToLower();
                 string strdataValue = dxltreevalue.Value;
-                strdataValue = cleanupMbdy(strdataValue);
+                strdataValue = CleanText(strdataValue);
                 // The key match ignores case, but msgbodytofind itself must be exactly "body". Any
                 // other argument always yields an empty list.
                 if (strDataKey.Contains(msgbodytofind.ToLower()) && msgbodytofind == "body")
@@ -421,7 +425,7 @@ namespace TextProcessing
                     }
                     else
                     {
-                        strdataValue = cleanupMbdy(strdataValue);
+                        strdataValue = CleanText(strdataValue);
                         String[] strSeparator = new string[] { "\n" };
                         // Empty lines are dropped by the split, so blank separator lines in the
                         // source never reach the body.

@@ -4,7 +4,7 @@ namespace TextProcessing
     /// Has no fields. The result depends only on the argument and the string table lookups, so one
     /// instance can be shared across messages.
     /// </summary>
-    internal class TextCleaner
+    internal partial class TextCleaner
     {
         /// <summary>
         /// Runs every rule in a fixed order, each on the output of the previous one, so a later

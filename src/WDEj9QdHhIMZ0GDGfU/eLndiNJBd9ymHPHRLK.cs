@@ -151,7 +151,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                     // The builder capacity is twice the content length, which leaves room for
                     // replacements that grow the text. For a 100-character child, the capacity
                     // starts at 200.
-                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
                     // These removals run after the builder pass and in this order. A marker that
                     // the builder pass creates is still removed here.
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
@@ -162,7 +162,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20608))
                 {
                     string content = child.InnerXml;
-                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
@@ -171,7 +171,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20666))
                 {
                     string content = child.InnerXml;
-                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
@@ -180,7 +180,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20724))
                 {
                     string content = child.InnerXml;
-                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
@@ -211,7 +211,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 else
                 {
                     string content = child.InnerXml;
-                    content = VDHACB9Amn(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
                     content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
