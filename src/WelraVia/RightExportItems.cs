@@ -169,8 +169,8 @@ namespace WelraVia
                 exportItemIndexData = value;
             }
         }
-        Welbelix.FastObjectListView objectListViewData;
-        public Welbelix.FastObjectListView objectListView1
+        Paravit.FastObjectListView objectListViewData;
+        public Paravit.FastObjectListView objectListView1
         {
             get
             {

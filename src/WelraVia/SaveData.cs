@@ -1,7 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ListViewColumnResize;
 using System.Data.SQLite;
 using System.Threading;
 using Domino;
