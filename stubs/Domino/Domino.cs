@@ -21,7 +21,8 @@ namespace Domino
         public NotesDatabase GetDatabase(string server, string path, bool createOnFail)
         {
             if (!File.Exists(path)) throw new FileNotFoundException("Database " + path + " does not exist", path);
-            return new NotesDatabase(XDocument.Load(path).Root);
+            try { return new NotesDatabase(XDocument.Load(path).Root); }
+            catch (System.Xml.XmlException e) { throw new InvalidDataException(path + " is not a database in the stand-in's XML form", e); }
         }
     }
 
@@ -105,7 +106,8 @@ namespace Domino
         // Item names are case-insensitive; a missing item gives one empty string.
         public NotesItem GetFirstItem(string name) => items.FirstOrDefault(i => i.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
         public object GetItemValue(string name) => (object)GetFirstItem(name)?.Values ?? new object[] { "" };
-        public string GetReceivedItemText() => string.Join("\r\n", items.Where(i => i.Name.Equals("Received", StringComparison.OrdinalIgnoreCase)).Select(i => i.Text));
+        // The values of the Received items (routing headers), one string each.
+        public object GetReceivedItemText() => items.Where(i => i.Name.Equals("Received", StringComparison.OrdinalIgnoreCase)).SelectMany(i => (object[])i.Values).ToArray();
         public void CopyItem(NotesItem item, string newName) { if (item != null) items.Add(item.CopyAs(newName)); }
         public NotesEmbeddedObject GetAttachment(string fileName)
         {
@@ -149,9 +151,9 @@ namespace Domino
             }
         }
 
-        // Values as text, joined with ';'.
-        public string Text => string.Join(";", ((object[])Values).Select(v => v is DateTime d ? d.ToString(d.TimeOfDay == TimeSpan.Zero ? "d" : "G")
-            : v is double n ? n.ToString(CultureInfo.CurrentCulture) : (string)v));
+        // Values as text, joined with ';' (a date alone without its time).
+        public string Text => string.Join(";", ((object[])Values).Zip(ValueElements.Select(v => v.Value).DefaultIfEmpty(""), (v, src) =>
+            v is DateTime d ? d.ToString(src.Contains("T") ? "G" : "d") : v is double n ? n.ToString(CultureInfo.CurrentCulture) : (string)v));
 
         public NotesMIMEEntity GetMIMEEntity() => X.Element("mime") is XElement m ? new NotesMIMEEntity(m) : null;
     }
@@ -178,8 +180,8 @@ namespace Domino
                 }
             }
         }
-        // The content as stored (still in its transfer encoding); a multipart has none of its own.
-        public string ContentAsText => x.Elements("mime").Any() ? "" : x.Value;
+        // The content decoded from its transfer encoding; a multipart has none of its own.
+        public string ContentAsText => x.Elements("mime").Any() ? "" : Decoded();
         public NotesMIMEEntity GetFirstChildEntity() => Wrap(x.Element("mime"));
         public NotesMIMEEntity GetNextSibling() => Wrap(x.ElementsAfterSelf("mime").FirstOrDefault());
         public NotesMIMEEntity GetParentEntity() => Wrap(x.Parent?.Name == "mime" ? x.Parent : null);
