@@ -135,38 +135,38 @@ namespace WelraVia
         {
             // Marshals to the tree's UI thread. This runs in Load, so the control's handle is
             // expected to exist.
-            L84bUlwrmQ.Invoke(new MethodInvoker(delegate ()
+            MessageTree.Invoke(new MethodInvoker(delegate ()
             {
             }));
             try
             {
                 // Image-list setup failures are swallowed, so the form still loads without icons.
-                TBIrUyLkbR.ColorDepth = ColorDepth.Depth32Bit;
-                mTUrLVdFjM.ColorDepth = ColorDepth.Depth32Bit;
-                TBIrUyLkbR.ImageSize = new Size(16, 16);
-                mTUrLVdFjM.ImageSize = new Size(16, 16);
-                OShrvU6ITp = new IconListManager(TBIrUyLkbR, mTUrLVdFjM);
-                tV3bBvhN8X.SmallImageList = TBIrUyLkbR;
-                tV3bBvhN8X.LargeImageList = mTUrLVdFjM;
+                imageListSmall.ColorDepth = ColorDepth.Depth32Bit;
+                imageListLarge.ColorDepth = ColorDepth.Depth32Bit;
+                imageListSmall.ImageSize = new Size(16, 16);
+                imageListLarge.ImageSize = new Size(16, 16);
+                iconListManager = new IconListManager(imageListSmall, imageListLarge);
+                AttachmentsView.SmallImageList = imageListSmall;
+                AttachmentsView.LargeImageList = imageListLarge;
             }
             catch { }
 
             // Create the export folder
-            qmIrzOR7Sa = System.IO.Path.GetTempPath();
+            TempPath = System.IO.Path.GetTempPath();
             // Initialize our listview and associated objects
-            InitializeListView();
-            opHPngedph();
+            SetupImageGetters();
+            diors94cbJ();
 
-            lC3bOPn8TG = new SQLData();
+            sqlData = new SQLData();
             // Init runs before any query on the SQLData object.
-            lC3bOPn8TG.Init();
+            sqlData.Init();
 
-            nPbbFeolog = lC3bOPn8TG.GetSTMPCNList();
+            smtpConnections = sqlData.GetSTMPCNList();
             EvaluationsDlg pak = new EvaluationsDlg();
             pak.Owner = this;
             pak.pd = pd;
             pak.StartPosition = FormStartPosition.CenterParent;
-            pak.FormClosed += Aboult_FormClosed;
+            pak.FormClosed += m1wrhxeRSM;
             // The evaluation dialog is modal, so Load does not finish until the dialog closes.
             pak.ShowDialog();
         }
@@ -185,31 +185,31 @@ namespace WelraVia
             // Nuke our .pst
             CleanPSTs();
 
-            foreach (var item in c6HbXhAvqw)
+            foreach (var item in sourceFiles)
             {
                 TreeNode fileNode = null;
 
-                pBjrVOZOUT = item.FilePath;
+                szDominoPath = item.FilePath;
 
-                if (File.Exists(pBjrVOZOUT))
+                if (File.Exists(szDominoPath))
                 {
                     // Update our textbox
-                    if (L84bUlwrmQ.InvokeRequired)
+                    if (MessageTree.InvokeRequired)
                     {
-                        L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                        MessageTree.Invoke(new MethodInvoker(delegate
                         {
-                            L6bc5NTqRZ.Visible = true;
-                            kO9cXq860R.Text = "Scanning .nsf file... Please wait";
-                            R0MckD2Wbw.Active = true;
-                            fileNode = L84bUlwrmQ.Nodes.Add(pBjrVOZOUT);
+                            loadingPanel.Visible = true;
+                            loadingLabel.Text = "Scanning .nsf file... Please wait";
+                            loadingCircle.Active = true;
+                            fileNode = MessageTree.Nodes.Add(szDominoPath);
                         }));
                     }
                     else
                     {
-                        L6bc5NTqRZ.Visible = true;
-                        kO9cXq860R.Text = "Scanning .nsf file... Please wait";
-                        R0MckD2Wbw.Active = true;
-                        fileNode = L84bUlwrmQ.Nodes.Add(pBjrVOZOUT);
+                        loadingPanel.Visible = true;
+                        loadingLabel.Text = "Scanning .nsf file... Please wait";
+                        loadingCircle.Active = true;
+                        fileNode = MessageTree.Nodes.Add(szDominoPath);
                     }
                     try
                     {
@@ -217,35 +217,35 @@ namespace WelraVia
                         try
                         {
                             //create notes session
-                            LUpbAJg0WC = new NotesSessionClass();
-                            // The session has to be initialized before any database or exporter
+                            Session = new NotesSessionClass();
+                            // The session has to be initialized before any database or dxlExporter
                             // calls are made on it.
-                            LUpbAJg0WC.Initialize("");
+                            Session.Initialize("");
 
                             //stop converting mime format to rich text format
                             try
                             {
                                 // MIME is left as MIME instead of being converted to rich text. A
                                 // failure here is ignored, and the database is still opened.
-                                LUpbAJg0WC.ConvertMime = false;
+                                Session.ConvertMime = false;
 
-                                LUpbAJg0WC.CreateDXLExporter();
+                                Session.CreateDXLExporter();
 
-                                CrMbavVkvb = LUpbAJg0WC.CreateDXLExporter();
-                                CrMbavVkvb.ConvertNotesbitmapsToGIF = true;
-                                item.exporter = CrMbavVkvb;
+                                dxlExporter = Session.CreateDXLExporter();
+                                dxlExporter.ConvertNotesbitmapsToGIF = true;
+                                item.exporter = dxlExporter;
                             }
                             catch { }
 
                             // An empty server name opens the file locally, and false means the
                             // database is not created if it is missing.
-                            u40blYxW4C = LUpbAJg0WC.GetDatabase("", pBjrVOZOUT, false);
+                            db = Session.GetDatabase("", szDominoPath, false);
 
-                            eyfbYlOi5E = new List<FolderList>();
+                            objFolderlistInfo = new List<FolderList>();
 
-                            item.session = LUpbAJg0WC;
+                            item.session = Session;
 
-                            item.database = u40blYxW4C;
+                            item.database = db;
                         }
                         catch (Exception exc)
                         {
@@ -256,11 +256,11 @@ namespace WelraVia
                         try
                         {
                             //GetDatabase Views
-                            if (u40blYxW4C != null)
+                            if (db != null)
                             {
                                 // If Views cannot be cast to object[], the loop throws and the
                                 // outer catch drops every view of this database.
-                                var views = u40blYxW4C.Views as object[];
+                                var views = db.Views as object[];
 
                                 foreach (object obj in views)
                                 {
@@ -279,16 +279,16 @@ namespace WelraVia
                                             // EntryCount is stored as the folder's record count.
                                             cFolderList.record = view.EntryCount;
 
-                                            if (L84bUlwrmQ.InvokeRequired)
+                                            if (MessageTree.InvokeRequired)
                                             {
-                                                L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                                                MessageTree.Invoke(new MethodInvoker(delegate
                                                 {
-                                                    SNAbvnxVGA.Text = "Composing folder " + cFolderList.foldername.ToString() + "...";
+                                                    statusLabel.Text = "Composing folder " + cFolderList.foldername.ToString() + "...";
                                                 }));
                                             }
                                             else
                                             {
-                                                SNAbvnxVGA.Text = "Composing folder " + cFolderList.foldername.ToString() + "...";
+                                                statusLabel.Text = "Composing folder " + cFolderList.foldername.ToString() + "...";
                                             }
 
                                             // Names with a backslash are nested Notes folders.
@@ -305,7 +305,7 @@ namespace WelraVia
                                                         {
                                                             cFolderList.folderpath = oLkr6n6XIh;
                                                             cFolderList.type = getFolderClass(oLkr6n6XIh);
-                                                            eyfbYlOi5E.Add(cFolderList);
+                                                            objFolderlistInfo.Add(cFolderList);
 
                                                             string subPath = cFolderList.folderpath;
                                                             // Quote, slash and pipe are removed before the path
@@ -332,7 +332,7 @@ namespace WelraVia
                                                                 cFolderList.type = getFolderClass(oLkr6n6XIh);
                                                                 oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
                                                                 cFolderList.folderpath = oLkr6n6XIh;
-                                                                eyfbYlOi5E.Add(cFolderList);
+                                                                objFolderlistInfo.Add(cFolderList);
                                                                 string subPath = cFolderList.folderpath;
                                                                 subPath = subPath.Replace("'", "");
                                                                 subPath = subPath.Replace("/", "");
@@ -352,7 +352,7 @@ namespace WelraVia
                                                         {
                                                             cFolderList.folderpath = oLkr6n6XIh;
                                                             cFolderList.type = getFolderClass(oLkr6n6XIh);
-                                                            eyfbYlOi5E.Add(cFolderList);
+                                                            objFolderlistInfo.Add(cFolderList);
 
                                                             string subPath = cFolderList.folderpath;
                                                             subPath = subPath.Replace("'", "");
@@ -369,7 +369,7 @@ namespace WelraVia
                                                             cFolderList.type = getFolderClass(oLkr6n6XIh);
                                                             oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
                                                             cFolderList.folderpath = oLkr6n6XIh;
-                                                            eyfbYlOi5E.Add(cFolderList);
+                                                            objFolderlistInfo.Add(cFolderList);
                                                             string subPath = cFolderList.folderpath;
                                                             subPath = subPath.Replace("'", "");
                                                             subPath = subPath.Replace("/", "");
@@ -399,7 +399,7 @@ namespace WelraVia
                             // Set even when the database failed to open, so the item still gets
                             // its file node and a folder list.
                             item.RootNode = fileNode;
-                            item.FolderList = eyfbYlOi5E;
+                            item.FolderList = objFolderlistInfo;
                         }
                         catch { }
                     }
@@ -412,38 +412,38 @@ namespace WelraVia
 
             // Runs once after all files are processed. It selects the first file node and hides
             // the scanning indicators.
-            if (L84bUlwrmQ.InvokeRequired)
+            if (MessageTree.InvokeRequired)
             {
-                L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                MessageTree.Invoke(new MethodInvoker(delegate
                 {
-                    G9JbLNKf80.Value = 0;
-                    if (L84bUlwrmQ.Nodes != null && L84bUlwrmQ.Nodes.Count > 0)
+                    progressBar.Value = 0;
+                    if (MessageTree.Nodes != null && MessageTree.Nodes.Count > 0)
                     {
-                        L84bUlwrmQ.SelectedNode = L84bUlwrmQ.Nodes[0];
+                        MessageTree.SelectedNode = MessageTree.Nodes[0];
                     }
-                    L84bUlwrmQ.ExpandAll();
+                    MessageTree.ExpandAll();
 
-                    SNAbvnxVGA.Text = "";
-                    SNAbvnxVGA.Visible = false;
-                    L6bc5NTqRZ.Visible = false;
-                    kO9cXq860R.Text = "Searching for NSF files...";
-                    R0MckD2Wbw.Active = false;
+                    statusLabel.Text = "";
+                    statusLabel.Visible = false;
+                    loadingPanel.Visible = false;
+                    loadingLabel.Text = "Searching for NSF files...";
+                    loadingCircle.Active = false;
                 }));
             }
             else
             {
-                G9JbLNKf80.Value = 0;
-                if (L84bUlwrmQ.Nodes != null && L84bUlwrmQ.Nodes.Count > 0)
+                progressBar.Value = 0;
+                if (MessageTree.Nodes != null && MessageTree.Nodes.Count > 0)
                 {
-                    L84bUlwrmQ.SelectedNode = L84bUlwrmQ.Nodes[0];
+                    MessageTree.SelectedNode = MessageTree.Nodes[0];
                 }
-                L84bUlwrmQ.ExpandAll();
+                MessageTree.ExpandAll();
 
-                SNAbvnxVGA.Text = "";
-                SNAbvnxVGA.Visible = false;
-                L6bc5NTqRZ.Visible = false;
-                kO9cXq860R.Text = "Searching for NSF files...";
-                R0MckD2Wbw.Active = false;
+                statusLabel.Text = "";
+                statusLabel.Visible = false;
+                loadingPanel.Visible = false;
+                loadingLabel.Text = "Searching for NSF files...";
+                loadingCircle.Active = false;
             }
 
 
@@ -639,9 +639,9 @@ namespace WelraVia
                     // This method runs on the worker thread, so node creation is marshalled to the
                     // tree's UI thread. The captured currentNode is updated inside the delegate,
                     // and the synchronous Invoke makes that update visible to the next iteration.
-                    if (L84bUlwrmQ.InvokeRequired)
+                    if (MessageTree.InvokeRequired)
                     {
-                        L84bUlwrmQ.Invoke(new MethodInvoker(delegate
+                        MessageTree.Invoke(new MethodInvoker(delegate
                         {
                             if (currentNode == null)
                             {

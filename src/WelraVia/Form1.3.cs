@@ -21,60 +21,60 @@ namespace WelraVia
         /// </summary>
         private void BackgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            if (L84bUlwrmQ.InvokeRequired)
+            if (MessageTree.InvokeRequired)
             {
-                L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                MessageTree.Invoke((MethodInvoker)delegate
                 {
                     // this runs on the GUI thread
-                    L84bUlwrmQ.Enabled = false;
-                    L6bc5NTqRZ.Visible = true;
-                    R0MckD2Wbw.Active = true;
-                    kO9cXq860R.Text = "Loading";
+                    MessageTree.Enabled = false;
+                    loadingPanel.Visible = true;
+                    loadingCircle.Active = true;
+                    loadingLabel.Text = "Loading";
                 });
             }
             else
             {
-                L84bUlwrmQ.Enabled = false;
-                L6bc5NTqRZ.Visible = true;
-                R0MckD2Wbw.Active = true;
-                kO9cXq860R.Text = "Loading";
+                MessageTree.Enabled = false;
+                loadingPanel.Visible = true;
+                loadingCircle.Active = true;
+                loadingLabel.Text = "Loading";
             }
 
             // The whole folder load runs here, between the "busy" state set above and the restore
             // below. Any exception inside has already been caught and shown, so the controls are
             // always re-enabled afterwards.
-            Prepare_Details(YiHbdYVSDu);
+            Prepare_Details(currentFolder);
             // Cross thread
-            if (L84bUlwrmQ.InvokeRequired)
+            if (MessageTree.InvokeRequired)
             {
-                L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                MessageTree.Invoke((MethodInvoker)delegate
                 {
                     // this runs on the GUI thread
-                    L84bUlwrmQ.Enabled = true;
-                    L6bc5NTqRZ.Visible = false;
-                    R0MckD2Wbw.Active = false;
-                    vawcaCfTbh.Visible = false;
-                    kO9cXq860R.Text = "Loading";
-                    SNAbvnxVGA.Text = "";
-                    vawcaCfTbh.Visible = false;
+                    MessageTree.Enabled = true;
+                    loadingPanel.Visible = false;
+                    loadingCircle.Active = false;
+                    loadingPanelButton.Visible = false;
+                    loadingLabel.Text = "Loading";
+                    statusLabel.Text = "";
+                    loadingPanelButton.Visible = false;
                 });
             }
             else
             {
-                L84bUlwrmQ.Enabled = true;
-                L6bc5NTqRZ.Visible = false;
-                R0MckD2Wbw.Active = false;
-                vawcaCfTbh.Visible = false;
-                kO9cXq860R.Text = "Loading";
-                SNAbvnxVGA.Text = "";
-                vawcaCfTbh.Visible = false;
+                MessageTree.Enabled = true;
+                loadingPanel.Visible = false;
+                loadingCircle.Active = false;
+                loadingPanelButton.Visible = false;
+                loadingLabel.Text = "Loading";
+                statusLabel.Text = "";
+                loadingPanelButton.Visible = false;
             }
 
         }
         /// <summary>
         /// Picks a loader by substring of the folder name, and the first match wins. "admin" is
         /// tested before "mail", so a name such as "adminmail" is loaded as meetings. "names" must
-        /// match exactly. Anything unmatched falls through to load_normal. A null folder does
+        /// match exactly. Anything unmatched falls through to FormLoader. A null folder does
         /// nothing.
         /// </summary>
         private void Prepare_Details(FolderList e)
@@ -89,7 +89,7 @@ namespace WelraVia
                 oLkr6n6XIh = e.foldername;
                 if (oLkr6n6XIh.IndexOf("admin") != -1)
                 {
-                    load_TDMeeting(oLkr6n6XIh);
+                    load_mail(oLkr6n6XIh);
                     return;
                 }
                 if (oLkr6n6XIh.IndexOf("mail") != -1)
@@ -112,7 +112,7 @@ namespace WelraVia
                     Load_teamDoc(oLkr6n6XIh);
                     return;
                 }  
-                load_normal(oLkr6n6XIh);
+                FormLoader(oLkr6n6XIh);
             }
             catch (Exception exception1)
             {
@@ -154,16 +154,16 @@ namespace WelraVia
             return Encoding.UTF8.GetString(data);
         }
         /// <summary>
-        /// Appends one MAIL row per view entry to Nk1bDAXapQ and the grid. Unlike Load_teamDoc, it
+        /// Appends one MAIL row per view entry to objfileList and the grid. Unlike Load_teamDoc, it
         /// does not clear the list first, so repeated loads accumulate rows.
         /// </summary>
         private void load_mail(string DOM_VIEWNAME)
         {
             try
             {
-                if ((u40blYxW4C!=null)) 
+                if ((db!=null)) 
                 {
-                    NotesView view = u40blYxW4C.GetView(DOM_VIEWNAME);
+                    NotesView view = db.GetView(DOM_VIEWNAME);
                     view.EntryCount.ToString();
                     NotesViewEntryCollection viewEntryCollection = view.AllEntries;
                     viewEntryCollection.Count.ToString();
@@ -182,15 +182,15 @@ namespace WelraVia
                     List<AttachmentList> L_at = new List<AttachmentList>();
                     // The progress bar is shown, and its Maximum set, only for views with more
                     // than 100 entries.
-                    if (L84bUlwrmQ.InvokeRequired)
+                    if (MessageTree.InvokeRequired)
                     {
-                        L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                        MessageTree.Invoke((MethodInvoker)delegate
                         {
                             // this runs on the GUI thread
                             if (viewEntryCollection.Count > 100)
                             {
-                                G9JbLNKf80.Maximum = viewEntryCollection.Count;
-                                vawcaCfTbh.Visible = true;
+                                progressBar.Maximum = viewEntryCollection.Count;
+                                loadingPanelButton.Visible = true;
                             }
                         });
                     }
@@ -199,12 +199,12 @@ namespace WelraVia
                         if (viewEntryCollection.Count > 100)
                         {
                             
-                               G9JbLNKf80.Maximum = viewEntryCollection.Count;
+                               progressBar.Maximum = viewEntryCollection.Count;
                             
-                            vawcaCfTbh.Visible = true;
+                            loadingPanelButton.Visible = true;
                         }
                     }
-                    // One delegate is created and reused. It captures vUbb5bWKL8 and i as
+                    // One delegate is created and reused. It captures currentMessageHeader and i as
                     // variables, not values, and Invoke is synchronous, so each call sees the
                     // current entry before i++ runs.
                     MethodInvoker methodInvoker = null;
@@ -218,15 +218,15 @@ namespace WelraVia
                         NotesDocument document = viewEntry.Document;
                         // Fields are read by exact item name. "EndDat" is the name looked up here
                         // and must stay in step with Load_teamDoc.
-                        fromname = rt_h(document.GetItemValue("Fromname"));
-                        sentto = rt_h(document.GetItemValue("SentTo"));
-                        subject = rt_h(document.GetItemValue("Subject"));
-                        startdate = rt_h(document.GetItemValue("StartDate"));
-                        enddate = rt_h(document.GetItemValue("EndDat"));
+                        fromname = CStr(document.GetItemValue("Fromname"));
+                        sentto = CStr(document.GetItemValue("SentTo"));
+                        subject = CStr(document.GetItemValue("Subject"));
+                        startdate = CStr(document.GetItemValue("StartDate"));
+                        enddate = CStr(document.GetItemValue("EndDat"));
 
-                        startdate_timezone = rt_h(document.GetItemValue("StartTimeZone"));
-                        enddate_timezone = rt_h(document.GetItemValue("EndTimeZone"));
-                        htmlbody = rt_h(document.GetItemValue("Body"));
+                        startdate_timezone = CStr(document.GetItemValue("StartTimeZone"));
+                        enddate_timezone = CStr(document.GetItemValue("EndTimeZone"));
+                        htmlbody = CStr(document.GetItemValue("Body"));
                         L_at = new List<AttachmentList>();
                         if (document.HasEmbedded)
                         {
@@ -244,7 +244,7 @@ namespace WelraVia
                                     // Each entry gets its own folder, named prefix plus entry
                                     // index, for example prefix + "7" for the seventh entry. Equal
                                     // file names in different entries therefore do not collide.
-                                    string txt_UNC_Path = qmIrzOR7Sa + i.ToString();
+                                    string txt_UNC_Path = TempPath + i.ToString();
                                     System.IO.Directory.CreateDirectory(txt_UNC_Path);
                                     string headerLocDir1 = GetAttachmentPath(txt_UNC_Path, filename1);
                                     if (headerLocDir1 == null)
@@ -266,48 +266,48 @@ namespace WelraVia
                             }
                         }
                         no++;
-                        vUbb5bWKL8 = new clsMessageHeader();
-                        vUbb5bWKL8.no = no;
-                        vUbb5bWKL8.szFrom = fromname;
-                        vUbb5bWKL8.locations = sentto;
-                        vUbb5bWKL8.szSubject = subject;
-                        vUbb5bWKL8.htmlbody = htmlbody;
-                        vUbb5bWKL8.szDate = sentDate;
-                        vUbb5bWKL8.startdate = startdate;
-                        vUbb5bWKL8.enddate = enddate;
+                        currentMessageHeader = new clsMessageHeader();
+                        currentMessageHeader.no = no;
+                        currentMessageHeader.szFrom = fromname;
+                        currentMessageHeader.locations = sentto;
+                        currentMessageHeader.szSubject = subject;
+                        currentMessageHeader.htmlbody = htmlbody;
+                        currentMessageHeader.szDate = sentDate;
+                        currentMessageHeader.startdate = startdate;
+                        currentMessageHeader.enddate = enddate;
 
-                        vUbb5bWKL8.szTYPE = "MAIL";
+                        currentMessageHeader.szTYPE = "MAIL";
 
                         if (L_at.Count > 0)
                         {
-                            vUbb5bWKL8.szATTSTAT = "Has Attachments";
+                            currentMessageHeader.szATTSTAT = "Has Attachments";
                             // List_Attachment is set only when something was kept, so a header
                             // without attachments keeps whatever default the class gives it.
-                            vUbb5bWKL8.List_Attachment = L_at;
+                            currentMessageHeader.List_Attachment = L_at;
                         }
                         else
                         {
-                            vUbb5bWKL8.szATTSTAT = "No Attachments";
+                            currentMessageHeader.szATTSTAT = "No Attachments";
                         }
 
-                        vUbb5bWKL8.startdate_timezone = startdate_timezone;
-                        vUbb5bWKL8.enddate_timezone = enddate_timezone;
+                        currentMessageHeader.startdate_timezone = startdate_timezone;
+                        currentMessageHeader.enddate_timezone = enddate_timezone;
 
-                        Nk1bDAXapQ.Add(vUbb5bWKL8);
+                        objfileList.Add(currentMessageHeader);
 
-                        if (this.PNsb7kNT59.InvokeRequired)
+                        if (this.itemList.InvokeRequired)
                         {
-                            this.PNsb7kNT59.Invoke(methodInvoker ?? (methodInvoker = delegate
+                            this.itemList.Invoke(methodInvoker ?? (methodInvoker = delegate
                             {
-                                PNsb7kNT59.AddObject(vUbb5bWKL8);
-                                G9JbLNKf80.Value = i;
+                                itemList.AddObject(currentMessageHeader);
+                                progressBar.Value = i;
                             }));
                         }
                         else
                         {
-                            PNsb7kNT59.AddObject(vUbb5bWKL8);
+                            itemList.AddObject(currentMessageHeader);
                            
-                            G9JbLNKf80.Value = i;
+                            progressBar.Value = i;
                             
                         }
                         i++;
@@ -331,14 +331,14 @@ namespace WelraVia
             try
             {
 
-                if ((Nk1bDAXapQ.Count > 0))
+                if ((objfileList.Count > 0))
                 {
-                    Nk1bDAXapQ = new List<clsMessageHeader>();
+                    objfileList = new List<clsMessageHeader>();
                 }
-                if (u40blYxW4C!=null)
+                if (db!=null)
                 {
 
-                    NotesView view = u40blYxW4C.GetView(DOM_VIEWNAME);
+                    NotesView view = db.GetView(DOM_VIEWNAME);
                     view.EntryCount.ToString();
                     NotesViewEntryCollection viewEntryCollection = view.AllEntries;
                     // Value of the call is discarded; only the Count property access is kept here.
@@ -359,15 +359,15 @@ namespace WelraVia
                     // document's value.
                     int no = 0;
                     List<AttachmentList> L_at = new List<AttachmentList>();
-                    if (L84bUlwrmQ.InvokeRequired)
+                    if (MessageTree.InvokeRequired)
                     {
-                        L84bUlwrmQ.Invoke((MethodInvoker)delegate
+                        MessageTree.Invoke((MethodInvoker)delegate
                         {
                             // this runs on the GUI thread
                             if (viewEntryCollection.Count > 100)
                             {
-                                G9JbLNKf80.Maximum = viewEntryCollection.Count;
-                                vawcaCfTbh.Visible = true;
+                                progressBar.Maximum = viewEntryCollection.Count;
+                                loadingPanelButton.Visible = true;
                             }
                         });
                     }
@@ -376,9 +376,9 @@ namespace WelraVia
                         if (viewEntryCollection.Count > 100)
                         {
                             
-                                G9JbLNKf80.Maximum = viewEntryCollection.Count;
+                                progressBar.Maximum = viewEntryCollection.Count;
                             
-                            vawcaCfTbh.Visible = true;
+                            loadingPanelButton.Visible = true;
                         }
                     }
                     MethodInvoker methodInvoker = null;
@@ -387,7 +387,7 @@ namespace WelraVia
                     {
                         // Checked once per entry, so stopping takes effect before the next
                         // document is read and already added rows remain.
-                        if (xKxb1cDQWQ)
+                        if (bl_On_stop)
                         {
                             break;
                         }
@@ -441,7 +441,7 @@ namespace WelraVia
 
                                         // Same per-entry folder scheme as load_mail: prefix
                                         // followed by the 1-based entry index.
-                                        string txt_UNC_Path = qmIrzOR7Sa + i.ToString();
+                                        string txt_UNC_Path = TempPath + i.ToString();
                                         System.IO.Directory.CreateDirectory(txt_UNC_Path);
                                         string headerLocDir1 = GetAttachmentPath(txt_UNC_Path, filename1);
                                         if (headerLocDir1 == null)
@@ -459,46 +459,46 @@ namespace WelraVia
                             }
                         }
                         no++;
-                        vUbb5bWKL8 = new clsMessageHeader();
-                        vUbb5bWKL8.no = no;
-                        vUbb5bWKL8.szFrom = fromname;
-                        vUbb5bWKL8.szSubject = subject;
-                        vUbb5bWKL8.htmlbody = htmlbody;
+                        currentMessageHeader = new clsMessageHeader();
+                        currentMessageHeader.no = no;
+                        currentMessageHeader.szFrom = fromname;
+                        currentMessageHeader.szSubject = subject;
+                        currentMessageHeader.htmlbody = htmlbody;
 
 
-                        vUbb5bWKL8.szDate = sentDate;
-                        vUbb5bWKL8.startdate = startdate;
-                        vUbb5bWKL8.enddate = enddate;
+                        currentMessageHeader.szDate = sentDate;
+                        currentMessageHeader.startdate = startdate;
+                        currentMessageHeader.enddate = enddate;
 
-                        vUbb5bWKL8.szTYPE = "DOCUMENT";
+                        currentMessageHeader.szTYPE = "DOCUMENT";
                         if (L_at.Count > 0)
                         {
-                            vUbb5bWKL8.szATTSTAT = "Has Attachments";
-                            vUbb5bWKL8.List_Attachment = L_at;
+                            currentMessageHeader.szATTSTAT = "Has Attachments";
+                            currentMessageHeader.List_Attachment = L_at;
 
                         }
                         else
                         {
-                            vUbb5bWKL8.szATTSTAT = "No Attachments";
+                            currentMessageHeader.szATTSTAT = "No Attachments";
                         }
-                        vUbb5bWKL8.startdate_timezone = startdate_timezone;
-                        vUbb5bWKL8.enddate_timezone = enddate_timezone;
+                        currentMessageHeader.startdate_timezone = startdate_timezone;
+                        currentMessageHeader.enddate_timezone = enddate_timezone;
 
-                        Nk1bDAXapQ.Add(vUbb5bWKL8);
-                        if (this.PNsb7kNT59.InvokeRequired)
+                        objfileList.Add(currentMessageHeader);
+                        if (this.itemList.InvokeRequired)
                         {
                             // Same reused delegate as in load_mail. It relies on the synchronous
-                            // Invoke reading vUbb5bWKL8 and i before they change.
-                            this.PNsb7kNT59.Invoke(methodInvoker ?? (methodInvoker = delegate
+                            // Invoke reading currentMessageHeader and i before they change.
+                            this.itemList.Invoke(methodInvoker ?? (methodInvoker = delegate
                             {
-                                PNsb7kNT59.AddObject(vUbb5bWKL8);
-                                G9JbLNKf80.Value = i;
+                                itemList.AddObject(currentMessageHeader);
+                                progressBar.Value = i;
                             }));
                         }
                         else
                         {
-                            PNsb7kNT59.AddObject(vUbb5bWKL8);
-                            G9JbLNKf80.Value = i;
+                            itemList.AddObject(currentMessageHeader);
+                            progressBar.Value = i;
                         }
                         i++;
                     }

@@ -12,7 +12,7 @@ namespace WelraVia
     {
         /// <summary>
         /// Reads every entry of the named view and turns each one into a clsMessageHeader. Each
-        /// record is added both to headerArrayLst and to the list view. A failure on one entry
+        /// record is added both to objfileList and to the list view. A failure on one entry
         /// shows a message box and the loop moves on to the next entry. A failure outside the loop,
         /// such as a missing view, ends the whole import with a single message box.
         /// </summary>
@@ -23,27 +23,27 @@ namespace WelraVia
             {
                 // The list is replaced only when it already holds records. An empty list is reused
                 // as it is.
-                if (headerArrayLst.Count > 0)
+                if (objfileList.Count > 0)
                 {
-                    headerArrayLst = new List<clsMessageHeader>();
+                    objfileList = new List<clsMessageHeader>();
                 }
-                if (_nsfNotesDB != null)
+                if (db != null)
                 {
                     // GetView is called only when a database is open. Without one the method does
                     // nothing.
-                    NotesView mview = _nsfNotesDB.GetView(szViewName);
+                    NotesView mview = db.GetView(szViewName);
                     NotesViewEntryCollection objViewEntryCollection = (NotesViewEntryCollection)mview.AllEntries;
                     // When called off the UI thread, only the tree view is touched, and only
                     // through Invoke. The progress bar maximum and the stop button are set only
                     // when already on the UI thread and the view has more than 100 entries.
-                    if (this.treeView1.InvokeRequired)
+                    if (this.MessageTree.InvokeRequired)
                     {
-                        this.treeView1.Invoke((MethodInvoker)delegate { this.treeView1.Enabled = false; });
+                        this.MessageTree.Invoke((MethodInvoker)delegate { this.MessageTree.Enabled = false; });
                     }
                     else if (objViewEntryCollection.Count > 100)
                     {
-                        this.progressBar1.Maximum = objViewEntryCollection.Count;
-                        this.btnStop.Visible = true;
+                        this.progressBar.Maximum = objViewEntryCollection.Count;
+                        this.loadingPanelButton.Visible = true;
                     }
                     // GetNthEntry is 1-based, so j runs from 1 to Count inclusive. The same j is
                     // used as the record number and as the progress value.
@@ -51,7 +51,7 @@ namespace WelraVia
                     {
                         // The stop flag is checked once before each entry. Records added before
                         // the stop stay in the list and the view.
-                        if (this.bStop)
+                        if (this.bl_On_stop)
                         {
                             break;
                         }
@@ -127,63 +127,63 @@ namespace WelraVia
                                 {
                                     NotesDocument pDoc = objViewEntry.Document;
 
-                                    // Every item, including Body, passes through extactbody, so
+                                    // Every item, including Body, passes through CStr, so
                                     // each field is whatever string that method makes of the
                                     // item's value.
-                                    szBody = extactbody(pDoc.GetItemValue("Body"));
-                                    shortname = extactbody(pDoc.GetItemValue("ShortName"));
-                                    szCompanyname = extactbody(pDoc.GetItemValue("CompanyName"));
-                                    szJoblTitle = extactbody(pDoc.GetItemValue("JobTitle"));
-                                    szDepartment= extactbody(pDoc.GetItemValue("Department"));
-                                    szlocation= extactbody(pDoc.GetItemValue("Location"));
-                                    szComment = extactbody(pDoc.GetItemValue("Comment"));
-                                    szassistent = extactbody(pDoc.GetItemValue("Assistant"));
-                                    szManager = extactbody(pDoc.GetItemValue("Manager"));
-                                    szSpouse = extactbody(pDoc.GetItemValue("Spouse"));
-                                    szChild = extactbody(pDoc.GetItemValue("Children"));
-                                    szofficephone = extactbody(pDoc.GetItemValue("OfficePhoneNumber"));
-                                    szofficefax = extactbody(pDoc.GetItemValue("OfficeFAXPhoneNumber"));
-                                    szcellphone = extactbody(pDoc.GetItemValue("CellPhoneNumber"));
-                                    phonenumber_6 = extactbody(pDoc.GetItemValue("PhoneNumber_6"));
-                                    phonenumber = extactbody(pDoc.GetItemValue("PhoneNumber"));
-                                    homefax = extactbody(pDoc.GetItemValue("HomeFAXPhoneNumber"));
-                                    website = extactbody(pDoc.GetItemValue("WebSite"));
-                                    officezip = extactbody(pDoc.GetItemValue("Officezip"));
-                                    officecountry = extactbody(pDoc.GetItemValue("OfficeCountry"));
-                                    zip = extactbody(pDoc.GetItemValue("zip"));
-                                    country = extactbody(pDoc.GetItemValue("country"));
-                                    birthday = extactbody(pDoc.GetItemValue("Birthday"));
-                                    form = extactbody(pDoc.GetItemValue("Form"));
-                                    homeadress = extactbody(pDoc.GetItemValue("HomeAddress"));
-                                    fullname = extactbody(pDoc.GetItemValue("FullName"));
-                                    Areacodefromloc = extactbody(pDoc.GetItemValue("AreaCodeFromLoc"));
-                                    MiscPhone1 = extactbody(pDoc.GetItemValue("MiscPhone1"));
-                                    MiscPhone2 = extactbody(pDoc.GetItemValue("MiscPhone2"));
-                                    MiscPhone3 = extactbody(pDoc.GetItemValue("MiscPhone3"));
-                                    PersPager = extactbody(pDoc.GetItemValue("PersPager"));
-                                    Anniversary = extactbody(pDoc.GetItemValue("Anniversary"));
-                                    AltFullNameSort = extactbody(pDoc.GetItemValue("AltFullNameSort"));
-                                    MailDomain = extactbody(pDoc.GetItemValue("MailDomain"));
-                                    MailSystem = extactbody(pDoc.GetItemValue("MailSystem"));
-                                    NameDisplayPref = extactbody(pDoc.GetItemValue("NameDisplayPref"));
-                                    Title = extactbody(pDoc.GetItemValue("Title"));
-                                    Suffix = extactbody(pDoc.GetItemValue("Suffix"));
-                                    Categories = extactbody(pDoc.GetItemValue("Categories"));
-                                    officestreetaddress = extactbody(pDoc.GetItemValue("OfficeStreetAddress"));
-                                    officecity = extactbody(pDoc.GetItemValue("OfficeCity"));
-                                    officestate = extactbody(pDoc.GetItemValue("OfficeState"));
-                                    streetaddress = extactbody(pDoc.GetItemValue("StreetAddress"));
-                                    city = extactbody(pDoc.GetItemValue("City"));
-                                    state = extactbody(pDoc.GetItemValue("State"));
-                                    firstname = extactbody(pDoc.GetItemValue("FirstName"));
-                                    middleinitial = extactbody(pDoc.GetItemValue("MiddleInitial"));
-                                    lastname = extactbody(pDoc.GetItemValue("LastName"));
-                                    mailadress = extactbody(pDoc.GetItemValue("MailAddress"));
-                                    altfullname = extactbody(pDoc.GetItemValue("AltFullName"));
-                                    altfullnamelanguage = extactbody(pDoc.GetItemValue("AltFullNameLanguage"));
-                                    InternetAddress = extactbody(pDoc.GetItemValue("InternetAddress"));
-                                    BusinessAddress = extactbody(pDoc.GetItemValue("BusinessAddress"));
-                                    msgdate = extactbody(pDoc.GetItemValue("PostedDate"));
+                                    szBody = CStr(pDoc.GetItemValue("Body"));
+                                    shortname = CStr(pDoc.GetItemValue("ShortName"));
+                                    szCompanyname = CStr(pDoc.GetItemValue("CompanyName"));
+                                    szJoblTitle = CStr(pDoc.GetItemValue("JobTitle"));
+                                    szDepartment= CStr(pDoc.GetItemValue("Department"));
+                                    szlocation= CStr(pDoc.GetItemValue("Location"));
+                                    szComment = CStr(pDoc.GetItemValue("Comment"));
+                                    szassistent = CStr(pDoc.GetItemValue("Assistant"));
+                                    szManager = CStr(pDoc.GetItemValue("Manager"));
+                                    szSpouse = CStr(pDoc.GetItemValue("Spouse"));
+                                    szChild = CStr(pDoc.GetItemValue("Children"));
+                                    szofficephone = CStr(pDoc.GetItemValue("OfficePhoneNumber"));
+                                    szofficefax = CStr(pDoc.GetItemValue("OfficeFAXPhoneNumber"));
+                                    szcellphone = CStr(pDoc.GetItemValue("CellPhoneNumber"));
+                                    phonenumber_6 = CStr(pDoc.GetItemValue("PhoneNumber_6"));
+                                    phonenumber = CStr(pDoc.GetItemValue("PhoneNumber"));
+                                    homefax = CStr(pDoc.GetItemValue("HomeFAXPhoneNumber"));
+                                    website = CStr(pDoc.GetItemValue("WebSite"));
+                                    officezip = CStr(pDoc.GetItemValue("Officezip"));
+                                    officecountry = CStr(pDoc.GetItemValue("OfficeCountry"));
+                                    zip = CStr(pDoc.GetItemValue("zip"));
+                                    country = CStr(pDoc.GetItemValue("country"));
+                                    birthday = CStr(pDoc.GetItemValue("Birthday"));
+                                    form = CStr(pDoc.GetItemValue("Form"));
+                                    homeadress = CStr(pDoc.GetItemValue("HomeAddress"));
+                                    fullname = CStr(pDoc.GetItemValue("FullName"));
+                                    Areacodefromloc = CStr(pDoc.GetItemValue("AreaCodeFromLoc"));
+                                    MiscPhone1 = CStr(pDoc.GetItemValue("MiscPhone1"));
+                                    MiscPhone2 = CStr(pDoc.GetItemValue("MiscPhone2"));
+                                    MiscPhone3 = CStr(pDoc.GetItemValue("MiscPhone3"));
+                                    PersPager = CStr(pDoc.GetItemValue("PersPager"));
+                                    Anniversary = CStr(pDoc.GetItemValue("Anniversary"));
+                                    AltFullNameSort = CStr(pDoc.GetItemValue("AltFullNameSort"));
+                                    MailDomain = CStr(pDoc.GetItemValue("MailDomain"));
+                                    MailSystem = CStr(pDoc.GetItemValue("MailSystem"));
+                                    NameDisplayPref = CStr(pDoc.GetItemValue("NameDisplayPref"));
+                                    Title = CStr(pDoc.GetItemValue("Title"));
+                                    Suffix = CStr(pDoc.GetItemValue("Suffix"));
+                                    Categories = CStr(pDoc.GetItemValue("Categories"));
+                                    officestreetaddress = CStr(pDoc.GetItemValue("OfficeStreetAddress"));
+                                    officecity = CStr(pDoc.GetItemValue("OfficeCity"));
+                                    officestate = CStr(pDoc.GetItemValue("OfficeState"));
+                                    streetaddress = CStr(pDoc.GetItemValue("StreetAddress"));
+                                    city = CStr(pDoc.GetItemValue("City"));
+                                    state = CStr(pDoc.GetItemValue("State"));
+                                    firstname = CStr(pDoc.GetItemValue("FirstName"));
+                                    middleinitial = CStr(pDoc.GetItemValue("MiddleInitial"));
+                                    lastname = CStr(pDoc.GetItemValue("LastName"));
+                                    mailadress = CStr(pDoc.GetItemValue("MailAddress"));
+                                    altfullname = CStr(pDoc.GetItemValue("AltFullName"));
+                                    altfullnamelanguage = CStr(pDoc.GetItemValue("AltFullNameLanguage"));
+                                    InternetAddress = CStr(pDoc.GetItemValue("InternetAddress"));
+                                    BusinessAddress = CStr(pDoc.GetItemValue("BusinessAddress"));
+                                    msgdate = CStr(pDoc.GetItemValue("PostedDate"));
 
                                     plainbody = "";
                                     // Only documents with embedded objects are scanned. The first
@@ -211,102 +211,102 @@ namespace WelraVia
                             // The entry reference is dropped here because the record below is
                             // built only from the strings already read.
                             objViewEntry = null;
-                            // mObjet is a field, not a local, so each iteration overwrites the
+                            // currentMessageHeader is a field, not a local, so each iteration overwrites the
                             // previous reference. The earlier record stays alive through
-                            // headerArrayLst and the list view.
-                            mObjet = new clsMessageHeader();
+                            // objfileList and the list view.
+                            currentMessageHeader = new clsMessageHeader();
 
-                            mObjet.no = j;
+                            currentMessageHeader.no = j;
                             // The display sender falls back to the first name when FullName is
                             // empty. If both are empty, szFrom is empty.
                             if (fullname == "")
                             {
-                                mObjet.szFrom = firstname;
+                                currentMessageHeader.szFrom = firstname;
                             }
                             else
                             {
-                                mObjet.szFrom = fullname;
+                                currentMessageHeader.szFrom = fullname;
                             }
                             // The subject column carries the company name, so contacts sort and
                             // display by company in the subject column.
-                            mObjet.szSubject = szCompanyname;
-                            mObjet.ShortName = shortname;
-                            mObjet.CompanyName = szCompanyname;
-                            mObjet.JobTitle = szJoblTitle;
-                            mObjet.Department = szDepartment;
-                            mObjet.Location = szlocation;
-                            mObjet.Comment = szComment;
-                            mObjet.Assistant = szassistent;
-                            mObjet.Manager = szManager;
-                            mObjet.Spouse = szSpouse;
-                            mObjet.Children = szChild;
-                            mObjet.OfficePhoneNumber = szofficephone;
-                            mObjet.OfficeFAXPhoneNumber = szofficefax;
-                            mObjet.CellPhoneNumber = szcellphone;
-                            mObjet.PhoneNumber_6 = phonenumber_6;
-                            mObjet.PhoneNumber = phonenumber;
-                            mObjet.HomeFAXPhoneNumber = homefax;
-                            mObjet.WebSite = website;
-                            mObjet.OfficeZIP = officezip;
-                            mObjet.OfficeCountry = officecountry;
-                            mObjet.Zip = zip;
-                            mObjet.country = country;
-                            mObjet.Birthday = birthday;
-                            mObjet.Form = form;
-                            mObjet.HomeAddress = homeadress;
-                            mObjet.FullName = fullname;
-                            mObjet.AreaCodeFromLoc = Areacodefromloc;
-                            mObjet.MiscPhone1 = MiscPhone1;
-                            mObjet.MiscPhone2 = MiscPhone2;
-                            mObjet.MiscPhone3 = MiscPhone3;
-                            mObjet.PersPager = PersPager;
-                            mObjet.Anniversary = Anniversary;
-                            mObjet.AltFullNameSort = AltFullNameSort;
-                            mObjet.MailDomain = MailDomain;
-                            mObjet.MailSystem = MailSystem;
-                            mObjet.NameDisplayPref = NameDisplayPref;
-                            mObjet.Title = Title;
-                            mObjet.Suffix = Suffix;
-                            mObjet.Categories = Categories;
-                            mObjet.OfficeStreetAddress = officestreetaddress;
-                            mObjet.OfficeCity = officecity;
-                            mObjet.OfficeState = officestate;
-                            mObjet.StreetAddress = streetaddress;
-                            mObjet.City = city;
-                            mObjet.State = state;
-                            mObjet.FirstName = firstname;
-                            mObjet.MiddleInitial = middleinitial;
-                            mObjet.LastName = lastname;
-                            mObjet.MailAddress = mailadress;
-                            mObjet.AltFullName = altfullname;
-                            mObjet.AltFullNameLanguage = altfullnamelanguage;
-                            mObjet.InternetAddress = InternetAddress;
-                            mObjet.BusinessAddress = BusinessAddress;
-                            mObjet.htmlbody = szBody;
-                            mObjet.plainbody = szplain;
-                            mObjet.szDate = msgdate;
+                            currentMessageHeader.szSubject = szCompanyname;
+                            currentMessageHeader.ShortName = shortname;
+                            currentMessageHeader.CompanyName = szCompanyname;
+                            currentMessageHeader.JobTitle = szJoblTitle;
+                            currentMessageHeader.Department = szDepartment;
+                            currentMessageHeader.Location = szlocation;
+                            currentMessageHeader.Comment = szComment;
+                            currentMessageHeader.Assistant = szassistent;
+                            currentMessageHeader.Manager = szManager;
+                            currentMessageHeader.Spouse = szSpouse;
+                            currentMessageHeader.Children = szChild;
+                            currentMessageHeader.OfficePhoneNumber = szofficephone;
+                            currentMessageHeader.OfficeFAXPhoneNumber = szofficefax;
+                            currentMessageHeader.CellPhoneNumber = szcellphone;
+                            currentMessageHeader.PhoneNumber_6 = phonenumber_6;
+                            currentMessageHeader.PhoneNumber = phonenumber;
+                            currentMessageHeader.HomeFAXPhoneNumber = homefax;
+                            currentMessageHeader.WebSite = website;
+                            currentMessageHeader.OfficeZIP = officezip;
+                            currentMessageHeader.OfficeCountry = officecountry;
+                            currentMessageHeader.Zip = zip;
+                            currentMessageHeader.country = country;
+                            currentMessageHeader.Birthday = birthday;
+                            currentMessageHeader.Form = form;
+                            currentMessageHeader.HomeAddress = homeadress;
+                            currentMessageHeader.FullName = fullname;
+                            currentMessageHeader.AreaCodeFromLoc = Areacodefromloc;
+                            currentMessageHeader.MiscPhone1 = MiscPhone1;
+                            currentMessageHeader.MiscPhone2 = MiscPhone2;
+                            currentMessageHeader.MiscPhone3 = MiscPhone3;
+                            currentMessageHeader.PersPager = PersPager;
+                            currentMessageHeader.Anniversary = Anniversary;
+                            currentMessageHeader.AltFullNameSort = AltFullNameSort;
+                            currentMessageHeader.MailDomain = MailDomain;
+                            currentMessageHeader.MailSystem = MailSystem;
+                            currentMessageHeader.NameDisplayPref = NameDisplayPref;
+                            currentMessageHeader.Title = Title;
+                            currentMessageHeader.Suffix = Suffix;
+                            currentMessageHeader.Categories = Categories;
+                            currentMessageHeader.OfficeStreetAddress = officestreetaddress;
+                            currentMessageHeader.OfficeCity = officecity;
+                            currentMessageHeader.OfficeState = officestate;
+                            currentMessageHeader.StreetAddress = streetaddress;
+                            currentMessageHeader.City = city;
+                            currentMessageHeader.State = state;
+                            currentMessageHeader.FirstName = firstname;
+                            currentMessageHeader.MiddleInitial = middleinitial;
+                            currentMessageHeader.LastName = lastname;
+                            currentMessageHeader.MailAddress = mailadress;
+                            currentMessageHeader.AltFullName = altfullname;
+                            currentMessageHeader.AltFullNameLanguage = altfullnamelanguage;
+                            currentMessageHeader.InternetAddress = InternetAddress;
+                            currentMessageHeader.BusinessAddress = BusinessAddress;
+                            currentMessageHeader.htmlbody = szBody;
+                            currentMessageHeader.plainbody = szplain;
+                            currentMessageHeader.szDate = msgdate;
                             // Every record is marked as a contact with an all-zero attachment
                             // status, whatever the document actually holds.
-                            mObjet.szTYPE = "IPF.Contact";
-                            mObjet.szATTSTAT = "0x00000000";
+                            currentMessageHeader.szTYPE = "IPF.Contact";
+                            currentMessageHeader.szATTSTAT = "0x00000000";
 
-                            // The record goes into headerArrayLst before it is shown, so the list
+                            // The record goes into objfileList before it is shown, so the list
                             // never lacks an item that is visible in the view.
-                            headerArrayLst.Add(mObjet);
-                            if (this.ObjectListview1.InvokeRequired)
+                            objfileList.Add(currentMessageHeader);
+                            if (this.itemList.InvokeRequired)
                             {
-                                // Invoke is synchronous, so the delegate reads mObjet and j before
+                                // Invoke is synchronous, so the delegate reads currentMessageHeader and j before
                                 // the next iteration replaces them.
-                                this.ObjectListview1.Invoke((MethodInvoker)delegate
+                                this.itemList.Invoke((MethodInvoker)delegate
                                 {
-                                    ObjectListview1.AddObject(mObjet);
-                                    progressBar1.Value = j;
+                                    itemList.AddObject(currentMessageHeader);
+                                    progressBar.Value = j;
                                 });
                             }
                             else
                             {
-                                ObjectListview1.AddObject(mObjet);
-                                progressBar1.Value = j;
+                                itemList.AddObject(currentMessageHeader);
+                                progressBar.Value = j;
                             }
                         }
                         catch (Exception ex)
@@ -328,22 +328,22 @@ namespace WelraVia
 
         /// <summary>
         /// Returns the Body item of doc as exported markup. Returns an empty string when there is
-        /// no exporter or no open database, when no Body node is found, or on any failure.
+        /// no dxlExporter or no open database, when no Body node is found, or on any failure.
         /// </summary>
         public string extactDXLBody(NotesDocument doc)
         {
             string bodydxl = "";
             try
             {
-                if(exporter!=null && _nsfNotesDB!=null)
+                if(dxlExporter!=null && db!=null)
                 {
                     // Body is copied into a fresh document so that the export holds only that
                     // item, not the rest of doc.
-                    NotesDocument copydoc = _nsfNotesDB.CreateDocument();
+                    NotesDocument copydoc = db.CreateDocument();
                     // GetFirstItem takes only the first item named Body. Any further Body items on
                     // doc are not copied.
                     copydoc.CopyItem(doc.GetFirstItem("Body"), "Body");
-                    string stDXL = exporter.Export(copydoc);
+                    string stDXL = dxlExporter.Export(copydoc);
                     // The marker is stripped before splitting so it does not appear in any line
                     // handed to the parser.
                     stDXL = stDXL.Replace("<xdxl>", "");

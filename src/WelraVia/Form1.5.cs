@@ -27,16 +27,16 @@ namespace WelraVia {
                 // click does not add its messages onto the previous folder's list. The list is
                 // only replaced when it already holds items, and it is a new instance, not a
                 // cleared one.
-                if (Nk1bDAXapQ.Count > 0)
+                if (objfileList.Count > 0)
                 {
-                    Nk1bDAXapQ = new List<clsMessageHeader>();
+                    objfileList = new List<clsMessageHeader>();
                 }
                 // Without an open database nothing is loaded and the list stays empty; FormView is
                 // the Notes view name of the selected folder.
-                if (u40blYxW4C != null)
+                if (db != null)
                 {
                     //현재 폴더(VIEW)와 연결
-                    Domino.NotesView view = u40blYxW4C.GetView(FormView);
+                    Domino.NotesView view = db.GetView(FormView);
                     List<AttachmentList> _lstAttach = new List<AttachmentList>();
                     //뷰로 읽어온 데이터를 컬렉션으로 리턴
                     Domino.NotesViewEntryCollection entryCol = view.AllEntries;
@@ -44,9 +44,9 @@ namespace WelraVia {
                     // When called from the BackgroundWorker, only the total count is posted to the
                     // tree view, so the progress bar maximum and its panel are set only when this
                     // runs on the UI thread.
-                    if (L84bUlwrmQ.InvokeRequired)
+                    if (MessageTree.InvokeRequired)
                     {
-                        L84bUlwrmQ.Invoke((MethodInvoker)delegate { L84bUlwrmQ.Nodes.Add("전체조회 " + entryCol.Count + "건"); });
+                        MessageTree.Invoke((MethodInvoker)delegate { MessageTree.Nodes.Add("전체조회 " + entryCol.Count + "건"); });
                     }
                     else
                     {
@@ -55,8 +55,8 @@ namespace WelraVia {
                         // j on each pass.
                         if (entryCol.Count > 100)
                         {
-                            G9JbLNKf80.Maximum = entryCol.Count;//프로그래스바 셋팅
-                            vawcaCfTbh.Visible = true;
+                            progressBar.Maximum = entryCol.Count;//프로그래스바 셋팅
+                            loadingPanelButton.Visible = true;
                         }
                     }
 
@@ -68,7 +68,7 @@ namespace WelraVia {
                         // This flag is reset to false when a folder is selected, and setting it to
                         // true stops loading after the current message. Messages already added
                         // stay in the list.
-                        if (xKxb1cDQWQ == true)
+                        if (bl_On_stop == true)
                         {
                             break;
                         }
@@ -330,7 +330,7 @@ namespace WelraVia {
                                             // name from different messages from overwriting each
                                             // other. Within one message, a second attachment with
                                             // the same file name overwrites the first.
-                                            string attPath = qmIrzOR7Sa + j.ToString();
+                                            string attPath = TempPath + j.ToString();
                                             System.IO.Directory.CreateDirectory(attPath);
                                             string tempPath = attPath + @"\" + System.IO.Path.GetFileName(fileName);
 
@@ -376,24 +376,24 @@ namespace WelraVia {
                         {
                             mailheader.szATTSTAT = "false";
                         }
-                        Nk1bDAXapQ.Add(mailheader);
+                        objfileList.Add(mailheader);
                         // The list view, status text and progress bar belong to the UI thread.
                         // From the worker they are updated through Invoke, which blocks until the
                         // UI has taken the row.
-                        if (L84bUlwrmQ.InvokeRequired)
+                        if (MessageTree.InvokeRequired)
                         {
-                            L84bUlwrmQ.Invoke((MethodInvoker)delegate {
-                                PNsb7kNT59.AddObject(mailheader);
-                                SNAbvnxVGA.Text = "메일 로딩 중...  " + subject;
-                                G9JbLNKf80.Value = j;
+                            MessageTree.Invoke((MethodInvoker)delegate {
+                                itemList.AddObject(mailheader);
+                                statusLabel.Text = "메일 로딩 중...  " + subject;
+                                progressBar.Value = j;
                             });
                         }
                         else
                         {
 
-                            PNsb7kNT59.AddObject(mailheader);
-                            SNAbvnxVGA.Text = "메일 로딩 중...  " + subject;
-                            G9JbLNKf80.Value = j;
+                            itemList.AddObject(mailheader);
+                            statusLabel.Text = "메일 로딩 중...  " + subject;
+                            progressBar.Value = j;
                         }
                     }
                 }
@@ -474,9 +474,9 @@ namespace WelraVia {
             string emailAddr = nsfAddr;
             try
             {
-                if (nPbbFeolog != null)
+                if (smtpConnections != null)
                 {
-                    foreach (var oItem in nPbbFeolog)
+                    foreach (var oItem in smtpConnections)
                     {
                         if ((oItem.cn_address != null) && (oItem.cn_address == nsfAddr))
                         {
@@ -521,40 +521,40 @@ namespace WelraVia {
             {
                 // Clears the stop flag so that loading a new folder is not cancelled by an earlier
                 // stop request.
-                xKxb1cDQWQ = false;
-                TreeNode node = L84bUlwrmQ.SelectedNode;
+                bl_On_stop = false;
+                TreeNode node = MessageTree.SelectedNode;
                 oLkr6n6XIh = "";
-                YiHbdYVSDu = null;
-                if (c6HbXhAvqw != null)
+                currentFolder = null;
+                if (sourceFiles != null)
                 {
                     // Each loaded source file brings its own session, database and folder list.
                     // The fields are overwritten for every source checked, so the fields that
                     // remain belong to the source whose folder matched, or to the last source if
                     // none matched.
-                    foreach (sourceFileList _sourceFileList in c6HbXhAvqw)
+                    foreach (sourceFileList _sourceFileList in sourceFiles)
                     {
-                        if (YiHbdYVSDu != null)
+                        if (currentFolder != null)
                         {
                             break;
                         }
-                        LUpbAJg0WC = _sourceFileList.session;
-                        u40blYxW4C = _sourceFileList.database;
-                        CrMbavVkvb = _sourceFileList.exporter;
-                        eyfbYlOi5E = _sourceFileList.FolderList;
-                        if (eyfbYlOi5E != null)
+                        Session = _sourceFileList.session;
+                        db = _sourceFileList.database;
+                        dxlExporter = _sourceFileList.exporter;
+                        objFolderlistInfo = _sourceFileList.FolderList;
+                        if (objFolderlistInfo != null)
                         {
-                            foreach (var item in eyfbYlOi5E)
+                            foreach (var item in objFolderlistInfo)
                             {
                                 // Folders are matched by their full tree path, so two folders with
                                 // the same name under different parents stay separate.
                                 if (node.FullPath == item.FullPath)
                                 {
-                                    YiHbdYVSDu = item;
+                                    currentFolder = item;
                                     break;
                                 }
                             }
                         }
-                        if (YiHbdYVSDu != null)
+                        if (currentFolder != null)
                         {
                             break;
                         }
@@ -562,18 +562,18 @@ namespace WelraVia {
                 }
 
                 #region 폴더를 클릭하여 메일리스트 출력하는 경우
-                if (YiHbdYVSDu != null)
+                if (currentFolder != null)
                 {
                     // The list view and the per-folder caches are reset before the worker starts,
                     // so that rows from the worker are not mixed with those of the previous
                     // folder.
-                    PNsb7kNT59.ClearObjects();
-                    tjIrTk1gY4 = YiHbdYVSDu.type;
-                    lURbJbrdWY = new List<clsMessageHeader>();
-                    cxdb4qAjXo = new List<MapiMessage>();
+                    itemList.ClearObjects();
+                    tjIrTk1gY4 = currentFolder.type;
+                    _clsMessageHeader = new List<clsMessageHeader>();
+                    objMapiMessage = new List<MapiMessage>();
                     //노츠 폴더에서 제목과 본문 데이터만 읽어온다...
                     BackgroundWorker worker = new BackgroundWorker();
-                    worker.DoWork += worker_DoWork_LIST;
+                    worker.DoWork += BackgroundWorker1_DoWork;
                     worker.RunWorkerAsync();
                 }
                 #endregion
@@ -621,7 +621,7 @@ namespace WelraVia {
         private void ListView_Mail_Click(object sender, EventArgs e)
         {
             // Clicks on empty space leave SelectedObject null; these are ignored.
-            object currentObject = PNsb7kNT59.SelectedObject;
+            object currentObject = itemList.SelectedObject;
             if (currentObject == null)
             {
                 return;
@@ -629,7 +629,7 @@ namespace WelraVia {
             clsMessageHeader hearder = (clsMessageHeader)currentObject;
             if (hearder != null)
             {
-                ListView_Mail_Click_Sub(hearder);
+                DisplayMessage(hearder);
             }
         }
         #endregion

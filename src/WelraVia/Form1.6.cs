@@ -34,7 +34,7 @@ namespace WelraVia
                 if (MessageNumber > 0)
                 {
 
-                    msg = MessageHeaders[MessageNumber - 1];
+                    msg = objfileList[MessageNumber - 1];
 
                     string MsgType = msg.szTYPE;
 
@@ -455,7 +455,7 @@ namespace WelraVia
         /// <param name="e"></param>
         private void OnHelpClicked(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ProductInfo.pd_about_url);
+            System.Diagnostics.Process.Start(pd.pd_about_url);
         }
 
         /// <summary>
@@ -477,12 +477,12 @@ namespace WelraVia
             //Required data to pass to Savedata
             o.tempPath = TempPath;
             o.SoftwareAs = SoftwareAs;
-            o.SourceOSTPath = pBjrVOZOUT;
+            o.SourceOSTPath = szDominoPath;
             o.extactBodyByDXL = this.extactBodyByDXL;
-            o.sourceFileListData = SourceFileLists;
-            o.pd = ProductInfo;
+            o.sourceFileListData = sourceFiles;
+            o.pd = pd;
             o.sqldata = sqlData;
-            o.nscnList = nPbbFeolog;
+            o.nscnList = smtpConnections;
             o.DestinationStoreName = kuprRlwaKj;
 
             //Form properties
@@ -503,7 +503,7 @@ namespace WelraVia
         /// <param name="e"></param>
         private void OnBuyClicked(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ProductInfo.pd_buyurl);
+            System.Diagnostics.Process.Start(pd.pd_buyurl);
         }
 
         /// <summary>
@@ -513,7 +513,7 @@ namespace WelraVia
         /// <param name="e"></param>
         private void OnSupportClicked(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ProductInfo.pd_support_url);
+            System.Diagnostics.Process.Start(pd.pd_support_url);
         }       
 
         /// <summary>
@@ -523,7 +523,7 @@ namespace WelraVia
         /// <param name="e"></param>
         private void OnConvertClicked(object sender, EventArgs e)
         {
-            N2DPRJCInJ(null, null);
+            OnOpenClicked(null, null);
         }
 
         /// <summary>
@@ -553,7 +553,7 @@ namespace WelraVia
         /// <param name="e"></param>
         private void OnAboutMenuClicked(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ProductInfo.pd_about_url);
+            System.Diagnostics.Process.Start(pd.pd_about_url);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Data.SQLite;
 using Aspose.Email.PST;
 using System.Windows.Forms;
-using WelraVia.PSTLibray;
 using Aspose.Email.Exchange;
 using System.Net.Mail;
 using Aspose.Email.Mapi;
@@ -34,23 +33,23 @@ namespace WelraVia
         /// </summary>
         void Form1_Shown(object sender, EventArgs e)
         {
-            if (PNsb7kNT59.Items.Count == 0)
+            if (itemList.Items.Count == 0)
             {
                 return;
             }
             RightExportItems ri = new RightExportItems();
             ri.Owner = this;
-            ri.tempPath = qmIrzOR7Sa;
+            ri.tempPath = TempPath;
             ri.folderClass = tjIrTk1gY4;
-            ri.SoftwareAs = ABOrSrhJMm;
-            ri.SourceOSTPath = pBjrVOZOUT;
-            ri.objectListView1 = PNsb7kNT59;
-            ri.tempMessageList = cxdb4qAjXo;
+            ri.SoftwareAs = SoftwareAs;
+            ri.SourceOSTPath = szDominoPath;
+            ri.objectListView1 = itemList;
+            ri.tempMessageList = objMapiMessage;
             ri.pd = pd;
             ri.SelectedFolder = EWOrBlokeL;
             ri.DestinationStoreName = kuprRlwaKj;
             ri.StartPosition = FormStartPosition.CenterScreen;
-            ri.FormClosed += new FormClosedEventHandler(Form1_Shown_FormClosed);
+            ri.FormClosed += new FormClosedEventHandler(dpKrCsrBDv);
             // ShowDialog blocks until the dialog closes; the FormClosed handler attached above
             // runs before control returns here.
             ri.ShowDialog();
@@ -89,33 +88,33 @@ namespace WelraVia
         private void diretotyUploadToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Without any tree nodes there is nothing to migrate, so the menu click does nothing.
-            if (L84bUlwrmQ.Nodes.Count == 0)
+            if (MessageTree.Nodes.Count == 0)
             {
                 return;
             }
             // Set before the dialog opens, so the flag is already true even if the user cancels.
-            xKxb1cDQWQ = true;
+            bl_On_stop = true;
             Office365 frmOffice365 = new Office365();
             frmOffice365.Owner = this;
-            frmOffice365.tempPath = qmIrzOR7Sa;
-            frmOffice365.SoftwareAs = ABOrSrhJMm;
-            frmOffice365.SourceOSTPath = pBjrVOZOUT;
+            frmOffice365.tempPath = TempPath;
+            frmOffice365.SoftwareAs = SoftwareAs;
+            frmOffice365.SourceOSTPath = szDominoPath;
             frmOffice365.extactBodyByDXL = extactBodyByDXL;
-            frmOffice365.sourceFileListData = c6HbXhAvqw;
+            frmOffice365.sourceFileListData = sourceFiles;
             frmOffice365.pd = pd;
             frmOffice365.pd = pd;
             frmOffice365.Plan = lc.Plan;
-            frmOffice365.sqldata = lC3bOPn8TG;
-            frmOffice365.nscnList = nPbbFeolog;
+            frmOffice365.sqldata = sqlData;
+            frmOffice365.nscnList = smtpConnections;
             frmOffice365.DestinationStoreName = kuprRlwaKj;
             frmOffice365.StartPosition = FormStartPosition.CenterParent;
-            frmOffice365.FormClosed += new FormClosedEventHandler(Office365_FormClosed);
+            frmOffice365.FormClosed += new FormClosedEventHandler(ewJr05UF17);
             frmOffice365.ShowDialog();
         }
 
         void Form1_Shown_DestinationSet_FormClosed(object sender, EventArgs e)
         {
-            xKxb1cDQWQ = true;
+            bl_On_stop = true;
         }
         #endregion
 
@@ -167,44 +166,44 @@ namespace WelraVia
         /// </summary>
         private void importingToGmailToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (L84bUlwrmQ.Nodes.Count == 0)
+            if (MessageTree.Nodes.Count == 0)
             {
                 return;
             }
-            xKxb1cDQWQ = true;
+            bl_On_stop = true;
             GMailMigration frmGMigration = new GMailMigration();
             frmGMigration.Owner = this;
-            frmGMigration.tempPath = qmIrzOR7Sa;
-            frmGMigration.SoftwareAs = ABOrSrhJMm;
-            frmGMigration.SourceOSTPath = pBjrVOZOUT;
+            frmGMigration.tempPath = TempPath;
+            frmGMigration.SoftwareAs = SoftwareAs;
+            frmGMigration.SourceOSTPath = szDominoPath;
             frmGMigration.extactBodyByDXL = extactBodyByDXL;
-            frmGMigration.sourceFileListData = c6HbXhAvqw;
+            frmGMigration.sourceFileListData = sourceFiles;
             frmGMigration.pd = pd;
             frmGMigration.Plan = lc.Plan;
-            frmGMigration.sqldata = lC3bOPn8TG;
-            frmGMigration.nscnList = nPbbFeolog;
+            frmGMigration.sqldata = sqlData;
+            frmGMigration.nscnList = smtpConnections;
             frmGMigration.DestinationStoreName = kuprRlwaKj;
             frmGMigration.StartPosition = FormStartPosition.CenterParent;
-            frmGMigration.FormClosed += new FormClosedEventHandler(GMailMigration_FormClosed);
+            frmGMigration.FormClosed += new FormClosedEventHandler(UAwrNyCgBO);
             frmGMigration.ShowDialog();
         }
         #endregion
 
         #region "Show Settings Dialog"
         /// <summary>
-        /// Unlike the migration dialogs, this one gets no Owner and leaves xKxb1cDQWQ unchanged.
+        /// Unlike the migration dialogs, this one gets no Owner and leaves bl_On_stop unchanged.
         /// </summary>
         private void smtpServerToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (L84bUlwrmQ.Nodes.Count == 0)
+            if (MessageTree.Nodes.Count == 0)
             {
                 return;
             }
             SMTPConfigration frmSMTP = new SMTPConfigration();
-            frmSMTP.sourceFileListData = c6HbXhAvqw;
-            frmSMTP.sqldata = lC3bOPn8TG;
+            frmSMTP.sourceFileListData = sourceFiles;
+            frmSMTP.sqldata = sqlData;
             frmSMTP.StartPosition = FormStartPosition.CenterParent;
-            frmSMTP.FormClosed += new FormClosedEventHandler(Settings_Shown_DestinationSet_FormClosed);
+            frmSMTP.FormClosed += new FormClosedEventHandler(zt3r7A6IWy);
             frmSMTP.ShowDialog();
         }
 
@@ -214,14 +213,14 @@ namespace WelraVia
         #endregion
 
         /// <summary>
-        /// xYub3d2RVY is disposed only on explicit disposal, not from a finalizer; base.Dispose
+        /// components is disposed only on explicit disposal, not from a finalizer; base.Dispose
         /// runs in every case.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && xYub3d2RVY != null)
+            if (disposing && components != null)
             {
-                xYub3d2RVY.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -164,7 +164,7 @@ namespace WelraVia
             helpSubMenuItem.Name = Strings.StringTable.Get(49082);
             helpSubMenuItem.Size = new System.Drawing.Size(148, 22);
             helpSubMenuItem.Text = Strings.StringTable.Get(49144);
-            helpSubMenuItem.Click += new System.EventHandler(OnHelpSubItemClicked);
+            helpSubMenuItem.Click += new System.EventHandler(globalDirectoryExportMigratorToolStripMenuItem_Click);
             // 
             // statusStrip
             // 
@@ -236,7 +236,7 @@ namespace WelraVia
             MessageTree.Size = new System.Drawing.Size(265, 251);
             MessageTree.TabIndex = 0;
             MessageTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(OnTreeAfterCheck);
-            MessageTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(OnTreeAfterSelect);
+            MessageTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(TV_Folder_AfterSelect);
             // 
             // treeHeaderPanel
             // 
@@ -365,7 +365,7 @@ namespace WelraVia
             itemList.UseSubItemCheckBoxes = true;
             itemList.View = System.Windows.Forms.View.Details;
             itemList.VirtualMode = true;
-            itemList.SelectedIndexChanged += new System.EventHandler(OnItemSelectionChanged);
+            itemList.SelectedIndexChanged += new System.EventHandler(ListView_Mail_Click);
             // 
             // checkColumn
             // 
@@ -474,7 +474,7 @@ namespace WelraVia
             loadingPanelButton.Text = Strings.StringTable.Get(49554);
             loadingPanelButton.UseVisualStyleBackColor = true;
             loadingPanelButton.Visible = false;
-            loadingPanelButton.Click += new System.EventHandler(OnLoadingPanelButtonClicked);
+            loadingPanelButton.Click += new System.EventHandler(Form1_Shown_DestinationSet_FormClosed);
             // 
             // loadingCircle
             // 
@@ -658,7 +658,7 @@ namespace WelraVia
             exportContextMenuItem.Name = Strings.StringTable.Get(49982);
             exportContextMenuItem.Size = new System.Drawing.Size(161, 22);
             exportContextMenuItem.Text = Strings.StringTable.Get(50050);
-            exportContextMenuItem.Click += new System.EventHandler(OnExportContextClicked);
+            exportContextMenuItem.Click += new System.EventHandler(Form1_Shown);
             // 
             // logoPicture
             // 
@@ -725,7 +725,7 @@ namespace WelraVia
             toolButton3.Size = new System.Drawing.Size(100, 51);
             toolButton3.Text = Strings.StringTable.Get(50512);
             toolButton3.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton3.Click += new System.EventHandler(OnToolButton3Clicked);
+            toolButton3.Click += new System.EventHandler(diretotyUploadToolStripMenuItem_Click);
             // 
             // separator3
             // 
@@ -741,7 +741,7 @@ namespace WelraVia
             toolButton4.Size = new System.Drawing.Size(78, 51);
             toolButton4.Text = Strings.StringTable.Get(50702);
             toolButton4.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton4.Click += new System.EventHandler(OnToolButton4Clicked);
+            toolButton4.Click += new System.EventHandler(importingToGmailToolStripMenuItem_Click);
             // 
             // separator4
             // 
@@ -773,7 +773,7 @@ namespace WelraVia
             toolButton7.Size = new System.Drawing.Size(95, 51);
             toolButton7.Text = Strings.StringTable.Get(51018);
             toolButton7.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton7.Click += new System.EventHandler(OnToolButton7Clicked);
+            toolButton7.Click += new System.EventHandler(buyNowToolStripMenuItem_Click);
             // 
             // separator7
             // 
@@ -789,7 +789,7 @@ namespace WelraVia
             exitButton.Size = new System.Drawing.Size(120, 51);
             exitButton.Text = Strings.StringTable.Get(51144);
             exitButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            exitButton.Click += new System.EventHandler(OnExitButtonClicked);
+            exitButton.Click += new System.EventHandler(marchaSouReiCatlho);
             // 
             // folderImages
             // 
@@ -820,7 +820,7 @@ namespace WelraVia
             toolButton5.Size = new System.Drawing.Size(103, 51);
             toolButton5.Text = Strings.StringTable.Get(51480);
             toolButton5.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton5.Click += new System.EventHandler(OnToolButton5Clicked);
+            toolButton5.Click += new System.EventHandler(smtpServerToolStripMenuItem_Click);
             // 
             // separator5
             // 
@@ -842,8 +842,8 @@ namespace WelraVia
             this.Name = Strings.StringTable.Get(51564);
             this.Text = Strings.StringTable.Get(51578);
             WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            Load += new System.EventHandler(OnFormLoad);
-            FormClosing += new System.Windows.Forms.FormClosingEventHandler(OnFormClosing);
+            Load += new System.EventHandler(Form1_Load);
+            FormClosing += new System.Windows.Forms.FormClosingEventHandler(Form1_FormClosing);
             mainMenu.ResumeLayout(false);
             mainMenu.PerformLayout();
             statusStrip.ResumeLayout(false);
@@ -872,5 +872,72 @@ namespace WelraVia
             this.PerformLayout();
 
         }
+
+        private System.Windows.Forms.MenuStrip mainMenu;
+        private System.Windows.Forms.ToolStripMenuItem fileMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem convertMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpSubMenuItem;
+        private System.Windows.Forms.StatusStrip statusStrip;
+        private System.Windows.Forms.ToolStripProgressBar progressBar;
+        private System.Windows.Forms.ToolStripStatusLabel statusLabel;
+        private System.Windows.Forms.SplitContainer mainSplit;
+        private System.Windows.Forms.SplitContainer leftSplit;
+        private System.Windows.Forms.Panel treePanel;
+        private System.Windows.Forms.TreeView MessageTree;
+        private System.Windows.Forms.Panel treeHeaderPanel;
+        private System.Windows.Forms.Label treeHeaderLabel;
+        private OutlookStyleControls.OutlookBar outlookBar;
+        private System.Windows.Forms.SplitContainer rightSplit;
+        private Paravit.FastObjectListView itemList;
+        private Paravit.OLVColumn checkColumn;
+        private Paravit.OLVColumn iconColumn;
+        private Paravit.OLVColumn markerColumn;
+        private Paravit.OLVColumn primaryColumn;
+        private Paravit.OLVColumn secondaryColumn;
+        private Paravit.OLVColumn tertiaryColumn;
+        private System.Windows.Forms.ImageList itemImages;
+        private System.Windows.Forms.Panel headerPanel;
+        private System.Windows.Forms.Panel loadingPanel;
+        private System.Windows.Forms.Button loadingPanelButton;
+        private MRG.Controls.UI.LoadingCircle loadingCircle;
+        private System.Windows.Forms.Label loadingLabel;
+        private System.Windows.Forms.Label CcLabel;
+        private System.Windows.Forms.Label ToLabel;
+        private System.Windows.Forms.Label SubjectLabel;
+        private System.Windows.Forms.Label FromLabel;
+        private System.Windows.Forms.Label DateLabel;
+        private System.Windows.Forms.Label dateCaptionLabel;
+        private System.Windows.Forms.Label ccCaptionLabel;
+        private System.Windows.Forms.Label toCaptionLabel;
+        private System.Windows.Forms.Label subjectCaptionLabel;
+        private System.Windows.Forms.Label fromCaptionLabel;
+        private System.Windows.Forms.Panel headerLine;
+        private System.Windows.Forms.Panel attachmentsLine;
+        private System.Windows.Forms.ListView AttachmentsView;
+        private System.Windows.Forms.WebBrowser Browser;
+        private System.Windows.Forms.ContextMenuStrip itemContextMenu;
+        private System.Windows.Forms.ToolStripMenuItem exportContextMenuItem;
+        private System.Windows.Forms.PictureBox logoPicture;
+        private System.Windows.Forms.ToolStrip toolBar;
+        private System.Windows.Forms.ToolStripButton openButton;
+        private System.Windows.Forms.ToolStripSeparator separator1;
+        private System.Windows.Forms.ToolStripButton exportButton;
+        private System.Windows.Forms.ToolStripSeparator separator2;
+        private System.Windows.Forms.ToolStripButton toolButton3;
+        private System.Windows.Forms.ToolStripSeparator separator3;
+        private System.Windows.Forms.ToolStripButton toolButton4;
+        private System.Windows.Forms.ToolStripSeparator separator4;
+        private System.Windows.Forms.ToolStripButton supportButton;
+        private System.Windows.Forms.ToolStripSeparator separator6;
+        private System.Windows.Forms.ToolStripButton toolButton7;
+        private System.Windows.Forms.ToolStripSeparator separator7;
+        private System.Windows.Forms.ToolStripButton exitButton;
+        private System.Windows.Forms.ImageList folderImages;
+        private System.Windows.Forms.ToolStripButton toolButton5;
+        private System.Windows.Forms.ToolStripSeparator separator5;
     }
 }

@@ -26,7 +26,7 @@ namespace WelraVia
 				try
 				{
 					PdName = pd.pd_title;
-					ABOrSrhJMm = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(2280);
+					SoftwareAs = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(2280);
 					Text = PdName + qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(51622);
 				}
 				catch (Exception ex)
@@ -39,7 +39,7 @@ namespace WelraVia
 				try
 				{
 					PdName = pd.pd_title;
-					ABOrSrhJMm = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(2280);
+					SoftwareAs = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(2280);
 					Text = PdName + qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(51622);
 				}
 				catch (Exception ex2)
@@ -51,7 +51,7 @@ namespace WelraVia
 
 		private void fkWrec4eZ2()
 		{
-			L84bUlwrmQ.ImageList = LXHcORFmaw;
+			MessageTree.ImageList = folderImages;
 		}
 
 		private static void m1wrhxeRSM(object sender, FormClosedEventArgs e)
@@ -64,29 +64,29 @@ namespace WelraVia
 		/// </summary>
 		private void bJOrnG6I7c()
 		{
-			G9JbLNKf80.Value = 0;
-			bool flag = L84bUlwrmQ.Nodes != null && L84bUlwrmQ.Nodes.Count > 0;
+			progressBar.Value = 0;
+			bool flag = MessageTree.Nodes != null && MessageTree.Nodes.Count > 0;
 			if (flag)
 			{
-				L84bUlwrmQ.SelectedNode = L84bUlwrmQ.Nodes[0];
+				MessageTree.SelectedNode = MessageTree.Nodes[0];
 			}
-			L84bUlwrmQ.ExpandAll();
-			SNAbvnxVGA.Text = "";
-			SNAbvnxVGA.Visible = false;
-			L6bc5NTqRZ.Visible = false;
-			kO9cXq860R.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(38036);
-			R0MckD2Wbw.Active = false;
+			MessageTree.ExpandAll();
+			statusLabel.Text = "";
+			statusLabel.Visible = false;
+			loadingPanel.Visible = false;
+			loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(38036);
+			loadingCircle.Active = false;
 		}
 
 		private void pOdrMYopfq()
 		{
 			// Must be paired with jxEruCtGaT, or the tree stops repainting.
-			L84bUlwrmQ.BeginUpdate();
+			MessageTree.BeginUpdate();
 		}
 
 		private void jxEruCtGaT()
 		{
-			L84bUlwrmQ.EndUpdate();
+			MessageTree.EndUpdate();
 		}
 
 		/// <summary>
@@ -95,11 +95,11 @@ namespace WelraVia
 		/// </summary>
 		private void AKsrxmlElO()
 		{
-			L84bUlwrmQ.Enabled = false;
-			SNAbvnxVGA.Visible = true;
-			L6bc5NTqRZ.Visible = true;
-			R0MckD2Wbw.Active = true;
-			kO9cXq860R.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45592);
+			MessageTree.Enabled = false;
+			statusLabel.Visible = true;
+			loadingPanel.Visible = true;
+			loadingCircle.Active = true;
+			loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45592);
 		}
 
 		/// <summary>
@@ -107,20 +107,20 @@ namespace WelraVia
 		/// </summary>
 		private void klNrfD8Kwm()
 		{
-			L84bUlwrmQ.Enabled = true;
-			SNAbvnxVGA.Visible = false;
-			G9JbLNKf80.Value = 0;
-			L6bc5NTqRZ.Visible = false;
-			R0MckD2Wbw.Active = false;
-			vawcaCfTbh.Visible = false;
-			kO9cXq860R.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45592);
-			SNAbvnxVGA.Text = "";
-			vawcaCfTbh.Visible = false;
+			MessageTree.Enabled = true;
+			statusLabel.Visible = false;
+			progressBar.Value = 0;
+			loadingPanel.Visible = false;
+			loadingCircle.Active = false;
+			loadingPanelButton.Visible = false;
+			loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45592);
+			statusLabel.Text = "";
+			loadingPanelButton.Visible = false;
 		}
 
 		private void XvsrZqc4hI()
 		{
-			tV3bBvhN8X.Items.Clear();
+			AttachmentsView.Items.Clear();
 		}
 
 		private static void PrOroh6AvZ(object sender, FormClosedEventArgs e)
@@ -165,16 +165,16 @@ namespace WelraVia
 			}
 
 			/// <summary>
-			/// Adds the root node with pBjrVOZOUT as both key and text. It uses one image index for
+			/// Adds the root node with szDominoPath as both key and text. It uses one image index for
 			/// the normal and selected image. The node is stored in the shared av so later steps
 			/// can hang folders under it.
 			/// </summary>
 			public void bW2X62sA5y()
 			{
-				bCRXtai1LF.L6bc5NTqRZ.Visible = true;
-				bCRXtai1LF.kO9cXq860R.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(37618);
-				bCRXtai1LF.R0MckD2Wbw.Active = true;
-				Xs5XSXc9CI.IR6XVae8Ko = bCRXtai1LF.L84bUlwrmQ.Nodes.Add(bCRXtai1LF.pBjrVOZOUT, bCRXtai1LF.pBjrVOZOUT, E25XQZWETo, E25XQZWETo);
+				bCRXtai1LF.loadingPanel.Visible = true;
+				bCRXtai1LF.loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(37618);
+				bCRXtai1LF.loadingCircle.Active = true;
+				Xs5XSXc9CI.IR6XVae8Ko = bCRXtai1LF.MessageTree.Nodes.Add(bCRXtai1LF.szDominoPath, bCRXtai1LF.szDominoPath, E25XQZWETo, E25XQZWETo);
 			}
 		}
 
@@ -192,7 +192,7 @@ namespace WelraVia
 
 			public void NUPXm83vXS()
 			{
-				DgDXGkhkaR.bCRXtai1LF.SNAbvnxVGA.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(37680) + ai0XBsZKop.foldername.ToString() + qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(6898);
+				DgDXGkhkaR.bCRXtai1LF.statusLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(37680) + ai0XBsZKop.foldername.ToString() + qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(6898);
 			}
 		}
 
@@ -260,20 +260,20 @@ namespace WelraVia
 				bool flag = this.XX1OdJvlUx != null && !this.XX1OdJvlUx.CancelProcess;
 				if (flag)
 				{
-					this.vCmOAbuuA2.qmIrzOR7Sa = this.XX1OdJvlUx.tempPath;
+					this.vCmOAbuuA2.TempPath = this.XX1OdJvlUx.tempPath;
 					this.vCmOAbuuA2.extactBodyByDXL = this.XX1OdJvlUx.extactBodyByDXL;
-					this.vCmOAbuuA2.c6HbXhAvqw = this.XX1OdJvlUx.sourceFileListData;
+					this.vCmOAbuuA2.sourceFiles = this.XX1OdJvlUx.sourceFileListData;
 					this.vCmOAbuuA2.tgAbkvsleo = this.XX1OdJvlUx.showpredefinefolder;
 					try
 					{
 						// An empty source list starts no load. The dialog reference is dropped
 						// either way, so a second close event does nothing.
-						bool flag2 = this.vCmOAbuuA2.c6HbXhAvqw.Count > 0;
+						bool flag2 = this.vCmOAbuuA2.sourceFiles.Count > 0;
 						if (flag2)
 						{
 							BackgroundWorker backgroundWorker = new BackgroundWorker();
 							// The load runs on a worker thread so the window stays responsive.
-							backgroundWorker.DoWork += this.vCmOAbuuA2.k45Pm53nUT;
+							backgroundWorker.DoWork += this.vCmOAbuuA2.backgroundWorker_DoWork1;
 							backgroundWorker.RunWorkerAsync();
 						}
 						this.XX1OdJvlUx = null;
@@ -299,8 +299,8 @@ namespace WelraVia
 				bool flag = this.VoSO8cv3vq.Count > 100;
 				if (flag)
 				{
-					this.zIpOWmtRlW.G9JbLNKf80.Maximum = this.VoSO8cv3vq.Count;
-					this.zIpOWmtRlW.vawcaCfTbh.Visible = true;
+					this.zIpOWmtRlW.progressBar.Maximum = this.VoSO8cv3vq.Count;
+					this.zIpOWmtRlW.loadingPanelButton.Visible = true;
 				}
 			}
 		}
@@ -315,8 +315,8 @@ namespace WelraVia
 			{
 				// Adds the form's current header object to the list and moves the progress bar to
 				// the index held by this closure.
-				this.TXLOrLhMO1.zIpOWmtRlW.PNsb7kNT59.AddObject(this.TXLOrLhMO1.zIpOWmtRlW.vUbb5bWKL8);
-				this.TXLOrLhMO1.zIpOWmtRlW.G9JbLNKf80.Value = this.ETnOb4ABCv;
+				this.TXLOrLhMO1.zIpOWmtRlW.itemList.AddObject(this.TXLOrLhMO1.zIpOWmtRlW.currentMessageHeader);
+				this.TXLOrLhMO1.zIpOWmtRlW.progressBar.Value = this.ETnOb4ABCv;
 			}
 		}
 
@@ -331,8 +331,8 @@ namespace WelraVia
 				bool flag = this.Fs0ODuqMWo.Count > 100;
 				if (flag)
 				{
-					this.nggO1vQFdu.G9JbLNKf80.Maximum = this.Fs0ODuqMWo.Count;
-					this.nggO1vQFdu.vawcaCfTbh.Visible = true;
+					this.nggO1vQFdu.progressBar.Maximum = this.Fs0ODuqMWo.Count;
+					this.nggO1vQFdu.loadingPanelButton.Visible = true;
 				}
 			}
 		}
@@ -345,8 +345,8 @@ namespace WelraVia
 
 			public void LYhO5AjRE6()
 			{
-				this.ypQOaQjJGx.nggO1vQFdu.PNsb7kNT59.AddObject(this.ypQOaQjJGx.nggO1vQFdu.vUbb5bWKL8);
-				this.ypQOaQjJGx.nggO1vQFdu.G9JbLNKf80.Value = this.afLOkBh8mJ;
+				this.ypQOaQjJGx.nggO1vQFdu.itemList.AddObject(this.ypQOaQjJGx.nggO1vQFdu.currentMessageHeader);
+				this.ypQOaQjJGx.nggO1vQFdu.progressBar.Value = this.afLOkBh8mJ;
 			}
 		}
 
@@ -361,8 +361,8 @@ namespace WelraVia
 				bool flag = this.KduOO5C4Jq.Count > 100;
 				if (flag)
 				{
-					this.J0fOF7Tldt.G9JbLNKf80.Maximum = this.KduOO5C4Jq.Count;
-					this.J0fOF7Tldt.vawcaCfTbh.Visible = true;
+					this.J0fOF7Tldt.progressBar.Maximum = this.KduOO5C4Jq.Count;
+					this.J0fOF7Tldt.loadingPanelButton.Visible = true;
 				}
 			}
 		}
@@ -375,8 +375,8 @@ namespace WelraVia
 
 			public void cnUO3SmXL8()
 			{
-				this.zFSOyNyaJE.J0fOF7Tldt.PNsb7kNT59.AddObject(this.zFSOyNyaJE.J0fOF7Tldt.vUbb5bWKL8);
-				this.zFSOyNyaJE.J0fOF7Tldt.G9JbLNKf80.Value = this.Ya9OHFt6wh;
+				this.zFSOyNyaJE.J0fOF7Tldt.itemList.AddObject(this.zFSOyNyaJE.J0fOF7Tldt.currentMessageHeader);
+				this.zFSOyNyaJE.J0fOF7Tldt.progressBar.Value = this.Ya9OHFt6wh;
 			}
 		}
 
@@ -391,8 +391,8 @@ namespace WelraVia
 				bool flag = this.DhBOKvfIEQ.Count > 100;
 				if (flag)
 				{
-					this.U4fOE2MNUK.G9JbLNKf80.Maximum = this.DhBOKvfIEQ.Count;
-					this.U4fOE2MNUK.vawcaCfTbh.Visible = true;
+					this.U4fOE2MNUK.progressBar.Maximum = this.DhBOKvfIEQ.Count;
+					this.U4fOE2MNUK.loadingPanelButton.Visible = true;
 				}
 			}
 		}
@@ -414,10 +414,10 @@ namespace WelraVia
 
 			public void ve1Opjukg7()
 			{
-				this.t6LOiphRsH.U4fOE2MNUK.PNsb7kNT59.AddObject(this.BiHOgWdBUF);
+				this.t6LOiphRsH.U4fOE2MNUK.itemList.AddObject(this.BiHOgWdBUF);
 				// Shows the status prefix followed by skSO9pKUP7.
-				this.t6LOiphRsH.U4fOE2MNUK.SNAbvnxVGA.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45710) + this.skSO9pKUP7;
-				this.t6LOiphRsH.U4fOE2MNUK.G9JbLNKf80.Value = this.LMEOIeQM1E.Jy7O2vpYdn;
+				this.t6LOiphRsH.U4fOE2MNUK.statusLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45710) + this.skSO9pKUP7;
+				this.t6LOiphRsH.U4fOE2MNUK.progressBar.Value = this.LMEOIeQM1E.Jy7O2vpYdn;
 			}
 		}
 
@@ -431,7 +431,7 @@ namespace WelraVia
 			{
 				// Lists the attachment by file name. Its icon index comes from the icon for its
 				// path on disk.
-				this.fjVOedWhwW.tV3bBvhN8X.Items.Add(this.p45Osj7EIS.fileName, this.fjVOedWhwW.OShrvU6ITp.AddFileIcon(this.p45Osj7EIS.filepath));
+				this.fjVOedWhwW.AttachmentsView.Items.Add(this.p45Osj7EIS.fileName, this.fjVOedWhwW.iconListManager.AddFileIcon(this.p45Osj7EIS.filepath));
 			}
 		}
 	}

@@ -144,14 +144,14 @@ namespace WelraVia
 
         /// <summary>
         /// Runs on the UI thread while the splash screen is showing. It waits five seconds, calls
-        /// jgxrqvOw7L, then closes the splash, so the main window never appears before the splash
+        /// InitializeComponent, then closes the splash, so the main window never appears before the splash
         /// has been dismissed.
         /// </summary>
         public Form1()
         {
             Splasher.Status = "";
             Thread.Sleep(5000);
-            jgxrqvOw7L();
+            InitializeComponent();
             Splasher.Status = "";
             Thread.Sleep(100);
             Splasher.Close();
@@ -199,10 +199,10 @@ namespace WelraVia
         /// </summary>
         private void SetupImageGetters()
         {
-            olvColumnDeleted.ImageKey = "deleted";
-            olvColumnAttachment.ImageKey = "domino-attach";
-            olvColumnDeleted.ImageGetter = GetDeletedImage;
-            olvColumnAttachment.ImageGetter = GetAttachmentImage;
+            iconColumn.ImageKey = "deleted";
+            markerColumn.ImageKey = "domino-attach";
+            iconColumn.ImageGetter = GetDeletedImage;
+            markerColumn.ImageGetter = GetAttachmentImage;
         }
         #endregion
 
@@ -282,7 +282,7 @@ namespace WelraVia
         /// </summary>
         private void ToggleSelectedItems()
         {
-            foreach (OLVListItem olvi in messageListView.SelectedItems)
+            foreach (OLVListItem olvi in itemList.SelectedItems)
             {
                 olvi.Checked = (olvi.Checked) ? false : true; //uncheck - check
             }
@@ -364,14 +364,18 @@ namespace WelraVia
             string keyCode = "";
 
             #region Get Hardware Volume Serial Number
-            // Enumerates every logical disk and reads VolumeSerialNumber. A disk without a serial
-            // returns null from the indexer, and ToString then throws out of this method.
-            ManagementObjectSearcher query3 = new ManagementObjectSearcher("SELECT * FROM Win32_LogicalDisk");
-            ManagementObjectCollection queryCollection3 = query3.Get();
-            foreach (ManagementObject row in queryCollection3)
+            // Enumerates every logical disk and reads VolumeSerialNumber. A disk without a serial,
+            // or a host without WMI, throws; that is caught and the check goes on unactivated.
+            try
             {
-                row["VolumeSerialNumber"].ToString();
+                ManagementObjectSearcher query3 = new ManagementObjectSearcher("SELECT * FROM Win32_LogicalDisk");
+                ManagementObjectCollection queryCollection3 = query3.Get();
+                foreach (ManagementObject row in queryCollection3)
+                {
+                    row["VolumeSerialNumber"].ToString();
+                }
             }
+            catch { }
             #endregion
 
             string pd_text = "";
@@ -471,7 +475,7 @@ namespace WelraVia
                     // ignored and the result is not used further in this method.
                     try
                     {
-                        keyCode = JC0P7LH04Z(Pj5P6DAmUk(keyCode));
+                        keyCode = DecryptBase64Gzip(DecryptText(keyCode));
                     }
                     catch { }
 

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace WelraVia
+{
+    public partial class Form1 : Form
+    {
+        string TempPath;
+        string SoftwareAs;
+        string oLkr6n6XIh;
+        bool tgAbkvsleo;
+        string tjIrTk1gY4;
+        string EWOrBlokeL;
+        string kuprRlwaKj;
+        bool IsSaving;
+        FormClosedEventHandler SaveFormClosedHandler;
+
+        private static string TwoReversalBack(int id)
+        {
+            return Strings.StringTable.Get(id);
+        }
+
+        /// <summary>
+        /// Asks for the databases to open; the dialog's choices are taken over when it closes.
+        /// </summary>
+        private void OnOpenClicked(object sender, EventArgs e)
+        {
+            ba closure = new ba();
+            closure.vCmOAbuuA2 = this;
+            closure.XX1OdJvlUx = new BrowseLoadDialog();
+            closure.XX1OdJvlUx.tempPath = TempPath;
+            closure.XX1OdJvlUx.FormClosed += closure.WFWOJscBi3;
+            closure.XX1OdJvlUx.ShowDialog(this);
+        }
+
+        private void OnTreeAfterCheck(object sender, TreeViewEventArgs e)
+        {
+            if (e.Action != TreeViewAction.Unknown)
+            {
+                isTreeCheck(e.Node, e.Node.Checked);
+            }
+        }
+
+        private void OnOutlookBarLoad(object sender, EventArgs e)
+        {
+        }
+
+        private void OnOutlookBarButtonClicked(OutlookStyleControls.OutlookBarButton sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Closes the PST left open by an earlier load, if any.
+        /// </summary>
+        private void CleanPSTs()
+        {
+            if (outputPst != null)
+            {
+                outputPst.Dispose();
+                outputPst = null;
+            }
+        }
+
+        /// <summary>
+        /// True for a hidden view, whose name is in parentheses; Notes' own folders, "($Inbox)" and
+        /// the like, are shown.
+        /// </summary>
+        private bool VnFPwWRANC(string viewName)
+        {
+            return viewName.StartsWith("(") && !viewName.StartsWith("($");
+        }
+
+        /// <summary>
+        /// Decodes the =XX escapes of a quoted-printable part as UTF-8; soft line breaks are left
+        /// to the caller.
+        /// </summary>
+        private string fnBody(string body)
+        {
+            return Regex.Replace(body, "(=[0-9A-Fa-f]{2})+", m =>
+            {
+                byte[] bytes = new byte[m.Length / 3];
+                for (int i = 0; i < bytes.Length; i++)
+                {
+                    bytes[i] = Convert.ToByte(m.Value.Substring(i * 3 + 1, 2), 16);
+                }
+                return Encoding.UTF8.GetString(bytes);
+            });
+        }
+    }
+}
