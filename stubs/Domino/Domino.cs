@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Xml.Linq;
 
 namespace Domino
@@ -127,7 +126,7 @@ namespace Domino
 
     public class NotesItem
     {
-        internal readonly XElement X;   // the item's value element: text/number/datetime, richtext, mime or file
+        internal readonly XElement X;   // the <item> element: its values, richtext, mime tree or file
         internal NotesItem(XElement e) : this((string)e.Attribute("name"), e) { }
         NotesItem(string name, XElement e) { Name = name; X = e; }
         internal NotesItem CopyAs(string name) => new NotesItem(name, new XElement(X));
