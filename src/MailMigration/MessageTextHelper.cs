@@ -24,7 +24,7 @@ namespace WDEj9QdHhIMZ0GDGfU {
             {
                 if (!string.IsNullOrEmpty(e))
                 {
-                    string[] o = e.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+                    string[] o = e.Split(mimeMarkers, StringSplitOptions.RemoveEmptyEntries);
                     // Text made only of separators leaves the array empty, so indexing throws and
                     // the catch returns the input unchanged.
                     e = o[0];
@@ -32,6 +32,15 @@ namespace WDEj9QdHhIMZ0GDGfU {
             }
             catch { }
             return e;
+        }
+
+        /// <summary>
+        /// Returns the part that follows the marker o, up to the next part marker. Text without
+        /// the marker is cut at the first part marker.
+        /// </summary>
+        public string ShowText(string e, string o) {
+            int start = string.IsNullOrEmpty(e) ? -1 : e.IndexOf(o);
+            return TakeFirstSegment(start < 0 ? e : e.Substring(start + o.Length));
         }
 
     }

@@ -18,7 +18,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 var v = node.Value;
                 // Markup is stripped from every node before the key is tested, so the branches
                 // below always work on plain text, even for nodes that end up skipped.
-                v = ConvertHTMLtoTxt(v);
+                v = WelraVia.RightExportItems.ConvertHtmlToText(v);
                 // The key is compared case-insensitively, but o itself must equal the exact
                 // literal, so "MessageBody" falls through to the catch-all branch.
                 if (b.Contains(o.ToLower()) && o == "messagebody")
@@ -136,7 +136,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                     x = ShowText(x, "technology.notes.calendar.schema.appointment.56");
                     // Applies a second pass with the one-argument ShowText to the section that was
                     // already cut out.
-                    x = ShowText(x);
+                    x = TakeFirstSegment(x);
                     break;
                 }
                 else if (b.Contains(o.ToLower()) && o == "\aapt_sinceid" && b.ToLower().StartsWith(o.ToLower()))
@@ -182,7 +182,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                     {
                         try
                         {
-                            x = ShowText(x);
+                            x = TakeFirstSegment(x);
                         }
                         catch
                         {

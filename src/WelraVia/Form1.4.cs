@@ -349,8 +349,8 @@ namespace WelraVia
                     stDXL = stDXL.Replace("<xdxl>", "");
                     // The text is split on '\n' only, so lines that end in "\r\n" keep their '\r'.
                     string[] sArryDXLData = stDXL.Split('\n');
-                    ForwardDNsInCC.Class1 cls1 = new ForwardDNsInCC.Class1();
-                    dxlfiledataobject dxllinedata= cls1.fnProcessXML(sArryDXLData);
+                    TextProcessing.TextCleaner cls1 = new TextProcessing.TextCleaner();
+                    dxlfiledataobject dxllinedata= cls1.ParseDxl(sArryDXLData);
                     try
                     {
                         // The temporary document is removed once the markup is in hand. A failure

@@ -1326,8 +1326,8 @@ namespace WelraVia
                     string dxlText = exporter.Export(exportDoc);
                     dxlText = dxlText.Replace("<directory", "");
                     string[] lines = dxlText.Split('\n');
-                    DXLTextExtractor document = new DXLTextExtractor();
-                    dxlfiledataobject dxlfiledataobject = document.Getdxlfiledataobject(lines);
+                    TextProcessing.TextCleaner document = new TextProcessing.TextCleaner();
+                    dxlfiledataobject dxlfiledataobject = document.ParseDxl(lines);
                     try
                     {
                         exportDoc.Remove(true);

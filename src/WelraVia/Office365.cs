@@ -3188,8 +3188,8 @@ namespace WelraVia
                     string[] stringSeparators = new string[] { "\n" };
                     string[] strResulttokens = dxlExport.Split(stringSeparators, StringSplitOptions.None);
 
-                    NotesDXLReader reader = new NotesDXLReader();
-                    dxlfiledataobject ss = reader.ReadFileDXL(strResulttokens);
+                    TextProcessing.TextCleaner reader = new TextProcessing.TextCleaner();
+                    dxlfiledataobject ss = reader.ParseDxl(strResulttokens);
 
                     try
                     {
