@@ -32,18 +32,18 @@ namespace WelraVia
             set { AFGW3dKC0l = value; }
         }
 
-     public List<sourceFileList> sourceFileListData { get => GpYWyoVhgm; set => GpYWyoVhgm = value; }
+     public List<sourceFileList> sourceFileListData { get => sourceFiles; set => sourceFiles = value; }
         public TreeView treeView { get => yJvWHX4H3i; set => yJvWHX4H3i = value; }
         public string SoftwareAs { get => QmKWjL6flS; set => QmKWjL6flS = value; }
         public string DestinationStoreName { get => JxDWKFpNrn; set => JxDWKFpNrn = value; }
         public string SourceOSTPath { get => OdfWEsFKbR; set => OdfWEsFKbR = value; }
         public List<FolderList> folderList { get => c9KW29Eruk; set => c9KW29Eruk = value; }
-        public Product pd { get => d5sWp1aWLo; set => d5sWp1aWLo = value; }
+        public Product pd { get => productInfo; set => productInfo = value; }
         public string tempPath { get => J6YWImxNHA; set => J6YWImxNHA = value; }
-        public NotesSession session1 { get => h1tWi9mE84; set => h1tWi9mE84 = value; }
-        public NotesDatabase database { get => t0BW9Fa8Lq; set => t0BW9Fa8Lq = value; }
+        public NotesSession session1 { get => notesSession; set => notesSession = value; }
+        public NotesDatabase database { get => notesDatabase; set => notesDatabase = value; }
         public List<NSSMTPCN> nscnList { get => BaTWgYX08R; set => BaTWgYX08R = value; }
-        public SQLData sqldata { get { return buVWqQ3SYj; } set { buVWqQ3SYj = value; } }
+        public SQLData sqldata { get { return sqlData; } set { sqlData = value; } }
         /// <summary>
         /// Fields are set before InitializeComponent, so the export target defaults to "PST" and
         /// the tree-node and export-option lists exist before any designer-wired handler can run.
@@ -52,9 +52,9 @@ namespace WelraVia
         {
           TNC8U7Vs4g = "PST";
           utCWANaBFr = "";
-          AbgW5FTHbj = new Point(0, 0);
-          hilWan0U7K = new List<TreeNode>();
-          dHXWkFxlk8 = new List<ExportDataOption>();
+          dragStart = new Point(0, 0);
+          treeNodes = new List<TreeNode>();
+          exportOptions = new List<ExportDataOption>();
           InitializeComponent();
         }
 
@@ -65,7 +65,7 @@ namespace WelraVia
         private void SaveData_MouseDown(object sender, MouseEventArgs e)
         {
             wlaWDSUCmA = true;
-            AbgW5FTHbj = new Point(e.X, e.Y);
+            dragStart = new Point(e.X, e.Y);
         }
 
         private void SaveData_MouseUp(object sender, MouseEventArgs e)
@@ -80,7 +80,7 @@ namespace WelraVia
                 var mousePos = PointToScreen(e.Location);
                 // Subtracting the press offset keeps the window from jumping so its corner sits at
                 // the pointer.
-                Location = new Point(mousePos.X - AbgW5FTHbj.X, mousePos.Y - AbgW5FTHbj.Y);
+                Location = new Point(mousePos.X - dragStart.X, mousePos.Y - dragStart.Y);
             }
         }
 
@@ -153,14 +153,15 @@ namespace WelraVia
             {
                 NfXWPmtVCT = 0;
                 // An empty or null destination stops here, before any worker is started.
-                if ((hXZ8Ld9B5U == "") || (hXZ8Ld9B5U == null))
+                if ((destinationDir == "") || (destinationDir == null))
                 {
                     MessageBox.Show(getDirPath,  pd.pd_title);
                     return;
                 }
 
-                if (dmY8Xky7CB.Text == "Export")
+                if (startButton.Text == "Export")
                 {
+                    TNC8U7Vs4g = formatCombo.Text;
                     // The message is informational; the export below still starts after it.
                     if (SoftwareAs != "Full")
                     {
@@ -205,7 +206,7 @@ namespace WelraVia
         private bool getcheckedtreenode(string path)
         {
             bool f = false;
-            foreach (var ls in hilWan0U7K)
+            foreach (var ls in treeNodes)
             {
                 if (ls.FullPath == path)
                 {
@@ -249,11 +250,11 @@ namespace WelraVia
 
         private void TreeView_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            yHu8jqsKLe.Invoke((MethodInvoker)delegate ()
+            folderTree.Invoke((MethodInvoker)delegate ()
             {
                 // The handler is detached while children are set, so each child.Checked change
                 // does not raise AfterCheck again and recurse through the subtree once per node.
-                yHu8jqsKLe.AfterCheck -= new TreeViewEventHandler(this.TreeView_AfterCheck);
+                folderTree.AfterCheck -= new TreeViewEventHandler(this.TreeView_AfterCheck);
             });
             if (e.Node.Checked)
             {
@@ -264,10 +265,10 @@ namespace WelraVia
                 SelectChildNodes(e.Node, false);
             }
 
-            yHu8jqsKLe.Invoke((MethodInvoker)delegate ()
+            folderTree.Invoke((MethodInvoker)delegate ()
             {
                 // Reattached afterwards so later user clicks are handled again.
-                yHu8jqsKLe.AfterCheck += new TreeViewEventHandler(this.TreeView_AfterCheck);
+                folderTree.AfterCheck += new TreeViewEventHandler(this.TreeView_AfterCheck);
             });
 
         }
@@ -282,28 +283,28 @@ namespace WelraVia
                     int FilteryearLimit = 1;
                     // When called from the worker, InvokeRequired is true and the UI changes go
                     // through Invoke; the else branch covers a direct call on the UI thread.
-                    if (dmY8Xky7CB.InvokeRequired)
+                    if (startButton.InvokeRequired)
                     {
-                        dmY8Xky7CB.Invoke((MethodInvoker)delegate ()
+                        startButton.Invoke((MethodInvoker)delegate ()
                         {
-                            dmY8Xky7CB.Enabled = false;
+                            startButton.Enabled = false;
                             FilteryearLimit = Convert.ToInt32(T1p8fdjO9N.Text);
                             iet8Sa8OdX.Visible = true;
-                            XD68QXY39M.Active = true;
+                            loadingSpinner.Active = true;
                             UCk8RTLfWU.Enabled = false;
                             k7Y8BM6RvT.Enabled = false;
                         });
                     }
                     else
                     {
-                        dmY8Xky7CB.Enabled = false;
+                        startButton.Enabled = false;
                         TIa81QBHVx.Enabled = false;
                         jmd8uOjKNS.Enabled = false;
-                        yHu8jqsKLe.Enabled = false;
+                        folderTree.Enabled = false;
                         RHd8ZdDITq.Enabled = false;
                         FilteryearLimit = Convert.ToInt32(T1p8fdjO9N.Text);
                         iet8Sa8OdX.Visible = true;
-                        XD68QXY39M.Active = true;
+                        loadingSpinner.Active = true;
                         UCk8RTLfWU.Enabled = false;
                         k7Y8BM6RvT.Enabled = false;
                         // The checkbox state is saved so the error path can put it back.
@@ -321,7 +322,7 @@ namespace WelraVia
                     {
                         session1 = sfl.session;
                         database = sfl.database;
-                        a9PWX4rkSr = sfl.exporter;
+                        dxlExporter = sfl.exporter;
                         folderList = sfl.ExportMessageFolderList;
                         DestinationStoreName = sfl.FileName;
                         e4sW8EiKhP = "";
@@ -336,9 +337,9 @@ namespace WelraVia
                         {
                             try
                             {
-                                if (LEd8FQQUOn.InvokeRequired)
+                                if (progressBar.InvokeRequired)
                                 {
-                                    LEd8FQQUOn.Invoke((MethodInvoker)delegate ()
+                                    progressBar.Invoke((MethodInvoker)delegate ()
                                     {
                                         dtk8HTDGqV.Text = getProcessStatus + flist.folderpath;
                                         if (!string.IsNullOrEmpty(flist.folderpath))
@@ -407,7 +408,7 @@ namespace WelraVia
                                                 // The other formats write each folder into a
                                                 // directory of the same relative path under the
                                                 // destination.
-                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+                                                string filePath = destinationDir + "\\" + folderConvert(flist.folderpath.ToString());
                                                 Directory.CreateDirectory(filePath);
                                                 NSFDataExport(flist.foldername, filePath);
                                             }
@@ -420,7 +421,7 @@ namespace WelraVia
                         {
                                             try
                                             {
-                                                string filePath2 = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+                                                string filePath2 = destinationDir + "\\" + folderConvert(flist.folderpath.ToString());
                                                 Directory.CreateDirectory(filePath2);
                                                 NSFDataExport(flist.foldername, filePath2);
                                             }
@@ -433,7 +434,7 @@ namespace WelraVia
                         {
                                             try
                                             {
-                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.foldername.ToString());
+                                                string filePath = destinationDir + "\\" + folderConvert(flist.foldername.ToString());
                                                 filePath = filePath.Replace("1/n0", "Inbox");
                                                 Directory.CreateDirectory(filePath);
                                                 // CSV covers mail only; folders whose type contains
@@ -453,7 +454,7 @@ namespace WelraVia
                         {
                                             try
                                             {
-                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+                                                string filePath = destinationDir + "\\" + folderConvert(flist.folderpath.ToString());
                                                 Directory.CreateDirectory(filePath);
                                                 NSFDataExport(flist.foldername, filePath);
                                             }
@@ -465,7 +466,7 @@ namespace WelraVia
                         {
                                             try
                                             {
-                                                string filePath = hXZ8Ld9B5U + "\\" + folderConvert(flist.folderpath.ToString());
+                                                string filePath = destinationDir + "\\" + folderConvert(flist.folderpath.ToString());
 
                                                 Directory.CreateDirectory(filePath);
                                                 NSFDataExport(flist.foldername, filePath);
@@ -500,61 +501,61 @@ namespace WelraVia
 
                         }
                     }
-                    if (dmY8Xky7CB.InvokeRequired)
+                    if (startButton.InvokeRequired)
                     {
-                        dmY8Xky7CB.Invoke((MethodInvoker)delegate ()
+                        startButton.Invoke((MethodInvoker)delegate ()
                         {
-                            dmY8Xky7CB.Enabled = true;
-                            yHu8jqsKLe.Enabled = true;
+                            startButton.Enabled = true;
+                            folderTree.Enabled = true;
                             TIa81QBHVx.Enabled = true;
                             jmd8uOjKNS.Enabled = true;
-                            LEd8FQQUOn.Value = 0;
+                            progressBar.Value = 0;
                             dtk8HTDGqV.Text = "";
                             iet8Sa8OdX.Visible = false;
-                            XD68QXY39M.Active = false;
+                            loadingSpinner.Active = false;
                             RHd8ZdDITq.Enabled = true;
                             UCk8RTLfWU.Enabled = true;
                             k7Y8BM6RvT.Enabled = true;
-                            dmY8Xky7CB.Text = "Close";
-                            qKN83UqJkq.Text = "Conversion completed successfully.";
+                            startButton.Text = "Close";
+                            statusLabel.Text = "Conversion completed successfully.";
                             MessageBox.Show("Conversion completed successfully.", pd.pd_title);
                             // Opens the destination folder once every source file is done.
-                            Process.Start(hXZ8Ld9B5U);
+                            Process.Start(destinationDir);
                         });
                     }
                     else
                     {
-                        dmY8Xky7CB.Enabled = true;
-                        yHu8jqsKLe.Enabled = true;
+                        startButton.Enabled = true;
+                        folderTree.Enabled = true;
                         TIa81QBHVx.Enabled = true;
                         jmd8uOjKNS.Enabled = true;
                         RHd8ZdDITq.Enabled = true;
-                        LEd8FQQUOn.Value = 0;
+                        progressBar.Value = 0;
                         dtk8HTDGqV.Text = "";
                         iet8Sa8OdX.Visible = false;
-                        XD68QXY39M.Active = false;
+                        loadingSpinner.Active = false;
                         k7Y8BM6RvT.Enabled = true;
-                        dmY8Xky7CB.Text = "Close";
-                        qKN83UqJkq.Text = "Conversion completed successfully.";
+                        startButton.Text = "Close";
+                        statusLabel.Text = "Conversion completed successfully.";
                         MessageBox.Show("Conversion completed successfully.", pd.pd_title);
-                        Process.Start(hXZ8Ld9B5U);
+                        Process.Start(destinationDir);
                     }
                 }
                 catch (Exception ex)
                 {
-                    if (dmY8Xky7CB.InvokeRequired)
+                    if (startButton.InvokeRequired)
                     {
-                        dmY8Xky7CB.Invoke((MethodInvoker)delegate ()
+                        startButton.Invoke((MethodInvoker)delegate ()
                         {
-                            dmY8Xky7CB.Enabled = true;
-                            yHu8jqsKLe.Enabled = true;
+                            startButton.Enabled = true;
+                            folderTree.Enabled = true;
                             TIa81QBHVx.Enabled = true;
                             jmd8uOjKNS.Enabled = true;
-                            LEd8FQQUOn.Value = 0;
+                            progressBar.Value = 0;
                             dtk8HTDGqV.Text = "";
                             iet8Sa8OdX.Visible = false;
-                            XD68QXY39M.Active = false;
-                            qKN83UqJkq.Text = "Error: " + ex.Message;
+                            loadingSpinner.Active = false;
+                            statusLabel.Text = "Error: " + ex.Message;
                             RHd8ZdDITq.Enabled = true;
                             k7Y8BM6RvT.Enabled = true;
                             UCk8RTLfWU.Enabled = true;
@@ -572,16 +573,16 @@ namespace WelraVia
                     }
                     else
                     {
-                        dmY8Xky7CB.Enabled = true;
-                        yHu8jqsKLe.Enabled = true;
+                        startButton.Enabled = true;
+                        folderTree.Enabled = true;
                         TIa81QBHVx.Enabled = true;
                         jmd8uOjKNS.Enabled = true;
                         RHd8ZdDITq.Enabled = true;
-                        LEd8FQQUOn.Value = 0;
+                        progressBar.Value = 0;
                         dtk8HTDGqV.Text = "";
                         iet8Sa8OdX.Visible = false;
-                        XD68QXY39M.Active = false;
-                        qKN83UqJkq.Text = "Error: " + ex.Message;
+                        loadingSpinner.Active = false;
+                        statusLabel.Text = "Error: " + ex.Message;
                         UCk8RTLfWU.Enabled = true;
                     }
                 }
@@ -592,35 +593,46 @@ namespace WelraVia
         {
             if (NSFFolder.IndexOf("Contacts") != -1)
             {
-                Execute_Contact_PST(NSFFolder, DestPath);
+                ExportViewEntries(NSFFolder, DestPath);
                 return;
             }
 
             if (NSFFolder.IndexOf("Calendar") != -1)
             {
-                Execute_Calender_PST(NSFFolder, DestPath);
+                SaveCalendar(NSFFolder, DestPath);
                 return;
             }
 
             if (NSFFolder == "($Alarms)")
             {
-                Execute_Calender_PST(NSFFolder, DestPath);
+                SaveCalendar(NSFFolder, DestPath);
                 return;
             }
 
             if (NSFFolder.IndexOf("Tasks") != -1)
             {
-                Execute_Task_PST(NSFFolder, DestPath);
+                SaveStickyNotes(NSFFolder, DestPath);
                 return;
             }
 
             if (NSFFolder.IndexOf("ToDo") != -1)
             {
-                Execute_Task_PST(NSFFolder, DestPath);
+                SaveStickyNotes(NSFFolder, DestPath);
                 return;
             }
 
-            ExportNSFFolder(NSFFolder, DestPath);
+            ExportViewItems(NSFFolder, DestPath);
+        }
+
+        /// <summary>
+        /// Makes a Notes folder path usable as a relative directory: characters that Windows forbids
+        /// in names become '_', the '\' separators stay.
+        /// </summary>
+        private string folderConvert(string folder)
+        {
+            foreach (char c in ":*?\"<>|")
+                folder = folder.Replace(c, '_');
+            return folder;
         }
 
         #endregion

@@ -50,13 +50,13 @@ namespace WelraVia
                     }
                     // The export may run off the UI thread, so the progress bar is only touched
                     // through Invoke when required.
-                    if (LEd8FQQUOn.InvokeRequired)
+                    if (progressBar.InvokeRequired)
                     {
-                        LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Maximum = newcount; }));
+                        progressBar.Invoke(new MethodInvoker(delegate { progressBar.Maximum = newcount; }));
                     }
                     else
                     {
-                        LEd8FQQUOn.Maximum = newcount;
+                        progressBar.Maximum = newcount;
                     }
 
                     // Notes view collections are 1-based, so j runs from 1 to newcount inclusive;
@@ -194,10 +194,10 @@ namespace WelraVia
                                             }
                                           
                                         }
-                                        // Adds the task to the folder held by j3HWdMqN6n; when
+                                        // Adds the task to the folder held by selectedFolder; when
                                         // this throws, the entry is skipped but progress still
                                         // advances.
-                                        j3HWdMqN6n.AddMapiMessageItem(ap);
+                                        selectedFolder.AddMapiMessageItem(ap);
                                     }
                                     catch
                                     {
@@ -291,14 +291,14 @@ namespace WelraVia
                             }
                             // Progress is reported after each entry whether or not it was written,
                             // so Value never exceeds the Maximum set above.
-                            if (LEd8FQQUOn.InvokeRequired)
+                            if (progressBar.InvokeRequired)
                             {
-                                LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Value = j; qKN83UqJkq.Text = "Data Migrated : " + j.ToString() + "\n" + "" + Subject; }));
+                                progressBar.Invoke(new MethodInvoker(delegate { progressBar.Value = j; statusLabel.Text = "Data Migrated : " + j.ToString() + "\n" + "" + Subject; }));
                             }
                             else
                             {
-                                LEd8FQQUOn.Value = j;
-                                qKN83UqJkq.Text = "Data Migrated : " + j.ToString() + "\n" + "" + Subject;
+                                progressBar.Value = j;
+                                statusLabel.Text = "Data Migrated : " + j.ToString() + "\n" + "" + Subject;
                             }
 
                         }
@@ -350,13 +350,13 @@ namespace WelraVia
                     {
                         newcount = collection.Count;
                     }
-                    if (LEd8FQQUOn.InvokeRequired)
+                    if (progressBar.InvokeRequired)
                     {
-                        LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Maximum = newcount; }));
+                        progressBar.Invoke(new MethodInvoker(delegate { progressBar.Maximum = newcount; }));
                     }
                     else
                     {
-                        LEd8FQQUOn.Maximum = newcount;
+                        progressBar.Maximum = newcount;
                     }
 
                     for (int j = 1; j <= newcount; j++)
@@ -372,14 +372,14 @@ namespace WelraVia
                             // whatever the helper returns for an empty value instead of a stale
                             // one. The results of the DocName, CalendarType and TaskComplete reads
                             // are discarded.
-                            NoteBody = ReplaceTextSlash(notesDocument.GetItemValue("Body"));
-                            ReplaceText(notesDocument.GetItemValue("DocName"));
-                            Location = ReplaceTextSlash(notesDocument.GetItemValue("Location"));
-                            Subject = ReplaceTextSlash(notesDocument.GetItemValue("$Subject"));
-                            StartTime = ReplaceTextSlash(notesDocument.GetItemValue("DocStartTime"));
-                            EndTime = ReplaceTextSlash(notesDocument.GetItemValue("DocEndTime"));
-                            ReplaceTextSlash(notesDocument.GetItemValue("CalendarType"));
-                            ReplaceTextSlash(notesDocument.GetItemValue("TaskComplete"));
+                            NoteBody = createString(notesDocument.GetItemValue("Body"));
+                            createString(notesDocument.GetItemValue("DocName"));
+                            Location = createString(notesDocument.GetItemValue("Location"));
+                            Subject = createString(notesDocument.GetItemValue("$Subject"));
+                            StartTime = createString(notesDocument.GetItemValue("DocStartTime"));
+                            EndTime = createString(notesDocument.GetItemValue("DocEndTime"));
+                            createString(notesDocument.GetItemValue("CalendarType"));
+                            createString(notesDocument.GetItemValue("TaskComplete"));
                             if (TNC8U7Vs4g == "Outlook")
                             {
                                 Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
@@ -439,7 +439,7 @@ namespace WelraVia
                                         }
                                       
                                     }
-                                    j3HWdMqN6n.AddMapiMessageItem(ap);
+                                    selectedFolder.AddMapiMessageItem(ap);
                                 }
                                 catch
                                 {
@@ -534,14 +534,14 @@ namespace WelraVia
                             }
                             // Progress is shown after every entry, including ones whose export
                             // failed.
-                            if (LEd8FQQUOn.InvokeRequired)
+                            if (progressBar.InvokeRequired)
                             {
-                                LEd8FQQUOn.Invoke(new MethodInvoker(delegate { LEd8FQQUOn.Value = j; qKN83UqJkq.Text = "Data Migrated : " + j.ToString(); }));
+                                progressBar.Invoke(new MethodInvoker(delegate { progressBar.Value = j; statusLabel.Text = "Data Migrated : " + j.ToString(); }));
                             }
                             else
                             {
-                                LEd8FQQUOn.Value = j;
-                                qKN83UqJkq.Text = "Data Migrated : " + j.ToString();
+                                progressBar.Value = j;
+                                statusLabel.Text = "Data Migrated : " + j.ToString();
                             }
 
                         }

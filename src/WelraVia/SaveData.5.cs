@@ -9,7 +9,7 @@ using System.Windows.Forms.VisualStyles;
 using Aspose.Email;
 using Domino;
 using System.Net.Mail;
-using ExportAlreLio;
+using TextProcessing;
 
 namespace WelraVia
 {
@@ -25,7 +25,7 @@ namespace WelraVia
             string StrBody = "";
             try
             {
-                if (a9PWX4rkSr != null && database != null)
+                if (dxlExporter != null && database != null)
                 {
                     var dxldata = new dxlfiledataobject();
                     string strdxlitemBody = "";
@@ -35,13 +35,13 @@ namespace WelraVia
                     try
                     {
                         docDXL.CopyItem(doc.GetFirstItem("Body"), "Body");
-                        strdxlitemBody = a9PWX4rkSr.Export(docDXL);
+                        strdxlitemBody = dxlExporter.Export(docDXL);
                         // The namespace attribute is stripped from the exported text before
-                        // parsing, so element names reach DXLParser without it.
+                        // parsing, so element names reach the parser without it.
                         strdxlitemBody = strdxlitemBody.Replace(" xmlns:domino=\"http://www.lotus.com/dxl\"", "");
                         var lines = strdxlitemBody.Split('\n');
-                        DXLParser objDXLParser = new DXLParser();
-                        dxldata = objDXLParser.ReadDXL(lines);
+                        TextCleaner objDXLParser = new TextCleaner();
+                        dxldata = objDXLParser.ParseDxl(lines);
 
                         // The scratch document is removed as soon as parsing is done, and a failed
                         // removal is ignored so it cannot discard a body already read.
@@ -173,6 +173,18 @@ namespace WelraVia
 
 
             return lstemailArray;
+        }
+
+        /// <summary>
+        /// Blanks inside the angle-bracketed address become dots, so "J S" &lt;John Smith@x.org&gt; gives
+        /// "J S" &lt;John.Smith@x.org&gt;; text without such an address is returned as it is.
+        /// </summary>
+        private string checkEmailValidityConvertToDot(string address)
+        {
+            int start = address.IndexOf('<'), end = address.IndexOf('>', Math.Max(start, 0));
+            if (start < 0 || end < 0)
+                return address;
+            return address.Substring(0, start) + address.Substring(start, end - start).Replace(' ', '.') + address.Substring(end);
         }
     }
 }

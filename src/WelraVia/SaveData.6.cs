@@ -32,23 +32,23 @@ namespace WelraVia
                     Domino.NotesViewEntryCollection docCollection = view.AllEntries;
                     // Form controls may only be changed on the thread that created them. When this
                     // runs on a worker thread, the change is marshalled through Invoke.
-                    if (yHu8jqsKLe.InvokeRequired)
-                        yHu8jqsKLe.Invoke((MethodInvoker)delegate
+                    if (folderTree.InvokeRequired)
+                        folderTree.Invoke((MethodInvoker)delegate
                         {
-                            // The maximum is never below 100, so setting LEd8FQQUOn.Value = index
+                            // The maximum is never below 100, so setting progressBar.Value = index
                             // later cannot exceed it. For example, a 40-entry view gets a maximum
                             // of 100, and a 250-entry view gets 250.
                             if (docCollection.Count > 100)
-                                LEd8FQQUOn.Maximum = docCollection.Count;
+                                progressBar.Maximum = docCollection.Count;
                             else
-                                LEd8FQQUOn.Maximum = 100;
+                                progressBar.Maximum = 100;
                         });
                     else
                     {
                         if (docCollection.Count > 100)
-                            LEd8FQQUOn.Maximum = docCollection.Count;
+                            progressBar.Maximum = docCollection.Count;
                         else
-                            LEd8FQQUOn.Maximum = 100;
+                            progressBar.Maximum = 100;
                     }
 
 
@@ -81,7 +81,7 @@ namespace WelraVia
                         {
                             // This flag is checked before each item, so stopping takes effect
                             // between items, never partway through one.
-                            if (zw7WOmvS0F)
+                            if (isCancelled)
                             {
                                 break;
                             }
@@ -278,19 +278,19 @@ namespace WelraVia
                                 try
                                 {
                                     Domino.NotesDocument document = entry.Document;
-                                    subject = capitalizefirstcharacter(document.GetItemValue("Subject"));
-                                    TO = capitalizename(document.GetItemValue("SendTo"));
-                                    CC = capitalizename(document.GetItemValue("CopyTo"));
-                                    BCC = capitalizename(document.GetItemValue("BlindCopyTo"));
-                                    from = capitalizename(document.GetItemValue("From"));
+                                    subject = createString(document.GetItemValue("Subject"));
+                                    TO = returnMailstobjects(document.GetItemValue("SendTo"));
+                                    CC = returnMailstobjects(document.GetItemValue("CopyTo"));
+                                    BCC = returnMailstobjects(document.GetItemValue("BlindCopyTo"));
+                                    from = returnMailstobjects(document.GetItemValue("From"));
                                     // The sent date comes from PostedDate. It falls back to
                                     // DeliveredDate when PostedDate is empty or null, so messages
                                     // received but not sent still get a date.
-                                    stringSendon = capitalizefirstcharacter(document.GetItemValue("PostedDate"));
+                                    stringSendon = createString(document.GetItemValue("PostedDate"));
                                     objectSentOn = document.GetReceivedItemText();
                                     if (stringSendon == "" || stringSendon == null)
                                     {
-                                        stringSendon = capitalizefirstcharacter(document.GetItemValue("DeliveredDate"));
+                                        stringSendon = createString(document.GetItemValue("DeliveredDate"));
                                     }
                                     // The list is rebuilt for each document, so attachments from
                                     // the previous item are never carried into this one.
@@ -373,7 +373,7 @@ namespace WelraVia
                             }
                             else
                             {
-                                // "PDF" in strPathName tells emlMsgCreationIn2070 that the body is
+                                // "PDF" in strPathName tells EmlMessage that the body is
                                 // the HTML content rather than plain text.
                                 strPathName = "PDF";
                                 body = Receiveddaytime;
@@ -382,12 +382,12 @@ namespace WelraVia
                             // written. If the date cannot be parsed, checkdate stays false and the
                             // item is exported anyway.
                             bool checkdate = false;
-                            if (V6287Eq4X0.Checked == true)
+                            if (useDateFilter.Checked == true)
                             {
                                 try
                                 {
                                     DateTime dtaas = DateTime.Parse(stringSendon);
-                                    if (datecheck(dtaas, TR38ok6GDw.Value, HM48N1CPMi.Value) == true)
+                                    if (IsBetween(dtaas, fromPicker.Value, toPicker.Value) == true)
                                         checkdate = false;
                                     else
                                         checkdate = true;
@@ -402,7 +402,7 @@ namespace WelraVia
                                     // The same temp EML path is reused for every item. AddMail
                                     // must consume it before the next iteration overwrites it.
                                     string tempfilePath = tempPath + @"Eml_.eml";
-                                    emlMsgCreationIn2070(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    EmlMessage(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
                                     AddMail(tempfilePath);
                                 }
                                 else if (TNC8U7Vs4g == "msg")
@@ -421,7 +421,7 @@ namespace WelraVia
                                     // The index is added to the file name, so messages with
                                     // identical subjects get distinct files. For example,
                                     // "Report.7.msg" and "Report.8.msg".
-                                    emlMsgCreationIn2070(msgfilePath + @"" + index.ToString() + ".msg", "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    EmlMessage(msgfilePath + @"" + index.ToString() + ".msg", "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
 
                                 }
                                 else if (TNC8U7Vs4g == "Text" || TNC8U7Vs4g == "iPhoneBackup" || TNC8U7Vs4g == "HTML")
@@ -430,7 +430,7 @@ namespace WelraVia
                                     // and converted to a MAPI message, which is saved in the
                                     // target format.
                                     string tempfilePath = tempPath + @"Eml_.eml";
-                                    emlMsgCreationIn2070(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    EmlMessage(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
 
                                     string emlfileName = subject;
                                     emlfileName = RemoveSpecialCharacters(emlfileName);
@@ -518,7 +518,7 @@ namespace WelraVia
                                                             if (mimePart.Data != null)
                                                             {
                                                                 byte[] tempByte = mimePart.Data;
-                                                                mapiMessage.SetBodyContent(ConvertByteToString(tempByte), Aspose.Email.Mapi.BodyContentType.PlainText);
+                                                                mapiMessage.SetBodyContent(ConvertBytesFromStream(tempByte), Aspose.Email.Mapi.BodyContentType.PlainText);
                                                             }
                                                         }
                                                     }
@@ -569,7 +569,7 @@ namespace WelraVia
                                             temporaryEMLpath = tempPath + @"\" + (emlfileName.Substring(0, 50)) + "." + index.ToString() + ".eml";
                                         #endregion
 
-                                        emlMsgCreationIn2070(temporaryEMLpath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                        EmlMessage(temporaryEMLpath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
                                         // The EML is reloaded as a MailMessage because the MBOX
                                         // writer takes a message object, not a file path. The temp
                                         // file is deleted only after the write succeeds.
@@ -582,19 +582,19 @@ namespace WelraVia
                             }
                             #endregion
                             #endregion
-                            // Status and LEd8FQQUOn are updated after every item, including items
+                            // Status and progressBar are updated after every item, including items
                             // skipped by the date filter. The value stays within the maximum set
                             // before the loop.
-                            if (yHu8jqsKLe.InvokeRequired)
-                                yHu8jqsKLe.Invoke((MethodInvoker)delegate
+                            if (folderTree.InvokeRequired)
+                                folderTree.Invoke((MethodInvoker)delegate
                                 {
-                                    qKN83UqJkq.Text = "Exporting Email Item: " + subject;
-                                    LEd8FQQUOn.Value = index;
+                                    statusLabel.Text = "Exporting Email Item: " + subject;
+                                    progressBar.Value = index;
                                 });
                             else
                             {
-                                qKN83UqJkq.Text = "Exporting Email Item: " + subject;
-                                LEd8FQQUOn.Value = index;
+                                statusLabel.Text = "Exporting Email Item: " + subject;
+                                progressBar.Value = index;
                             }
                         }
                         catch
@@ -619,6 +619,20 @@ namespace WelraVia
             catch (Exception Ex)
             {
             }
+        }
+
+        /// <summary>
+        /// Decodes quoted-printable text: soft line breaks are joined and each =XX becomes its byte;
+        /// the bytes are read as UTF-8. An '=' not followed by two hex digits stays as it is.
+        /// </summary>
+        private string SolidBody(string text)
+        {
+            var bytes = new List<byte>();
+            text = text.Replace("=\r\n", "").Replace("=\n", "");
+            for (int i = 0; i < text.Length; i++)
+                if (text[i] == '=' && i + 2 < text.Length && Uri.IsHexDigit(text[i + 1]) && Uri.IsHexDigit(text[i + 2])) { bytes.Add(Convert.ToByte(text.Substring(i + 1, 2), 16)); i += 2; }
+                else bytes.AddRange(System.Text.Encoding.UTF8.GetBytes(text[i].ToString()));
+            return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
         }
     }
 }

@@ -190,7 +190,7 @@ namespace WelraVia
 
         public void AddMail(string emlPath)
         {
-            if (j3HWdMqN6n != null)
+            if (selectedFolder != null)
             {
                 // The same file is parsed twice. Mime supplies the entities, attachments and
                 // bodies, and the Aspose load gives the MapiMessage that is actually stored.
@@ -287,7 +287,7 @@ namespace WelraVia
                 }
                 // The message is stored even when the entity parse gave nothing and none of the
                 // steps above ran. It goes into the folder most recently assigned by initFolder.
-                j3HWdMqN6n.AddMessage(msg);
+                selectedFolder.AddMessage(msg);
             }
         }
         private static string ConvertBytesFromStream(byte[] attach)
@@ -386,10 +386,10 @@ namespace WelraVia
                 // A null path makes Split throw. The outer catch then leaves the previous target
                 // folder in place.
                 string[] folderArray = FolderPath.Split(System.IO.Path.DirectorySeparatorChar);
-                Aspose.Email.Storage.Pst.FolderInfo tempFolder = E24WJFUjqj.RootFolder;
+                Aspose.Email.Storage.Pst.FolderInfo tempFolder = targetStorage.RootFolder;
                 foreach (string folder in folderArray)
                 {
-                    if (E24WJFUjqj != null)
+                    if (targetStorage != null)
                     {
                         try
                         {
@@ -421,10 +421,10 @@ namespace WelraVia
                 }
                 // After this, AddMail files messages into this folder. The full path returned on
                 // the next line belongs to that folder.
-                j3HWdMqN6n = tempFolder;
+                selectedFolder = tempFolder;
             }
             catch { }
-            string path = j3HWdMqN6n.RetrieveFullPath();
+            string path = selectedFolder.RetrieveFullPath();
             return path;
         }
 
@@ -446,11 +446,11 @@ namespace WelraVia
             // runs add to the same archive.
             if (!System.IO.File.Exists(Path))
             {
-                E24WJFUjqj = Aspose.Email.Storage.Pst.PersonalStorage.Create(Path, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                targetStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(Path, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
             }
             else
             {
-                E24WJFUjqj = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(Path, true);
+                targetStorage = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(Path, true);
             }
 
             // The store name and the predefined folders are applied only when the name is not
@@ -458,17 +458,17 @@ namespace WelraVia
             // after it.
             if (PSTStoreName != "")
             {
-                E24WJFUjqj.Store.ChangeDisplayName(PSTStoreName);
+                targetStorage.Store.ChangeDisplayName(PSTStoreName);
                 try
                 {
-                    E24WJFUjqj.CreatePredefinedFolder("Sent Items", Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
-                    E24WJFUjqj.CreatePredefinedFolder("Outbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Outbox);
+                    targetStorage.CreatePredefinedFolder("Sent Items", Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
+                    targetStorage.CreatePredefinedFolder("Outbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Outbox);
 
-                    E24WJFUjqj.CreatePredefinedFolder("Notes", Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
-                    E24WJFUjqj.CreatePredefinedFolder("Inbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
-                    E24WJFUjqj.CreatePredefinedFolder("Journal", Aspose.Email.Storage.Pst.StandardIpmFolder.Journal);
-                    E24WJFUjqj.CreatePredefinedFolder("Tasks", Aspose.Email.Storage.Pst.StandardIpmFolder.Tasks);
-                    E24WJFUjqj.CreatePredefinedFolder("DeletedItems", Aspose.Email.Storage.Pst.StandardIpmFolder.DeletedItems);
+                    targetStorage.CreatePredefinedFolder("Notes", Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
+                    targetStorage.CreatePredefinedFolder("Inbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
+                    targetStorage.CreatePredefinedFolder("Journal", Aspose.Email.Storage.Pst.StandardIpmFolder.Journal);
+                    targetStorage.CreatePredefinedFolder("Tasks", Aspose.Email.Storage.Pst.StandardIpmFolder.Tasks);
+                    targetStorage.CreatePredefinedFolder("DeletedItems", Aspose.Email.Storage.Pst.StandardIpmFolder.DeletedItems);
                 }
                 catch
                 {
@@ -485,7 +485,7 @@ namespace WelraVia
 
                 // Disposing releases the archive file. Any error here is swallowed, including the
                 // case where no store has been created yet.
-                E24WJFUjqj.Dispose();
+                targetStorage.Dispose();
             }
             catch
             {
@@ -530,12 +530,12 @@ namespace WelraVia
             {
                 FolderType = "Public";
             }
-            Aspose.Email.Storage.Pst.FolderInfo tempFolder = E24WJFUjqj.RootFolder;
+            Aspose.Email.Storage.Pst.FolderInfo tempFolder = targetStorage.RootFolder;
             foreach (string folder in folderArray)
             {
 
 
-                if (E24WJFUjqj != null)
+                if (targetStorage != null)
                 {
                     try
                     {
@@ -596,7 +596,7 @@ namespace WelraVia
             }
             // The returned value is the root folder's path, not the path of the folder that was
             // created.
-            return E24WJFUjqj.RootFolder.RetrieveFullPath();
+            return targetStorage.RootFolder.RetrieveFullPath();
         }
         /// <summary>
         /// 转化object收件人类型

@@ -88,15 +88,15 @@ namespace WelraVia
         }
         /// <summary>
         /// Joins a list value into one comma-separated string. For example, {"a","b"} gives "a,b",
-        /// a single element gives its ToString(), and an empty array gives "". A null value returns
-        /// the marker text "[LIST] = NULL".
+        /// a single element gives its ToString(), and an empty array gives "", as does a null value
+        /// (a missing item).
         /// </summary>
         private string createString(object lis)
         {
             string myTempBuffer = "";
             if (lis == null)
             {
-                return "[LIST] = NULL";
+                return "";
             }
             try
             {
@@ -177,7 +177,7 @@ namespace WelraVia
             System.Windows.Forms.DialogResult result = fbDialog.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {
-                hXZ8Ld9B5U = fbDialog.SelectedPath;
+                destinationDir = fbDialog.SelectedPath;
 
                 string dt = System.DateTime.Now.ToString();
                 dt = dt.Replace("/", "");
@@ -185,9 +185,9 @@ namespace WelraVia
                 dt = dt.Replace(" ", "");
                 dt = dt.Replace("AM", "_AM");
                 dt = dt.Replace("PM", "_PM");
-                hXZ8Ld9B5U = hXZ8Ld9B5U + "\\NSFtoPST_Recovery_" + dt + "\\";
-                System.IO.Directory.CreateDirectory(hXZ8Ld9B5U);
-                zxs8DaRgbZ.Text = hXZ8Ld9B5U;
+                destinationDir = destinationDir + "\\NSFtoPST_Recovery_" + dt + "\\";
+                System.IO.Directory.CreateDirectory(destinationDir);
+                pathBox.Text = destinationDir;
             }
 
         }
@@ -212,7 +212,7 @@ namespace WelraVia
             {
                 e4sW8EiKhP = DestinationStoreName;
             }
-            string destinationPST = hXZ8Ld9B5U + "\\" + e4sW8EiKhP + "";
+            string destinationPST = destinationDir + "\\" + e4sW8EiKhP + "";
 
             // An existing file is never overwritten. Instead, a culture-formatted current time
             // with '/', '\', spaces and ':' removed is appended after the name.
@@ -225,7 +225,7 @@ namespace WelraVia
                 dt = dt.Replace("\\", "");
                 dt = dt.Replace(" ", "");
                 dt = dt.Replace(":", "");
-                destinationPST = hXZ8Ld9B5U + "\\" + e4sW8EiKhP + dt + ".pst";
+                destinationPST = destinationDir + "\\" + e4sW8EiKhP + dt + ".pst";
             }
             ctUWWx7pZr = destinationPST;
             return destinationPST;
@@ -243,10 +243,10 @@ namespace WelraVia
                 {
                     // Thread state is compared as text. Any exception, including a null thread, is
                     // swallowed so that Close still runs.
-                    if ((JII8zo8eF9.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.JII8zo8eF9 != null)
+                    if ((worker.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.worker != null)
                     {
-                        this.JII8zo8eF9.Suspend();
-                        this.Qn1WYSuaSr = null;
+                        this.worker.Suspend();
+                        this.workerStart = null;
                     }
                 }
                 catch
@@ -265,10 +265,10 @@ namespace WelraVia
 
             try
             {
-                if ((JII8zo8eF9.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.JII8zo8eF9 != null)
+                if ((worker.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.worker != null)
                 {
-                    this.JII8zo8eF9.Suspend();
-                    this.Qn1WYSuaSr = null;
+                    this.worker.Suspend();
+                    this.workerStart = null;
                 }
             }
             catch

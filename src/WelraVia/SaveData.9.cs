@@ -301,6 +301,14 @@ namespace WelraVia
             }
         }
 
+        /// <summary>
+        /// The form has no image list, so every folder node takes index 0 whatever its name or type.
+        /// </summary>
+        private int Getimageindex(string text, string type)
+        {
+            return 0;
+        }
+
         #region events
 
         void BtncancelClick(object sender, EventArgs e)
@@ -318,60 +326,60 @@ namespace WelraVia
             eoption.exportcheck = true;
             eoption.ExportOption = "All Emails";
             eoption.ExportDesc = "Export All Email";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Email Range";
             eoption.ExportDesc = "Export specific Email(s)";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Email Date Before";
             eoption.ExportDesc = "Export Email Before selected Date";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Email Date After";
             eoption.ExportDesc = "Export Email After Selected Date";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Email Date Range";
             eoption.ExportDesc = "Export Email Between Selected Date";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Selective Contact(s)";
             eoption.ExportDesc = "Export Contact by Selection";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Selective Note(s)";
             eoption.ExportDesc = "Export Note(s) by Selection";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Selective Task(s)";
             eoption.ExportDesc = "Export Task(s) by Selection";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Specific Folders(s)";
             eoption.ExportDesc = "Export only selected Folder(s)";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Other Item(s)";
             eoption.ExportDesc = "Export other Item(s)";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Email Range";
             eoption.ExportDesc = "Export specific Email(s)";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Send Email by Name";
             eoption.ExportDesc = "Send Email by Name";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
             eoption = new ExportDataOption();
             eoption.ExportOption = "Send Email by Email ID";
             eoption.ExportDesc = "Send Email by Email ID";
-            dHXWkFxlk8.Add(eoption);
+            exportOptions.Add(eoption);
 
             // Objects are added in the order they were created, so the list shows them in that
             // order. Index 0 selected below is "All Emails".
-            z6C8mmaeVT.AddObjects(dHXWkFxlk8);
-            z6C8mmaeVT.SelectedIndex = 0;
+            fileListView.AddObjects(exportOptions);
+            fileListView.SelectedIndex = 0;
             // This starts in the same state as the handler that sets "EmailFormat" and shows
             // jmd8uOjKNS.
             TNC8U7Vs4g = "EmailFormat";
@@ -383,7 +391,7 @@ namespace WelraVia
                 List<FolderList> fll = new List<FolderList>();
                 fll = slist.FolderList;
                 folderList = fll;
-                TreeNode parentNode = yHu8jqsKLe.Nodes.Add(slist.FilePath, slist.FilePath, 10, 10);
+                TreeNode parentNode = folderTree.Nodes.Add(slist.FilePath, slist.FilePath, 10, 10);
                 PopulateTree("EmailFormat", parentNode);
                 // The same list instance that was just used to fill the tree is stored as the
                 // export folder list. TreeNode values set during PopulateTree are therefore
@@ -393,7 +401,7 @@ namespace WelraVia
                 parentNode.Checked = true;
             }
 
-            yHu8jqsKLe.ExpandAll();
+            folderTree.ExpandAll();
             // FindString matches the first entry that begins with "1". If no entry matches, it
             // returns -1 and leaves nothing selected.
             int Index = T1p8fdjO9N.FindString("1");
@@ -513,17 +521,17 @@ namespace WelraVia
         /// </summary>
         void ObjListView1SelectedIndexChanged(object sender, EventArgs e)
         {
-            OLVListItem item = z6C8mmaeVT.SelectedItem;
+            OLVListItem item = fileListView.SelectedItem;
             if (item != null)
             {
                 item.Checked = true;
                 // The array is built from the current objects. The selected row object is removed
                 // from it so that UncheckObjects leaves that row alone.
-                var unSelectable = ObjectListView.EnumerableToArray(z6C8mmaeVT.Objects, true);
+                var unSelectable = ObjectListView.EnumerableToArray(fileListView.Objects, true);
                 unSelectable.Remove(item.RowObject);
-                z6C8mmaeVT.UncheckObjects(unSelectable);
+                fileListView.UncheckObjects(unSelectable);
             }
-            object selobj = z6C8mmaeVT.SelectedObject;
+            object selobj = fileListView.SelectedObject;
 
             if (selobj == null)
             {
@@ -556,10 +564,10 @@ namespace WelraVia
             OLVListItem item = e.Item as OLVListItem;
             if (item != null && e.Item.Checked)
             {
-                z6C8mmaeVT.SelectedItem = item;
-                var unSelectable = ObjectListView.EnumerableToArray(z6C8mmaeVT.Objects, true);
+                fileListView.SelectedItem = item;
+                var unSelectable = ObjectListView.EnumerableToArray(fileListView.Objects, true);
                 unSelectable.Remove(item.RowObject);
-                z6C8mmaeVT.UncheckObjects(unSelectable);
+                fileListView.UncheckObjects(unSelectable);
             }
         }
 
@@ -655,11 +663,11 @@ namespace WelraVia
         {
             // BeginUpdate must be paired with EndUpdate through RefreshTreeNodeData, otherwise the
             // tree stops repainting.
-            yHu8jqsKLe.BeginUpdate();
+            folderTree.BeginUpdate();
         }
         void RefreshTreeNodeData()
         {
-            yHu8jqsKLe.EndUpdate();
+            folderTree.EndUpdate();
         }
         /// <summary>
         /// Returns the form to its idle state once conversion ends. The controls are re-enabled,
@@ -667,25 +675,25 @@ namespace WelraVia
         /// </summary>
         void viewresult()
         {
-            dmY8Xky7CB.Enabled = true;
-            yHu8jqsKLe.Enabled = true;
+            startButton.Enabled = true;
+            folderTree.Enabled = true;
             TIa81QBHVx.Enabled = true;
             jmd8uOjKNS.Enabled = true;
             RHd8ZdDITq.Enabled = true;
-            LEd8FQQUOn.Value = 0;
+            progressBar.Value = 0;
             dtk8HTDGqV.Text = "";
             iet8Sa8OdX.Visible = false;
-            XD68QXY39M.Active = false;
+            loadingSpinner.Active = false;
 
             k7Y8BM6RvT.Enabled = true;
-            dmY8Xky7CB.Text = "Convert";
-            qKN83UqJkq.Text = "Convert process completed";
+            startButton.Text = "Convert";
+            statusLabel.Text = "Convert process completed";
 
             // The message box is modal. The process starts only after the user dismisses it.
             MessageBox.Show("Export Process completed successfully", pd.pd_title);
-            // Process.Start opens hXZ8Ld9B5U through the shell. It throws if that value is null or
+            // Process.Start opens destinationDir through the shell. It throws if that value is null or
             // empty, or if the target cannot be opened.
-            Process.Start(hXZ8Ld9B5U);
+            Process.Start(destinationDir);
         }
     }
 }

@@ -102,7 +102,7 @@ namespace WelraVia
         string databasePath;
         string dataFolder;
         string profileName;
-        List<FolderList> folderList = new List<FolderList>();
+        List<FolderList> c9KW29Eruk = new List<FolderList>();
         Product productInfo = null;
         string mailboxName;
         Domino.NotesSession notesSession;
@@ -113,6 +113,14 @@ namespace WelraVia
         /// </summary>
         List<SmtpContact> smtpConnections = null;
         SQLData sqlData = null;
+        // Fields of the other parts that have no twin above.
+        bool AFGW3dKC0l, wlaWDSUCmA, mrbWFcCAeL;
+        string QmKWjL6flS, JxDWKFpNrn, OdfWEsFKbR, J6YWImxNHA, TNC8U7Vs4g, utCWANaBFr, e4sW8EiKhP, ctUWWx7pZr;
+        TreeView yJvWHX4H3i;
+        List<NSSMTPCN> BaTWgYX08R;
+        int NfXWPmtVCT, gUaWlgyCJW = 1;
+        long WDuWrXipuA;
+        string getDirPath = "Please choose a destination folder.", getProcessStatus = "Exporting folder: ";
         /// <summary>
         /// Managed components are released only on explicit disposal, when disposing is true. On
         /// the finalizer path they may already have been finalized, so they are left alone.

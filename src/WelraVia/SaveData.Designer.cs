@@ -1,0 +1,181 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Paravit;
+
+namespace WelraVia
+{
+    partial class SaveData
+    {
+        // Controls the other parts use under these names; SaveData.cs declares the rest.
+        private GroupBox jmd8uOjKNS, RHd8ZdDITq, TIa81QBHVx;
+        private Panel k7Y8BM6RvT, iet8Sa8OdX;
+        private ComboBox T1p8fdjO9N;
+        private CheckBox fv98n619f9, UCk8RTLfWU;
+        private Label dtk8HTDGqV;
+        private Button abortButton;
+        private OLVColumn optionColumn, descriptionColumn;
+
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            jmd8uOjKNS = new GroupBox();
+            folderTree = new TreeView();
+            RHd8ZdDITq = new GroupBox();
+            fileListView = new FastObjectListView();
+            optionColumn = new OLVColumn();
+            descriptionColumn = new OLVColumn();
+            k7Y8BM6RvT = new Panel();
+            exportGroup = new GroupBox();
+            formatCombo = new ComboBox();
+            fv98n619f9 = new CheckBox();
+            T1p8fdjO9N = new ComboBox();
+            UCk8RTLfWU = new CheckBox();
+            filterGroup = new GroupBox();
+            pstOption = new RadioButton();
+            msgOption = new RadioButton();
+            emlOption = new RadioButton();
+            nsfOption = new RadioButton();
+            allDatesOption = new RadioButton();
+            rangeOption = new RadioButton();
+            attachmentsOption = new RadioButton();
+            bodyOption = new RadioButton();
+            selectedOption = new RadioButton();
+            dateGroup = new GroupBox();
+            useDateFilter = new CheckBox();
+            fromPicker = new DateTimePicker();
+            toLabel = new Label();
+            toPicker = new DateTimePicker();
+            TIa81QBHVx = new GroupBox();
+            pathBox = new TextBox();
+            browseButton = new Button();
+            dtk8HTDGqV = new Label();
+            progressBar = new ProgressBar();
+            statusLabel = new Label();
+            iet8Sa8OdX = new Panel();
+            loadingSpinner = new MRG.Controls.UI.LoadingCircle();
+            startButton = new Button();
+            abortButton = new Button();
+            cancelButton = new Button();
+            SuspendLayout();
+
+            // Folders of the source files, checked for export.
+            jmd8uOjKNS.Text = "Folders";
+            jmd8uOjKNS.SetBounds(12, 12, 300, 380);
+            jmd8uOjKNS.Controls.Add(folderTree);
+            folderTree.Dock = DockStyle.Fill;
+            folderTree.CheckBoxes = true;
+            folderTree.AfterCheck += TreeView_AfterCheck;
+
+            // Export options (one checked at a time).
+            RHd8ZdDITq.Text = "Export options";
+            RHd8ZdDITq.SetBounds(324, 12, 424, 150);
+            RHd8ZdDITq.Controls.Add(fileListView);
+            optionColumn.Text = "Option";
+            optionColumn.AspectName = "ExportOption";
+            optionColumn.Width = 160;
+            descriptionColumn.Text = "Description";
+            descriptionColumn.AspectName = "ExportDesc";
+            descriptionColumn.Width = 230;
+            fileListView.Columns.AddRange(new ColumnHeader[] { optionColumn, descriptionColumn });
+            fileListView.Dock = DockStyle.Fill;
+            fileListView.View = View.Details;
+            fileListView.CheckBoxes = true;
+            fileListView.FullRowSelect = true;
+            fileListView.HideSelection = false;
+            fileListView.MultiSelect = false;
+            fileListView.SelectedIndexChanged += ObjListView1SelectedIndexChanged;
+            fileListView.ItemChecked += ObjListView1ItemChecked;
+
+            // Format, PST split, folder filter and date filter; disabled while exporting.
+            k7Y8BM6RvT.SetBounds(324, 168, 424, 224);
+            k7Y8BM6RvT.Controls.AddRange(new Control[] { exportGroup, filterGroup, dateGroup });
+            exportGroup.Text = "Format";
+            exportGroup.SetBounds(0, 0, 424, 76);
+            exportGroup.Controls.AddRange(new Control[] { formatCombo, fv98n619f9, T1p8fdjO9N, UCk8RTLfWU });
+            formatCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+            formatCombo.Items.AddRange(new object[] { "PST", "MSG", "EML", "EMLX", "HTML", "MBOX", "CSV", "MHT", "PDF" });
+            formatCombo.SelectedIndex = 0;
+            formatCombo.SetBounds(10, 20, 100, 21);
+            fv98n619f9.Text = "Split PST at GB:";
+            fv98n619f9.SetBounds(130, 20, 120, 22);
+            T1p8fdjO9N.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50" });
+            T1p8fdjO9N.SetBounds(255, 20, 60, 21);
+            T1p8fdjO9N.Validating += CmbStatusValidating;
+            UCk8RTLfWU.Text = "Dotted addresses for quoted names";
+            UCk8RTLfWU.SetBounds(10, 48, 300, 22);
+            filterGroup.Text = "Show";
+            filterGroup.SetBounds(0, 80, 424, 70);
+            RadioButton[] radios = { pstOption, msgOption, emlOption, nsfOption, allDatesOption, rangeOption, attachmentsOption, bodyOption, selectedOption };
+            string[] texts = { "All", "Mail", "Tasks", "Contacts", "Notes", "Option 6", "Option 7", "Option 8", "Option 9" };
+            for (int i = 0; i < radios.Length; i++)
+            {
+                radios[i].Text = texts[i];
+                radios[i].SetBounds(10 + (i % 5) * 82, 18 + (i / 5) * 24, 80, 22);
+                filterGroup.Controls.Add(radios[i]);
+            }
+            pstOption.Checked = true;
+            pstOption.CheckedChanged += R1RdbEnableCheckedChanged;
+            msgOption.CheckedChanged += R2RdbEnableCheckedChanged;
+            emlOption.CheckedChanged += R3RdbEnableCheckedChanged;
+            nsfOption.CheckedChanged += R4RdbEnableCheckedChanged;
+            allDatesOption.CheckedChanged += R5RdbEnableCheckedChanged;
+            rangeOption.CheckedChanged += R6RdbEnableCheckedChanged;
+            attachmentsOption.CheckedChanged += R7RdbEnableCheckedChanged;
+            bodyOption.CheckedChanged += R8RdbEnableCheckedChanged;
+            selectedOption.CheckedChanged += R9RdbEnableCheckedChanged;
+            dateGroup.Text = "Date filter (mail)";
+            dateGroup.SetBounds(0, 154, 424, 68);
+            dateGroup.Controls.AddRange(new Control[] { useDateFilter, fromPicker, toLabel, toPicker });
+            useDateFilter.Text = "Between";
+            useDateFilter.SetBounds(10, 26, 80, 22);
+            fromPicker.Format = toPicker.Format = DateTimePickerFormat.Short;
+            fromPicker.SetBounds(95, 26, 140, 21);
+            toLabel.Text = "and";
+            toLabel.SetBounds(240, 29, 30, 18);
+            toPicker.SetBounds(272, 26, 140, 21);
+
+            // Destination folder.
+            TIa81QBHVx.Text = "Destination";
+            TIa81QBHVx.SetBounds(12, 398, 736, 52);
+            TIa81QBHVx.Controls.AddRange(new Control[] { pathBox, browseButton });
+            pathBox.ReadOnly = true;
+            pathBox.SetBounds(10, 20, 620, 21);
+            browseButton.Text = "Browse...";
+            browseButton.SetBounds(640, 18, 86, 25);
+            browseButton.Click += button2_Click_1;
+
+            // Progress, status and buttons.
+            dtk8HTDGqV.SetBounds(12, 456, 736, 18);
+            progressBar.SetBounds(12, 476, 736, 18);
+            statusLabel.SetBounds(12, 504, 420, 20);
+            iet8Sa8OdX.SetBounds(440, 498, 32, 32);
+            iet8Sa8OdX.Visible = false;
+            iet8Sa8OdX.Controls.Add(loadingSpinner);
+            loadingSpinner.Dock = DockStyle.Fill;
+            startButton.Text = "Export";
+            startButton.SetBounds(484, 502, 80, 26);
+            startButton.Click += btnOK_Click;
+            abortButton.Text = "Abort";
+            abortButton.SetBounds(572, 502, 80, 26);
+            abortButton.Click += btnAbort_Click;
+            cancelButton.Text = "Cancel";
+            cancelButton.SetBounds(660, 502, 80, 26);
+            cancelButton.Click += BtncancelClick;
+
+            // The form.
+            ClientSize = new Size(760, 540);
+            Controls.AddRange(new Control[] { jmd8uOjKNS, RHd8ZdDITq, k7Y8BM6RvT, TIa81QBHVx, dtk8HTDGqV, progressBar, statusLabel, iet8Sa8OdX, startButton, abortButton, cancelButton });
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            Text = "Export";
+            Load += SaveDataLoad;
+            FormClosing += SaveData_FormClosing;
+            MouseDown += SaveData_MouseDown;
+            MouseMove += SaveData_MouseMove;
+            MouseUp += SaveData_MouseUp;
+            ResumeLayout(false);
+        }
+    }
+}
