@@ -14,7 +14,7 @@ namespace WelraVia
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Splasher.Show(typeof(SplashForm));
-            Application.Run(new Form());
+            Application.Run(new Form1());
         }
     }
 }
