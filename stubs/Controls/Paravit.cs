@@ -48,8 +48,10 @@ namespace Paravit
         internal object[] Images = new object[0]; // per column, drawn by the list when ShowImagesOnSubItems
     }
 
-    public class ObjectListView : ListView
+    public class ObjectListView : ListView, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         /// <summary>Columns added here show once rows are added or the list is created, if not already in Columns.</summary>
         public List<OLVColumn> AllColumns { get; } = new List<OLVColumn>();
         public bool CellEditUseWholeCell { get; set; }
