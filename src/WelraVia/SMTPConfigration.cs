@@ -388,7 +388,7 @@ namespace WelraVia
         /// <summary>
         /// Runs on a BackgroundWorker. The first record is taken as the header, and every later
         /// record as data. If the header has fewer than two fields, or lacks "smtp_address" or
-        /// "cn_address", that column index stays 0 and both values are read from the first field.
+        /// "cn_address", the file is refused with a message and nothing is changed.
         /// </summary>
         public void LoadDataUploading(object sender, DoWorkEventArgs doWorkEventArgs)
         {
@@ -401,8 +401,8 @@ namespace WelraVia
                 try
                 {
                     int save_counterk = 0;
-                    int stmpnamecolumn = 0;
-                    int cnameColumn = 0;
+                    int stmpnamecolumn = -1;
+                    int cnameColumn = -1;
                     // save_counterk counts records including the header, so the status for the
                     // first data row shows 1.
                     while (csv.ReadNextRecord())
@@ -419,6 +419,7 @@ namespace WelraVia
                                         h++;
                                     }
                                 }
+                                if (stmpnamecolumn < 0 || cnameColumn < 0) { throw new InvalidDataException("The file has no cn_address and smtp_address columns. "); }
                             }
                             else
                             {
@@ -426,7 +427,7 @@ namespace WelraVia
                                 {
                                     string cnname = csv.Fields[cnameColumn];
                                     string smtpdomain = csv.Fields[stmpnamecolumn];
-                                    ChangeMappingField(smtpdomain, cnname);
+                                    ChangeMappingField(cnname, smtpdomain);
                                     if (saveBtn.InvokeRequired)
                                     {
                                         saveBtn.Invoke((MethodInvoker)(() => stateLbl.Text = "Searching for CN:" + save_counterk.ToString()));
@@ -512,7 +513,7 @@ namespace WelraVia
                                         progressBar.Maximum = numberOfDocs;
                                         stateLbl.Text = "Searching for CN ... ";
                                     }
-                                    int counter = 0;
+                                    int counter = 1;
 
                                     while (counter <= numberOfDocs)
                                     {
@@ -612,10 +613,10 @@ namespace WelraVia
                 }
                 if (olv.SelectedItem != null)
                 { 
-                // The text of column 0 and of sub-item 1 are passed to the dialog as the two
-                // values. If the second column is empty, no dialog opens.
-                string smtp = olv.SelectedItem.Text.ToString();
-                string cn = olv.SelectedItem.SubItems[1].Text.ToString();
+                // Column 0 holds the CN name and sub-item 1 the SMTP address. If the CN column is
+                // empty, no dialog opens.
+                string cn = olv.SelectedItem.Text.ToString();
+                string smtp = olv.SelectedItem.SubItems[1].Text.ToString();
                 if (cn != "" && nscnList.Count > 0 && _CNMapping == null)
                 {
                     _CNMapping = new SMTPCNMapping();
@@ -659,6 +660,7 @@ namespace WelraVia
             char quote = '\"';
             string headers = "";
             PropertyInfo[] properties = typeof(T).GetProperties();
+            File.Delete(csvPath);
             if (!File.Exists(csvPath))
             {
                 FileStream files = File.Create(csvPath);
@@ -698,8 +700,7 @@ namespace WelraVia
             if (result == DialogResult.OK)
             {
                 savePath = folderdlg.SelectedPath;
-                // The file name is fixed, so exporting twice to the same folder appends a second
-                // copy of the rows to the first file.
+                // The file name is fixed, so exporting twice to the same folder replaces the first file.
                 savePath = Path.Combine(savePath, "knsf-convertor-domain-external-list.csv");
                     ExportCsv<NSSMTPCN>(nscnList, savePath);
                     if (File.Exists(savePath))
