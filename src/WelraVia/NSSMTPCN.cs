@@ -6,8 +6,8 @@ namespace WelraVia
 	/// </summary>
 	public class NSSMTPCN
 	{
-		public string cn_address = "";
+		public string cn_address { get; set; } = "";
 
-		public string smtp_address = "";
+		public string smtp_address { get; set; } = "";
 	}
 }
