@@ -293,6 +293,11 @@ namespace WelraVia
                             loadingSpinner.Active = true;
                             UCk8RTLfWU.Enabled = false;
                             k7Y8BM6RvT.Enabled = false;
+                            TIa81QBHVx.Enabled = false;
+                            jmd8uOjKNS.Enabled = false;
+                            folderTree.Enabled = false;
+                            RHd8ZdDITq.Enabled = false;
+                            mrbWFcCAeL = UCk8RTLfWU.Checked;
                         });
                     }
                     else
@@ -371,7 +376,7 @@ namespace WelraVia
                                             {
                                                 // The limit is a count of gigabytes turned into
                                                 // bytes, e.g. 1 gives 1073741824.
-                                                WDuWrXipuA = FilteryearLimit * 1024 * 1024 * 1024;
+                                                WDuWrXipuA = (long)FilteryearLimit * 1024 * 1024 * 1024;
                                                 if ((WDuWrXipuA > 0))
                                                 {
                                                     FileInfo fInfo = new FileInfo(ctUWWx7pZr);
@@ -381,6 +386,7 @@ namespace WelraVia
                                                     // the limit by up to one folder's content.
                                                     if ((length >= WDuWrXipuA))
                                                     {
+                                                        ReleaseStore();
                                                         CreatePST(getPSTPath(utCWANaBFr), DestinationStoreName);
                                                     }
                                                 }
@@ -593,6 +599,7 @@ namespace WelraVia
         {
             if (NSFFolder.IndexOf("Contacts") != -1)
             {
+                outputPath = TNC8U7Vs4g == "PST" ? ".pff" : ".vcf3.0";
                 ExportViewEntries(NSFFolder, DestPath);
                 return;
             }

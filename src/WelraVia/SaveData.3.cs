@@ -14,7 +14,7 @@ namespace WelraVia
     {
         /// <summary>
         /// Exports the entries of the named view as tasks, either into the open Outlook data file
-        /// or as one .mbox-named file per entry. Every failure is swallowed, so a bad entry is
+        /// or as one .msg file per entry. Every failure is swallowed, so a bad entry is
         /// skipped and a bad view or database ends the export silently.
         /// </summary>
         private void SaveStickyNotes(string db_path, string outfilepath)
@@ -87,23 +87,20 @@ namespace WelraVia
                                 {
                                     string Category1 = notesItem.Text;
                                 }
-                                // The task subject is taken from the note's creation date text
-                                // rather than a title item.
-                                if (notesItem.Name == "CreatedDate")
+                                if (notesItem.Name == "Subject")
                                 {
                                     Subject = notesItem.Text;
                                 }
-                                // The last-modified text becomes the task start date; the value is
-                                // kept in Category, which is what the parse below reads.
-                                if (notesItem.Name == "LastModifiedDate")
+                                // The start date text is kept in Category, which is what the parse
+                                // below reads.
+                                if (notesItem.Name == "StartDateTime")
                                 {
                                     Body = notesItem.Text;
                                     Category = Body;
                                 }
-                                // The window-location text is what the parse below tries as the
-                                // due date; when it is not a date the due date is simply left
+                                // When the due date text is not a date the due date is simply left
                                 // unset.
-                                if (notesItem.Name == "NoteWindowLocation")
+                                if (notesItem.Name == "DueDateTime")
                                 {
                                     MailBox = notesItem.Text;
                                 }
@@ -120,7 +117,7 @@ namespace WelraVia
                                     string NoteText = notesItem.Text;
                                 }
                             }
-                            if (TNC8U7Vs4g == "Outlook")
+                            if (TNC8U7Vs4g == "PST")
                             {
 
                                 Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
@@ -204,7 +201,7 @@ namespace WelraVia
                                     }
                                 }
                             }
-                            else if (TNC8U7Vs4g == "MBOX")
+                            else if (TNC8U7Vs4g == "MBOX" || TNC8U7Vs4g == "MSG")
                             {
                                 string name = Subject;
                                 if (name == "")
@@ -212,16 +209,16 @@ namespace WelraVia
                                     name = Subject;
                                 }
                                 // The subject is stripped of characters before it becomes part of
-                                // a file name; an empty subject gives a name such as "(3).mbox".
+                                // a file name; an empty subject gives a name such as "(3).msg".
                                 name = RemoveSpecialCharacters(name);
-                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + ").mbox";
+                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + ").msg";
                                 // Paths over 250 characters are shortened by cutting the name to
                                 // 50 characters. Substring throws when the cleaned name is shorter
                                 // than 50, so the entry is then dropped by the enclosing catch; a
                                 // long output folder alone can cause this.
                                 if (paths.Length > 250)
                                 {
-                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + ").mbox";
+                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + ").msg";
                                 }
                                 Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
 
@@ -279,8 +276,6 @@ namespace WelraVia
                                             }
                                            
                                         }
-                                        // The task is written in MSG format even though the file
-                                        // name ends in .mbox.
                                         ap.Save(paths, Aspose.Email.Mapi.TaskSaveFormat.Msg);
                                     }
                                     catch
@@ -316,7 +311,7 @@ namespace WelraVia
 
         /// <summary>
         /// Exports the entries of the named view as appointments, either into the open Outlook data
-        /// file or as one file per entry whose extension is the chosen format name. Like the
+        /// file or as one .ics (EML) or .msg file per entry. Like the
         /// sticky-note export, all errors are swallowed per entry and per call.
         /// </summary>
         private void SaveCalendar(string db_path, string outfilepath)
@@ -380,7 +375,7 @@ namespace WelraVia
                             EndTime = createString(notesDocument.GetItemValue("DocEndTime"));
                             createString(notesDocument.GetItemValue("CalendarType"));
                             createString(notesDocument.GetItemValue("TaskComplete"));
-                            if (TNC8U7Vs4g == "Outlook")
+                            if (TNC8U7Vs4g == "PST")
                             {
                                 Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
                                 try
@@ -445,7 +440,7 @@ namespace WelraVia
                                 {
                                 }
                             }
-                            else if (TNC8U7Vs4g == "MBOX" || TNC8U7Vs4g == "EML")
+                            else if (TNC8U7Vs4g == "MBOX" || TNC8U7Vs4g == "MSG" || TNC8U7Vs4g == "EML")
                             {
                                 string name = Subject;
                                 if (name == "")
@@ -453,21 +448,20 @@ namespace WelraVia
                                     name = Subject;
                                 }
                                 name = RemoveSpecialCharacters(name);
-                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + ")."+ TNC8U7Vs4g;
+                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + (TNC8U7Vs4g == "EML" ? ").ics" : ").msg");
                                 // The same 250-character shortening applies here, and it throws
                                 // for cleaned names under 50 characters, which skips the entry.
                                 if (paths.Length > 250)
                                 {
-                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + ")." + TNC8U7Vs4g;
+                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + (TNC8U7Vs4g == "EML" ? ").ics" : ").msg");
                                 }
                                 Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
 
                                 try
                                 {
-                                    // The file export does not set the appointment body, unlike
-                                    // the Outlook branch.
                                     ap.Subject = Subject;
                                     ap.Location = Location;
+                                    ap.Body = NoteBody;
                                     try
                                     {
                                         if (StartTime != "")
@@ -516,8 +510,7 @@ namespace WelraVia
                                             }
                                         }
                                     }
-                                    // EML output is actually written as iCalendar; MBOX output is
-                                    // written as MSG. Neither matches the file extension.
+                                    // EML output is written as iCalendar; MSG and MBOX output as MSG.
                                     if (TNC8U7Vs4g == "EML")
                                     {
                                         ap.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);

@@ -814,11 +814,11 @@ namespace WelraVia
                                     subjname = givenName;
                                 }
                                 subjname = RemoveSpecialCharacters(subjname);
-                                string _FileName = batText + "\\" + subjname + "_" + eCnt.ToString() + ".msg";
+                                string _FileName = batText + "\\" + subjname + "_" + eCnt.ToString() + ".vcf";
 
                                 if (_FileName.Length > 250)
                                 {
-                                    _FileName = batText + "\\" + subjname.Substring(0, Math.Min(50, subjname.Length)) + "_" + eCnt.ToString() + ".msg";
+                                    _FileName = batText + "\\" + subjname.Substring(0, Math.Min(50, subjname.Length)) + "_" + eCnt.ToString() + ".vcf";
                                 }
 
                                 MapiContact contact = new MapiContact();
@@ -1056,7 +1056,7 @@ namespace WelraVia
                                     }
                                 }
 
-                                // The file is written as a vCard under the ".msg" name built
+                                // The file is written as a vCard under the ".vcf" name built
                                 // above. The folder batText has to exist already.
                                 contact.Save(_FileName, ContactSaveFormat.VCard);
                             }

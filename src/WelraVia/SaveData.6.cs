@@ -19,7 +19,7 @@ namespace WelraVia
               string CategoriesOrSubjectOrBodyOrFieldName,
               string folderbackupPath)
         {
-            string strPathName = "printClick";
+            string strPathName = "Text";
             Aspose.Email.Storage.Mbox.MboxrdStorageWriter writer = null;
             try
             {
@@ -68,9 +68,9 @@ namespace WelraVia
                     string ImportfilePath = "";
                     // One MBOX file per view is named after the view. Every item goes into this
                     // single writer, which is disposed only after the loop.
-                    if (TNC8U7Vs4g == "Mbox")
+                    if (TNC8U7Vs4g == "MBOX")
                     {
-                        ImportfilePath = folderbackupPath + @"\" + CategoriesOrSubjectOrBodyOrFieldName + ".mbox";
+                        ImportfilePath = folderbackupPath + @"\" + CategoriesOrSubjectOrBodyOrFieldName.Split('\\').Last() + ".mbox";
                         writer = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(ImportfilePath, true);
                     }
                     // Domino view entry positions start at 1, so the loop runs from 1 to i
@@ -81,7 +81,7 @@ namespace WelraVia
                         {
                             // This flag is checked before each item, so stopping takes effect
                             // between items, never partway through one.
-                            if (isCancelled)
+                            if (NfXWPmtVCT == 1)
                             {
                                 break;
                             }
@@ -233,7 +233,7 @@ namespace WelraVia
                                         else
                                         {
                                             // A Body item that is not MIME is rich text. It is
-                                            // read either through DXL or from the raw item values,
+                                            // read either through DXL or from the item text,
                                             // depending on extactBodyByDXL.
                                             try
                                             {
@@ -243,7 +243,7 @@ namespace WelraVia
                                                 }
                                                 else
                                                 {
-                                                    RawContent = item.Values.ToString();
+                                                    toBody = item.Text;
                                                 }
                                             }
                                             catch
@@ -302,10 +302,10 @@ namespace WelraVia
 
                                         foreach (Domino.NotesItem itemvalue in rtItems)
                                         {
-                                            // Only items named "$File" hold attachments. Their
+                                            // Only items named "$FILE" hold attachments. Their
                                             // first value is the attachment name used for both
                                             // extraction and display.
-                                            if (itemvalue.Name.Equals("$File"))
+                                            if (itemvalue.Name.Equals("$FILE"))
                                             {
                                                 object[] FileName = (object[])itemvalue.Values;
                                                 string outputFileName = FileName[0].ToString();
@@ -321,7 +321,7 @@ namespace WelraVia
                                                 // is skipped as well.
                                                 string entryName = Path.GetFileName(outputFileName);
                                                 var filePath = outputfilePath + @"\" + entryName;
-                                                string fullFolder = Path.GetFullPath(outputfilePath).TrimEnd('\\') + @"\";
+                                                string fullFolder = Path.GetFullPath(outputfilePath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                                                 if (string.IsNullOrEmpty(entryName) || !Path.GetFullPath(filePath).StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase))
                                                     continue;
                                                 AttachmentList attachlistvalue = new AttachmentList();
@@ -353,7 +353,7 @@ namespace WelraVia
                             // never contained "3D".
                             if (!string.IsNullOrEmpty(body))
                             {
-                                strPathName = "printClick";
+                                strPathName = "Text";
                                 body = body.Replace("[IG]", "");
                                 body = body.Replace("[EMAIL", "");
                                 body = body.Replace("=\r\n", "");
@@ -373,9 +373,9 @@ namespace WelraVia
                             }
                             else
                             {
-                                // "PDF" in strPathName tells EmlMessage that the body is
+                                // "HTML" in strPathName tells EmlMessage that the body is
                                 // the HTML content rather than plain text.
-                                strPathName = "PDF";
+                                strPathName = "HTML";
                                 body = Receiveddaytime;
                             }
                             // checkdate true means the item is outside the chosen range and is not
@@ -397,7 +397,7 @@ namespace WelraVia
                             if (checkdate == false)
                             {
                               
-                                if (TNC8U7Vs4g == "EML_")
+                                if (TNC8U7Vs4g == "PST")
                                 {
                                     // The same temp EML path is reused for every item. AddMail
                                     // must consume it before the next iteration overwrites it.
@@ -405,7 +405,7 @@ namespace WelraVia
                                     EmlMessage(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
                                     AddMail(tempfilePath);
                                 }
-                                else if (TNC8U7Vs4g == "msg")
+                                else if (TNC8U7Vs4g == "EML")
                                 {
                                     string emlfileName = subject;
                                     emlfileName = RemoveSpecialCharacters(emlfileName);
@@ -415,16 +415,16 @@ namespace WelraVia
                                     // characters of the cleaned subject. Substring(0, 50) throws
                                     // for subjects shorter than 50. The per-item catch then
                                     // absorbs that, and the item is not written.
-                                    if ((msgfilePath + @"" + index.ToString() + ".msg").Length > 250)
+                                    if ((msgfilePath + @"" + index.ToString() + ".eml").Length > 250)
                                       msgfilePath = folderbackupPath + @"\" + (emlfileName.Substring(0, 50)) + ".";
                                     #endregion
                                     // The index is added to the file name, so messages with
                                     // identical subjects get distinct files. For example,
-                                    // "Report.7.msg" and "Report.8.msg".
-                                    EmlMessage(msgfilePath + @"" + index.ToString() + ".msg", "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    // "Report.7.eml" and "Report.8.eml".
+                                    EmlMessage(msgfilePath + @"" + index.ToString() + ".eml", "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
 
                                 }
-                                else if (TNC8U7Vs4g == "Text" || TNC8U7Vs4g == "iPhoneBackup" || TNC8U7Vs4g == "HTML")
+                                else if (TNC8U7Vs4g == "EMLX" || TNC8U7Vs4g == "HTML" || TNC8U7Vs4g == "MSG")
                                 {
                                     // These three formats are first built as EML, then parsed back
                                     // and converted to a MAPI message, which is saved in the
@@ -452,7 +452,11 @@ namespace WelraVia
                                             {
                                                 // Header copying and the read flag are best-effort.
                                                 // A failure here still lets the attachments and body
-                                                // be set.
+                                                // be set. The recipients and attachments copied by
+                                                // FromMailMessage are cleared first, as both are added
+                                                // again from the MIME parse, so each appears once.
+                                                mapiMessage.Recipients.Clear();
+                                                mapiMessage.Attachments.Clear();
                                                 GetMessageHeader(v, mapiMessage);
                                                 subject = v.MainEntity.Subject;
                                                 mapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
@@ -530,17 +534,17 @@ namespace WelraVia
                                             }
                                         }
                                         // Conversion into Different files
-                                        if (TNC8U7Vs4g == "Text")
+                                        if (TNC8U7Vs4g == "EMLX")
                                         {
                                             // Save single item to EMLX
                                             mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                         }
-                                        else if (TNC8U7Vs4g == "iPhoneBackup")
+                                        else if (TNC8U7Vs4g == "HTML")
                                         {
                                             // Save single item to HTML
                                             mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                         }
-                                        else if (TNC8U7Vs4g == "HTML")
+                                        else if (TNC8U7Vs4g == "MSG")
                                         {
                                             // Save single item to MSG
                                             mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormat));
@@ -552,7 +556,7 @@ namespace WelraVia
 
 
                                 }
-                                else if (TNC8U7Vs4g == "Mbox")
+                                else if (TNC8U7Vs4g == "MBOX")
                                 {
 
                                     try
@@ -603,7 +607,7 @@ namespace WelraVia
                     }
                     // Disposing the writer finishes the MBOX file. A failure here is swallowed,
                     // and the messages already written stay as they are.
-                    if (TNC8U7Vs4g == "Mbox")
+                    if (TNC8U7Vs4g == "MBOX")
                     {
                         try
                         {

@@ -385,7 +385,7 @@ namespace WelraVia
                 }
                 // A null path makes Split throw. The outer catch then leaves the previous target
                 // folder in place.
-                string[] folderArray = FolderPath.Split(System.IO.Path.DirectorySeparatorChar);
+                string[] folderArray = FolderPath.Split('\\');
                 Aspose.Email.Storage.Pst.FolderInfo tempFolder = targetStorage.RootFolder;
                 foreach (string folder in folderArray)
                 {
@@ -505,7 +505,7 @@ namespace WelraVia
                 folderPath = folderPath.Replace(@"\NOTESMAIL", "");
                 folderPath = folderPath.Replace(@"\notesmail", "");
             }
-            string[] folderArray = folderPath.Split(System.IO.Path.DirectorySeparatorChar);
+            string[] folderArray = folderPath.Split('\\');
 
             // A folder type given as a path, such as "\IPF\Inbox", is turned into the bare type
             // name. An empty type or "\Public" becomes "Public", so the FolderType == "" branch

@@ -210,7 +210,7 @@ namespace WelraVia
             }
             else
             {
-                e4sW8EiKhP = DestinationStoreName;
+                e4sW8EiKhP = DestinationStoreName + ".pst";
             }
             string destinationPST = destinationDir + "\\" + e4sW8EiKhP + "";
 

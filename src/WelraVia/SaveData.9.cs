@@ -541,10 +541,10 @@ namespace WelraVia
             // The option name is stored in lower case. The comparison below must therefore use the
             // lower-case text, including the "folderss" spelling, exactly as it is written in
             // SaveDataLoad.
-            TNC8U7Vs4g = tmpExportDataOption.ExportOption.ToLower();
+            exportOption = tmpExportDataOption.ExportOption.ToLower();
             // jmd8uOjKNS is enabled only for the folder option and disabled for every other
             // option.
-            if (TNC8U7Vs4g == "specific folders(s)")
+            if (exportOption == "specific folders(s)")
             {
                 jmd8uOjKNS.Enabled = true;
             }

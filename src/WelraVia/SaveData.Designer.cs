@@ -93,7 +93,7 @@ namespace WelraVia
             exportGroup.SetBounds(0, 0, 424, 76);
             exportGroup.Controls.AddRange(new Control[] { formatCombo, fv98n619f9, T1p8fdjO9N, UCk8RTLfWU });
             formatCombo.DropDownStyle = ComboBoxStyle.DropDownList;
-            formatCombo.Items.AddRange(new object[] { "PST", "MSG", "EML", "EMLX", "HTML", "MBOX", "CSV", "MHT", "PDF" });
+            formatCombo.Items.AddRange(new object[] { "PST", "MSG", "EML", "EMLX", "HTML", "MBOX" });
             formatCombo.SelectedIndex = 0;
             formatCombo.SetBounds(10, 20, 100, 21);
             fv98n619f9.Text = "Split PST at GB:";

@@ -115,7 +115,7 @@ namespace WelraVia
         SQLData sqlData = null;
         // Fields of the other parts that have no twin above.
         bool AFGW3dKC0l, wlaWDSUCmA, mrbWFcCAeL;
-        string QmKWjL6flS, JxDWKFpNrn, OdfWEsFKbR, J6YWImxNHA, TNC8U7Vs4g, utCWANaBFr, e4sW8EiKhP, ctUWWx7pZr;
+        string QmKWjL6flS, JxDWKFpNrn, OdfWEsFKbR, J6YWImxNHA, TNC8U7Vs4g, utCWANaBFr, e4sW8EiKhP, ctUWWx7pZr, exportOption;
         TreeView yJvWHX4H3i;
         List<NSSMTPCN> BaTWgYX08R;
         int NfXWPmtVCT, gUaWlgyCJW = 1;

@@ -1,0 +1,366 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using MimeKit;
+using WelraVia;
+using Xunit;
+
+// The sample database opened once through the Open dialog, predefined folders shown, for all
+// export tests.
+public class SaveDataFixture : IDisposable
+{
+    public readonly Form1 Form = MainWindow.Start();
+
+    public SaveDataFixture()
+    {
+        MainWindow.WhenShown<BrowseLoadDialog>(d =>
+        {
+            d.fileListBox.Items.Add(MainWindow.Sample);
+            d.predefinedCheck.Checked = true;
+            d.okButton.PerformClick();
+            return true;
+        });
+        var before = Boxes().ToList();
+        MainWindow.Call(Form, "OnOpenClicked", null, EventArgs.Empty);
+        MainWindow.WaitFor(() => MainWindow.Get<TreeView>(Form, "MessageTree").Nodes.Count > 0 && !MainWindow.Get<Panel>(Form, "loadingPanel").Visible);
+        // The loader's closing notice comes from its worker thread: closed there, as a click would.
+        for (var end = DateTime.Now.AddSeconds(5); DateTime.Now < end; System.Threading.Thread.Sleep(20))
+        {
+            Application.DoEvents();
+            var box = Boxes().Except(before).FirstOrDefault();
+            if (box == null) continue;
+            box.BeginInvoke(new Action(box.Close));
+            break;
+        }
+    }
+
+    static IEnumerable<Form> Boxes() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm");
+
+    public void Dispose() => Form.Dispose();
+}
+
+// The export dialog as the main window's Export opens it (ShowSaveDialog), driven through its
+// controls on the sample database; the folder browser and message boxes are answered as a user
+// would (their texts kept), and the files written are read back.
+public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
+{
+    readonly Form1 form;
+    readonly string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sdt-" + Guid.NewGuid().ToString("N"))).FullName;
+    readonly List<string> statuses = new List<string>(), messages = new List<string>();
+
+    public SaveDataTests(SaveDataFixture app) => form = app.Form;
+
+    public void Dispose() => Directory.Delete(root, true);
+
+    void Answer()
+    {
+        foreach (var f in Application.OpenForms.Cast<Form>().ToList())
+        {
+            if (f.Text == "Browse For Folder")
+            {
+                var owner = (FolderBrowserDialog)f.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+                owner.SelectedPath = root;
+                f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                return;
+            }
+            var yes = f.GetType().Name == "MessageBoxForm" ? f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes" || b.Text == "OK") : null;
+            if (yes != null)
+            {
+                messages.Add(MainWindow.Get<string>(f, "msgbox_text"));
+                yes.PerformClick();
+                return;
+            }
+        }
+    }
+
+    static T Get<T>(SaveData d, string name) => MainWindow.Get<T>(d, name);
+
+    static TreeNode Node(SaveData d, string text) => Nodes(Get<TreeView>(d, "folderTree").Nodes).Single(n => n.Text == text);
+
+    static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+    static void Option(SaveData d, string option) => Get<Paravit.FastObjectListView>(d, "fileListView").Items.Cast<ListViewItem>().Single(i => i.Text == option).Selected = true;
+
+    // Opens the dialog, runs setup in it, and closes it once the export has ended (or setup closed
+    // it), at the latest after a minute.
+    void Show(Action<SaveData> setup)
+    {
+        bool ran = false;
+        var end = DateTime.Now.AddMinutes(1);
+        // Answered as soon as the loop is idle, before any other test's message-box timer.
+        EventHandler answer = (s, e) => Answer();
+        Application.Idle += answer;
+        var closer = new Timer { Interval = 50 };
+        closer.Tick += (s, e) =>
+        {
+            var d = Application.OpenForms.OfType<SaveData>().FirstOrDefault();
+            if (d == null) return;
+            if (!ran)
+            {
+                ran = true;
+                var status = Get<Label>(d, "statusLabel");
+                status.TextChanged += (o, a) => statuses.Add(status.Text);
+                setup(d);
+            }
+            else if (Get<Button>(d, "startButton").Text == "Close" || DateTime.Now > end)
+                d.Close();
+        };
+        closer.Start();
+        MainWindow.Call(form, "ShowSaveDialog", null, EventArgs.Empty);
+        closer.Stop();
+        Application.Idle -= answer;
+    }
+
+    // Browses to the test folder, picks the format and clicks Export; returns the folder Browse made.
+    string Export(string format, Action<SaveData> before = null)
+    {
+        Show(d =>
+        {
+            Get<Button>(d, "browseButton").PerformClick();
+            Get<ComboBox>(d, "formatCombo").Text = format;
+            before?.Invoke(d);
+            Get<Button>(d, "startButton").PerformClick();
+        });
+        return Directory.GetDirectories(root).Single();
+    }
+
+    static Dictionary<string, byte[]> Zip(string file)
+    {
+        using (var z = new ZipArchive(File.OpenRead(file)))
+            return z.Entries.Where(e => !e.FullName.EndsWith("/") && e.FullName != "store.name").ToDictionary(e => e.FullName, e =>
+            {
+                var ms = new MemoryStream();
+                using (var s = e.Open()) s.CopyTo(ms);
+                return ms.ToArray();
+            });
+    }
+
+    // Apple's emlx: the message's byte count on the first line, the message, then a property list.
+    static MimeMessage Emlx(byte[] b)
+    {
+        int nl = Array.IndexOf(b, (byte)'\n');
+        return MimeMessage.Load(new MemoryStream(b, nl + 1, int.Parse(Encoding.ASCII.GetString(b, 0, nl))));
+    }
+
+    static MsgReader.Outlook.Storage.Message Msg(byte[] data) => new MsgReader.Outlook.Storage.Message(new MemoryStream(data));
+
+    static string[] Attachments(MsgReader.Outlook.Storage.Message m) => m.Attachments.Cast<MsgReader.Outlook.Storage.Attachment>().Select(a => a.FileName).ToArray();
+
+    // Job 1: the tree holds the database's folders, all ticked, beside the export options; ticking
+    // a folder ticks its subfolders; Export without a destination is refused; Browse sets one.
+    [Fact]
+    public void DialogShowsTickedFoldersRefusesNoDestinationAndBrowseSetsOne()
+    {
+        List<TreeNode> all = null;
+        string[] options = null;
+        bool alphaAfterUntick = true, alphaAfterTick = false;
+        string startAfterRefusal = null, statusAfterRefusal = null, path = null;
+        Show(d =>
+        {
+            all = Nodes(Get<TreeView>(d, "folderTree").Nodes).ToList();
+            options = Get<Paravit.FastObjectListView>(d, "fileListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+            Option(d, "Specific Folders(s)");
+            Node(d, "Projects").Checked = false;
+            alphaAfterUntick = Node(d, "Alpha").Checked;
+            Node(d, "Projects").Checked = true;
+            alphaAfterTick = Node(d, "Alpha").Checked;
+            Get<Button>(d, "startButton").PerformClick();
+            startAfterRefusal = Get<Button>(d, "startButton").Text;
+            statusAfterRefusal = Get<Label>(d, "statusLabel").Text;
+            Get<Button>(d, "browseButton").PerformClick();
+            path = Get<TextBox>(d, "pathBox").Text;
+            Get<Button>(d, "cancelButton").PerformClick();
+        });
+        Assert.Equal(new[] { MainWindow.Sample, "Root", "($Inbox)", "($Sent)", "($Drafts)", "($Calendar)", "($ToDo)", "($Contacts)", "($Journal)", "Archive", "Projects", "Alpha" }, all.Select(n => n.Text));
+        Assert.All(all, n => Assert.True(n.Checked, n.Text));
+        Assert.Equal(new[] { "All Emails", "Email Range", "Email Date Before", "Email Date After", "Email Date Range" }, options.Take(5));
+        Assert.Contains("Specific Folders(s)", options);
+        Assert.False(alphaAfterUntick);
+        Assert.True(alphaAfterTick);
+        Assert.Equal(new[] { "Please choose a destination folder." }, messages);
+        Assert.Equal("Export", startAfterRefusal);
+        Assert.Equal("", statusAfterRefusal);
+        string made = Directory.GetDirectories(root).Single();
+        Assert.StartsWith("NSFtoPST_Recovery_", Path.GetFileName(made));
+        Assert.Equal(root + "\\" + Path.GetFileName(made) + "\\", path);
+    }
+
+    // Job 2: one PST per database holding the folder tree with its mail, calendar entries, tasks
+    // and contacts; the end is reported.
+    [Fact]
+    public void ExportsMailCalendarTasksAndContactsToAPstInTheFolderTree()
+    {
+        string dir = Export("PST");
+        var pst = Zip(Directory.GetFiles(dir).Single(f => Path.GetFileName(f) == "mail.nsf.pst"));
+        Assert.Equal(new[] { "Root/($Calendar)/1.ics", "Root/($Calendar)/2.ics", "Root/($Contacts)/1.vcf", "Root/($Contacts)/2.vcf",
+            "Root/($Drafts)/1.msg", "Root/($Inbox)/1.msg", "Root/($Inbox)/2.msg", "Root/($Inbox)/3.msg", "Root/($Journal)/1.msg", "Root/($Sent)/1.msg",
+            "Root/($ToDo)/1.msg", "Root/($ToDo)/2.msg", "Root/Archive/1.msg", "Root/Projects/Alpha/1.msg" }, pst.Keys.OrderBy(k => k, StringComparer.Ordinal));
+        using (var m = Msg(pst["Root/($Inbox)/1.msg"]))
+        {
+            Assert.Equal("Spring review: agenda and venue", m.Subject);
+            Assert.Equal(new[] { "agenda.txt" }, Attachments(m));
+            Assert.Contains("Hotel Lindenhof", m.BodyText);
+        }
+        using (var m = Msg(pst["Root/($Inbox)/2.msg"]))
+        {
+            Assert.Equal(new[] { "budget.csv", "logo.png" }, Attachments(m));
+            Assert.Contains("attached are the budget figures", m.BodyText);
+        }
+        using (var m = Msg(pst["Root/($ToDo)/1.msg"])) Assert.Equal("Prepare Q1 slides", m.Subject);
+        Assert.Contains("SUMMARY:Spring review", Encoding.UTF8.GetString(pst["Root/($Calendar)/1.ics"]));
+        Assert.Contains("FN:Jonas Weber", Encoding.UTF8.GetString(pst["Root/($Contacts)/1.vcf"]));
+        Assert.Contains("Conversion completed successfully.", messages);
+    }
+
+    // Job 2, split rule: with "Split PST at GB" 2, a PST grown past 2 GB is closed and the next
+    // folders go into a new numbered PST.
+    [Fact]
+    public void SplitStartsANewPstOnceTheCurrentOnePassesTheChosenSize()
+    {
+        string dir = Export("PST", d =>
+        {
+            Get<CheckBox>(d, "fv98n619f9").Checked = true;
+            Get<ComboBox>(d, "T1p8fdjO9N").Text = "2";
+            var status = Get<Label>(d, "statusLabel");
+            bool grown = false;
+            status.TextChanged += (s, e) =>
+            {
+                if (grown) return;
+                grown = true;
+                using (var f = File.OpenWrite(Directory.GetFiles(Directory.GetDirectories(root).Single(), "*.pst").Single())) f.SetLength(2L << 30);
+            };
+        });
+        Assert.Equal(new[] { "mail.nsf_1.pst", "mail.nsf_2.pst" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.Equal(new[] { "Root/($Inbox)/1.msg", "Root/($Inbox)/2.msg", "Root/($Inbox)/3.msg" }, Zip(Path.Combine(dir, "mail.nsf_1.pst")).Keys.OrderBy(k => k));
+        var second = Zip(Path.Combine(dir, "mail.nsf_2.pst"));
+        Assert.Contains("Root/($Sent)/1.msg", second.Keys);
+        Assert.Contains("Root/Projects/Alpha/1.msg", second.Keys);
+        Assert.DoesNotContain("Root/($Inbox)/1.msg", second.Keys);
+    }
+
+    // Job 3 and the format dispatch: a folder per Notes folder under the destination, each mail in
+    // the format chosen with its attachments; calendar entries, tasks and contacts beside them.
+    [Theory]
+    [InlineData("MSG")]
+    [InlineData("EML")]
+    [InlineData("MBOX")]
+    [InlineData("EMLX", Skip = "the Aspose.Email stand-in's EMLX writer throws on Notes names (CN=...) as addresses")]
+    [InlineData("HTML", Skip = "the Aspose.Email stand-in's HTML writer throws on Notes names (CN=...) as addresses")]
+    public void ExportsEachItemToAFileOfTheChosenFormatInItsFolder(string format)
+    {
+        string dir = Export(format);
+        string Folder(string name) => Path.Combine(dir, "Root", name);
+        Assert.Equal(new[] { "($Calendar)", "($Contacts)", "($Drafts)", "($Inbox)", "($Journal)", "($Sent)", "($ToDo)", "Archive", "Projects" },
+            Directory.GetDirectories(Path.Combine(dir, "Root")).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+        string[] inbox = Directory.GetFiles(Folder("($Inbox)")).OrderBy(f => f).ToArray();
+        string alpha = Directory.GetFiles(Folder("Projects/Alpha")).Single();
+        string spring = inbox.FirstOrDefault(f => Path.GetFileName(f).StartsWith("Springreview"));
+        switch (format)
+        {
+            case "MSG":
+                Assert.Equal(3, inbox.Length);
+                Assert.EndsWith(".MSG", alpha);
+                using (var m = Msg(File.ReadAllBytes(spring)))
+                {
+                    Assert.Equal("Spring review: agenda and venue", m.Subject);
+                    Assert.Equal(new[] { "agenda.txt" }, Attachments(m));
+                    Assert.Equal(3, m.Recipients.Count);
+                }
+                break;
+            case "EML":
+            case "EMLX":
+                Assert.Equal(3, inbox.Length);
+                Func<string, MimeMessage> load = f => format == "EML" ? MimeMessage.Load(f) : Emlx(File.ReadAllBytes(f));
+                Assert.Equal("Project Alpha: plan", load(alpha).Subject);
+                var eml = load(spring);
+                Assert.Equal("Spring review: agenda and venue", eml.Subject);
+                Assert.Equal(new[] { "agenda.txt" }, eml.Attachments.Select(a => a.ContentDisposition.FileName));
+                break;
+            case "HTML":
+                Assert.Equal(3, inbox.Length);
+                Assert.All(inbox, f => Assert.StartsWith("<!DOCTYPE html>", File.ReadAllText(f)));
+                Assert.Contains("agenda.txt", File.ReadAllText(spring));
+                break;
+            case "MBOX":
+                Assert.Equal("($Inbox).mbox", Path.GetFileName(inbox.Single()));
+                Assert.Equal("Alpha.mbox", Path.GetFileName(alpha));
+                var parser = new MimeParser(File.OpenRead(inbox.Single()), MimeFormat.Mbox);
+                var mails = new List<MimeMessage>();
+                while (!parser.IsEndOfStream) mails.Add(parser.ParseMessage());
+                Assert.Equal(3, mails.Count);
+                Assert.Equal(new[] { "agenda.txt" }, mails[0].Attachments.Select(a => a.ContentDisposition.FileName));
+                break;
+        }
+        if (format == "MSG" || format == "MBOX")
+        {
+            Assert.Equal(2, Directory.GetFiles(Folder("($Calendar)"), "*.msg").Length);
+            using (var m = Msg(File.ReadAllBytes(Directory.GetFiles(Folder("($ToDo)"), "PrepareQ1slides*.msg").Single()))) Assert.Equal("Prepare Q1 slides", m.Subject);
+        }
+        if (format == "EML")
+            Assert.Contains("Review of the first quarter", File.ReadAllText(Directory.GetFiles(Folder("($Calendar)"), "Springreview*.ics").Single()));
+        Assert.Contains("FN:Maria Santos", File.ReadAllText(Directory.GetFiles(Folder("($Contacts)"), "Maria*.vcf").Single()));
+    }
+
+    // Job 4: with "Specific Folders(s)" the tree can be changed (other options lock it); only the
+    // ticked folders are exported, and with the date filter only mail strictly between the dates.
+    [Fact]
+    public void DateFilterAndSpecificFoldersExportOnlyTheChosenMail()
+    {
+        bool lockedByAllEmails = true, openBySpecific = false;
+        string dir = Export("EML", d =>
+        {
+            var folders = Get<GroupBox>(d, "jmd8uOjKNS");
+            lockedByAllEmails = folders.Enabled;
+            Option(d, "Specific Folders(s)");
+            openBySpecific = folders.Enabled;
+            Get<TreeView>(d, "folderTree").Nodes[0].Checked = false;
+            Node(d, "($Inbox)").Checked = Node(d, "($Sent)").Checked = Node(d, "Projects").Checked = true;
+            Get<CheckBox>(d, "useDateFilter").Checked = true;
+            Get<DateTimePicker>(d, "fromPicker").Value = new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc).ToLocalTime();
+            Get<DateTimePicker>(d, "toPicker").Value = new DateTime(2024, 3, 6, 0, 0, 0, DateTimeKind.Utc).ToLocalTime();
+        });
+        Assert.False(lockedByAllEmails);
+        Assert.True(openBySpecific);
+        Assert.Equal(new[] { "($Inbox)", "($Sent)", "Projects" }, Directory.GetDirectories(Path.Combine(dir, "Root")).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+        Assert.Equal(new[] { "Budget 2024 figures", "Spring review: agenda and venue" },
+            Directory.GetFiles(Path.Combine(dir, "Root", "($Inbox)")).Select(f => MimeMessage.Load(f).Subject).OrderBy(s => s));
+        Assert.Empty(Directory.GetFiles(Path.Combine(dir, "Root", "($Sent)")));
+        Assert.Empty(Directory.GetFiles(Path.Combine(dir, "Root", "Projects", "Alpha")));
+    }
+
+    // Job 5: while the export runs its status and progress show and the dialog's choices are
+    // locked; Abort, confirmed at the second mail, stops it after that one.
+    [Fact]
+    public void AbortStopsTheRunningExportAfterTheCurrentItem()
+    {
+        int progress = 0;
+        bool treeLocked = false, optionsLocked = false;
+        Show(d =>
+        {
+            Get<Button>(d, "browseButton").PerformClick();
+            Get<ComboBox>(d, "formatCombo").Text = "MSG";
+            var status = Get<Label>(d, "statusLabel");
+            status.TextChanged += (s, e) =>
+            {
+                if (statuses.Count != 2) return;
+                progress = Get<ProgressBar>(d, "progressBar").Value;
+                treeLocked = !Get<TreeView>(d, "folderTree").Enabled;
+                optionsLocked = !Get<GroupBox>(d, "RHd8ZdDITq").Enabled;
+                Get<Button>(d, "abortButton").PerformClick();
+            };
+            Get<Button>(d, "startButton").PerformClick();
+        });
+        for (var end = DateTime.Now.AddSeconds(2); DateTime.Now < end; System.Threading.Thread.Sleep(20)) Application.DoEvents();
+        Assert.Equal(new[] { "Exporting Email Item: Spring review: agenda and venue", "Exporting Email Item: Budget 2024 figures" }, statuses);
+        Assert.Equal(1, progress);
+        Assert.True(treeLocked);
+        Assert.True(optionsLocked);
+        Assert.Contains("Are you sure to abort the NSF to PST conversion? ", messages);
+        Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" },
+            Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
+    }
+}
