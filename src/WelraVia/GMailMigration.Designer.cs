@@ -142,7 +142,7 @@ namespace WelraVia
             this.label8.Name = "label8";
             this.label8.Size = new System.Drawing.Size(35, 13);
             this.label8.TabIndex = 14;
-            this.label8.Text = "Host :";
+            this.label8.Text = "Port :";
             // 
             // txt_litigation
             // 
@@ -190,7 +190,7 @@ namespace WelraVia
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(70, 13);
             this.label1.TabIndex = 9;
-            this.label1.Text = "User/Loginname  :";
+            this.label1.Text = "IMAP Host :";
             // 
             // txt_imap_password
             // 
@@ -214,7 +214,7 @@ namespace WelraVia
             this.gmaillabel3.Name = "gmaillabel3";
             this.gmaillabel3.Size = new System.Drawing.Size(62, 13);
             this.gmaillabel3.TabIndex = 3;
-            this.gmaillabel3.Text = "IMAP Host :";
+            this.gmaillabel3.Text = "Admin password :";
             // 
             // label2
             // 
@@ -223,7 +223,7 @@ namespace WelraVia
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(108, 13);
             this.label2.TabIndex = 2;
-            this.label2.Text = "Admin password :";
+            this.label2.Text = "User/Loginname  :";
             // 
             // btnExitIMAP
             // 
@@ -278,7 +278,6 @@ namespace WelraVia
             this.lnkSMTP.TabStop = true;
             this.lnkSMTP.Text = "Click here to Upload NScnAddress.NSF(Optional)";
             this.lnkSMTP.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkSMTP_LinkClicked);
-            this.lnkSMTP.Click += new System.EventHandler(this.btnSMTP_Click);
             // 
             // chkEnableSourceCleanup
             // 
@@ -334,14 +333,14 @@ namespace WelraVia
             // 
             // dtFromDate
             // 
-            this.dtFromDate.Location = new System.Drawing.Point(108, 56);
+            this.dtFromDate.Location = new System.Drawing.Point(108, 29);
             this.dtFromDate.Name = "dtFromDate";
             this.dtFromDate.Size = new System.Drawing.Size(330, 20);
             this.dtFromDate.TabIndex = 1;
             // 
             // dtToDate
             // 
-            this.dtToDate.Location = new System.Drawing.Point(108, 29);
+            this.dtToDate.Location = new System.Drawing.Point(108, 56);
             this.dtToDate.Name = "dtToDate";
             this.dtToDate.Size = new System.Drawing.Size(329, 20);
             this.dtToDate.TabIndex = 0;

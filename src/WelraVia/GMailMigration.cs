@@ -519,8 +519,8 @@ namespace WelraVia
             // txt_litigation supplies the port, so an empty value is rejected before connecting.
             if (string.IsNullOrEmpty(txt_litigation.Text))
             {
-                MessageBox.Show("Kindly Select Security Type", pd.pd_title);
-                cmbExchangeLocation.Focus();
+                MessageBox.Show("Kindly Enter Port", pd.pd_title);
+                txt_litigation.Focus();
                 return;
             }
             this.Cursor = Cursors.WaitCursor;
@@ -597,11 +597,11 @@ namespace WelraVia
                 else if (securityType == "None")
                     imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.None;
                 else if (securityType == "SSL (Always)")
-                    imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.SSLAuto;
-                else if (securityType == "SSL (If Available)")
-                    imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.SSLExplicit;
-                else if (securityType == "TLS (If Available)")
                     imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.SSLImplicit;
+                else if (securityType == "SSL (If Available)")
+                    imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.SSLAuto;
+                else if (securityType == "TLS (If Available)")
+                    imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.SSLExplicit;
                 else
                     imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.Auto;
                 try
@@ -1017,12 +1017,9 @@ namespace WelraVia
         }
         public void NSFDataExport(String NSFFolder, String destPath)
         {
-            // Views containing "SPD-History", "$", "(Catalog)" or "(DIRCAT)", and the view named
-            // exactly "name", are never migrated. The "$" check also excludes every hidden system
-            // view.
+            // Views containing "SPD-History", "(Catalog)" or "(DIRCAT)", and the view named
+            // exactly "name", are never migrated.
             if (NSFFolder.IndexOf("SPD-History") != -1)
-                return;
-            if (NSFFolder.IndexOf("$") != -1)
                 return;
             if (NSFFolder == "name")
                 return;
@@ -1384,12 +1381,12 @@ namespace WelraVia
                                 // Canonical names lose "CN=", '@' and ".NSF!!" become '-', and the
                                 // text is cut at the first '/' only when a '-' is present. The
                                 // result is then parsed as a mail address.
+                                if (isupdate)
+                                {
+                                    to = getNotesContatctValue(to);
+                                }
                                 if (to.ToLower().Contains("cn="))
                                 {
-                                    if (isupdate)
-                                    {
-                                        to = getNotesContatctValue(to);
-                                    }
                                     to = to.Replace("CN=", "");
                                     to = to.Replace("O=\"CN", "");
                                     to = to.Replace("@", "-");
@@ -1505,7 +1502,7 @@ namespace WelraVia
                                     richTextEntity = myitem.GetMIMEEntity();
                                     if (richTextEntity != null)
                                     {
-                                        if (richTextEntity.ContentType.ToLower().ToString() == "multipart/alternative")
+                                        if (richTextEntity.ContentType.ToLower().ToString() == "multipart")
                                         {
                                             // This walks the MIME tree depth-first: first child,
                                             // else next sibling, else the parent's next sibling.
@@ -1664,7 +1661,12 @@ namespace WelraVia
                                 {
                                     emailsubject = getMIMEValue(date.GetItemValue("Subj"));
                                 }
-                                sentdate = "";
+                                sentdate = getMIMEValue(date.GetItemValue("PostedDate"));
+                                DateTime postedDate;
+                                if (chkAttchment.Checked && !(DateTime.TryParse(sentdate, out postedDate) && CheckDateInRange(postedDate, dtFromDate.Value, dtToDate.Value)))
+                                {
+                                    continue;
+                                }
                                 attachmentLists = new List<AttachmentList>();
                                 if (date.HasEmbedded)
                                 {
@@ -1674,7 +1676,6 @@ namespace WelraVia
                                         if (notesitem.Name.Equals("$FILE"))
                                         {
                                             items = (object[])notesitem.Values;
-                                            sentdate = sentdate + items[0].ToString() + ",";
                                             AttachmentFileName = items[0].ToString();
                                             // Each message's attachments go into their own
                                             // directory, named as tempPath followed by the entry
@@ -1751,7 +1752,7 @@ namespace WelraVia
                             // and the file is then deleted here as well as inside
                             // IMAPCreateDraftMessage, so it only lives for one message.
                             Createemailmime(strFileName, "", data, EmailFormat, attachmentLists,
-                                          from, toList, ccList, bccList, emailsubject, displayName, RichEmbedded);
+                                          from, toList, ccList, bccList, sentdate, emailsubject, RichEmbedded);
                             IMAPCreateMessage("ENU", strFileName);
                             File.Delete(strFileName);
                         }

@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MailKit;
+using MailKit.Net.Imap;
+using MailKit.Security;
+using MimeKit;
+using WelraVia;
+using Xunit;
+
+// The IMAP migration dialog against a real Dovecot on 127.0.0.1:10143/10993 (.ci/run starts one; if
+// none listens, the fixture starts tests/dovecot/dovecot.sh). Any address logs in with "secret", so
+// each test uses a fresh address and so a fresh mailbox.
+public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, IDisposable
+{
+    static readonly string Repo = Up(AppDomain.CurrentDomain.BaseDirectory);
+    static string Up(string d) => File.Exists(Path.Combine(d, "tests/dovecot/dovecot.sh")) ? d : Up(Path.GetDirectoryName(d));
+    static readonly string Sample = Path.Combine(Repo, "stubs/Domino/sample/mail.nsf");
+
+    public class Dovecot : IDisposable
+    {
+        readonly string dir;
+        public Dovecot()
+        {
+            try { new TcpClient("127.0.0.1", 10143).Close(); return; } catch (SocketException) { }
+            dir = Path.Combine(Path.GetTempPath(), "dovecot-" + Guid.NewGuid().ToString("N"));
+            Script("start");
+        }
+        void Script(string verb) => Process.Start(new ProcessStartInfo("bash", $"{Repo}/tests/dovecot/dovecot.sh {verb} {dir}") { UseShellExecute = false }).WaitForExit();
+        public void Dispose() { if (dir != null) { Script("stop"); Directory.Delete(dir, true); } }
+    }
+
+    readonly string home = Environment.GetEnvironmentVariable("HOME");
+    readonly string temp = Path.Combine(Path.GetTempPath(), "gmail-test-" + Guid.NewGuid().ToString("N"));
+    readonly string user = "t" + Guid.NewGuid().ToString("N") + "@example.com";
+    readonly List<Form> opened = new List<Form>();
+    readonly List<string> shown = new List<string>();   // message boxes and dialogs, closed as they come up
+
+    public GMailMigrationTests()
+    {
+        Directory.CreateDirectory(temp);
+        Environment.SetEnvironmentVariable("HOME", temp);   // SQLData keeps its file under ~/.config
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("HOME", home);
+        Directory.Delete(temp, true);
+    }
+
+    // Each test drives its dialog on a thread of its own, so no other test's forms or timers share
+    // its message loop; message boxes and dialogs of that thread are noted and closed as they come up.
+    void OnOwnThread(Action test)
+    {
+        Exception error = null;
+        var thread = new Thread(() =>
+        {
+            var closer = new System.Windows.Forms.Timer { Interval = 20 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal).ToList())
+                {
+                    var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    shown.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
+                    f.Close();
+                }
+            };
+            try { closer.Start(); test(); } catch (Exception e) { error = e; }
+            finally { closer.Dispose(); opened.ForEach(f => f.Dispose()); }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+    }
+
+    // Opened as Form1's importingToGmailToolStripMenuItem_Click opens it, on a source list built as
+    // Form1's loader builds it (backgroundWorker_DoWork1, hidden views other than "($…)" left out).
+    GMailMigration Open(string nsf = null, List<NSSMTPCN> map = null)
+    {
+        nsf = nsf ?? Sample;
+        var source = new sourceFileList { FilePath = nsf, FileName = Path.GetFileName(nsf) };
+        var session = new Domino.NotesSessionClass();
+        session.Initialize("");
+        session.ConvertMime = false;
+        source.exporter = session.CreateDXLExporter();
+        source.session = session;
+        source.database = session.GetDatabase("", source.FilePath, false);
+        string[] standard = { "Contacts", "Inbox", "Calendar", "Sent", "Trash", "Outbox", "Notes", "Deleted Items", "Drafts", "Journal", "Tasks" };
+        foreach (Domino.NotesView v in (object[])source.database.Views)
+        {
+            if (v.Name.StartsWith("(") && !v.Name.StartsWith("($")) continue;
+            string path = standard.Contains(v.Name) ? v.Name : "Root\\" + v.Name;
+            source.FolderList.Add(new FolderList { foldername = v.Name, folderpath = path, FullPath = path, record = v.EntryCount, type = Strings.StringTable.Get(838) });
+        }
+        var sql = new SQLData();
+        sql.Init();
+        var dialog = new GMailMigration
+        {
+            tempPath = temp + "/", SoftwareAs = Strings.StringTable.Get(2280), SourceOSTPath = source.FilePath, extactBodyByDXL = false,
+            sourceFileListData = new List<sourceFileList> { source }, pd = new Product { pd_title = "WelraVia" }, Plan = new Lisense().Plan,
+            sqldata = sql, nscnList = map ?? sql.GetSTMPCNList(), DestinationStoreName = "", StartPosition = FormStartPosition.CenterParent,
+        };
+        dialog.Show();
+        opened.Add(dialog);
+        return dialog;
+    }
+
+    static T Get<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true).Single();
+
+    string Connect(Form f, string user, string password = "secret", string port = "10143", string security = "None")
+    {
+        Get<TextBox>(f, "txt_imap_server").Text = "127.0.0.1";
+        Get<TextBox>(f, "txt_imap_user").Text = user;
+        Get<TextBox>(f, "txt_imap_password").Text = password;
+        Get<TextBox>(f, "txt_litigation").Text = port;
+        Get<ComboBox>(f, "cmbExchangeLocation").SelectedItem = security;
+        int before = shown.Count;
+        Get<Button>(f, "btnIMAPConnect").PerformClick();
+        return shown.Count > before ? shown.Last() : Get<Label>(f, "lblConnectionStatus").Text;
+    }
+
+    void Migrate(Form f)
+    {
+        int before = shown.Count;
+        Get<Button>(f, "btnStartMigration").PerformClick();
+        Pump(() => shown.Count > before, 60000);
+        Assert.Equal("Completed.", shown.Last());
+    }
+
+    static void Pump(Func<bool> done, int ms)
+    {
+        var watch = Stopwatch.StartNew();
+        while (!done() && watch.ElapsedMilliseconds < ms) { Application.DoEvents(); Thread.Sleep(10); }
+    }
+
+    ImapClient Mailbox()
+    {
+        var imap = new ImapClient();
+        imap.Connect("127.0.0.1", 10143, SecureSocketOptions.None);
+        imap.Authenticate(user, "secret");
+        return imap;
+    }
+
+    static List<MimeMessage> Messages(ImapClient imap, string folder)
+    {
+        var f = imap.GetFolder(folder);
+        f.Open(FolderAccess.ReadOnly);
+        return Enumerable.Range(0, f.Count).Select(i => f.GetMessage(i)).ToList();
+    }
+
+    [Fact]
+    public void ConnectRefusesEmptyFieldsAndBadUserAndShowsWhyAWrongPasswordFails() => OnOwnThread(() =>
+    {
+        var f = Open();
+        Assert.Equal("Enter valid user name.", Connect(f, ""));
+        Assert.Equal("Password can not left empty.", Connect(f, user, ""));
+        Assert.Equal("Please enter valid email id.", Connect(f, "anna.berg"));
+        Assert.Equal("Kindly Enter Port", Connect(f, user, port: ""));
+        Assert.Equal("Fail To Connect.\n Reason :  Authentication failed..", Connect(f, user, "wrong"));
+        Assert.Equal("Not Connected", Get<Label>(f, "lblConnectionStatus").Text);
+        Assert.Equal("Connected", Connect(f, user));
+        Assert.False(Get<GroupBox>(f, "gpbIMAPCredentials").Enabled);
+    });
+
+    [Fact]
+    public void SecurityChoicesReachTheServerAsNamed() => OnOwnThread(() =>
+    {
+        Assert.Equal("Connected", Connect(Open(), user, port: "10993", security: "SSL (Always)"));            // TLS on connect
+        Assert.Equal("Connected", Connect(Open(), user, port: "10143", security: "TLS (If Available)"));      // STARTTLS
+        Assert.StartsWith("Fail To Connect.", Connect(Open(), user, port: "10143", security: "SSL (Always)"));
+    });
+
+    [Fact]
+    public void MigratesTickedFoldersWithHeadersBodyAndAttachmentsIntoFoldersFoundAgainOnASecondRun() => OnOwnThread(() =>
+    {
+        var map = new List<NSSMTPCN> { new NSSMTPCN { cn_address = "CN=Anna Berg/O=Welra", smtp_address = "anna.berg@welra.example" } };
+        var f = Open(map: map);
+        var tree = Get<TreeView>(f, "treeView");
+        tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive").Checked = false;
+        Get<CheckBox>(f, "chkEnableSourceCleanup").Checked = true;   // names through the CN-SMTP list
+        var status = new List<string>();
+        Get<Label>(f, "lblStatus").TextChanged += (s, e) => status.Add(((Label)s).Text);
+        Assert.Equal("Connected", Connect(f, user));
+        Migrate(f);
+        Assert.Contains("Mmigrating Item : Spring review: agenda and venue", status);
+        Assert.Equal("Completed.", Get<Label>(f, "lblStatus").Text);
+
+        using (var imap = Mailbox())
+        {
+            var inbox = Messages(imap, "mail.nsf/Root/($Inbox)");
+            Assert.Equal(3, inbox.Count);
+            var m = inbox.Single(x => x.Subject == "Spring review: agenda and venue");
+            Assert.Equal(new DateTimeOffset(2024, 3, 4, 9, 15, 0, TimeSpan.FromHours(1)), m.Date);
+            Assert.Equal("lena.hoffmann@example.org", m.From.Mailboxes.Single().Address);
+            Assert.Equal("anna.berg@welra.example", m.To.Mailboxes.Single().Address);
+            Assert.Contains("carl.lind@example.net", m.Cc.Mailboxes.Select(x => x.Address));
+            Assert.Contains("12 March", m.HtmlBody);
+            var file = (MimePart)m.Attachments.Single();
+            Assert.Equal("agenda.txt", file.FileName);
+            var bytes = new MemoryStream();
+            file.Content.DecodeTo(bytes);
+            Assert.StartsWith("Spring review - agenda", System.Text.Encoding.ASCII.GetString(bytes.ToArray()));
+            Assert.Single(Messages(imap, "mail.nsf/Root/Projects/Alpha"));
+            Assert.Throws<FolderNotFoundException>(() => imap.GetFolder("mail.nsf/Root/Archive"));
+        }
+
+        Migrate(f);
+        using (var imap = Mailbox())
+        {
+            Assert.Equal(6, Messages(imap, "mail.nsf/Root/($Inbox)").Count);
+            var names = imap.GetFolder("mail.nsf/Root").GetSubfolders().Select(x => x.Name).OrderBy(x => x, StringComparer.Ordinal);
+            Assert.Equal(new[] { "($Calendar)", "($Contacts)", "($Drafts)", "($Inbox)", "($Journal)", "($Sent)", "($ToDo)", "Projects" }, names);
+        }
+    });
+
+    [Fact]
+    public void DateFilterMigratesOnlyMailOfTheChosenDates() => OnOwnThread(() =>
+    {
+        var f = Open();
+        Get<CheckBox>(f, "chkAttchment").Checked = true;
+        Get<DateTimePicker>(f, "dtFromDate").Value = new DateTime(2024, 3, 1);
+        Get<DateTimePicker>(f, "dtToDate").Value = new DateTime(2024, 3, 5, 23, 0, 0);
+        Assert.Equal("Connected", Connect(f, user));
+        Migrate(f);
+        using (var imap = Mailbox())
+        {
+            Assert.Equal(new[] { "Budget 2024 figures", "Spring review: agenda and venue" },
+                Messages(imap, "mail.nsf/Root/($Inbox)").Select(m => m.Subject).OrderBy(s => s));
+            Assert.Empty(Messages(imap, "mail.nsf/Root/Archive"));
+        }
+    });
+
+    [Fact]
+    public void SmtpLinkOpensTheMappingDialogOnce() => OnOwnThread(() =>
+    {
+        var f = Open();
+        var link = Get<LinkLabel>(f, "lnkSMTP");
+        var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+        foreach (int msg in new[] { 0x201, 0x202 })   // the mouse button goes down and up on the link text
+            wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)1, (IntPtr)((8 << 16) | 8)) });
+        Pump(() => false, 300);
+        Assert.Equal(new[] { "SMTPConfigration" }, shown);
+    });
+
+    [Fact]
+    public void TrialCapAsCodedLeavesAViewWholeForTheEditionFormOnePasses() => OnOwnThread(() =>
+    {
+        string nsf = Path.Combine(temp, "big.nsf");
+        var ids = Enumerable.Range(1, 31).Select(i => "d" + i).ToList();
+        File.WriteAllText(nsf, "<database title='big'><view title='Big' docs='" + string.Join(" ", ids) + "'/>"
+            + string.Concat(ids.Select(i => $"<document id='{i}'><item name='Subject'><text>{i}</text></item></document>")) + "</database>");
+        var f = Open(nsf);
+        Assert.Equal("Connected", Connect(f, user));
+        Migrate(f);
+        using (var imap = Mailbox())
+            Assert.Equal(31, Messages(imap, "big.nsf/Root/Big").Count);
+    });
+}
