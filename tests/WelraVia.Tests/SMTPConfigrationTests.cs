@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using WelraVia;
 using Xunit;
 
-// The CN→SMTP map dialog, opened as Form1 opens it: the opened databases and a SQLData after Init().
+// The CN→SMTP map dialog, opened from the main window's toolbar with the sample database loaded.
 public class SMTPConfigrationTests : IDisposable
 {
     const string Jonas = "CN=Jonas Weber/OU=Sales/O=Welra"; // Principal of a sample mail
@@ -19,8 +19,8 @@ public class SMTPConfigrationTests : IDisposable
     public SMTPConfigrationTests()
     {
         Directory.CreateDirectory(home);
-        Environment.SetEnvironmentVariable("HOME", home);
-        // Mono reads HOME once per process; ApplicationData follows XDG_CONFIG_HOME when it is set.
+        // MainWindow.Start sets HOME, but Mono reads HOME once per process; ApplicationData, where the
+        // map's SQLite file lives, follows XDG_CONFIG_HOME when it is set.
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
     }
 
@@ -32,7 +32,7 @@ public class SMTPConfigrationTests : IDisposable
         try { Directory.Delete(home, true); } catch { }
     }
 
-    // Form1_Load: new SQLData() then Init(); a program restart is a new one on the same file.
+    // Another connection to the map's SQLite file, to seed it and read it back.
     SQLData Store()
     {
         var s = new SQLData();
@@ -41,23 +41,32 @@ public class SMTPConfigrationTests : IDisposable
         return s;
     }
 
-    // As Form1's loader opens a database and as smtpServerToolStripMenuItem_Click opens the dialog;
-    // returns once the scan that Load starts has finished.
-    static SMTPConfigration Open(SQLData sql)
+    // The main window as a user starts it, with the sample database opened through its Open button.
+    static Form1 StartWithSample()
     {
-        string dir = AppDomain.CurrentDomain.BaseDirectory, path;
-        while (!File.Exists(path = Path.Combine(dir, "stubs", "Domino", "sample", "mail.nsf"))) dir = Path.GetDirectoryName(dir);
-        var session = new Domino.NotesSessionClass();
-        session.Initialize("");
-        var item = new sourceFileList { FilePath = path, FileName = Path.GetFileName(path), session = session };
-        item.exporter = session.CreateDXLExporter();
-        item.database = session.GetDatabase("", path, false);
-        var dlg = new SMTPConfigration { sourceFileListData = new List<sourceFileList> { item }, sqldata = sql };
-        dlg.Show();
-        var until = DateTime.Now.AddSeconds(20);
-        while (dlg.Controls["stateLbl"].Text != "SMTP External Domain List Complete" && DateTime.Now < until) Application.DoEvents();
-        Application.DoEvents();
-        return dlg;
+        var form = MainWindow.Start();
+        MainWindow.Open(form, MainWindow.Sample);
+        return form;
+    }
+
+    // Opens the dialog through the main window's toolbar button and runs act in it once the scan its
+    // Load starts has finished; then closes it.
+    static void InDialog(Form1 form, Action<SMTPConfigration> act)
+    {
+        Exception error = null;
+        bool ran = false;
+        DateTime end = DateTime.Now.AddSeconds(30);
+        MainWindow.WhenShown<SMTPConfigration>(dlg =>
+        {
+            if (ran || (dlg.Controls["stateLbl"].Text != "SMTP External Domain List Complete" && DateTime.Now < end)) return false;
+            ran = true;
+            try { act(dlg); } catch (Exception e) { error = e; }
+            dlg.Close();
+            return true;
+        });
+        MainWindow.Get<ToolStripButton>(form, "toolButton5").PerformClick();
+        if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        Assert.True(ran);
     }
 
     static Dictionary<string, string> Shown(SMTPConfigration dlg) =>
@@ -65,21 +74,14 @@ public class SMTPConfigrationTests : IDisposable
 
     static Dictionary<string, string> Stored(SQLData sql) => sql.GetSTMPCNList().ToDictionary(r => r.cn_address, r => r.smtp_address);
 
-    // Runs the import the dialog's import button starts, on the chosen file; returns the message boxes it showed.
-    static int Import(SMTPConfigration dlg, string csv)
+    // Runs the import the dialog's import button starts, on the chosen file; returns the messages it showed.
+    static List<string> Import(SMTPConfigration dlg, string csv)
     {
-        int boxes = 0;
-        var timer = new Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != dlg && f.Visible).ToList()) { boxes++; f.Close(); }
-        };
+        int before = MainWindow.Messages.Count;
         typeof(SMTPConfigration).GetField("filepath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dlg, csv);
-        timer.Start();
         dlg.LoadDataUploading(null, null);
-        timer.Dispose();
         Application.DoEvents();
-        return boxes;
+        return MainWindow.Messages.Skip(before).ToList();
     }
 
     [Fact]
@@ -87,88 +89,86 @@ public class SMTPConfigrationTests : IDisposable
     {
         var sql = Store();
         sql.AddCNSMTP(new NSSMTPCN { cn_address = "CN=Ann Lee/O=Org", smtp_address = "ann@example.com" });
-        using (var dlg = Open(sql))
-        {
-            Assert.Equal(new Dictionary<string, string> { ["CN=Ann Lee/O=Org"] = "ann@example.com", [Jonas] = "" }, Shown(dlg));
-            Assert.Equal(Shown(dlg), Stored(sql));
-        }
+        using (var form = StartWithSample())
+            InDialog(form, dlg =>
+            {
+                Assert.Equal(new Dictionary<string, string> { ["CN=Ann Lee/O=Org"] = "ann@example.com", [Jonas] = "" }, Shown(dlg));
+                Assert.Equal(Shown(dlg), Stored(sql));
+            });
     }
 
     [Fact]
     public void EditingARowThroughTheMappingDialogStoresTheAddress()
     {
-        var sql = Store();
-        using (var dlg = Open(sql))
-        {
-            string seen = null;
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+        string seen = null;
+        using (var form = StartWithSample())
+            InDialog(form, dlg =>
             {
-                var m = Application.OpenForms.OfType<SMTPCNMapping>().FirstOrDefault();
-                if (m == null) return;
-                timer.Stop();
-                seen = m.Controls["cnTextBox"].Text;
-                m.Controls["smtpTextBox"].Text = "jonas.weber@example.com";
-                ((Button)m.Controls["okButton"]).PerformClick();
-            };
-            timer.Start();
-            ((ListView)dlg.Controls["olv"]).Items[0].Selected = true;
-            dlg.ColumnMapping(); // what a click or Enter on the list runs
-            timer.Dispose();
-            Assert.Equal(Jonas, seen);
-            Assert.Equal("jonas.weber@example.com", Shown(dlg)[Jonas]);
-            Assert.Equal("jonas.weber@example.com", Stored(sql)[Jonas]);
-        }
+                MainWindow.WhenShown<SMTPCNMapping>(m =>
+                {
+                    seen = m.Controls["cnTextBox"].Text;
+                    m.Controls["smtpTextBox"].Text = "jonas.weber@example.com";
+                    ((Button)m.Controls["okButton"]).PerformClick();
+                    return true;
+                });
+                ((ListView)dlg.Controls["olv"]).Items[0].Selected = true;
+                dlg.ColumnMapping(); // what a click or Enter on the list runs
+                Assert.Equal(Jonas, seen);
+                Assert.Equal("jonas.weber@example.com", Shown(dlg)[Jonas]);
+            });
+        Assert.Equal("jonas.weber@example.com", Stored(Store())[Jonas]);
     }
 
     [Fact]
     public void ImportSetsAddressesOfKnownNamesAndRefusesAFileWithoutTheHeaders()
     {
-        var sql = Store();
         const string pat = "CN=Pat O'Brien, Jr/O=Welra";
-        sql.AddCNSMTP(new NSSMTPCN { cn_address = pat });
-        using (var dlg = Open(sql))
-        {
-            string csv = Path.Combine(home, "map.csv");
-            // Columns in the other order, quoted fields holding a comma and a doubled quote, CRLF lines.
-            File.WriteAllText(csv, "\"smtp_address\",\"cn_address\"\r\n" +
-                "\"pat@example.com\",\"" + pat + "\"\r\n" +
-                "jonas@example.com," + Jonas + "\r\n" +
-                "\"x\"\"y@example.com\",CN=Not Listed/O=Welra\r\n");
-            Assert.Equal(0, Import(dlg, csv));
-            var expected = new Dictionary<string, string> { [pat] = "pat@example.com", [Jonas] = "jonas@example.com" };
-            Assert.Equal(expected, Shown(dlg));
-            Assert.Equal(expected, Stored(sql));
+        Store().AddCNSMTP(new NSSMTPCN { cn_address = pat });
+        string csv = Path.Combine(home, "map.csv");
+        var expected = new Dictionary<string, string> { [pat] = "pat@example.com", [Jonas] = "jonas@example.com" };
+        using (var form = StartWithSample())
+            InDialog(form, dlg =>
+            {
+                // Columns in the other order, quoted fields holding a comma and a doubled quote, CRLF lines.
+                File.WriteAllText(csv, "\"smtp_address\",\"cn_address\"\r\n" +
+                    "\"pat@example.com\",\"" + pat + "\"\r\n" +
+                    "jonas@example.com," + Jonas + "\r\n" +
+                    "\"x\"\"y@example.com\",CN=Not Listed/O=Welra\r\n");
+                Assert.Empty(Import(dlg, csv));
+                Assert.Equal(expected, Shown(dlg));
 
-            File.WriteAllText(csv, "name,email\n" + Jonas + ",other@example.com\n");
-            Assert.Equal(1, Import(dlg, csv));
-            Assert.Equal(expected, Stored(sql));
-        }
+                File.WriteAllText(csv, "name,email\n" + Jonas + ",other@example.com\n");
+                Assert.Contains("cn_address", Assert.Single(Import(dlg, csv)));
+                Assert.Equal(expected, Shown(dlg));
+            });
+        Assert.Equal(expected, Stored(Store()));
     }
 
     [Fact]
     public void ExportWritesEveryRowOnceAlsoWithoutAnAddress()
     {
-        var sql = Store();
-        sql.AddCNSMTP(new NSSMTPCN { cn_address = "CN=Ann Lee/O=Org", smtp_address = "ann@example.com" });
-        using (var dlg = Open(sql))
-        {
-            string csv = Path.Combine(home, "knsf-convertor-domain-external-list.csv");
-            SMTPConfigration.ExportCsv(dlg.nscnList, csv); // what the export button writes
-            SMTPConfigration.ExportCsv(dlg.nscnList, csv);
-            Assert.Equal(new[] { "\"cn_address\",\"smtp_address\"", "\"CN=Ann Lee/O=Org\",\"ann@example.com\"", "\"" + Jonas + "\",\"\"" },
-                File.ReadAllLines(csv));
-        }
+        Store().AddCNSMTP(new NSSMTPCN { cn_address = "CN=Ann Lee/O=Org", smtp_address = "ann@example.com" });
+        string csv = Path.Combine(home, "knsf-convertor-domain-external-list.csv");
+        using (var form = StartWithSample())
+            InDialog(form, dlg =>
+            {
+                SMTPConfigration.ExportCsv(dlg.nscnList, csv); // what the export button writes
+                SMTPConfigration.ExportCsv(dlg.nscnList, csv);
+            });
+        Assert.Equal(new[] { "\"cn_address\",\"smtp_address\"", "\"CN=Ann Lee/O=Org\",\"ann@example.com\"", "\"" + Jonas + "\",\"\"" },
+            File.ReadAllLines(csv));
     }
 
     [Fact]
-    public void MapSurvivesARestart()
+    public void MapSurvivesARestartAndReachesTheListTheMigrationsGet()
     {
-        using (var dlg = Open(Store()))
-            dlg.ChangeMappingField(Jonas, "jonas@example.com");
-        var sql = Store(); // the program started again
-        Assert.Equal("jonas@example.com", sql.GetSTMPCNList().Single().smtp_address); // the list Form1 hands the migrations
-        using (var dlg = Open(sql))
-            Assert.Equal(new Dictionary<string, string> { [Jonas] = "jonas@example.com" }, Shown(dlg));
+        using (var form = StartWithSample())
+            InDialog(form, dlg => dlg.ChangeMappingField(Jonas, "jonas@example.com"));
+        using (var form = StartWithSample()) // the program started again
+        {
+            // Form1 hands smtpConnections to the Office 365 and IMAP migrations.
+            Assert.Equal("jonas@example.com", MainWindow.Get<List<NSSMTPCN>>(form, "smtpConnections").Single().smtp_address);
+            InDialog(form, dlg => Assert.Equal(new Dictionary<string, string> { [Jonas] = "jonas@example.com" }, Shown(dlg)));
+        }
     }
 }
