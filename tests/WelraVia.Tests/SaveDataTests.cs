@@ -248,8 +248,8 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
     [InlineData("MSG")]
     [InlineData("EML")]
     [InlineData("MBOX")]
-    [InlineData("EMLX", Skip = "the Aspose.Email stand-in's EMLX writer throws on Notes names (CN=...) as addresses")]
-    [InlineData("HTML", Skip = "the Aspose.Email stand-in's HTML writer throws on Notes names (CN=...) as addresses")]
+    [InlineData("EMLX")]
+    [InlineData("HTML")]
     public void ExportsEachItemToAFileOfTheChosenFormatInItsFolder(string format)
     {
         string dir = Export(format);
