@@ -9,7 +9,6 @@ using System.Xml.Linq;
 
 namespace Domino
 {
-    // Member names follow the strings the callers compare Encoding.ToString() with.
     public enum MIME_ENCODING { None, SevenBit, EightBit, Binary, QuotedPrintable, base64 }
 
     public class NotesSession
@@ -104,7 +103,7 @@ namespace Domino
         public bool HasEmbedded => items.Any(i => i.File != null);
         // Item names are case-insensitive; a missing item gives one empty string.
         public NotesItem GetFirstItem(string name) => items.FirstOrDefault(i => i.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-        public object GetItemValue(string name) => (object)GetFirstItem(name)?.Values ?? new object[] { "" };
+        public object GetItemValue(string name) => (object)GetFirstItem(name)?.ValueArray ?? new object[] { "" };
         // The values of the Received items (routing headers), one string each.
         public object GetReceivedItemText() => items.Where(i => i.Name.Equals("Received", StringComparison.OrdinalIgnoreCase)).SelectMany(i => (object[])i.Values).ToArray();
         public void CopyItem(NotesItem item, string newName) { if (item != null) items.Add(item.CopyAs(newName)); }
@@ -142,7 +141,8 @@ namespace Domino
             get
             {
                 if (File != null) return new object[] { File };
-                if (X.Element("richtext") != null) return new object[] { string.Join("\r\n", X.Element("richtext").Elements("par").Select(p => p.Value)) };
+                // A rich-text item's Values is its text as one string, not an array.
+                if (X.Element("richtext") != null) return string.Join("\r\n", X.Element("richtext").Elements("par").Select(p => p.Value));
                 var m = GetMIMEEntity();
                 if (m != null) return new object[] { m.FirstText("plain") ?? m.FirstText("html") ?? "" };
                 return ValueElements.Select(v => v.Name == "number" ? double.Parse(v.Value, CultureInfo.InvariantCulture)
@@ -151,7 +151,9 @@ namespace Domino
         }
 
         // Values as text, joined with ';' (a date alone without its time).
-        public string Text => string.Join(";", ((object[])Values).Zip(ValueElements.Select(v => v.Value).DefaultIfEmpty(""), (v, src) =>
+        internal object[] ValueArray => Values is string rich ? new object[] { rich } : (object[])Values;
+
+        public string Text => Values is string rich ? rich : string.Join(";", ((object[])Values).Zip(ValueElements.Select(v => v.Value).DefaultIfEmpty(""), (v, src) =>
             v is DateTime d ? d.ToString(src.Contains("T") ? "G" : "d") : v is double n ? n.ToString(CultureInfo.CurrentCulture) : (string)v));
 
         public NotesMIMEEntity GetMIMEEntity() => X.Element("mime") is XElement m ? new NotesMIMEEntity(m) : null;
@@ -164,7 +166,10 @@ namespace Domino
         string Type => ((string)x.Attribute("type") ?? "text/plain").ToLowerInvariant();
         public string ContentType => Type.Split('/')[0];
         public string ContentSubType => Type.Split('/').ElementAtOrDefault(1) ?? "";
-        public MIME_ENCODING Encoding
+        // ContentAsText gives the content already decoded, as after Notes' DecodeContent, so the
+        // entity reports no transfer encoding and no caller decodes it a second time.
+        public MIME_ENCODING Encoding => MIME_ENCODING.None;
+        MIME_ENCODING Transfer
         {
             get
             {
@@ -191,8 +196,8 @@ namespace Domino
             .Select(m => new NotesMIMEEntity(m).Decoded()).FirstOrDefault();
         string Decoded()
         {
-            if (Encoding == MIME_ENCODING.base64) return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(x.Value));
-            if (Encoding != MIME_ENCODING.QuotedPrintable) return x.Value;
+            if (Transfer == MIME_ENCODING.base64) return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(x.Value));
+            if (Transfer != MIME_ENCODING.QuotedPrintable) return x.Value;
             var s = x.Value.Replace("=\r\n", "").Replace("=\n", "");
             var bytes = new List<byte>();
             for (int i = 0; i < s.Length; i++)
@@ -221,7 +226,7 @@ namespace Domino
                 }
                 var f = new XElement("field", new XAttribute("name", i.Name));
                 if (i.X.Element("richtext") != null || i.X.Element("mime") != null)
-                    f.Add(new XElement("richtext", ((string)((object[])i.Values)[0]).Split('\n').Select(l => new XElement("par", l.TrimEnd('\r')))));
+                    f.Add(new XElement("richtext", ((string)i.ValueArray[0]).Split('\n').Select(l => new XElement("par", l.TrimEnd('\r')))));
                 else
                     f.Add(i.ValueElements.Select(v => v.Name == "datetime" ? new XElement("datetime", DxlDate(v.Value)) : new XElement(v)));
                 note.Add(f);
