@@ -37,6 +37,7 @@ namespace WelraVia
             {
                 return;
             }
+            FillListedMessages();
             RightExportItems ri = new RightExportItems();
             ri.Owner = this;
             ri.tempPath = TempPath;

@@ -65,8 +65,8 @@ namespace WelraVia
         Thread ExportItemThread = null;
         ThreadStart ExportItemThrdStrt = null;
         /// <summary>
-        /// Set to 1 by Cancel and reset to 0 at each export start. The export loops never read it,
-        /// so it does not stop a running export.
+        /// Set to 1 by Cancel and reset to 0 at each export start. Each export loop stops at its
+        /// next item once it is set.
         /// </summary>
         int isCnacelExport = 0;
         PersonalStorage pstStore = null;
@@ -356,7 +356,7 @@ namespace WelraVia
             this.RadioDeselectedAllItem.Name = "RadioDeselectedAllItem";
             this.RadioDeselectedAllItem.Size = new System.Drawing.Size(95, 17);
             this.RadioDeselectedAllItem.TabIndex = 6;
-            this.RadioDeselectedAllItem.Text = "Selected Item";
+            this.RadioDeselectedAllItem.Text = "Export as HTML";
             this.RadioDeselectedAllItem.UseVisualStyleBackColor = true;
             this.RadioDeselectedAllItem.CheckedChanged += new System.EventHandler(this.RadioDeselectedAllItem_CheckedChanged);
             //
@@ -367,7 +367,7 @@ namespace WelraVia
             this.RadioShowAllItem.Name = "RadioShowAllItem";
             this.RadioShowAllItem.Size = new System.Drawing.Size(96, 17);
             this.RadioShowAllItem.TabIndex = 5;
-            this.RadioShowAllItem.Text = "All Item(Default)";
+            this.RadioShowAllItem.Text = "Export as one RTF file";
             this.RadioShowAllItem.UseVisualStyleBackColor = true;
             this.RadioShowAllItem.CheckedChanged += new System.EventHandler(this.RadioShowAllItem_CheckedChanged);
             //
@@ -378,7 +378,7 @@ namespace WelraVia
             this.RadioShowSelectedItem.Name = "RadioShowSelectedItem";
             this.RadioShowSelectedItem.Size = new System.Drawing.Size(94, 17);
             this.RadioShowSelectedItem.TabIndex = 4;
-            this.RadioShowSelectedItem.Text = "Selected Item";
+            this.RadioShowSelectedItem.Text = "Export as EMLX";
             this.RadioShowSelectedItem.UseVisualStyleBackColor = true;
             this.RadioShowSelectedItem.CheckedChanged += new System.EventHandler(this.RadioShowSelectedItem_CheckedChanged);
             //
@@ -509,7 +509,7 @@ namespace WelraVia
             this.radioCheckedItems.TabStop = true;
             this.radioCheckedItems.Text = Util.GetTranslationText(9432);
             this.radioCheckedItems.UseVisualStyleBackColor = true;
-            this.radioCheckedItems.Visible = false;
+            this.radioCheckedItems.Visible = true;
             this.radioCheckedItems.CheckedChanged += new System.EventHandler(this.radioCheckedItems_CheckedChanged);
             //
             // radioAllItems
@@ -681,6 +681,7 @@ namespace WelraVia
                     // worker are swallowed in LoadData.
                     try
                     {
+                        progressBar1.Maximum = ExportItemIndex.Count;
                         BackgroundWorker exportWorker = new BackgroundWorker();
                         exportWorker.DoWork += new DoWorkEventHandler(LoadData);
                         exportWorker.RunWorkerAsync();
@@ -767,13 +768,13 @@ namespace WelraVia
                             initFolder(SelectedFolder);
                             try
                             {
-                                // x is the 1-based count of items handled. y is the size of the
-                                // whole message list, not of ExportItemIndex, so the status reads
-                                // "x of y" against the full list.
+                                // x is the 1-based count of items handled. y is the number of
+                                // items chosen for export, so the status reads "x of y" for them.
                                 int x = 0;
-                                int y = tempMessageList.Count;
+                                int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
+                                    if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     // x is incremented before the cap test, so a non-full licence
                                     // exports items 1 to 29 and stops when the 30th is reached.
@@ -792,8 +793,8 @@ namespace WelraVia
                                         {
                                             lblStatus.Invoke(new MethodInvoker(delegate
                                             {
-                                                // progressBar1 keeps the designer's default range.
-                                                // Value is set directly from x on each item.
+                                                // progressBar1.Maximum is the number of chosen items,
+                                                // set before the export starts.
                                                 progressBar1.Value = x;
                                                 // Subjects may be null. In that case the status line
                                                 // keeps the previous item's text.
@@ -827,9 +828,10 @@ namespace WelraVia
                             try
                             {
                                 int x = 0;
-                                int y = tempMessageList.Count;
+                                int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
+                                    if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
@@ -909,9 +911,10 @@ namespace WelraVia
                             try
                             {
                                 int x = 0;
-                                int y = tempMessageList.Count;
+                                int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
+                                    if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
@@ -1039,9 +1042,9 @@ namespace WelraVia
                                                 }
                                             }
 
-                                            // This file name has no counter, unlike the other
-                                            // branches.
-                                            SendEmailToCreatEML(SourceOSTPathData + @"\" + fileNameString + ".eml", msg.Headers.ToString(),
+                                            // The counter x in the name keeps files apart when
+                                            // subjects repeat, as in the other branches.
+                                            SendEmailToCreatEML(SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".eml", msg.Headers.ToString(),
                                              strBody, strBodyType, strAttachmentFiles, strSenderInfo, strTo, strCC, strBCC, msg.DeliveryTime.ToString(), msg.Subject);
                                         }
 
@@ -1091,11 +1094,12 @@ namespace WelraVia
                             try
                             {
                                 int x = 0;
-                                int y = tempMessageList.Count;
+                                int y = ExportItemIndex.Count;
 
 
                                 foreach (int n in ExportItemIndex)
                                 {
+                                    if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
@@ -1161,6 +1165,17 @@ namespace WelraVia
                                             }
                                             catch
                                             { }
+                                            // With "Add Attachments" ticked, the item's attachments are
+                                            // saved as child files in a folder named like the item.
+                                            if (checkBoxAddAttachmentCheck && msg.Attachments.Count > 0)
+                                            {
+                                                string attachmentFolder = SourceOSTPathData + @"\" + fileNameString + x.ToString();
+                                                System.IO.Directory.CreateDirectory(attachmentFolder);
+                                                foreach (MapiAttachment attachment in msg.Attachments)
+                                                {
+                                                    ByteArrayToFile(attachmentFolder + @"\" + System.IO.Path.GetFileName(attachment.FileName), attachment.BinaryData);
+                                                }
+                                            }
                                         }
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -1199,9 +1214,10 @@ namespace WelraVia
                             try
                             {
                                 int x = 0;
-                                int y = tempMessageList.Count;
+                                int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
+                                    if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
@@ -1279,9 +1295,10 @@ namespace WelraVia
                             try
                             {
                                 int x = 0;
-                                int y = tempMessageList.Count;
+                                int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
+                                    if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
@@ -1354,6 +1371,11 @@ namespace WelraVia
                         }
                     }
 
+                    // Runs after every format, before the completion message, so the store file is
+                    // written out when the user is told. For the file formats pstStore may be null,
+                    // and the resulting exception is swallowed inside ReleaseStore.
+                    ReleaseStore();
+
                     // The finishing steps run on the UI thread: the controls are reset, the
                     // completion message is shown, and the output folder opens through the shell.
                     if (buttonExport.InvokeRequired)
@@ -1390,10 +1412,6 @@ namespace WelraVia
 
                         System.Diagnostics.Process.Start(filePath);
                     }
-
-                    // Runs after every format. For the file formats pstStore may be null, and the
-                    // resulting exception is swallowed inside ReleaseStore.
-                    ReleaseStore();
                 }
                 catch
                 {
@@ -1459,9 +1477,9 @@ namespace WelraVia
             // share a name, the last one enumerated is used.
             try
             {
-                // Split uses the platform separator, so "Inbox\Work" yields two levels. An empty
+                // Split uses the Notes separator, so "Inbox\Work" yields two levels. An empty
                 // segment is looked up and created like any other name.
-                string[] folds = FolderPath.Split(Path.DirectorySeparatorChar);
+                string[] folds = FolderPath.Split('\\');
                 Aspose.Email.Storage.Pst.FolderInfo root1 = pstStore.RootFolder;
                 foreach (string fold in folds)
                 {
@@ -1555,7 +1573,7 @@ namespace WelraVia
         /// </summary>
         public string AddFolder(string folderPath, string FolderType)
         {
-            string[] folds = folderPath.Split(Path.DirectorySeparatorChar);
+            string[] folds = folderPath.Split('\\');
             // Each pair of accepted type names is reduced to one container type before any folder
             // is created.
             if (FolderType == Util.GetTranslationText(7288) || FolderType == Util.GetTranslationText(790))
@@ -2161,12 +2179,12 @@ namespace WelraVia
 
         private void RadioAsEML_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = Util.GetTranslationText(6906);
+            dataFolder = Util.GetTranslationText(6484);
         }
 
         private void RadioAsMsg_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = Util.GetTranslationText(6484);
+            dataFolder = Util.GetTranslationText(6906);
         }
 
         /// <summary>
@@ -2273,11 +2291,11 @@ namespace WelraVia
             List<int> listItemIndex = new List<int>();
             IList lstCheckedObject = objectListView1.CheckedObjects;
             int iItemCount;
-            // Checked rows give their index through clsMessageHeader.no. A row of any other type
-            // throws an InvalidCastException here.
+            // Checked rows give their index through clsMessageHeader.no, which the loaders count
+            // from 1. A row of any other type throws an InvalidCastException here.
             foreach (clsMessageHeader mediaData in lstCheckedObject)
             {
-                iItemCount = int.Parse(mediaData.no.ToString());
+                iItemCount = int.Parse(mediaData.no.ToString()) - 1;
                 listItemIndex.Add(iItemCount);
             }
             ExportItemIndex = listItemIndex;
