@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace WelraVia
@@ -8,7 +9,8 @@ namespace WelraVia
     /// <summary>
     /// Asks which Notes databases to open, the folder for temporary files, whether message bodies
     /// are read through DXL and whether predefined folders are shown. CancelProcess stays true
-    /// unless the user presses OK with at least one file.
+    /// unless the user presses OK with at least one existing file;
+    /// files that do not exist are reported and left out.
     /// </summary>
     public class BrowseLoadDialog : Form
     {
@@ -101,12 +103,19 @@ namespace WelraVia
                 MessageBox.Show(this, "Add at least one Notes database.", Text);
                 return;
             }
+            string[] missing = fileListBox.Items.Cast<string>().Where(f => !File.Exists(f)).ToArray();
+            if (missing.Length > 0)
+            {
+                MessageBox.Show(this, "These files do not exist and are left out:\r\n" + string.Join("\r\n", missing), Text);
+                if (missing.Length == fileListBox.Items.Count)
+                    return;
+            }
             // Callers join file names straight onto the folder, so it keeps a trailing separator.
             tempPath = tempPathBox.Text.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(tempPath);
             extactBodyByDXL = dxlBodyCheck.Checked;
             showpredefinefolder = predefinedCheck.Checked;
-            foreach (string file in fileListBox.Items)
+            foreach (string file in fileListBox.Items.Cast<string>().Except(missing))
                 sourceFileListData.Add(new sourceFileList { FilePath = file, FileName = Path.GetFileName(file) });
             CancelProcess = false;
             Close();

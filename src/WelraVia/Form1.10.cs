@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -45,12 +46,30 @@ namespace WelraVia
             }
         }
 
+        /// <summary>
+        /// Tags each button (mails, contacts, calendar, tasks, notes, journal) with the words its
+        /// folders' names hold, as getFolderClass tells the kinds apart.
+        /// </summary>
         private void OnOutlookBarLoad(object sender, EventArgs e)
         {
+            string[] kinds = { "inbox", "contacts", "calendar", "tasks|todo", "notes", "journal" };
+            for (int i = 0; i < outlookBar.Buttons.Count && i < kinds.Length; i++)
+                outlookBar.Buttons[i].Tag = kinds[i];
         }
 
+        /// <summary>
+        /// Selects the first opened folder of the button's kind, which loads its items.
+        /// </summary>
         private void OnOutlookBarButtonClicked(OutlookStyleControls.OutlookBarButton sender, EventArgs e)
         {
+            string[] words = ((sender.Tag as string) ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+            foreach (sourceFileList source in sourceFiles)
+                foreach (FolderList folder in source.FolderList)
+                    if (folder.TreeNode != null && words.Any(w => folder.foldername.ToLower().Contains(w)))
+                    {
+                        MessageTree.SelectedNode = folder.TreeNode;
+                        return;
+                    }
         }
 
         /// <summary>

@@ -137,6 +137,7 @@ namespace WelraVia
             // expected to exist.
             MessageTree.Invoke(new MethodInvoker(delegate ()
             {
+                fkWrec4eZ2();
             }));
             try
             {
@@ -214,6 +215,8 @@ namespace WelraVia
                     try
                     {
 
+                        db = null;
+                        objFolderlistInfo = new List<FolderList>();
                         try
                         {
                             //create notes session
@@ -240,8 +243,6 @@ namespace WelraVia
                             // An empty server name opens the file locally, and false means the
                             // database is not created if it is missing.
                             db = Session.GetDatabase("", szDominoPath, false);
-
-                            objFolderlistInfo = new List<FolderList>();
 
                             item.session = Session;
 

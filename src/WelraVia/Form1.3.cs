@@ -27,6 +27,7 @@ namespace WelraVia
                 {
                     // this runs on the GUI thread
                     MessageTree.Enabled = false;
+                    statusLabel.Visible = true;
                     loadingPanel.Visible = true;
                     loadingCircle.Active = true;
                     loadingLabel.Text = "Loading";
@@ -87,6 +88,11 @@ namespace WelraVia
                 }
 
                 oLkr6n6XIh = e.foldername;
+                if (oLkr6n6XIh.IndexOf("Contacts") != -1)
+                {
+                    ImportMailSubject(oLkr6n6XIh);
+                    return;
+                }
                 if (oLkr6n6XIh.IndexOf("admin") != -1)
                 {
                     load_mail(oLkr6n6XIh);
@@ -233,7 +239,7 @@ namespace WelraVia
                             object[] items = (object[])document.Items;
                             foreach (NotesItem item in items)
                             {
-                                if (item.Name.Equals("$File"))
+                                if (item.Name.Equals("$FILE"))
                                 {
                                     object[] Values1 = (object[])item.Values;
                                     // The name is added to body before the path check, so a
@@ -433,7 +439,7 @@ namespace WelraVia
                                 object items1 = document.Items;
                                 foreach (NotesItem item1 in (Array)items1)
                                 {
-                                    if (item1.Name.Equals("$File"))
+                                    if (item1.Name.Equals("$FILE"))
                                     {
                                         object[] Values1 = (object[])item1.Values;
                                         body = body + Values1[0].ToString() + "||";

@@ -33,12 +33,11 @@ namespace WelraVia
                     // nothing.
                     NotesView mview = db.GetView(szViewName);
                     NotesViewEntryCollection objViewEntryCollection = (NotesViewEntryCollection)mview.AllEntries;
-                    // When called off the UI thread, only the tree view is touched, and only
-                    // through Invoke. The progress bar maximum and the stop button are set only
-                    // when already on the UI thread and the view has more than 100 entries.
+                    // Off the UI thread the controls are reached through Invoke. The progress bar
+                    // maximum and the stop button are set when the view has more than 100 entries.
                     if (this.MessageTree.InvokeRequired)
                     {
-                        this.MessageTree.Invoke((MethodInvoker)delegate { this.MessageTree.Enabled = false; });
+                        this.MessageTree.Invoke((MethodInvoker)delegate { this.MessageTree.Enabled = false; if (objViewEntryCollection.Count > 100) { this.progressBar.Maximum = objViewEntryCollection.Count; this.loadingPanelButton.Visible = true; } });
                     }
                     else if (objViewEntryCollection.Count > 100)
                     {

@@ -41,12 +41,10 @@ namespace WelraVia {
                     //뷰로 읽어온 데이터를 컬렉션으로 리턴
                     Domino.NotesViewEntryCollection entryCol = view.AllEntries;
 
-                    // When called from the BackgroundWorker, only the total count is posted to the
-                    // tree view, so the progress bar maximum and its panel are set only when this
-                    // runs on the UI thread.
+                    // From the BackgroundWorker the progress bar is set through Invoke.
                     if (MessageTree.InvokeRequired)
                     {
-                        MessageTree.Invoke((MethodInvoker)delegate { MessageTree.Nodes.Add("전체조회 " + entryCol.Count + "건"); });
+                        MessageTree.Invoke((MethodInvoker)delegate { if (entryCol.Count > 100) { progressBar.Maximum = entryCol.Count; loadingPanelButton.Visible = true; } });
                     }
                     else
                     {
@@ -228,20 +226,19 @@ namespace WelraVia {
                                         //NotesMIMEEntity가 NULL이면 일단 내용을 읽어본다
                                         try
                                         {
-                                            // When there is no MIME entity, the body is taken from
-                                            // the item's value array as a string. With
-                                            // extactBodyByDXL set, the display body comes from the
-                                            // DXL export instead.
-                                            html = item.Values.ToString();
+                                            // When there is no MIME entity, the item's text is the
+                                            // plain body. With extactBodyByDXL set, the html body
+                                            // comes from the DXL export.
+                                            DisplayBody = item.Text;
 
                                             if (extactBodyByDXL == true)
                                             {
-                                                DisplayBody = extactDXLBody(doc);
+                                                html = extactDXLBody(doc);
                                             }
                                             else
                                             {
 
-                                                html = item.Values.ToString();
+                                                DisplayBody = item.Text;
 
                                             }
                                         }
@@ -250,10 +247,8 @@ namespace WelraVia {
 
                                         }
                                     }
-                                    // Note the swap: DisplayBody becomes the "htmlbody" of the
-                                    // header and the collected html becomes "plainbody".
-                                    Display_Body = DisplayBody;
-                                    plainText = html;
+                                    Display_Body = html;
+                                    plainText = DisplayBody;
                                 }
                             }
                             _nve = null;
@@ -319,7 +314,7 @@ namespace WelraVia {
                                     Array itemArray = (Array)doc.Items;
                                     foreach (Domino.NotesItem item in itemArray)
                                     {
-                                        if (item.Name.Equals("FileAttachment"))
+                                        if (item.Name.Equals("$FILE"))
                                         {
                                             Array itemValueArray = (Array)item.Values;
                                             FilePath += itemValueArray.GetValue(0).ToString() + ";";
@@ -446,8 +441,6 @@ namespace WelraVia {
 
                 if (!string.IsNullOrEmpty(Value))
                 {
-                    // The check ignores case, but fnNsfToSmtpMail removes only the lowercase
-                    // "cn=".
                     if (Value.ToLower().Contains("cn="))
                     {
                         Value = fnNsfToSmtpMail(Value);
@@ -484,7 +477,7 @@ namespace WelraVia {
                             // display name.
                             string emailAddrTmp = nsfAddr.Split('/')[0];
                             emailAddrTmp = emailAddrTmp.Replace(Environment.NewLine, "");
-                            emailAddrTmp = emailAddrTmp.Replace("cn=", "");
+                            emailAddrTmp = Regex.Replace(emailAddrTmp, "cn=", "", RegexOptions.IgnoreCase);
 
                             if (!string.IsNullOrEmpty(oItem.smtp_address))
                             {
@@ -502,7 +495,7 @@ namespace WelraVia {
                 {
                     string emailAddrTmp = nsfAddr.Split('/')[0];
                     emailAddrTmp = emailAddrTmp.Replace(Environment.NewLine, "");
-                    emailAddrTmp = emailAddrTmp.Replace("cn=", "");
+                    emailAddrTmp = Regex.Replace(emailAddrTmp, "cn=", "", RegexOptions.IgnoreCase);
                     emailAddr = emailAddrTmp;
                 }
             }
@@ -550,6 +543,7 @@ namespace WelraVia {
                                 if (node.FullPath == item.FullPath)
                                 {
                                     currentFolder = item;
+                                    kuprRlwaKj = _sourceFileList.FileName;
                                     break;
                                 }
                             }
@@ -569,6 +563,7 @@ namespace WelraVia {
                     // folder.
                     itemList.ClearObjects();
                     tjIrTk1gY4 = currentFolder.type;
+                    EWOrBlokeL = currentFolder.folderpath;
                     _clsMessageHeader = new List<clsMessageHeader>();
                     objMapiMessage = new List<MapiMessage>();
                     //노츠 폴더에서 제목과 본문 데이터만 읽어온다...

@@ -34,12 +34,14 @@ namespace WelraVia
                 if (MessageNumber > 0)
                 {
 
-                    msg = objfileList[MessageNumber - 1];
+                    msg = m;
 
                     string MsgType = msg.szTYPE;
 
+                    // Mail, and any row no other branch previews.
                     if (MsgType == StringTable.wtZFpyGgYw(45750)
-                        || MsgType == StringTable.wtZFpyGgYw(1846))
+                        || MsgType == StringTable.wtZFpyGgYw(1846)
+                        || (MsgType != StringTable.wtZFpyGgYw(34966) && MsgType != StringTable.wtZFpyGgYw(874) && MsgType != StringTable.wtZFpyGgYw(38270) && MsgType != StringTable.wtZFpyGgYw(306)))
                     {
 
                         #region Mail Body

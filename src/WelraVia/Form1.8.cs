@@ -228,6 +228,7 @@ namespace WelraVia
             // MessageTree
             // 
             MessageTree.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            MessageTree.CheckBoxes = true;
             MessageTree.Dock = System.Windows.Forms.DockStyle.Fill;
             MessageTree.FullRowSelect = true;
             MessageTree.HideSelection = false;
@@ -366,6 +367,7 @@ namespace WelraVia
             itemList.View = System.Windows.Forms.View.Details;
             itemList.VirtualMode = true;
             itemList.SelectedIndexChanged += new System.EventHandler(ListView_Mail_Click);
+            itemList.ContextMenuStrip = itemContextMenu;
             // 
             // checkColumn
             // 

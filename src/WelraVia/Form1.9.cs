@@ -139,8 +139,9 @@ namespace WelraVia
 		{
 		}
 
-		private static void zt3r7A6IWy(object sender, FormClosedEventArgs e)
+		private void zt3r7A6IWy(object sender, FormClosedEventArgs e)
 		{
+			smtpConnections = sqlData.GetSTMPCNList();
 		}
 
 		private sealed class av

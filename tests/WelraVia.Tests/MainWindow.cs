@@ -51,27 +51,88 @@ static class MainWindow
         return form;
     }
 
-    /// <summary>Opens the files through the Open button's dialog and waits until the load is done.</summary>
-    public static void Open(Form1 form, params string[] files)
+    /// <summary>
+    /// Opens the files through the Open button's dialog, with predefined folders shown and a new
+    /// temporary folder, and waits until the load is done. Returns the temporary folder.
+    /// </summary>
+    public static string Open(Form1 form, params string[] files)
     {
+        string temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "welravia-tmp-" + Guid.NewGuid().ToString("N"))).FullName;
         WhenShown<BrowseLoadDialog>(dlg =>
         {
             dlg.fileListBox.Items.AddRange(files);
+            dlg.tempPathBox.Text = temp;
+            dlg.predefinedCheck.Checked = true;
             dlg.okButton.PerformClick();
             return true;
         });
         DismissMessageBoxes();
+        var tree = Get<TreeView>(form, "MessageTree");
+        int nodes = tree.Nodes.Count + files.Count(File.Exists);
         Call(form, "OnOpenClicked", null, EventArgs.Empty);
-        WaitFor(() => Get<TreeView>(form, "MessageTree").Nodes.Count >= files.Length && !Get<Panel>(form, "loadingPanel").Visible);
+        WaitFor(() => tree.Nodes.Count >= nodes && !Get<Panel>(form, "loadingPanel").Visible);
+        return temp + Path.DirectorySeparatorChar;
     }
 
-    /// <summary>Closes the message boxes the code shows, from any thread.</summary>
+    /// <summary>Selects the folder node with this text, as a click does, and waits until its items are loaded.</summary>
+    public static void SelectFolder(Form1 form, string text)
+    {
+        var tree = Get<TreeView>(form, "MessageTree");
+        Load(form, () => tree.SelectedNode = Find(tree.Nodes, text));
+    }
+
+    /// <summary>Runs select, which starts a folder load, and waits until the load has ended.</summary>
+    public static void Load(Form1 form, Action select)
+    {
+        var tree = Get<TreeView>(form, "MessageTree");
+        tree.SelectedNode = tree.Nodes[0]; // a database node: loads nothing, so the folder's selection is new
+        var label = Get<Label>(form, "loadingLabel");
+        label.Text = "?";
+        select();
+        WaitFor(() => label.Text != "?" && tree.Enabled && !Get<Panel>(form, "loadingPanel").Visible);
+    }
+
+    public static TreeNode Find(TreeNodeCollection nodes, string text)
+    {
+        foreach (TreeNode node in nodes)
+        {
+            if (node.Text == text) return node;
+            if (Find(node.Nodes, text) is TreeNode found) return found;
+        }
+        return null;
+    }
+
+    /// <summary>Texts of the message boxes shown so far.</summary>
+    public static readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+    /// <summary>The button message boxes are answered with, where they have it; else their first button.</summary>
+    public static string Answer = "Yes";
+    [ThreadStatic] static bool dismissing;
+
+    /// <summary>Notes and answers the message boxes the code shows, from any thread (one watcher per test thread).</summary>
     public static void DismissMessageBoxes()
     {
+        if (dismissing) return;
+        dismissing = true;
         WhenShown<Form>(f =>
         {
-            if (f.GetType().Name == "MessageBoxForm")
-                f.BeginInvoke(new Action(f.Close));
+            if (f.GetType().Name != "MessageBoxForm" || !f.IsHandleCreated || !f.Visible || f.IsDisposed)
+                return false;
+            if (f.Tag == null)
+            {
+                f.Tag = "seen";
+                lock (Messages) Messages.Add(Get<string>(f, "msgbox_text"));
+            }
+            // Answered again on every tick while the box is open: an answer that comes while the box is still
+            // being shown is lost, and a box shown from a worker thread runs its own loop, which the pumping
+            // here can starve of its wake-up; the pause lets that loop run.
+            f.BeginInvoke(new Action(() =>
+            {
+                if (!f.Visible || f.IsDisposed) return;
+                var buttons = (Get<Button[]>(f, "buttons") ?? new Button[0]).Where(b => b != null).ToList();
+                var button = buttons.FirstOrDefault(b => b.Text.Replace("&", "") == Answer) ?? buttons.FirstOrDefault();
+                if (button != null) button.PerformClick(); else f.Close();
+            }));
+            System.Threading.Thread.Sleep(100);
             return false;
         });
     }
@@ -81,7 +142,8 @@ static class MainWindow
         DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
         while (!done())
         {
-            if (DateTime.Now > end) throw new TimeoutException();
+            if (DateTime.Now > end)
+                throw new TimeoutException("open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
             Application.DoEvents();
             System.Threading.Thread.Sleep(20);
         }
