@@ -210,7 +210,7 @@ namespace WelraVia
             this.RadioNormalLogin.Name = "radioNormalLogin";
             this.RadioNormalLogin.Size = new System.Drawing.Size(107, 17);
             this.RadioNormalLogin.TabIndex = 7;
-            this.RadioNormalLogin.Text = "Office365 Login";
+            this.RadioNormalLogin.Text = "Exchange On Prem";
             this.RadioNormalLogin.UseVisualStyleBackColor = true;
             this.RadioNormalLogin.CheckedChanged += new System.EventHandler(this.RadioNormalLogin_CheckedChanged);
             // 
@@ -223,7 +223,7 @@ namespace WelraVia
             this.radioButtonDomain.Size = new System.Drawing.Size(117, 17);
             this.radioButtonDomain.TabIndex = 6;
             this.radioButtonDomain.TabStop = true;
-            this.radioButtonDomain.Text = "Exchange On Prem";
+            this.radioButtonDomain.Text = "Office365 Login";
             this.radioButtonDomain.UseVisualStyleBackColor = true;
             this.radioButtonDomain.CheckedChanged += new System.EventHandler(this.radioButtonDomain_CheckedChanged_1);
             // 
@@ -245,7 +245,7 @@ namespace WelraVia
             // UserLabel
             // 
             this.UserLabel.AutoSize = true;
-            this.UserLabel.Location = new System.Drawing.Point(20, 161);
+            this.UserLabel.Location = new System.Drawing.Point(20, 131);
             this.UserLabel.Name = "UserLabel";
             this.UserLabel.Size = new System.Drawing.Size(62, 13);
             this.UserLabel.TabIndex = 3;
@@ -254,7 +254,7 @@ namespace WelraVia
             // PasswordLabel
             // 
             this.PasswordLabel.AutoSize = true;
-            this.PasswordLabel.Location = new System.Drawing.Point(20, 131);
+            this.PasswordLabel.Location = new System.Drawing.Point(20, 161);
             this.PasswordLabel.Name = "PasswordLabel";
             this.PasswordLabel.Size = new System.Drawing.Size(116, 13);
             this.PasswordLabel.TabIndex = 2;
@@ -460,7 +460,6 @@ namespace WelraVia
             this.linkSMTP.TabStop = true;
             this.linkSMTP.Text = "Click here to Upload Email Address CSV File";
             this.linkSMTP.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkSMTP_LinkClicked);
-            this.linkSMTP.Click += new System.EventHandler(this.smtpButton_Click);
             // 
             // checkBoxUnmappedEmployee
             // 
@@ -597,7 +596,7 @@ namespace WelraVia
         }
 
         /// <summary>
-        /// Defaults match the initially checked on-premises radio button, which maps to _loginType
+        /// Defaults match the initially checked Office365 radio button, which maps to _loginType
         /// "Office365".
         /// </summary>
         public Office365()
@@ -737,7 +736,7 @@ namespace WelraVia
 
         /// <summary>
         /// Looks up a Notes canonical name in the CSV mapping. On an exact match it returns the
-        /// common name plus "[SMTP:address]", or just the common name if no SMTP address is mapped.
+        /// common name plus "<address>", or just the common name if no SMTP address is mapped.
         /// With no mapping list it always returns the common name. An unmatched name in a loaded
         /// list is returned unchanged.
         /// </summary>
@@ -764,7 +763,7 @@ namespace WelraVia
 
                             if (!string.IsNullOrEmpty(nscn.smtp_address))
                             {
-                                output = NotesAddress + " [" + "SMTP" + ":" + nscn.smtp_address + "]";
+                                output = NotesAddress + " <" + nscn.smtp_address + ">";
                             }
                             else
                             {
@@ -1131,21 +1130,16 @@ namespace WelraVia
 
                 Cursor = Cursors.Default;
 
-                // CheckLogin always resets exchangeServer to empty and nothing shown sets it
-                // again, so this branch is the one taken. The label text "Logged In.." is then the
-                // only signal the code below checks.
-                if (string.IsNullOrEmpty(exchangeServer))
+                // _isLoggedIn is what Connect set; the label text "Logged In.." is then the signal
+                // the code below checks.
+                if (_isLoggedIn)
                 {
                     exchangeStatusLabel.Text = "Logged In..";
                     groupBoxForLogin.Enabled = false;
                 }
                 else
                 {
-                    // Clearing _loginType means the next Connect call matches neither branch and
-                    // reports not logged in until the radio buttons are toggled again.
-                    _loginType = "";
                     exchangeStatusLabel.Text = "Not Logged In";
-                    MessageBox.Show("Exchange Logged in for admin : " + exchangeServer + " User", pd.pd_title);
                 }
             }
             else
@@ -1190,14 +1184,14 @@ namespace WelraVia
 
                 Cursor = Cursors.Default;
 
-                if (string.IsNullOrEmpty(exchangeServer))
+                if (_isLoggedIn)
                 {
                     exchangeStatusLabel.Text = "Logged In..";
                     groupBoxForLogin.Enabled = false;
                 }
                 else
                 {
-                    MessageBox.Show("Exchange Logged in for admin : " + exchangeServer + " User", pd.pd_title);
+                    exchangeStatusLabel.Text = "Not Logged In";
                 }
             }
 
@@ -1235,7 +1229,7 @@ namespace WelraVia
             exchangeServer = "";
             // The login runs on its own thread while the UI thread pumps messages every 100 ms.
             // This keeps the form responsive, but CheckLogin still does not return until the
-            // thread ends, so callers can read exchangeServer and _isLoggedIn straight after it.
+            // thread ends, so callers can read _isLoggedIn straight after it.
             System.Threading.Thread CheckCredentialThread = new System.Threading.Thread(new System.Threading.ThreadStart(LoginThread));
             CheckCredentialThread.Start();
 
@@ -1376,9 +1370,8 @@ namespace WelraVia
                 tbodydays.Enabled = false;
                 label1.Enabled = false;
                 cbVersion.Enabled = false;
-                // The on-premises radio button sets _loginType to "Office365" and its unchecked
-                // state sets "Normal". The button text and the login type are crossed, and
-                // LoginButton_Click relies on this pairing.
+                // The Office365 radio button sets _loginType to "Office365" and its unchecked
+                // state sets "Normal" (on premises); LoginButton_Click relies on this pairing.
                 _loginType = "Office365";
             }
             else
@@ -1863,7 +1856,7 @@ namespace WelraVia
 
                                         try
                                         {
-                                            contact.Attachments.Add(emlFileName, System.IO.File.ReadAllBytes(emlFileName));
+                                            contact.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
                                         }
                                         catch
                                         {
@@ -1975,8 +1968,7 @@ namespace WelraVia
                     string title = src.ProfessionalInfo.Title;
                     if (!string.IsNullOrEmpty(title))
                     {
-                        // Title is written into Surname and overrides the surname set above.
-                        contact.Surname = title;
+                        contact.Profession = title;
                     }
 
                     string assistant = src.ProfessionalInfo.Assistant;
@@ -2271,6 +2263,10 @@ namespace WelraVia
                     {
                         contact.Body = body;
                     }
+                    foreach (Aspose.Email.Mapi.MapiAttachment attach in src.Attachments)
+                    {
+                        contact.Attachments.AddFileAttachment(attach.FileName, attach.BinaryData);
+                    }
                 }
                 catch
                 {
@@ -2481,7 +2477,7 @@ namespace WelraVia
         /// </summary>
         private Microsoft.Exchange.WebServices.Data.Folder CreateFolder(string path, string FolderType)
         {
-            string[] subFolders = (path.Split(System.IO.Path.DirectorySeparatorChar))
+            string[] subFolders = (path.Split('\\'))
                                    .Where(lf => !string.IsNullOrEmpty(lf)).ToArray();
 
             string folderClass = "";
@@ -2502,6 +2498,10 @@ namespace WelraVia
                 else if (FolderType == "calendarfolder" || FolderType == "CalendarFolder")
                 {
                     folderClass = "IPF.Appointment";
+                }
+                else if (FolderType == "taskfolder")
+                {
+                    folderClass = "IPF.Task";
                 }
                 else if (FolderType == "goalfolder" || FolderType == "ArchiveGoal")
                 {
@@ -2801,22 +2801,22 @@ namespace WelraVia
         }
 
         /// <summary>
-        /// Routes a Notes view name to a handler by substring. Order matters: "MailFile" is tested
-        /// first and goes to the contact uploader; contacts, goals and iNotes_Contact go to the
-        /// calendar uploader; iNotes_Journal goes to tasks; anything else is treated as mail.
+        /// Routes a Notes view name to a handler by substring, on the view names the loader hands
+        /// on: "Contacts" goes to the contact uploader; "Calendar", goals and iNotes_Contact go to
+        /// the calendar uploader; "ToDo" goes to tasks; anything else is treated as mail.
         /// </summary>
         public void NSFDataExport(string NSFFolder, string destPath)
         {
-            if (NSFFolder.IndexOf("MailFile") != -1)
+            if (NSFFolder.IndexOf("Contacts") != -1)
             {
-                ExchangeFolder = GetExchangeFolder(destPath, "MailFolderForMail");
+                ExchangeFolder = GetExchangeFolder(destPath, "contactsfolder");
                 Contact2Exchange(NSFFolder, ExchangeFolder);
                 return;
             }
 
-            if (NSFFolder.IndexOf("contactsfolder") != -1)
+            if (NSFFolder.IndexOf("Calendar") != -1)
             {
-                ExchangeFolder = GetExchangeFolder(destPath, "contactsfolder");
+                ExchangeFolder = GetExchangeFolder(destPath, "calendarfolder");
                 Calendar2ExchangeMessage(NSFFolder, ExchangeFolder);
                 return;
             }
@@ -2834,9 +2834,9 @@ namespace WelraVia
                 return;
             }
 
-            if (NSFFolder.IndexOf("iNotes_Journal") != -1)
+            if (NSFFolder.IndexOf("ToDo") != -1)
             {
-                ExchangeFolder = GetExchangeFolder(destPath, "ContactsFolderForMail");
+                ExchangeFolder = GetExchangeFolder(destPath, "taskfolder");
                 Task2ExchangeMessage(NSFFolder, ExchangeFolder);
                 return;
             }
@@ -2977,7 +2977,7 @@ namespace WelraVia
 
                                         try
                                         {
-                                            task.Attachments.Add(emlFileName, System.IO.File.ReadAllBytes(emlFileName));
+                                            task.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
                                         }
                                         catch
                                         {
@@ -3130,7 +3130,7 @@ namespace WelraVia
 
                                         try
                                         {
-                                            calendar.Attachments.Add(emlFileName, System.IO.File.ReadAllBytes(emlFileName));
+                                            calendar.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
                                         }
                                         catch
                                         {
@@ -3258,8 +3258,7 @@ namespace WelraVia
                                     if (isUnmapped)
                                     {
                                         // With mapping on, a Notes name found in nscnList becomes
-                                        // "Name [SMTP:addr]". That usually fails MailAddress
-                                        // parsing and is handled in the catch below.
+                                        // "Name <addr>", which MailAddress parses below.
                                         email1 = ExtractSMTPAddress(email1);
                                     }
 
@@ -3415,7 +3414,7 @@ namespace WelraVia
 
                                     if (richTextBody != null)
                                     {
-                                        if (richTextBody.ContentType.ToLower().ToString() == "multipart/mixed")
+                                        if (richTextBody.ContentType.ToLower().ToString() == "multipart")
                                         {
                                             NotesMIMEEntity next = null;
                                             // Walks the MIME tree depth-first without recursion:
@@ -3554,7 +3553,7 @@ namespace WelraVia
                                             }
                                             else
                                             {
-                                                plainText = (bodyItem.Values).ToString();
+                                                plainText = bodyItem.Text;
                                             }
                                         }
                                         catch

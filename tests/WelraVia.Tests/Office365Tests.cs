@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using WelraVia;
+using Xunit;
+
+// The Office 365 / Exchange migration dialog, opened as the main window opens it (diretotyUploadToolStripMenuItem_Click)
+// on a database opened as its loader opens it. The EWS stand-in keeps the mailbox in EWS_STANDIN_DIR, read back here.
+public class Office365Tests : IDisposable
+{
+    const string Done = "File exported successfully !!";
+    readonly string root = Path.Combine(Path.GetTempPath(), "o365-" + Guid.NewGuid().ToString("N"));
+    readonly string ews, oldHome = Env("HOME"), oldXdg = Env("XDG_CONFIG_HOME"), oldEws = Env("EWS_STANDIN_DIR");
+    readonly List<string> boxes = new List<string>(); // message boxes (and the mapping dialog) shown, each closed at once
+
+    static string Env(string name) => Environment.GetEnvironmentVariable(name);
+
+    public Office365Tests()
+    {
+        ews = Path.Combine(root, "ews");
+        Directory.CreateDirectory(ews);
+        File.WriteAllText(Path.Combine(ews, "users.txt"), "anna@example.com:secret\n");
+        Environment.SetEnvironmentVariable("HOME", root);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(root, ".config"));
+        Environment.SetEnvironmentVariable("EWS_STANDIN_DIR", ews);
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("HOME", oldHome);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
+        Environment.SetEnvironmentVariable("EWS_STANDIN_DIR", oldEws);
+        try { Directory.Delete(root, true); } catch { }
+    }
+
+    // One UI thread for these tests, pumping its messages between them, so no other test's timers or boxes mix with theirs.
+    static readonly Control ui = StartUi();
+
+    static Control StartUi()
+    {
+        Control c = null;
+        var ready = new ManualResetEventSlim();
+        var t = new Thread(() => { c = new Control(); c.CreateControl(); ready.Set(); Application.Run(); }) { IsBackground = true };
+        t.SetApartmentState(ApartmentState.STA);
+        t.Start();
+        ready.Wait();
+        return c;
+    }
+
+    // Opens the dialog on the database and runs steps in it.
+    void InDialog(string nsf, Action<Office365> steps)
+    {
+        Exception error = null;
+        var finished = new ManualResetEventSlim();
+        ui.BeginInvoke(new MethodInvoker(() =>
+        {
+            var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            var closer = new System.Windows.Forms.Timer { Interval = 50 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => (f.GetType().Name == "MessageBoxForm" || f is SMTPConfigration) && seen.Add(f)).ToList())
+                {
+                    lock (boxes) boxes.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.GetType().Name);
+                    f.BeginInvoke(new MethodInvoker(f.Close)); // a box of the login thread is closed on that thread
+                }
+            };
+            closer.Start();
+            Office365 dlg = null;
+            try
+            {
+                // The database as the main window's loader opens it (backgroundWorker_DoWork1): one FolderList
+                // per view under "Root" (predefined folders shown), its path the main tree's FullPath (CreateSubfolders).
+                var session = new Domino.NotesSessionClass();
+                session.Initialize("");
+                session.ConvertMime = false;
+                var item = new sourceFileList { FilePath = nsf, FileName = Path.GetFileName(nsf), session = session, exporter = session.CreateDXLExporter() };
+                item.database = session.GetDatabase("", nsf, false);
+                foreach (Domino.NotesView v in (object[])item.database.Views)
+                {
+                    string path = nsf + "\\Root\\" + v.Name;
+                    item.FolderList.Add(new FolderList { foldername = v.Name, folderpath = path, FullPath = path, type = Strings.StringTable.Get(838), record = v.EntryCount, TreeNode = new TreeNode(v.Name) });
+                }
+                var sql = new SQLData();
+                sql.Init();
+                // The properties diretotyUploadToolStripMenuItem_Click sets (shown modeless here, so the test can drive it).
+                dlg = new Office365
+                {
+                    tempPath = Directory.CreateDirectory(Path.Combine(root, "tmp")).FullName + Path.DirectorySeparatorChar, SoftwareAs = Strings.StringTable.wtZFpyGgYw(2280),
+                    SourceOSTPath = nsf, extactBodyByDXL = false, sourceFileListData = new List<sourceFileList> { item }, pd = new Product(),
+                    Plan = new Lisense().Plan, sqldata = sql, nscnList = sql.GetSTMPCNList(), DestinationStoreName = "", StartPosition = FormStartPosition.CenterParent
+                };
+                dlg.Show();
+                Application.DoEvents();
+                steps(dlg);
+                sql.sqlite_conn?.Dispose();
+            }
+            catch (Exception e) { error = e; }
+            finally { closer.Dispose(); dlg?.Dispose(); finished.Set(); }
+        }));
+        Assert.True(finished.Wait(TimeSpan.FromMinutes(2)), "the dialog did not finish");
+        if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+    }
+
+    static readonly string Sample = FindSample();
+
+    static string FindSample()
+    {
+        string dir = AppDomain.CurrentDomain.BaseDirectory, path;
+        while (!File.Exists(path = Path.Combine(dir, "stubs", "Domino", "sample", "mail.nsf"))) dir = Path.GetDirectoryName(dir);
+        return path;
+    }
+
+    static T Find<T>(Office365 dlg, string name) where T : Control => (T)dlg.Controls.Find(name, true).Single();
+
+    static void Pump(Func<bool> until, int seconds = 30)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (!until() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
+    }
+
+    bool Shown(string text) { lock (boxes) return boxes.Contains(text); }
+
+    // Fills in what the dialog asks for and presses "Next", which logs in and, once logged in, starts the migration.
+    static void LogIn(Office365 dlg, string user, string password, bool onPremises = false)
+    {
+        if (onPremises)
+        {
+            Find<RadioButton>(dlg, "radioNormalLogin").Checked = true;
+            Find<TextBox>(dlg, "tbodydays").Text = "mail.example.com";
+            Find<ComboBox>(dlg, "cbVersion").SelectedItem = "Exchange2010_SP2";
+        }
+        Find<TextBox>(dlg, "UserTextBox").Text = user;
+        Find<TextBox>(dlg, "PasswordTextBox").Text = password;
+        Find<Button>(dlg, "LoginButton").PerformClick();
+    }
+
+    string Mailbox(params string[] path) => Path.Combine(new[] { ews, "anna@example.com", "mail.nsf", "Root" }.Concat(path).ToArray());
+
+    [Fact]
+    public void ShowsTheDatabaseFoldersTickedAndTickingAFolderTicksItsSubfolders()
+    {
+        InDialog(Sample, dlg =>
+        {
+            var head = Find<TreeView>(dlg, "TreeViewNotesDB").Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(Sample, head.Text);
+            var rootNode = head.Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(new[] { "($Inbox)", "($Sent)", "($Drafts)", "($Calendar)", "($ToDo)", "($Contacts)", "($Journal)", "Archive", "Projects" },
+                rootNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            var projects = rootNode.Nodes.Cast<TreeNode>().Last();
+            var alpha = projects.Nodes.Cast<TreeNode>().Single();
+            Assert.Equal("Alpha", alpha.Text);
+            Assert.True(head.Checked && rootNode.Nodes.Cast<TreeNode>().All(n => n.Checked) && alpha.Checked);
+            projects.Checked = false;
+            Assert.False(alpha.Checked);
+            projects.Checked = true;
+            Assert.True(alpha.Checked);
+        });
+    }
+
+    [Fact]
+    public void RefusesAWrongPasswordOrUnknownUserWithTheServersErrorAndAGoodLoginShowsLoggedIn()
+    {
+        InDialog(Sample, dlg =>
+        {
+            LogIn(dlg, "bob@example.com", "secret", onPremises: true);
+            Find<RadioButton>(dlg, "radioButtonDomain").Checked = true; // Office 365
+            LogIn(dlg, "anna@example.com", "wrong");
+            Pump(() => false, 2); // room for an export that should not have started
+            lock (boxes) Assert.Equal(2, boxes.Count(b => b.Contains("(401) Unauthorized")));
+            Assert.False(Shown(Done));
+            Assert.Equal("Not Logged In", Find<Label>(dlg, "exchangeStatusLabel").Text);
+
+            // The same dialog then takes the right password; with no folder ticked nothing is migrated.
+            Find<TreeView>(dlg, "TreeViewNotesDB").Nodes[0].Checked = false;
+            LogIn(dlg, "anna@example.com", "secret");
+            Assert.Equal("Logged In..", Find<Label>(dlg, "exchangeStatusLabel").Text);
+            Pump(() => Shown(Done));
+            Assert.False(Directory.Exists(Mailbox()));
+        });
+    }
+
+    [Fact]
+    public void MigratesTheTickedFoldersIntoTheMailboxByKindWithMappedRecipients()
+    {
+        var sql = new SQLData(); // the CN→SMTP list handed to the dialog
+        sql.Init();
+        sql.AddCNSMTP(new NSSMTPCN { cn_address = "CN=Anna Berg/O=Welra", smtp_address = "anna.berg@welra.example" });
+        sql.sqlite_conn.Dispose();
+        InDialog(Sample, dlg =>
+        {
+            Find<CheckBox>(dlg, "checkBoxUnmappedEmployee").Checked = true; // apply the CN→SMTP list
+            LogIn(dlg, "anna@example.com", "secret");
+            Pump(() => Shown(Done));
+            lock (boxes) Assert.Equal(new[] { Done }, boxes);
+        });
+
+        string Class(params string[] folder) => File.ReadAllLines(Path.Combine(Mailbox(folder), ".folder"))[1];
+        Assert.Equal(new[] { "IPF.Note", "IPF.Contact", "IPF.Appointment", "IPF.Task", "IPF.Note" },
+            new[] { Class("($Inbox)"), Class("($Contacts)"), Class("($Calendar)"), Class("($ToDo)"), Class("Projects", "Alpha") });
+
+        var rich = MimeKit.MimeMessage.Load(Mailbox("($Inbox)", "Budget 2024 figures.eml"));
+        Assert.Contains("attached are the budget figures", rich.TextBody);
+        Assert.Contains("anna.berg@welra.example", rich.To.Mailboxes.Select(m => m.Address));
+        Assert.Equal(new DateTimeOffset(2024, 3, 5, 13, 2, 0, TimeSpan.Zero), rich.Date.ToUniversalTime());
+        Assert.Equal(new[] { "budget.csv", "logo.png" }, rich.Attachments.Select(a => a.ContentDisposition.FileName));
+        Assert.Contains("<b>12 March</b>", MimeKit.MimeMessage.Load(Mailbox("($Inbox)", "Spring review_ agenda and venue.eml")).HtmlBody);
+        Assert.Contains("<b>Project Alpha</b>", MimeKit.MimeMessage.Load(Mailbox("Projects", "Alpha", "Project Alpha_ plan.eml")).HtmlBody);
+
+        string cards = string.Concat(Directory.GetFiles(Mailbox("($Contacts)"), "*.vcf").Select(File.ReadAllText));
+        Assert.Contains("EMAIL;TYPE=INTERNET;X-NAME=\"Maria Santos\":maria.santos@example.com", cards);
+        Assert.Contains("ROLE:Engineer", cards);
+        Assert.DoesNotContain("N:Engineer", cards);
+        Assert.True(File.Exists(Mailbox("($Contacts)", "Maria Santos (attachments)", "maria.vcf")));
+        string appointment = File.ReadAllText(Mailbox("($Calendar)", "Spring review.ics"));
+        Assert.Contains("DTSTART:20240312T", appointment);
+        Assert.Contains("LOCATION:Hotel Lindenhof\\, room Birch", appointment);
+        Assert.True(File.Exists(Mailbox("($Calendar)", "Spring review (attachments)", "venue.txt")));
+        Assert.Contains("DUE:20240311T", File.ReadAllText(Mailbox("($ToDo)", "Prepare Q1 slides.ics")));
+    }
+
+    [Fact]
+    public void TheSmtpLinkOpensTheMappingDialogOnce()
+    {
+        InDialog(Sample, dlg =>
+        {
+            var link = Find<LinkLabel>(dlg, "linkSMTP");
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP on the link text: a real click
+                wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((5 << 16) | 10)) });
+            Pump(() => false, 1);
+            lock (boxes) Assert.Equal(1, boxes.Count(b => b == nameof(SMTPConfigration)));
+        });
+    }
+
+    // Trial caps as coded, with SoftwareAs as the main window passes it: calendar and task views stop at 30, mail goes whole.
+    [Fact]
+    public void TrialCapsStopTasksAtThirtyButNotMail()
+    {
+        var n = Enumerable.Range(1, 31);
+        string nsf = Path.Combine(root, "caps.nsf");
+        File.WriteAllText(nsf, "<database><view title='($ToDo)' docs='" + string.Join(" ", n.Select(i => "t" + i)) + "'/><view title='($Inbox)' docs='"
+            + string.Join(" ", n.Select(i => "m" + i)) + "'/>" + string.Concat(n.Select(i => $"<document id='t{i}'><item name='Subject'><text>Task {i}</text></item></document>"
+            + $"<document id='m{i}'><item name='Subject'><text>Mail {i}</text></item></document>")) + "</database>");
+        InDialog(nsf, dlg =>
+        {
+            LogIn(dlg, "anna@example.com", "secret");
+            Pump(() => Shown(Done));
+        });
+        string box = Path.Combine(ews, "anna@example.com", "caps.nsf", "Root");
+        Assert.Equal(30, Directory.GetFiles(Path.Combine(box, "($ToDo)"), "*.ics").Length);
+        Assert.Equal(31, Directory.GetFiles(Path.Combine(box, "($Inbox)"), "*.eml").Length);
+    }
+}
