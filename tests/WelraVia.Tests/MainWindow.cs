@@ -124,7 +124,7 @@ static class MainWindow
             }
             // Answered again on every tick while the box is open: an answer that comes while the box is still
             // being shown is lost, and a box shown from a worker thread runs its own loop, which the pumping
-            // here can starve of its wake-up; the pause lets that loop run.
+            // here can starve of its wake-up; for such a box a pause lets that loop run.
             f.BeginInvoke(new Action(() =>
             {
                 if (!f.Visible || f.IsDisposed) return;
@@ -132,7 +132,8 @@ static class MainWindow
                 var button = buttons.FirstOrDefault(b => b.Text.Replace("&", "") == Answer) ?? buttons.FirstOrDefault();
                 if (button != null) button.PerformClick(); else f.Close();
             }));
-            System.Threading.Thread.Sleep(100);
+            if (f.InvokeRequired)
+                System.Threading.Thread.Sleep(100);
             return false;
         });
     }

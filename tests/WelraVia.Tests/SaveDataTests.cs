@@ -50,9 +50,17 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 {
     readonly Form1 form;
     readonly string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sdt-" + Guid.NewGuid().ToString("N"))).FullName;
-    readonly List<string> statuses = new List<string>(), messages = new List<string>();
+    readonly List<string> statuses = new List<string>();
+    readonly int before = MainWindow.Messages.Count;
 
-    public SaveDataTests(SaveDataFixture app) => form = app.Form;
+    // The message boxes shown by this test, answered Yes/OK by the main window's watcher.
+    List<string> messages => MainWindow.Messages.Skip(before).ToList();
+
+    public SaveDataTests(SaveDataFixture app)
+    {
+        form = app.Form;
+        MainWindow.DismissMessageBoxes();
+    }
 
     public void Dispose() => Directory.Delete(root, true);
 
@@ -65,13 +73,6 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
                 var owner = (FolderBrowserDialog)f.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
                 owner.SelectedPath = root;
                 f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                return;
-            }
-            var yes = f.GetType().Name == "MessageBoxForm" ? f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes" || b.Text == "OK") : null;
-            if (yes != null)
-            {
-                messages.Add(MainWindow.Get<string>(f, "msgbox_text"));
-                yes.PerformClick();
                 return;
             }
         }
@@ -91,7 +92,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
     {
         bool ran = false;
         var end = DateTime.Now.AddMinutes(1);
-        // Answered as soon as the loop is idle, before any other test's message-box timer.
+        // The folder browser is answered as soon as the loop is idle.
         EventHandler answer = (s, e) => Answer();
         Application.Idle += answer;
         var closer = new Timer { Interval = 50 };
