@@ -37,72 +37,55 @@ public class Office365Tests : IDisposable
         try { Directory.Delete(root, true); } catch { }
     }
 
-    // One UI thread for these tests, pumping its messages between them, so no other test's timers or boxes mix with theirs.
-    static readonly Control ui = StartUi();
-
-    static Control StartUi()
-    {
-        Control c = null;
-        var ready = new ManualResetEventSlim();
-        var t = new Thread(() => { c = new Control(); c.CreateControl(); ready.Set(); Application.Run(); }) { IsBackground = true };
-        t.SetApartmentState(ApartmentState.STA);
-        t.Start();
-        ready.Wait();
-        return c;
-    }
-
-    // Opens the dialog on the database and runs steps in it.
+    // Opens the dialog on the database and runs steps in it, on the test thread; message boxes are answered by the
+    // main window's watcher and copied here, the mapping dialog is noted and closed.
     void InDialog(string nsf, Action<Office365> steps)
     {
-        Exception error = null;
-        var finished = new ManualResetEventSlim();
-        ui.BeginInvoke(new MethodInvoker(() =>
+        MainWindow.DismissMessageBoxes();
+        int answered = MainWindow.Messages.Count;
+        var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+        var closer = new System.Windows.Forms.Timer { Interval = 50 };
+        closer.Tick += (s, e) =>
         {
-            var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-            var closer = new System.Windows.Forms.Timer { Interval = 50 };
-            closer.Tick += (s, e) =>
+            lock (MainWindow.Messages) lock (boxes)
+                while (answered < MainWindow.Messages.Count) boxes.Add(MainWindow.Messages[answered++]);
+            foreach (Form f in Application.OpenForms.OfType<SMTPConfigration>().Where(seen.Add).ToList())
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => (f.GetType().Name == "MessageBoxForm" || f is SMTPConfigration) && seen.Add(f)).ToList())
-                {
-                    lock (boxes) boxes.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.GetType().Name);
-                    f.BeginInvoke(new MethodInvoker(f.Close)); // a box of the login thread is closed on that thread
-                }
-            };
-            closer.Start();
-            Office365 dlg = null;
-            try
-            {
-                // The database as the main window's loader opens it (backgroundWorker_DoWork1): one FolderList
-                // per view under "Root" (predefined folders shown), its path the main tree's FullPath (CreateSubfolders).
-                var session = new Domino.NotesSessionClass();
-                session.Initialize("");
-                session.ConvertMime = false;
-                var item = new sourceFileList { FilePath = nsf, FileName = Path.GetFileName(nsf), session = session, exporter = session.CreateDXLExporter() };
-                item.database = session.GetDatabase("", nsf, false);
-                foreach (Domino.NotesView v in (object[])item.database.Views)
-                {
-                    string path = nsf + "\\Root\\" + v.Name;
-                    item.FolderList.Add(new FolderList { foldername = v.Name, folderpath = path, FullPath = path, type = Strings.StringTable.Get(838), record = v.EntryCount, TreeNode = new TreeNode(v.Name) });
-                }
-                var sql = new SQLData();
-                sql.Init();
-                // The properties diretotyUploadToolStripMenuItem_Click sets (shown modeless here, so the test can drive it).
-                dlg = new Office365
-                {
-                    tempPath = Directory.CreateDirectory(Path.Combine(root, "tmp")).FullName + Path.DirectorySeparatorChar, SoftwareAs = Strings.StringTable.wtZFpyGgYw(2280),
-                    SourceOSTPath = nsf, extactBodyByDXL = false, sourceFileListData = new List<sourceFileList> { item }, pd = new Product(),
-                    Plan = new Lisense().Plan, sqldata = sql, nscnList = sql.GetSTMPCNList(), DestinationStoreName = "", StartPosition = FormStartPosition.CenterParent
-                };
-                dlg.Show();
-                Application.DoEvents();
-                steps(dlg);
-                sql.sqlite_conn?.Dispose();
+                lock (boxes) boxes.Add(nameof(SMTPConfigration));
+                f.BeginInvoke(new MethodInvoker(f.Close));
             }
-            catch (Exception e) { error = e; }
-            finally { closer.Dispose(); dlg?.Dispose(); finished.Set(); }
-        }));
-        Assert.True(finished.Wait(TimeSpan.FromMinutes(2)), "the dialog did not finish");
-        if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        };
+        closer.Start();
+        Office365 dlg = null;
+        try
+        {
+            // The database as the main window's loader opens it (backgroundWorker_DoWork1): one FolderList
+            // per view under "Root" (predefined folders shown), its path the main tree's FullPath (CreateSubfolders).
+            var session = new Domino.NotesSessionClass();
+            session.Initialize("");
+            session.ConvertMime = false;
+            var item = new sourceFileList { FilePath = nsf, FileName = Path.GetFileName(nsf), session = session, exporter = session.CreateDXLExporter() };
+            item.database = session.GetDatabase("", nsf, false);
+            foreach (Domino.NotesView v in (object[])item.database.Views)
+            {
+                string path = nsf + "\\Root\\" + v.Name;
+                item.FolderList.Add(new FolderList { foldername = v.Name, folderpath = path, FullPath = path, type = Strings.StringTable.Get(838), record = v.EntryCount, TreeNode = new TreeNode(v.Name) });
+            }
+            var sql = new SQLData();
+            sql.Init();
+            // The properties diretotyUploadToolStripMenuItem_Click sets (shown modeless here, so the test can drive it).
+            dlg = new Office365
+            {
+                tempPath = Directory.CreateDirectory(Path.Combine(root, "tmp")).FullName + Path.DirectorySeparatorChar, SoftwareAs = Strings.StringTable.wtZFpyGgYw(2280),
+                SourceOSTPath = nsf, extactBodyByDXL = false, sourceFileListData = new List<sourceFileList> { item }, pd = new Product(),
+                Plan = new Lisense().Plan, sqldata = sql, nscnList = sql.GetSTMPCNList(), DestinationStoreName = "", StartPosition = FormStartPosition.CenterParent
+            };
+            dlg.Show();
+            Application.DoEvents();
+            steps(dlg);
+            sql.sqlite_conn?.Dispose();
+        }
+        finally { closer.Dispose(); dlg?.Dispose(); }
     }
 
     static readonly string Sample = FindSample();
