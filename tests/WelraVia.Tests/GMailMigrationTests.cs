@@ -19,9 +19,7 @@ using Xunit;
 // each test uses a fresh address and so a fresh mailbox.
 public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, IDisposable
 {
-    static readonly string Repo = Up(AppDomain.CurrentDomain.BaseDirectory);
-    static string Up(string d) => File.Exists(Path.Combine(d, "tests/dovecot/dovecot.sh")) ? d : Up(Path.GetDirectoryName(d));
-    static readonly string Sample = Path.Combine(Repo, "stubs/Domino/sample/mail.nsf");
+    static readonly string Repo = MainWindow.Repo, Sample = MainWindow.Sample;
 
     public class Dovecot : IDisposable
     {

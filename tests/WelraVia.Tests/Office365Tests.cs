@@ -88,14 +88,7 @@ public class Office365Tests : IDisposable
         finally { closer.Dispose(); dlg?.Dispose(); }
     }
 
-    static readonly string Sample = FindSample();
-
-    static string FindSample()
-    {
-        string dir = AppDomain.CurrentDomain.BaseDirectory, path;
-        while (!File.Exists(path = Path.Combine(dir, "stubs", "Domino", "sample", "mail.nsf"))) dir = Path.GetDirectoryName(dir);
-        return path;
-    }
+    static readonly string Sample = MainWindow.Sample;
 
     static T Find<T>(Office365 dlg, string name) where T : Control => (T)dlg.Controls.Find(name, true).Single();
 
