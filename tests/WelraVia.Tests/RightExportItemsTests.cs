@@ -61,7 +61,7 @@ public class RightExportItemsTests : IDisposable
         ri.tempPath = root + "\\";
         ri.folderClass = "";
         ri.SoftwareAs = Util.GetTranslationText(2280);
-        ri.SourceOSTPath = Sample();
+        ri.SourceOSTPath = MainWindow.Sample;
         ri.objectListView1 = list;
         ri.tempMessageList = messages;
         ri.pd = new Product();
@@ -126,8 +126,6 @@ public class RightExportItemsTests : IDisposable
         }
         if (ri != null && ri.Visible && (Find<Label>("lblStatus").Text == Util.GetTranslationText(7142) || DateTime.Now > deadline)) ri.Close();
     }
-
-    static string Sample() => MainWindow.Sample;
 
     static string[] Files(string dir, string pattern = "*") => Directory.GetFiles(Path.Combine(dir, "ProjectsAlpha"), pattern).OrderBy(f => f).ToArray();
 
@@ -248,11 +246,9 @@ public class RightExportItemsTests : IDisposable
         Form1 form = MainWindow.Start();
         try
         {
-            MainWindow.Open(form, Sample());
-            var tree = MainWindow.Get<TreeView>(form, "MessageTree");
-            var rows = MainWindow.Get<Paravit.FastObjectListView>(form, "itemList");
-            tree.SelectedNode = Node(tree.Nodes, "($Inbox)");
-            MainWindow.WaitFor(() => rows.Items.Count == 3 && tree.Enabled);
+            MainWindow.Open(form, MainWindow.Sample);
+            MainWindow.SelectFolder(form, "($Inbox)");
+            Assert.Equal(3, MainWindow.Get<Paravit.FastObjectListView>(form, "itemList").Items.Count);
             MainWindow.WhenShown<RightExportItems>(d => { Drive(d, "DataAsTypeEML"); return true; });
             MainWindow.Get<ToolStripMenuItem>(form, "exportContextMenuItem").PerformClick();
             var emls = Directory.GetFiles(OutFolder(), "*.eml", SearchOption.AllDirectories).Select(f => MimeMessage.Load(f)).ToList();
@@ -263,7 +259,4 @@ public class RightExportItemsTests : IDisposable
         }
         finally { form.Dispose(); }
     }
-
-    static TreeNode Node(TreeNodeCollection nodes, string text) =>
-        nodes.Cast<TreeNode>().Select(n => n.Text == text ? n : Node(n.Nodes, text)).FirstOrDefault(n => n != null);
 }
