@@ -38,7 +38,11 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     readonly string temp = Path.Combine(Path.GetTempPath(), "gmail-test-" + Guid.NewGuid().ToString("N"));
     readonly string user = "t" + Guid.NewGuid().ToString("N") + "@example.com";
     readonly List<Form> opened = new List<Form>();
-    readonly List<string> shown = new List<string>();   // message boxes and dialogs, closed as they come up
+    readonly int firstMessage = MainWindow.Messages.Count;
+    readonly List<string> dialogs = new List<string>();   // the mapping dialog, closed as it comes up
+
+    // The message boxes this test showed (answered by the main window's watcher), then the dialogs it closed.
+    List<string> shown { get { lock (MainWindow.Messages) return MainWindow.Messages.Skip(firstMessage).Concat(dialogs).ToList(); } }
 
     public GMailMigrationTests()
     {
@@ -52,30 +56,23 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
         Directory.Delete(temp, true);
     }
 
-    // Each test drives its dialog on a thread of its own, so no other test's forms or timers share
-    // its message loop; message boxes and dialogs of that thread are noted and closed as they come up.
-    void OnOwnThread(Action test)
+    // Each test drives its dialog on the test thread, as the other windows' tests do: the main window's
+    // watcher answers the message boxes, and the mapping dialog is noted and closed as it comes up.
+    void Run(Action test)
     {
-        Exception error = null;
-        var thread = new Thread(() =>
+        MainWindow.DismissMessageBoxes();
+        var closer = new System.Windows.Forms.Timer { Interval = 20 };
+        closer.Tick += (s, e) =>
         {
-            var closer = new System.Windows.Forms.Timer { Interval = 20 };
-            closer.Tick += (s, e) =>
+            foreach (Form f in Application.OpenForms.OfType<SMTPConfigration>().Where(f => f.Modal && f.Tag == null).ToList())
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal).ToList())
-                {
-                    var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    shown.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
-                    f.Close();
-                }
-            };
-            try { closer.Start(); test(); } catch (Exception e) { error = e; }
-            finally { closer.Dispose(); opened.ForEach(f => f.Dispose()); }
-        });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+                f.Tag = "seen";
+                dialogs.Add(f.GetType().Name);
+                f.Close();
+            }
+        };
+        try { closer.Start(); test(); }
+        finally { closer.Dispose(); opened.ForEach(f => f.Dispose()); }
     }
 
     // Opened as Form1's importingToGmailToolStripMenuItem_Click opens it, on a source list built as
@@ -154,7 +151,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     }
 
     [Fact]
-    public void ConnectRefusesEmptyFieldsAndBadUserAndShowsWhyAWrongPasswordFails() => OnOwnThread(() =>
+    public void ConnectRefusesEmptyFieldsAndBadUserAndShowsWhyAWrongPasswordFails() => Run(() =>
     {
         var f = Open();
         Assert.Equal("Enter valid user name.", Connect(f, ""));
@@ -168,7 +165,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     });
 
     [Fact]
-    public void SecurityChoicesReachTheServerAsNamed() => OnOwnThread(() =>
+    public void SecurityChoicesReachTheServerAsNamed() => Run(() =>
     {
         Assert.Equal("Connected", Connect(Open(), user, port: "10993", security: "SSL (Always)"));            // TLS on connect
         Assert.Equal("Connected", Connect(Open(), user, port: "10143", security: "TLS (If Available)"));      // STARTTLS
@@ -176,7 +173,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     });
 
     [Fact]
-    public void MigratesTickedFoldersWithHeadersBodyAndAttachmentsIntoFoldersFoundAgainOnASecondRun() => OnOwnThread(() =>
+    public void MigratesTickedFoldersWithHeadersBodyAndAttachmentsIntoFoldersFoundAgainOnASecondRun() => Run(() =>
     {
         var map = new List<NSSMTPCN> { new NSSMTPCN { cn_address = "CN=Anna Berg/O=Welra", smtp_address = "anna.berg@welra.example" } };
         var f = Open(map: map);
@@ -219,7 +216,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     });
 
     [Fact]
-    public void DateFilterMigratesOnlyMailOfTheChosenDates() => OnOwnThread(() =>
+    public void DateFilterMigratesOnlyMailOfTheChosenDates() => Run(() =>
     {
         var f = Open();
         Get<CheckBox>(f, "chkAttchment").Checked = true;
@@ -236,7 +233,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     });
 
     [Fact]
-    public void SmtpLinkOpensTheMappingDialogOnce() => OnOwnThread(() =>
+    public void SmtpLinkOpensTheMappingDialogOnce() => Run(() =>
     {
         var f = Open();
         var link = Get<LinkLabel>(f, "lnkSMTP");
@@ -248,7 +245,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     });
 
     [Fact]
-    public void TrialCapAsCodedLeavesAViewWholeForTheEditionFormOnePasses() => OnOwnThread(() =>
+    public void TrialCapAsCodedLeavesAViewWholeForTheEditionFormOnePasses() => Run(() =>
     {
         string nsf = Path.Combine(temp, "big.nsf");
         var ids = Enumerable.Range(1, 31).Select(i => "d" + i).ToList();
