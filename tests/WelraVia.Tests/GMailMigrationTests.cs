@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using MailKit;
 using MailKit.Net.Imap;
@@ -125,14 +124,8 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     {
         int before = shown.Count;
         Get<Button>(f, "btnStartMigration").PerformClick();
-        Pump(() => shown.Count > before, 60000);
+        MainWindow.Pump(() => shown.Count > before, 60000);
         Assert.Equal("Completed.", shown.Last());
-    }
-
-    static void Pump(Func<bool> done, int ms)
-    {
-        var watch = Stopwatch.StartNew();
-        while (!done() && watch.ElapsedMilliseconds < ms) { Application.DoEvents(); Thread.Sleep(10); }
     }
 
     ImapClient Mailbox()
@@ -240,7 +233,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
         var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
         foreach (int msg in new[] { 0x201, 0x202 })   // the mouse button goes down and up on the link text
             wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)1, (IntPtr)((8 << 16) | 8)) });
-        Pump(() => false, 300);
+        MainWindow.Pump(() => false, 300);
         Assert.Equal(new[] { "SMTPConfigration" }, shown);
     });
 

@@ -138,16 +138,24 @@ static class MainWindow
         });
     }
 
-    public static void WaitFor(Func<bool> done, int milliseconds = 30000)
+    /// <summary>Pumps the window messages until done or the time is up; returns whether done.</summary>
+    public static bool Pump(Func<bool> done, int milliseconds)
     {
         DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
         while (!done())
         {
             if (DateTime.Now > end)
-                throw new TimeoutException("open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
+                return false;
             Application.DoEvents();
             System.Threading.Thread.Sleep(20);
         }
+        return true;
+    }
+
+    public static void WaitFor(Func<bool> done, int milliseconds = 30000)
+    {
+        if (!Pump(done, milliseconds))
+            throw new TimeoutException("open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
     }
 
     public static T Get<T>(object o, string name)

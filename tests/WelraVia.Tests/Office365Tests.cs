@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using WelraVia;
 using Xunit;
@@ -92,12 +91,6 @@ public class Office365Tests : IDisposable
 
     static T Find<T>(Office365 dlg, string name) where T : Control => (T)dlg.Controls.Find(name, true).Single();
 
-    static void Pump(Func<bool> until, int seconds = 30)
-    {
-        var end = DateTime.Now.AddSeconds(seconds);
-        while (!until() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
-    }
-
     bool Shown(string text) { lock (boxes) return boxes.Contains(text); }
 
     // Fills in what the dialog asks for and presses "Next", which logs in and, once logged in, starts the migration.
@@ -145,7 +138,7 @@ public class Office365Tests : IDisposable
             LogIn(dlg, "bob@example.com", "secret", onPremises: true);
             Find<RadioButton>(dlg, "radioButtonDomain").Checked = true; // Office 365
             LogIn(dlg, "anna@example.com", "wrong");
-            Pump(() => false, 2); // room for an export that should not have started
+            MainWindow.Pump(() => false, 2000); // room for an export that should not have started
             lock (boxes) Assert.Equal(2, boxes.Count(b => b.Contains("(401) Unauthorized")));
             Assert.False(Shown(Done));
             Assert.Equal("Not Logged In", Find<Label>(dlg, "exchangeStatusLabel").Text);
@@ -154,7 +147,7 @@ public class Office365Tests : IDisposable
             Find<TreeView>(dlg, "TreeViewNotesDB").Nodes[0].Checked = false;
             LogIn(dlg, "anna@example.com", "secret");
             Assert.Equal("Logged In..", Find<Label>(dlg, "exchangeStatusLabel").Text);
-            Pump(() => Shown(Done));
+            MainWindow.Pump(() => Shown(Done), 30000);
             Assert.False(Directory.Exists(Mailbox()));
         });
     }
@@ -170,7 +163,7 @@ public class Office365Tests : IDisposable
         {
             Find<CheckBox>(dlg, "checkBoxUnmappedEmployee").Checked = true; // apply the CN→SMTP list
             LogIn(dlg, "anna@example.com", "secret");
-            Pump(() => Shown(Done));
+            MainWindow.Pump(() => Shown(Done), 30000);
             lock (boxes) Assert.Equal(new[] { Done }, boxes);
         });
 
@@ -207,7 +200,7 @@ public class Office365Tests : IDisposable
             var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP on the link text: a real click
                 wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((5 << 16) | 10)) });
-            Pump(() => false, 1);
+            MainWindow.Pump(() => false, 1000);
             lock (boxes) Assert.Equal(1, boxes.Count(b => b == nameof(SMTPConfigration)));
         });
     }
@@ -224,7 +217,7 @@ public class Office365Tests : IDisposable
         InDialog(nsf, dlg =>
         {
             LogIn(dlg, "anna@example.com", "secret");
-            Pump(() => Shown(Done));
+            MainWindow.Pump(() => Shown(Done), 30000);
         });
         string box = Path.Combine(ews, "anna@example.com", "caps.nsf", "Root");
         Assert.Equal(30, Directory.GetFiles(Path.Combine(box, "($ToDo)"), "*.ics").Length);

@@ -95,8 +95,7 @@ public class RightExportItemsTests : IDisposable
     string OutFolder()
     {
         // A cancelled export's worker ends after the dialog has closed.
-        for (var end = DateTime.Now.AddSeconds(0.5); DateTime.Now < end; System.Threading.Thread.Sleep(10))
-            Application.DoEvents();
+        MainWindow.Pump(() => false, 500);
         return Directory.GetDirectories(root).Single(d => Path.GetFileName(d).StartsWith("out" + Util.GetTranslationText(8624)));
     }
 

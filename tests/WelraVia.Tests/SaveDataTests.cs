@@ -355,7 +355,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
             };
             Get<Button>(d, "startButton").PerformClick();
         });
-        for (var end = DateTime.Now.AddSeconds(2); DateTime.Now < end; System.Threading.Thread.Sleep(20)) Application.DoEvents();
+        MainWindow.Pump(() => false, 2000);
         Assert.Equal(new[] { "Exporting Email Item: Spring review: agenda and venue", "Exporting Email Item: Budget 2024 figures" }, statuses);
         Assert.Equal(1, progress);
         Assert.True(treeLocked);
