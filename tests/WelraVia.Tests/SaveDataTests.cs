@@ -15,30 +15,7 @@ public class SaveDataFixture : IDisposable
 {
     public readonly Form1 Form = MainWindow.Start();
 
-    public SaveDataFixture()
-    {
-        MainWindow.WhenShown<BrowseLoadDialog>(d =>
-        {
-            d.fileListBox.Items.Add(MainWindow.Sample);
-            d.predefinedCheck.Checked = true;
-            d.okButton.PerformClick();
-            return true;
-        });
-        var before = Boxes().ToList();
-        MainWindow.Call(Form, "OnOpenClicked", null, EventArgs.Empty);
-        MainWindow.WaitFor(() => MainWindow.Get<TreeView>(Form, "MessageTree").Nodes.Count > 0 && !MainWindow.Get<Panel>(Form, "loadingPanel").Visible);
-        // The loader's closing notice comes from its worker thread: closed there, as a click would.
-        for (var end = DateTime.Now.AddSeconds(5); DateTime.Now < end; System.Threading.Thread.Sleep(20))
-        {
-            Application.DoEvents();
-            var box = Boxes().Except(before).FirstOrDefault();
-            if (box == null) continue;
-            box.BeginInvoke(new Action(box.Close));
-            break;
-        }
-    }
-
-    static IEnumerable<Form> Boxes() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm");
+    public SaveDataFixture() => MainWindow.Open(Form, MainWindow.Sample);
 
     public void Dispose() => Form.Dispose();
 }
