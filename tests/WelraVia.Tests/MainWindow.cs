@@ -138,6 +138,17 @@ static class MainWindow
         });
     }
 
+    /// <summary>Answers an open folder browser with this folder, as a user picks it; returns whether one was open.</summary>
+    public static bool AnswerFolderBrowser(string path)
+    {
+        var f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Text == "Browse For Folder");
+        if (f == null)
+            return false;
+        Get<FolderBrowserDialog>(f, "owner").SelectedPath = path;
+        f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+        return true;
+    }
+
     /// <summary>Pumps the window messages until done or the time is up; returns whether done.</summary>
     public static bool Pump(Func<bool> done, int milliseconds)
     {

@@ -29,6 +29,7 @@ public class RightExportItemsTests : IDisposable
         list.AllColumns.Add(new Paravit.OLVColumn { AspectName = "szSubject", Width = 200 });
         host.Controls.Add(list);
         host.Show();
+        MainWindow.DismissMessageBoxes();
         answer.Tick += (s, e) => Answer();
         answer.Start();
     }
@@ -107,22 +108,12 @@ public class RightExportItemsTests : IDisposable
         if (b.Visible && b.Enabled) (b as RadioButton)?.PerformClick();
     }
 
-    // Yes/OK to every message box, root/out in the folder browser, and closes the dialog once done
-    // (or after 30 s, so that a broken export fails instead of hanging).
+    // root/out in the folder browser, and closes the dialog once done (or after 30 s, so that a broken
+    // export fails instead of hanging); message boxes get Yes/OK from the main window's watcher.
     void Answer()
     {
-        foreach (var f in Application.OpenForms.Cast<Form>().ToList())
-        {
-            if (f.Text == "Browse For Folder")
-            {
-                var owner = (FolderBrowserDialog)f.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
-                owner.SelectedPath = Path.Combine(root, "out");
-                f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                return;
-            }
-            var yes = f.GetType().Name == "MessageBoxForm" && f.Tag == null ? f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes" || b.Text == "OK") : null;
-            if (yes != null) { f.Tag = "seen"; yes.PerformClick(); return; }
-        }
+        if (MainWindow.AnswerFolderBrowser(Path.Combine(root, "out")))
+            return;
         if (ri != null && ri.Visible && (Find<Label>("lblStatus").Text == Util.GetTranslationText(7142) || DateTime.Now > deadline)) ri.Close();
     }
 

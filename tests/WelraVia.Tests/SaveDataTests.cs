@@ -41,19 +41,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 
     public void Dispose() => Directory.Delete(root, true);
 
-    void Answer()
-    {
-        foreach (var f in Application.OpenForms.Cast<Form>().ToList())
-        {
-            if (f.Text == "Browse For Folder")
-            {
-                var owner = (FolderBrowserDialog)f.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
-                owner.SelectedPath = root;
-                f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                return;
-            }
-        }
-    }
+    void Answer() => MainWindow.AnswerFolderBrowser(root);
 
     static T Get<T>(SaveData d, string name) => MainWindow.Get<T>(d, name);
 
