@@ -162,9 +162,9 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
     {
         string dir = Export("PST");
         var pst = Zip(Directory.GetFiles(dir).Single(f => Path.GetFileName(f) == "mail.nsf.pst"));
-        Assert.Equal(new[] { "Root/($Calendar)/1.ics", "Root/($Calendar)/2.ics", "Root/($Contacts)/1.vcf", "Root/($Contacts)/2.vcf",
+        Assert.Equal(new[] { "Root/($Calendar)/1.ics", "Root/($Calendar)/2.ics", "Root/($Calendar)/3.ics", "Root/($Contacts)/1.vcf", "Root/($Contacts)/2.vcf",
             "Root/($Drafts)/1.msg", "Root/($Inbox)/1.msg", "Root/($Inbox)/2.msg", "Root/($Inbox)/3.msg", "Root/($Journal)/1.msg", "Root/($Sent)/1.msg",
-            "Root/($ToDo)/1.msg", "Root/($ToDo)/2.msg", "Root/Archive/1.msg", "Root/Projects/Alpha/1.msg" }, pst.Keys.OrderBy(k => k, StringComparer.Ordinal));
+            "Root/($ToDo)/1.msg", "Root/($ToDo)/2.msg", "Root/($ToDo)/3.msg", "Root/Archive/1.msg", "Root/Projects/Alpha/1.msg" }, pst.Keys.OrderBy(k => k, StringComparer.Ordinal));
         using (var m = Msg(pst["Root/($Inbox)/1.msg"]))
         {
             Assert.Equal("Spring review: agenda and venue", m.Subject);
@@ -263,8 +263,10 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         }
         if (format == "MSG" || format == "MBOX")
         {
-            Assert.Equal(2, Directory.GetFiles(Folder("($Calendar)"), "*.msg").Length);
-            using (var m = Msg(File.ReadAllBytes(Directory.GetFiles(Folder("($ToDo)"), "PrepareQ1slides*.msg").Single()))) Assert.Equal("Prepare Q1 slides", m.Subject);
+            Assert.Equal(3, Directory.GetFiles(Folder("($Calendar)"), "*.msg").Length);
+            // "Team offsite" and "Renew the parking permit" have no dates.
+            foreach (var (folder, file, subject) in new[] { ("($ToDo)", "PrepareQ1slides", "Prepare Q1 slides"), ("($Calendar)", "Teamoffsite", "Team offsite"), ("($ToDo)", "Renewtheparkingpermit", "Renew the parking permit") })
+                using (var m = Msg(File.ReadAllBytes(Directory.GetFiles(Folder(folder), file + "*.msg").Single()))) Assert.Equal(subject, m.Subject);
         }
         if (format == "EML")
             Assert.Contains("Review of the first quarter", File.ReadAllText(Directory.GetFiles(Folder("($Calendar)"), "Springreview*.ics").Single()));
