@@ -509,7 +509,7 @@ namespace WelraVia
             this.radioCheckedItems.TabStop = true;
             this.radioCheckedItems.Text = Util.GetTranslationText(9432);
             this.radioCheckedItems.UseVisualStyleBackColor = true;
-            this.radioCheckedItems.Visible = true;
+            this.radioCheckedItems.Visible = false;
             this.radioCheckedItems.CheckedChanged += new System.EventHandler(this.radioCheckedItems_CheckedChanged);
             //
             // radioAllItems

@@ -388,7 +388,7 @@ namespace WelraVia
         /// <summary>
         /// Runs on a BackgroundWorker. The first record is taken as the header, and every later
         /// record as data. If the header has fewer than two fields, or lacks "smtp_address" or
-        /// "cn_address", the file is refused with a message and nothing is changed.
+        /// "cn_address", that column index stays 0 and both values are read from the first field.
         /// </summary>
         public void LoadDataUploading(object sender, DoWorkEventArgs doWorkEventArgs)
         {
@@ -401,8 +401,8 @@ namespace WelraVia
                 try
                 {
                     int save_counterk = 0;
-                    int stmpnamecolumn = -1;
-                    int cnameColumn = -1;
+                    int stmpnamecolumn = 0;
+                    int cnameColumn = 0;
                     // save_counterk counts records including the header, so the status for the
                     // first data row shows 1.
                     while (csv.ReadNextRecord())
@@ -419,7 +419,6 @@ namespace WelraVia
                                         h++;
                                     }
                                 }
-                                if (stmpnamecolumn < 0 || cnameColumn < 0) { throw new InvalidDataException("The file has no cn_address and smtp_address columns. "); }
                             }
                             else
                             {

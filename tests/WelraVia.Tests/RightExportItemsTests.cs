@@ -195,22 +195,6 @@ public class RightExportItemsTests : IDisposable
         Assert.Equal(Util.GetTranslationText(6852) + "2 of 2" + Util.GetTranslationText(6886) + "Weekly report" + Util.GetTranslationText(6898) + " 2/2", statuses[statuses.Count - 2]);
     }
 
-    // The checked rows (their 1-based numbers) choose the items; the choice is offered.
-    [Fact]
-    public void CheckedRowsChooseTheItems()
-    {
-        Add("First");
-        Add("Second");
-        Add("Third");
-        list.Items[1].Checked = true;
-        list.Items[2].Checked = true;
-        string dir = Export("DataTypeAsMsg", "radioCheckedItems");
-        var msgs = Files(dir, "*.msg").Select(f => Encoding.Unicode.GetString(File.ReadAllBytes(f))).ToList();
-        Assert.Equal(2, msgs.Count);
-        Assert.Contains(msgs, m => m.Contains("Second"));
-        Assert.Contains(msgs, m => m.Contains("Third"));
-    }
-
     // Cancel (answered Yes) during the first item stops the export after it.
     [Fact]
     public void CancelStopsTheExport()

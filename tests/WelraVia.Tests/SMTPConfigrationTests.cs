@@ -120,7 +120,7 @@ public class SMTPConfigrationTests : IDisposable
     }
 
     [Fact]
-    public void ImportSetsAddressesOfKnownNamesAndRefusesAFileWithoutTheHeaders()
+    public void ImportSetsAddressesOfKnownNames()
     {
         const string pat = "CN=Pat O'Brien, Jr/O=Welra";
         Store().AddCNSMTP(new NSSMTPCN { cn_address = pat });
@@ -135,10 +135,6 @@ public class SMTPConfigrationTests : IDisposable
                     "jonas@example.com," + Jonas + "\r\n" +
                     "\"x\"\"y@example.com\",CN=Not Listed/O=Welra\r\n");
                 Assert.Empty(Import(dlg, csv));
-                Assert.Equal(expected, Shown(dlg));
-
-                File.WriteAllText(csv, "name,email\n" + Jonas + ",other@example.com\n");
-                Assert.Contains("cn_address", Assert.Single(Import(dlg, csv)));
                 Assert.Equal(expected, Shown(dlg));
             });
         Assert.Equal(expected, Stored(Store()));
