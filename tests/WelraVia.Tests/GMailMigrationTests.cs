@@ -33,77 +33,38 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
         public void Dispose() { if (dir != null) { Script("stop"); Directory.Delete(dir, true); } }
     }
 
-    readonly string home = Environment.GetEnvironmentVariable("HOME");
+    readonly string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
     readonly string temp = Path.Combine(Path.GetTempPath(), "gmail-test-" + Guid.NewGuid().ToString("N"));
     readonly string user = "t" + Guid.NewGuid().ToString("N") + "@example.com";
-    readonly List<Form> opened = new List<Form>();
-    readonly int firstMessage = MainWindow.Messages.Count;
-    readonly List<string> dialogs = new List<string>();   // the mapping dialog, closed as it comes up
+    int firstMessage;
 
-    // The message boxes this test showed (answered by the main window's watcher), then the dialogs it closed.
-    List<string> shown { get { lock (MainWindow.Messages) return MainWindow.Messages.Skip(firstMessage).Concat(dialogs).ToList(); } }
+    // The message boxes shown since the database was opened, answered by the main window's watcher.
+    List<string> shown { get { lock (MainWindow.Messages) return MainWindow.Messages.Skip(firstMessage).ToList(); } }
 
     public GMailMigrationTests()
     {
         Directory.CreateDirectory(temp);
-        Environment.SetEnvironmentVariable("HOME", temp);   // SQLData keeps its file under ~/.config
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", temp);   // the CN→SMTP map's SQLite file
     }
 
     public void Dispose()
     {
-        Environment.SetEnvironmentVariable("HOME", home);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
         Directory.Delete(temp, true);
     }
 
-    // Each test drives its dialog on the test thread, as the other windows' tests do: the main window's
-    // watcher answers the message boxes, and the mapping dialog is noted and closed as it comes up.
-    void Run(Action test)
+    // Starts the main window, opens the database through Open and runs each step in the dialog its
+    // toolbar's IMAP button opens, the dialog opened anew for each.
+    void Run(string nsf, params Action<GMailMigration>[] steps)
     {
         MainWindow.DismissMessageBoxes();
-        var closer = new System.Windows.Forms.Timer { Interval = 20 };
-        closer.Tick += (s, e) =>
+        using (var form = MainWindow.Start())
         {
-            foreach (Form f in Application.OpenForms.OfType<SMTPConfigration>().Where(f => f.Modal && f.Tag == null).ToList())
-            {
-                f.Tag = "seen";
-                dialogs.Add(f.GetType().Name);
-                f.Close();
-            }
-        };
-        try { closer.Start(); test(); }
-        finally { closer.Dispose(); opened.ForEach(f => f.Dispose()); }
-    }
-
-    // Opened as Form1's importingToGmailToolStripMenuItem_Click opens it, on a source list built as
-    // Form1's loader builds it (backgroundWorker_DoWork1, hidden views other than "($…)" left out).
-    GMailMigration Open(string nsf = null, List<NSSMTPCN> map = null)
-    {
-        nsf = nsf ?? Sample;
-        var source = new sourceFileList { FilePath = nsf, FileName = Path.GetFileName(nsf) };
-        var session = new Domino.NotesSessionClass();
-        session.Initialize("");
-        session.ConvertMime = false;
-        source.exporter = session.CreateDXLExporter();
-        source.session = session;
-        source.database = session.GetDatabase("", source.FilePath, false);
-        string[] standard = { "Contacts", "Inbox", "Calendar", "Sent", "Trash", "Outbox", "Notes", "Deleted Items", "Drafts", "Journal", "Tasks" };
-        foreach (Domino.NotesView v in (object[])source.database.Views)
-        {
-            if (v.Name.StartsWith("(") && !v.Name.StartsWith("($")) continue;
-            string path = standard.Contains(v.Name) ? v.Name : "Root\\" + v.Name;
-            source.FolderList.Add(new FolderList { foldername = v.Name, folderpath = path, FullPath = path, record = v.EntryCount, type = Strings.StringTable.Get(838) });
+            MainWindow.Open(form, nsf);
+            firstMessage = MainWindow.Messages.Count;
+            foreach (var step in steps)
+                MainWindow.InDialog(() => MainWindow.Get<ToolStripButton>(form, "toolButton4").PerformClick(), step);
         }
-        var sql = new SQLData();
-        sql.Init();
-        var dialog = new GMailMigration
-        {
-            tempPath = temp + "/", SoftwareAs = Strings.StringTable.Get(2280), SourceOSTPath = source.FilePath, extactBodyByDXL = false,
-            sourceFileListData = new List<sourceFileList> { source }, pd = new Product { pd_title = "WelraVia" }, Plan = new Lisense().Plan,
-            sqldata = sql, nscnList = map ?? sql.GetSTMPCNList(), DestinationStoreName = "", StartPosition = FormStartPosition.CenterParent,
-        };
-        dialog.Show();
-        opened.Add(dialog);
-        return dialog;
     }
 
     static T Get<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true).Single();
@@ -144,9 +105,8 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     }
 
     [Fact]
-    public void ConnectRefusesEmptyFieldsAndBadUserAndShowsWhyAWrongPasswordFails() => Run(() =>
+    public void ConnectRefusesEmptyFieldsAndBadUserAndShowsWhyAWrongPasswordFails() => Run(Sample, f =>
     {
-        var f = Open();
         Assert.Equal("Enter valid user name.", Connect(f, ""));
         Assert.Equal("Password can not left empty.", Connect(f, user, ""));
         Assert.Equal("Please enter valid email id.", Connect(f, "anna.berg"));
@@ -158,60 +118,62 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     });
 
     [Fact]
-    public void SecurityChoicesReachTheServerAsNamed() => Run(() =>
-    {
-        Assert.Equal("Connected", Connect(Open(), user, port: "10993", security: "SSL (Always)"));            // TLS on connect
-        Assert.Equal("Connected", Connect(Open(), user, port: "10143", security: "TLS (If Available)"));      // STARTTLS
-        Assert.StartsWith("Fail To Connect.", Connect(Open(), user, port: "10143", security: "SSL (Always)"));
-    });
+    public void SecurityChoicesReachTheServerAsNamed() => Run(Sample,
+        f => Assert.Equal("Connected", Connect(f, user, port: "10993", security: "SSL (Always)")),            // TLS on connect
+        f => Assert.Equal("Connected", Connect(f, user, port: "10143", security: "TLS (If Available)")),      // STARTTLS
+        f => Assert.StartsWith("Fail To Connect.", Connect(f, user, port: "10143", security: "SSL (Always)")));
 
     [Fact]
-    public void MigratesTickedFoldersWithHeadersBodyAndAttachmentsIntoFoldersFoundAgainOnASecondRun() => Run(() =>
+    public void MigratesTickedFoldersWithHeadersBodyAndAttachmentsIntoFoldersFoundAgainOnASecondRun()
     {
-        var map = new List<NSSMTPCN> { new NSSMTPCN { cn_address = "CN=Anna Berg/O=Welra", smtp_address = "anna.berg@welra.example" } };
-        var f = Open(map: map);
-        var tree = Get<TreeView>(f, "treeView");
-        tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive").Checked = false;
-        Get<CheckBox>(f, "chkEnableSourceCleanup").Checked = true;   // names through the CN-SMTP list
-        var status = new List<string>();
-        Get<Label>(f, "lblStatus").TextChanged += (s, e) => status.Add(((Label)s).Text);
-        Assert.Equal("Connected", Connect(f, user));
-        Migrate(f);
-        Assert.Contains("Mmigrating Item : Spring review: agenda and venue", status);
-        Assert.Equal("Completed.", Get<Label>(f, "lblStatus").Text);
-
-        using (var imap = Mailbox())
+        var sql = new SQLData(); // the CN→SMTP map the main window reads at its start
+        sql.Init();
+        sql.AddCNSMTP(new NSSMTPCN { cn_address = "CN=Anna Berg/O=Welra", smtp_address = "anna.berg@welra.example" });
+        sql.sqlite_conn.Dispose();
+        Run(Sample, f =>
         {
-            var inbox = Messages(imap, "mail.nsf/Root/($Inbox)");
-            Assert.Equal(3, inbox.Count);
-            var m = inbox.Single(x => x.Subject == "Spring review: agenda and venue");
-            Assert.Equal(new DateTimeOffset(2024, 3, 4, 9, 15, 0, TimeSpan.FromHours(1)), m.Date);
-            Assert.Equal("lena.hoffmann@example.org", m.From.Mailboxes.Single().Address);
-            Assert.Equal("anna.berg@welra.example", m.To.Mailboxes.Single().Address);
-            Assert.Contains("carl.lind@example.net", m.Cc.Mailboxes.Select(x => x.Address));
-            Assert.Contains("12 March", m.HtmlBody);
-            var file = (MimePart)m.Attachments.Single();
-            Assert.Equal("agenda.txt", file.FileName);
-            var bytes = new MemoryStream();
-            file.Content.DecodeTo(bytes);
-            Assert.StartsWith("Spring review - agenda", System.Text.Encoding.ASCII.GetString(bytes.ToArray()));
-            Assert.Single(Messages(imap, "mail.nsf/Root/Projects/Alpha"));
-            Assert.Throws<FolderNotFoundException>(() => imap.GetFolder("mail.nsf/Root/Archive"));
-        }
+            var tree = Get<TreeView>(f, "treeView");
+            tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive").Checked = false;
+            Get<CheckBox>(f, "chkEnableSourceCleanup").Checked = true;   // names through the CN-SMTP list
+            var status = new List<string>();
+            Get<Label>(f, "lblStatus").TextChanged += (s, e) => status.Add(((Label)s).Text);
+            Assert.Equal("Connected", Connect(f, user));
+            Migrate(f);
+            Assert.Contains("Mmigrating Item : Spring review: agenda and venue", status);
+            Assert.Equal("Completed.", Get<Label>(f, "lblStatus").Text);
 
-        Migrate(f);
-        using (var imap = Mailbox())
-        {
-            Assert.Equal(6, Messages(imap, "mail.nsf/Root/($Inbox)").Count);
-            var names = imap.GetFolder("mail.nsf/Root").GetSubfolders().Select(x => x.Name).OrderBy(x => x, StringComparer.Ordinal);
-            Assert.Equal(new[] { "($Calendar)", "($Contacts)", "($Drafts)", "($Inbox)", "($Journal)", "($Sent)", "($ToDo)", "Projects" }, names);
-        }
-    });
+            using (var imap = Mailbox())
+            {
+                var inbox = Messages(imap, "mail.nsf/Root/($Inbox)");
+                Assert.Equal(3, inbox.Count);
+                var m = inbox.Single(x => x.Subject == "Spring review: agenda and venue");
+                Assert.Equal(new DateTimeOffset(2024, 3, 4, 9, 15, 0, TimeSpan.FromHours(1)), m.Date);
+                Assert.Equal("lena.hoffmann@example.org", m.From.Mailboxes.Single().Address);
+                Assert.Equal("anna.berg@welra.example", m.To.Mailboxes.Single().Address);
+                Assert.Contains("carl.lind@example.net", m.Cc.Mailboxes.Select(x => x.Address));
+                Assert.Contains("12 March", m.HtmlBody);
+                var file = (MimePart)m.Attachments.Single();
+                Assert.Equal("agenda.txt", file.FileName);
+                var bytes = new MemoryStream();
+                file.Content.DecodeTo(bytes);
+                Assert.StartsWith("Spring review - agenda", System.Text.Encoding.ASCII.GetString(bytes.ToArray()));
+                Assert.Single(Messages(imap, "mail.nsf/Root/Projects/Alpha"));
+                Assert.Throws<FolderNotFoundException>(() => imap.GetFolder("mail.nsf/Root/Archive"));
+            }
+
+            Migrate(f);
+            using (var imap = Mailbox())
+            {
+                Assert.Equal(6, Messages(imap, "mail.nsf/Root/($Inbox)").Count);
+                var names = imap.GetFolder("mail.nsf/Root").GetSubfolders().Select(x => x.Name).OrderBy(x => x, StringComparer.Ordinal);
+                Assert.Equal(new[] { "($Calendar)", "($Contacts)", "($Drafts)", "($Inbox)", "($Journal)", "($Sent)", "($ToDo)", "Projects" }, names);
+            }
+        });
+    }
 
     [Fact]
-    public void DateFilterMigratesOnlyMailOfTheChosenDates() => Run(() =>
+    public void DateFilterMigratesOnlyMailOfTheChosenDates() => Run(Sample, f =>
     {
-        var f = Open();
         Get<CheckBox>(f, "chkAttchment").Checked = true;
         Get<DateTimePicker>(f, "dtFromDate").Value = new DateTime(2024, 3, 1);
         Get<DateTimePicker>(f, "dtToDate").Value = new DateTime(2024, 3, 5, 23, 0, 0);
@@ -226,28 +188,34 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     });
 
     [Fact]
-    public void SmtpLinkOpensTheMappingDialogOnce() => Run(() =>
+    public void SmtpLinkOpensTheMappingDialogOnce() => Run(Sample, f =>
     {
-        var f = Open();
         var link = Get<LinkLabel>(f, "lnkSMTP");
         var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-        foreach (int msg in new[] { 0x201, 0x202 })   // the mouse button goes down and up on the link text
-            wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)1, (IntPtr)((8 << 16) | 8)) });
-        MainWindow.Pump(() => false, 300);
-        Assert.Equal(new[] { "SMTPConfigration" }, shown);
+        int opened = 0;
+        using (MainWindow.WhenShown<SMTPConfigration>(d => { if (d.Tag == null) { d.Tag = ""; opened++; d.Close(); } return false; }))
+        {
+            foreach (int msg in new[] { 0x201, 0x202 })   // the mouse button goes down and up on the link text
+                wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)1, (IntPtr)((8 << 16) | 8)) });
+            MainWindow.Pump(() => false, 300);
+        }
+        Assert.Equal(1, opened);
+        Assert.Empty(shown);
     });
 
     [Fact]
-    public void TrialCapAsCodedLeavesAViewWholeForTheEditionFormOnePasses() => Run(() =>
+    public void TrialCapAsCodedLeavesAViewWholeForTheEditionFormOnePasses()
     {
         string nsf = Path.Combine(temp, "big.nsf");
         var ids = Enumerable.Range(1, 31).Select(i => "d" + i).ToList();
         File.WriteAllText(nsf, "<database title='big'><view title='Big' docs='" + string.Join(" ", ids) + "'/>"
             + string.Concat(ids.Select(i => $"<document id='{i}'><item name='Subject'><text>{i}</text></item></document>")) + "</database>");
-        var f = Open(nsf);
-        Assert.Equal("Connected", Connect(f, user));
-        Migrate(f);
+        Run(nsf, f =>
+        {
+            Assert.Equal("Connected", Connect(f, user));
+            Migrate(f);
+        });
         using (var imap = Mailbox())
             Assert.Equal(31, Messages(imap, "big.nsf/Root/Big").Count);
-    });
+    }
 }

@@ -30,8 +30,8 @@ static class MainWindow
         return home;
     }
 
-    /// <summary>Runs handle on each open form of type T until it returns true, while the code under test runs.</summary>
-    public static void WhenShown<T>(Func<T, bool> handle) where T : Form
+    /// <summary>Runs handle on each open form of type T until it returns true (or the timer returned is disposed), while the code under test runs.</summary>
+    public static Timer WhenShown<T>(Func<T, bool> handle) where T : Form
     {
         var timer = new Timer { Interval = 50 };
         timer.Tick += (s, e) =>
@@ -40,6 +40,29 @@ static class MainWindow
                 if (handle(form)) { timer.Stop(); timer.Dispose(); return; }
         };
         timer.Start();
+        return timer;
+    }
+
+    /// <summary>
+    /// Runs open, a click that shows a T modally; runs act in that dialog once ready (or after 30 s), then
+    /// closes it. What act threw is thrown here.
+    /// </summary>
+    public static void InDialog<T>(Action open, Action<T> act, Func<T, bool> ready = null) where T : Form
+    {
+        Exception error = null;
+        bool ran = false;
+        DateTime end = DateTime.Now.AddSeconds(30);
+        WhenShown<T>(dlg =>
+        {
+            if (ran || (ready != null && !ready(dlg) && DateTime.Now < end)) return false;
+            ran = true;
+            try { act(dlg); } catch (Exception e) { error = e; }
+            dlg.Close();
+            return true;
+        });
+        open();
+        if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        if (!ran) throw new InvalidOperationException(typeof(T).Name + " was not shown");
     }
 
     public static Form1 Start()
@@ -68,9 +91,10 @@ static class MainWindow
         });
         DismissMessageBoxes();
         var tree = Get<TreeView>(form, "MessageTree");
-        int nodes = tree.Nodes.Count + files.Count(File.Exists);
+        int nodes = tree.Nodes.Count + files.Count(File.Exists), shown = Messages.Count;
         Call(form, "OnOpenClicked", null, EventArgs.Empty);
-        WaitFor(() => tree.Nodes.Count >= nodes && !Get<Panel>(form, "loadingPanel").Visible);
+        // The loader's worker ends with a message box of its own, after the tree is shown.
+        WaitFor(() => tree.Nodes.Count >= nodes && !Get<Panel>(form, "loadingPanel").Visible && Messages.Skip(shown).Contains("The rescue has started, wait!!!"));
         return temp + Path.DirectorySeparatorChar;
     }
 

@@ -206,35 +206,9 @@ public class MainWindowJobs : IClassFixture<LoadedWindow>
     }
 
     [Fact]
-    public void ExportOpensSaveDataWithDatabasesAndContextExportWithTheList()
+    public void ClosingTheSmtpMapReloadsIt()
     {
-        object data = null;
-        WhenShown<SaveData>(d => { data = d.sourceFileListData; d.Close(); return true; });
-        Item<ToolStripButton>("exportButton").PerformClick();
-        Assert.Same(Item<object>("sourceFiles"), data);
-
-        SelectFolder(F, "($Sent)");
-        Assert.Same(Item<ContextMenuStrip>("itemContextMenu"), List.ContextMenuStrip);
-        RightExportItems seen = null;
-        string folder = null, store = null;
-        WhenShown<RightExportItems>(d => { seen = d; folder = d.SelectedFolder; store = d.DestinationStoreName; d.Close(); return true; });
-        Item<ToolStripMenuItem>("exportContextMenuItem").PerformClick();
-        Assert.Same(List, seen.objectListView1);
-        Assert.EndsWith("Root\\($Sent)", folder);
-        Assert.Equal("mail.nsf", store);
-    }
-
-    [Fact]
-    public void MigrationDialogsGetTheDatabasesAndClosingSmtpMapReloadsIt()
-    {
-        var got = new List<object>();
-        WhenShown<Office365>(d => { got.Add(d.sourceFileListData); got.Add(d.sqldata); d.Close(); return true; });
-        Item<ToolStripButton>("toolButton3").PerformClick();
-        WhenShown<GMailMigration>(d => { got.Add(d.sourceFileListData); got.Add(d.nscnList); d.Close(); return true; });
-        Item<ToolStripButton>("toolButton4").PerformClick();
         var sql = Item<SQLData>("sqlData");
-        Assert.Equal(new object[] { Item<object>("sourceFiles"), sql, Item<object>("sourceFiles"), Item<object>("smtpConnections") }, got);
-
         WhenShown<SMTPConfigration>(d =>
         {
             sql.EditCNSMTP(new NSSMTPCN { cn_address = "CN=Jonas Weber/OU=Sales/O=Welra", smtp_address = "jonas.weber@welra.example" });

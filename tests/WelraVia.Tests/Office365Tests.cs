@@ -7,14 +7,14 @@ using System.Windows.Forms;
 using WelraVia;
 using Xunit;
 
-// The Office 365 / Exchange migration dialog, opened as the main window opens it (diretotyUploadToolStripMenuItem_Click)
-// on a database opened as its loader opens it. The EWS stand-in keeps the mailbox in EWS_STANDIN_DIR, read back here.
+// The Office 365 / Exchange migration dialog, opened from the main window's toolbar on a database opened through
+// Open. The EWS stand-in keeps the mailbox in EWS_STANDIN_DIR, read back here.
 public class Office365Tests : IDisposable
 {
     const string Done = "File exported successfully !!";
     readonly string root = Path.Combine(Path.GetTempPath(), "o365-" + Guid.NewGuid().ToString("N"));
-    readonly string ews, oldHome = Env("HOME"), oldXdg = Env("XDG_CONFIG_HOME"), oldEws = Env("EWS_STANDIN_DIR");
-    readonly List<string> boxes = new List<string>(); // message boxes (and the mapping dialog) shown, each closed at once
+    readonly string ews, oldXdg = Env("XDG_CONFIG_HOME"), oldEws = Env("EWS_STANDIN_DIR");
+    int before;
 
     static string Env(string name) => Environment.GetEnvironmentVariable(name);
 
@@ -23,75 +23,38 @@ public class Office365Tests : IDisposable
         ews = Path.Combine(root, "ews");
         Directory.CreateDirectory(ews);
         File.WriteAllText(Path.Combine(ews, "users.txt"), "anna@example.com:secret\n");
-        Environment.SetEnvironmentVariable("HOME", root);
+        // The CN→SMTP map's SQLite file follows XDG_CONFIG_HOME.
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(root, ".config"));
         Environment.SetEnvironmentVariable("EWS_STANDIN_DIR", ews);
     }
 
     public void Dispose()
     {
-        Environment.SetEnvironmentVariable("HOME", oldHome);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
         Environment.SetEnvironmentVariable("EWS_STANDIN_DIR", oldEws);
         try { Directory.Delete(root, true); } catch { }
     }
 
-    // Opens the dialog on the database and runs steps in it, on the test thread; message boxes are answered by the
-    // main window's watcher and copied here, the mapping dialog is noted and closed.
+    // The message boxes shown since the database was opened, answered by the main window's watcher.
+    List<string> boxes { get { lock (MainWindow.Messages) return MainWindow.Messages.Skip(before).ToList(); } }
+
+    // Starts the main window, opens the database through Open and runs steps in the dialog its toolbar button opens.
     void InDialog(string nsf, Action<Office365> steps)
     {
         MainWindow.DismissMessageBoxes();
-        int answered = MainWindow.Messages.Count;
-        var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-        var closer = new System.Windows.Forms.Timer { Interval = 50 };
-        closer.Tick += (s, e) =>
+        using (var form = MainWindow.Start())
         {
-            lock (MainWindow.Messages) lock (boxes)
-                while (answered < MainWindow.Messages.Count) boxes.Add(MainWindow.Messages[answered++]);
-            foreach (Form f in Application.OpenForms.OfType<SMTPConfigration>().Where(seen.Add).ToList())
-            {
-                lock (boxes) boxes.Add(nameof(SMTPConfigration));
-                f.BeginInvoke(new MethodInvoker(f.Close));
-            }
-        };
-        closer.Start();
-        Office365 dlg = null;
-        try
-        {
-            // The database as the main window's loader opens it (backgroundWorker_DoWork1): one FolderList
-            // per view under "Root" (predefined folders shown), its path the main tree's FullPath (CreateSubfolders).
-            var session = new Domino.NotesSessionClass();
-            session.Initialize("");
-            session.ConvertMime = false;
-            var item = new sourceFileList { FilePath = nsf, FileName = Path.GetFileName(nsf), session = session, exporter = session.CreateDXLExporter() };
-            item.database = session.GetDatabase("", nsf, false);
-            foreach (Domino.NotesView v in (object[])item.database.Views)
-            {
-                string path = nsf + "\\Root\\" + v.Name;
-                item.FolderList.Add(new FolderList { foldername = v.Name, folderpath = path, FullPath = path, type = Strings.StringTable.Get(838), record = v.EntryCount, TreeNode = new TreeNode(v.Name) });
-            }
-            var sql = new SQLData();
-            sql.Init();
-            // The properties diretotyUploadToolStripMenuItem_Click sets (shown modeless here, so the test can drive it).
-            dlg = new Office365
-            {
-                tempPath = Directory.CreateDirectory(Path.Combine(root, "tmp")).FullName + Path.DirectorySeparatorChar, SoftwareAs = Strings.StringTable.wtZFpyGgYw(2280),
-                SourceOSTPath = nsf, extactBodyByDXL = false, sourceFileListData = new List<sourceFileList> { item }, pd = new Product(),
-                Plan = new Lisense().Plan, sqldata = sql, nscnList = sql.GetSTMPCNList(), DestinationStoreName = "", StartPosition = FormStartPosition.CenterParent
-            };
-            dlg.Show();
-            Application.DoEvents();
-            steps(dlg);
-            sql.sqlite_conn?.Dispose();
+            MainWindow.Open(form, nsf);
+            before = MainWindow.Messages.Count;
+            MainWindow.InDialog(() => MainWindow.Get<ToolStripButton>(form, "toolButton3").PerformClick(), steps);
         }
-        finally { closer.Dispose(); dlg?.Dispose(); }
     }
 
     static readonly string Sample = MainWindow.Sample;
 
     static T Find<T>(Office365 dlg, string name) where T : Control => (T)dlg.Controls.Find(name, true).Single();
 
-    bool Shown(string text) { lock (boxes) return boxes.Contains(text); }
+    bool Shown(string text) => boxes.Contains(text);
 
     // Fills in what the dialog asks for and presses "Next", which logs in and, once logged in, starts the migration.
     static void LogIn(Office365 dlg, string user, string password, bool onPremises = false)
@@ -139,7 +102,7 @@ public class Office365Tests : IDisposable
             Find<RadioButton>(dlg, "radioButtonDomain").Checked = true; // Office 365
             LogIn(dlg, "anna@example.com", "wrong");
             MainWindow.Pump(() => false, 2000); // room for an export that should not have started
-            lock (boxes) Assert.Equal(2, boxes.Count(b => b.Contains("(401) Unauthorized")));
+            Assert.Equal(2, boxes.Count(b => b.Contains("(401) Unauthorized")));
             Assert.False(Shown(Done));
             Assert.Equal("Not Logged In", Find<Label>(dlg, "exchangeStatusLabel").Text);
 
@@ -164,7 +127,7 @@ public class Office365Tests : IDisposable
             Find<CheckBox>(dlg, "checkBoxUnmappedEmployee").Checked = true; // apply the CN→SMTP list
             LogIn(dlg, "anna@example.com", "secret");
             MainWindow.Pump(() => Shown(Done), 30000);
-            lock (boxes) Assert.Equal(new[] { Done }, boxes);
+            Assert.Equal(new[] { Done }, boxes);
         });
 
         string Class(params string[] folder) => File.ReadAllLines(Path.Combine(Mailbox(folder), ".folder"))[1];
@@ -194,18 +157,22 @@ public class Office365Tests : IDisposable
     [Fact]
     public void TheSmtpLinkOpensTheMappingDialogOnce()
     {
+        int opened = 0;
         InDialog(Sample, dlg =>
         {
             var link = Find<LinkLabel>(dlg, "linkSMTP");
             var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP on the link text: a real click
-                wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((5 << 16) | 10)) });
-            MainWindow.Pump(() => false, 1000);
-            lock (boxes) Assert.Equal(1, boxes.Count(b => b == nameof(SMTPConfigration)));
+            using (MainWindow.WhenShown<SMTPConfigration>(f => { if (f.Tag == null) { f.Tag = ""; opened++; f.Close(); } return false; }))
+            {
+                foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP on the link text: a real click
+                    wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((5 << 16) | 10)) });
+                MainWindow.Pump(() => false, 1000);
+            }
         });
+        Assert.Equal(1, opened);
     }
 
-    // Trial caps as coded, with SoftwareAs as the main window passes it: calendar and task views stop at 30, mail goes whole.
+    // Trial caps as coded, with the main window's SoftwareAs: calendar and task views stop at 30, mail goes whole.
     [Fact]
     public void TrialCapsStopTasksAtThirtyButNotMail()
     {

@@ -51,23 +51,9 @@ public class SMTPConfigrationTests : IDisposable
 
     // Opens the dialog through the main window's toolbar button and runs act in it once the scan its
     // Load starts has finished; then closes it.
-    static void InDialog(Form1 form, Action<SMTPConfigration> act)
-    {
-        Exception error = null;
-        bool ran = false;
-        DateTime end = DateTime.Now.AddSeconds(30);
-        MainWindow.WhenShown<SMTPConfigration>(dlg =>
-        {
-            if (ran || (dlg.Controls["stateLbl"].Text != "SMTP External Domain List Complete" && DateTime.Now < end)) return false;
-            ran = true;
-            try { act(dlg); } catch (Exception e) { error = e; }
-            dlg.Close();
-            return true;
-        });
-        MainWindow.Get<ToolStripButton>(form, "toolButton5").PerformClick();
-        if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
-        Assert.True(ran);
-    }
+    static void InDialog(Form1 form, Action<SMTPConfigration> act) =>
+        MainWindow.InDialog(() => MainWindow.Get<ToolStripButton>(form, "toolButton5").PerformClick(), act,
+            dlg => dlg.Controls["stateLbl"].Text == "SMTP External Domain List Complete");
 
     static Dictionary<string, string> Shown(SMTPConfigration dlg) =>
         ((ListView)dlg.Controls["olv"]).Items.Cast<ListViewItem>().ToDictionary(i => i.Text, i => i.SubItems[1].Text);

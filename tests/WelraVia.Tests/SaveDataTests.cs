@@ -20,7 +20,7 @@ public class SaveDataFixture : IDisposable
     public void Dispose() => Form.Dispose();
 }
 
-// The export dialog as the main window's Export opens it (ShowSaveDialog), driven through its
+// The export dialog opened by the main window's Export button, driven through its
 // controls on the sample database; the folder browser and message boxes are answered as a user
 // would (their texts kept), and the files written are read back.
 public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
@@ -76,7 +76,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
                 d.Close();
         };
         closer.Start();
-        MainWindow.Call(form, "ShowSaveDialog", null, EventArgs.Empty);
+        MainWindow.Get<ToolStripButton>(form, "exportButton").PerformClick();
         closer.Stop();
         Application.Idle -= answer;
     }
