@@ -183,18 +183,13 @@ namespace Aspose.Email.Mapi
             if (format == AppointmentSaveFormat.Ics) { File.WriteAllText(path, ToIcs()); return; }
             var m = new MsgKit.Appointment(NoSender, Subject ?? "", false) { Location = Location };
             // MsgKit writes both times always: one not set goes in as FILETIME 0 and is left out of the saved file.
-            m.MeetingStart = StartDate.Year > 1601 ? StartDate.ToUniversalTime() : DateTime.FromFileTimeUtc(0);
-            m.MeetingEnd = EndDate.Year > 1601 ? EndDate.ToUniversalTime() : DateTime.FromFileTimeUtc(0);
+            bool start = StartDate.Year > 1601, end = EndDate.Year > 1601;
+            m.MeetingStart = start ? StartDate.ToUniversalTime() : DateTime.FromFileTimeUtc(0);
+            m.MeetingEnd = end ? EndDate.ToUniversalTime() : DateTime.FromFileTimeUtc(0);
             using (m) Fill(m).Save(path);
-            using (var cf = OpenMcdf.RootStorage.Open(path, FileMode.Open, OpenMcdf.StorageModeFlags.None))
-            using (var st = cf.OpenStream("__properties_version1.0"))
-            {
-                // 16-byte property entries after a 32-byte header: a PT_SYSTIME (0x0040) entry holding 0 is dropped.
-                var d = new byte[st.Length]; st.Read(d, 0, d.Length);
-                var kept = d.Take(32).Concat(Enumerable.Range(0, (d.Length - 32) / 16).Select(i => 32 + i * 16)
-                    .Where(i => BitConverter.ToUInt16(d, i) != 0x0040 || BitConverter.ToInt64(d, i + 8) != 0).SelectMany(i => d.Skip(i).Take(16))).ToArray();
-                st.SetLength(kept.Length); st.Position = 0; st.Write(kept, 0, kept.Length);
-            }
+            if (!start || !end)
+                EditProperties(path, (d, entries) => d.Take(32).Concat(entries    // a PT_SYSTIME (0x0040) entry holding 0 is dropped
+                    .Where(i => BitConverter.ToUInt16(d, i) != 0x0040 || BitConverter.ToInt64(d, i + 8) != 0).SelectMany(i => d.Skip(i).Take(16))).ToArray());
         }
     }
 
