@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using MailKit;
 using MailKit.Net.Imap;
@@ -38,8 +37,8 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     readonly string user = "t" + Guid.NewGuid().ToString("N") + "@example.com";
     int firstMessage;
 
-    // The message boxes shown since the database was opened, answered by the main window's watcher.
-    List<string> shown { get { lock (MainWindow.Messages) return MainWindow.Messages.Skip(firstMessage).ToList(); } }
+    // The message boxes shown since the dialog opened, answered by the main window's watcher.
+    List<string> shown => MainWindow.MessagesSince(firstMessage);
 
     public GMailMigrationTests()
     {
@@ -55,17 +54,8 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
 
     // Starts the main window, opens the database through Open and runs each step in the dialog its
     // toolbar's IMAP button opens, the dialog opened anew for each.
-    void Run(string nsf, params Action<GMailMigration>[] steps)
-    {
-        MainWindow.DismissMessageBoxes();
-        using (var form = MainWindow.Start())
-        {
-            MainWindow.Open(form, nsf);
-            firstMessage = MainWindow.Messages.Count;
-            foreach (var step in steps)
-                MainWindow.InDialog(() => MainWindow.Get<ToolStripButton>(form, "toolButton4").PerformClick(), step);
-        }
-    }
+    void Run(string nsf, params Action<GMailMigration>[] steps) =>
+        MainWindow.FromToolbar(nsf, "toolButton4", steps.Select(step => (Action<GMailMigration>)(f => { firstMessage = MainWindow.Messages.Count; step(f); })).ToArray());
 
     static T Get<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true).Single();
 
@@ -190,16 +180,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     [Fact]
     public void SmtpLinkOpensTheMappingDialogOnce() => Run(Sample, f =>
     {
-        var link = Get<LinkLabel>(f, "lnkSMTP");
-        var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-        int opened = 0;
-        using (MainWindow.WhenShown<SMTPConfigration>(d => { if (d.Tag == null) { d.Tag = ""; opened++; d.Close(); } return false; }))
-        {
-            foreach (int msg in new[] { 0x201, 0x202 })   // the mouse button goes down and up on the link text
-                wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)1, (IntPtr)((8 << 16) | 8)) });
-            MainWindow.Pump(() => false, 300);
-        }
-        Assert.Equal(1, opened);
+        Assert.Equal(1, MainWindow.ClickLink<SMTPConfigration>(Get<LinkLabel>(f, "lnkSMTP")));
         Assert.Empty(shown);
     });
 

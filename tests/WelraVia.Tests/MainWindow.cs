@@ -65,6 +65,32 @@ static class MainWindow
         if (!ran) throw new InvalidOperationException(typeof(T).Name + " was not shown");
     }
 
+    /// <summary>Starts the main window, opens nsf through Open and runs each step in the T its toolbar button opens, anew for each.</summary>
+    public static void FromToolbar<T>(string nsf, string button, params Action<T>[] steps) where T : Form
+    {
+        DismissMessageBoxes();
+        using (var form = Start())
+        {
+            Open(form, nsf);
+            foreach (var step in steps)
+                InDialog(() => Get<ToolStripButton>(form, button).PerformClick(), step);
+        }
+    }
+
+    /// <summary>Clicks the link as the mouse does (button down and up on its text); returns how many T it opened, each closed at once.</summary>
+    public static int ClickLink<T>(LinkLabel link) where T : Form
+    {
+        int opened = 0;
+        var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+        using (WhenShown<T>(f => { if (f.Tag == null) { f.Tag = ""; opened++; f.Close(); } return false; }))
+        {
+            foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((8 << 16) | 8)) });
+            Pump(() => false, 1000);
+        }
+        return opened;
+    }
+
     public static Form1 Start()
     {
         NewHome();
@@ -94,7 +120,7 @@ static class MainWindow
         int nodes = tree.Nodes.Count + files.Count(File.Exists), shown = Messages.Count;
         Call(form, "OnOpenClicked", null, EventArgs.Empty);
         // The loader's worker ends with a message box of its own, after the tree is shown.
-        WaitFor(() => tree.Nodes.Count >= nodes && !Get<Panel>(form, "loadingPanel").Visible && Messages.Skip(shown).Contains("The rescue has started, wait!!!"));
+        WaitFor(() => tree.Nodes.Count >= nodes && !Get<Panel>(form, "loadingPanel").Visible && MessagesSince(shown).Contains("The rescue has started, wait!!!"));
         return temp + Path.DirectorySeparatorChar;
     }
 
@@ -131,6 +157,9 @@ static class MainWindow
     /// <summary>The button message boxes are answered with, where they have it; else their first button.</summary>
     public static string Answer = "Yes";
     [ThreadStatic] static bool dismissing;
+
+    /// <summary>Texts of the message boxes shown after the first count of them.</summary>
+    public static System.Collections.Generic.List<string> MessagesSince(int count) { lock (Messages) return Messages.Skip(count).ToList(); }
 
     /// <summary>Notes and answers the message boxes the code shows, from any thread (one watcher per test thread).</summary>
     public static void DismissMessageBoxes()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using WelraVia;
 using Xunit;
@@ -35,20 +34,12 @@ public class Office365Tests : IDisposable
         try { Directory.Delete(root, true); } catch { }
     }
 
-    // The message boxes shown since the database was opened, answered by the main window's watcher.
-    List<string> boxes { get { lock (MainWindow.Messages) return MainWindow.Messages.Skip(before).ToList(); } }
+    // The message boxes shown since the dialog opened, answered by the main window's watcher.
+    List<string> boxes => MainWindow.MessagesSince(before);
 
     // Starts the main window, opens the database through Open and runs steps in the dialog its toolbar button opens.
-    void InDialog(string nsf, Action<Office365> steps)
-    {
-        MainWindow.DismissMessageBoxes();
-        using (var form = MainWindow.Start())
-        {
-            MainWindow.Open(form, nsf);
-            before = MainWindow.Messages.Count;
-            MainWindow.InDialog(() => MainWindow.Get<ToolStripButton>(form, "toolButton3").PerformClick(), steps);
-        }
-    }
+    void InDialog(string nsf, Action<Office365> steps) =>
+        MainWindow.FromToolbar<Office365>(nsf, "toolButton3", dlg => { before = MainWindow.Messages.Count; steps(dlg); });
 
     static readonly string Sample = MainWindow.Sample;
 
@@ -157,19 +148,7 @@ public class Office365Tests : IDisposable
     [Fact]
     public void TheSmtpLinkOpensTheMappingDialogOnce()
     {
-        int opened = 0;
-        InDialog(Sample, dlg =>
-        {
-            var link = Find<LinkLabel>(dlg, "linkSMTP");
-            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-            using (MainWindow.WhenShown<SMTPConfigration>(f => { if (f.Tag == null) { f.Tag = ""; opened++; f.Close(); } return false; }))
-            {
-                foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP on the link text: a real click
-                    wndProc.Invoke(link, new object[] { Message.Create(link.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((5 << 16) | 10)) });
-                MainWindow.Pump(() => false, 1000);
-            }
-        });
-        Assert.Equal(1, opened);
+        InDialog(Sample, dlg => Assert.Equal(1, MainWindow.ClickLink<SMTPConfigration>(Find<LinkLabel>(dlg, "linkSMTP"))));
     }
 
     // Trial caps as coded, with the main window's SoftwareAs: calendar and task views stop at 30, mail goes whole.

@@ -31,7 +31,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
     readonly int before = MainWindow.Messages.Count;
 
     // The message boxes shown by this test, answered Yes/OK by the main window's watcher.
-    List<string> messages => MainWindow.Messages.Skip(before).ToList();
+    List<string> messages => MainWindow.MessagesSince(before);
 
     public SaveDataTests(SaveDataFixture app)
     {
