@@ -65,8 +65,8 @@ namespace WelraVia
         Thread ExportItemThread = null;
         ThreadStart ExportItemThrdStrt = null;
         /// <summary>
-        /// Set to 1 by Cancel and reset to 0 at each export start. Each export loop stops at its
-        /// next item once it is set.
+        /// Set to 1 by Cancel or by closing the dialog, and reset to 0 at each export start. Each
+        /// export loop stops at its next item once it is set.
         /// </summary>
         int isCnacelExport = 0;
         PersonalStorage pstStore = null;
@@ -1375,6 +1375,9 @@ namespace WelraVia
                     // written out when the user is told. For the file formats pstStore may be null,
                     // and the resulting exception is swallowed inside ReleaseStore.
                     ReleaseStore();
+                    // A cancelled run ends here: its dialog has closed, so nothing is reset or
+                    // reported as done.
+                    if (isCnacelExport == 1) return;
 
                     // The finishing steps run on the UI thread: the controls are reset, the
                     // completion message is shown, and the output folder opens through the shell.
@@ -2226,6 +2229,8 @@ namespace WelraVia
         //Form closing (cross button)
         private void GotoDestinationFolder_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
+            // Closing the dialog stops a running export as Cancel does.
+            isCnacelExport = 1;
             try
             {
                 if ((ExportItemThread.ThreadState).ToString() == (ThreadState.Running).ToString() && ExportItemThread != null)

@@ -185,12 +185,17 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
         Assert.Equal(Util.GetTranslationText(6852) + "2 of 2" + Util.GetTranslationText(6886) + "Weekly report" + Util.GetTranslationText(6898) + " 2/2", statuses[statuses.Count - 2]);
     }
 
-    // Cancel (answered Yes) during the first item stops the export after it.
-    [Fact]
-    public void CancelStopsTheExport()
+    // Cancel (answered Yes) or closing the dialog during the first item stops the export after it,
+    // without the completion notice.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void CancelStopsTheExport(bool cancelButton)
     {
-        string dir = Export("($Inbox)", "DataTypeAsMsg", onFirstStatus: () => Find<Button>("buttonCancel").PerformClick());
+        int shown = MainWindow.Messages.Count;
+        string dir = Export("($Inbox)", "DataTypeAsMsg", onFirstStatus: () => { if (cancelButton) Find<Button>("buttonCancel").PerformClick(); else ri.Close(); });
         Assert.Single(Files(dir, "*.msg"));
+        Assert.DoesNotContain(Util.GetTranslationText(7142), MainWindow.MessagesSince(shown));
     }
 
     // The trial run stops at the cap as coded: 29 of 31 items.
