@@ -956,9 +956,8 @@ namespace WelraVia
                                             }
 
 
-                                            // Only HTML and plain bodies reach the EML file.
-                                            // SendEmailToCreatEML adds no body part for the RTF
-                                            // type set in the last branch.
+                                            // Only HTML and plain bodies reach the EML file, so
+                                            // an RTF body is handed on as its HTML form.
                                             string strBodyType = "";
                                             string strBody = "";
 
@@ -976,8 +975,8 @@ namespace WelraVia
 
                                             else
                                             {
-                                                strBodyType = "text / rtf";
-                                                strBody = msg.BodyRtf;
+                                                strBodyType = "text/html";
+                                                strBody = new MarkupConverter.MarkupConverter1().ConvertRtfToHtml(msg.BodyRtf);
                                             }
 
                                             string strAttachmentFiles = "";
