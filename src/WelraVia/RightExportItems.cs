@@ -869,7 +869,7 @@ namespace WelraVia
                                         // only the first 25 characters of the subject are kept.
                                         if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
                                         {
-                                            fileNameString = fileNameString.Substring(0, 25);
+                                            fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                         }
 
                                         // The counter x in the name keeps files apart when
@@ -952,7 +952,7 @@ namespace WelraVia
 
                                             if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
                                             {
-                                                fileNameString = fileNameString.Substring(0, 25);
+                                                fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
 
@@ -1134,7 +1134,7 @@ namespace WelraVia
 
                                             if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
                                             {
-                                                fileNameString = fileNameString.Substring(0, 25);
+                                                fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
                                             string emlFileName = SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".eml";
@@ -1253,7 +1253,7 @@ namespace WelraVia
 
                                             if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
                                             {
-                                                fileNameString = fileNameString.Substring(0, 25);
+                                                fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
                                             // Same naming rules as the other branches. The
@@ -1334,7 +1334,7 @@ namespace WelraVia
 
                                             if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
                                             {
-                                                fileNameString = fileNameString.Substring(0, 25);
+                                                fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
                                             // Saved with the library's default HTML options. The
