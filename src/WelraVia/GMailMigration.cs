@@ -211,9 +211,8 @@ namespace WelraVia
                                 {
                                     if (temp == null)
                                     {
-                                        // crsfolder.TreeNode is assigned only when a new node is
-                                        // created. A folder whose every level already exists keeps
-                                        // its previous TreeNode.
+                                        // crsfolder.TreeNode ends on its deepest level, a new
+                                        // node or one that already exists.
                                         temp = node.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
                                         crsfolder.TreeNode = temp;
                                     }
@@ -224,7 +223,7 @@ namespace WelraVia
                                     }
                                 }
                                 else
-                                    temp = foundNodes[0];
+                                    crsfolder.TreeNode = temp = foundNodes[0];
                                 temp.Expand();
                             }
                         }
@@ -267,7 +266,7 @@ namespace WelraVia
                                     }
                                 }
                                 else
-                                    temp = foundNodes[0];
+                                    crsfolder.TreeNode = temp = foundNodes[0];
                                 temp.Expand();
                             }
                         }
@@ -310,7 +309,7 @@ namespace WelraVia
                                     }
                                 }
                                 else
-                                    temp = foundNodes[0];
+                                    crsfolder.TreeNode = temp = foundNodes[0];
                                 temp.Expand();
                             }
                         }
@@ -353,7 +352,7 @@ namespace WelraVia
                                     }
                                 }
                                 else
-                                    temp = foundNodes[0];
+                                    crsfolder.TreeNode = temp = foundNodes[0];
                                 temp.Expand();
                             }
                         }
@@ -396,7 +395,7 @@ namespace WelraVia
                                     }
                                 }
                                 else
-                                    temp = foundNodes[0];
+                                    crsfolder.TreeNode = temp = foundNodes[0];
                                 temp.Expand();
                             }
                         }
@@ -439,7 +438,7 @@ namespace WelraVia
                                     }
                                 }
                                 else
-                                    temp = foundNodes[0];
+                                    crsfolder.TreeNode = temp = foundNodes[0];
                                 temp.Expand();
                             }
                         }
@@ -945,7 +944,7 @@ namespace WelraVia
                             {
                                 // Only folders whose tree node is checked are exported. A
                                 // FolderList whose TreeNode was never assigned throws here and
-                                // lands in the catch of the whole migration loop.
+                                // lands in the catch of the whole migration loop, which reports it.
                                 if (crsfolder.TreeNode.Checked)
                                 {
                                     try
@@ -1012,7 +1011,10 @@ namespace WelraVia
                     }
                     #endregion
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    btnExitIMAP.Invoke((MethodInvoker)delegate () { btnExitIMAP.Enabled = true; trvFolders.Enabled = true; gpbIMAPCredentials.Enabled = true; groupBox2.Enabled = true; groupBox1.Enabled = true; panel2.Visible = false; loadingCircle1.Active = false; chkEnableSourceCleanup.Enabled = true; lblStatus.Text = ex.Message; MessageBox.Show(ex.Message, pd.pd_title); });
+                }
             }
         }
         public void NSFDataExport(String NSFFolder, String destPath)
@@ -1614,7 +1616,7 @@ namespace WelraVia
                                             {
                                                 messageText = extactDXLBody(mail);
                                             }
-                                            else messageHTML = myitem.Values.ToString();
+                                            else messageHTML = myitem.Text;
                                         }
                                         catch { }
                                     }

@@ -177,6 +177,26 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
         }
     });
 
+    // A parent folder listed after its subfolder gets the tree node that already stands for it; a plain-text body stays text.
+    [Fact]
+    public void ParentFolderAfterItsSubfolderAndAPlainTextBodyMigrate()
+    {
+        string nsf = Path.Combine(temp, "nest.nsf");
+        File.WriteAllText(nsf, "<database><view title='Projects\\Alpha' docs='a'/><view title='Projects' docs='p'/>"
+            + "<document id='a'><item name='Subject'><text>Alpha</text></item><item name='Body'><text>Plain body</text></item></document>"
+            + "<document id='p'><item name='Subject'><text>Parent</text></item></document></database>");
+        Run(nsf, f =>
+        {
+            Assert.Equal("Connected", Connect(f, user));
+            Migrate(f);
+        });
+        using (var imap = Mailbox())
+        {
+            Assert.Equal("Plain body", Messages(imap, "nest.nsf/Root/Projects/Alpha").Single().TextBody.Trim());
+            Assert.Equal("Parent", Messages(imap, "nest.nsf/Root/Projects").Single().Subject);
+        }
+    }
+
     [Fact]
     public void SmtpLinkOpensTheMappingDialogOnce() => Run(Sample, f =>
     {
