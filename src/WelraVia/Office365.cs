@@ -838,9 +838,8 @@ namespace WelraVia
                                     if (lastFolderNode == null)
                                     {
                                         lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
-                                        // Only a newly created node is stored on the item, so an
-                                        // item whose every segment already existed keeps no
-                                        // TreeNode of its own from this pass.
+                                        // The item's TreeNode ends on its deepest segment, a new
+                                        // node or one that already exists.
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
@@ -851,7 +850,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    lastFolderNode = Match[0];
+                                    item.TreeNode = lastFolderNode = Match[0];
                                 }
 
                                 lastFolderNode.Expand();
@@ -898,7 +897,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    lastFolderNode = Match[0];
+                                    item.TreeNode = lastFolderNode = Match[0];
                                 }
 
                                 lastFolderNode.Expand();
@@ -945,7 +944,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    lastFolderNode = Match[0];
+                                    item.TreeNode = lastFolderNode = Match[0];
                                 }
 
                                 lastFolderNode.Expand();
@@ -992,7 +991,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    lastFolderNode = Match[0];
+                                    item.TreeNode = lastFolderNode = Match[0];
                                 }
 
                                 lastFolderNode.Expand();
@@ -1039,7 +1038,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    lastFolderNode = Match[0];
+                                    item.TreeNode = lastFolderNode = Match[0];
                                 }
 
                                 lastFolderNode.Expand();
@@ -1085,7 +1084,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    lastFolderNode = Match[0];
+                                    item.TreeNode = lastFolderNode = Match[0];
                                 }
 
                                 lastFolderNode.Expand();
@@ -2640,8 +2639,9 @@ namespace WelraVia
 
         /// <summary>
         /// Background worker body. It locks the UI, exports every checked folder of every source
-        /// file, then unlocks the UI and reports success. Failures are swallowed, so the success
-        /// message shows even when items were skipped.
+        /// file, then unlocks the UI and reports success. Failures of single folders are swallowed,
+        /// so the success message shows even when items were skipped; any other failure unlocks
+        /// the UI and is shown instead.
         /// </summary>
         public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
@@ -2714,7 +2714,7 @@ namespace WelraVia
                             {
                                 // Only folders whose tree node is checked are exported. TreeNode
                                 // is set by SetExchangeNotesDBTree, so an entry that never got a
-                                // node throws here and stops the loop for that file.
+                                // node throws here and stops the export, which reports it.
                                 if (currentFile.TreeNode.Checked)
                                 {
                                     try
@@ -2794,8 +2794,24 @@ namespace WelraVia
                         MessageBox.Show("File exported successfully !!", pd.pd_title);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    cancelButton.Invoke(new MethodInvoker(delegate
+                    {
+                        cancelButton.Enabled = true;
+                        TreeViewNotesDB.Enabled = true;
+                        groupBoxForLogin.Enabled = true;
+                        groupBox1.Enabled = true;
+                        groupBoxPlan.Enabled = true;
+
+                        panel1.Visible = false;
+                        loadingCircle1.Active = false;
+
+                        checkBoxUnmappedEmployee.Enabled = true;
+
+                        ExportMessageLabel.Text = ex.Message;
+                        MessageBox.Show(ex.Message, pd.pd_title);
+                    }));
                 }
             }
         }
@@ -2861,9 +2877,8 @@ namespace WelraVia
                     NotesView view = database.GetView(strNotesViewName);
                     NotesViewEntryCollection NC = view.AllEntries;
 
-                    // These values are declared outside the item loop and assigned only when an
-                    // item exists, so a document missing a field inherits the value from the
-                    // previous document.
+                    // These values are declared outside the item loop and cleared for each
+                    // document, so a document missing a field leaves it empty.
                     string startDate = "";
                     string dueDate = "";
                     string subject = "";
@@ -2902,6 +2917,9 @@ namespace WelraVia
                     for (int i = 1; i <= maxCount; i++)
                     {
                         attachmentNames = "";
+                        startDate = "";
+                        dueDate = "";
+                        subject = "";
 
                         NotesViewEntry NE = NC.GetNthEntry(i);
                         NotesDocument doc = NE.Document;
@@ -3262,13 +3280,13 @@ namespace WelraVia
                                         email1 = ExtractSMTPAddress(email1);
                                     }
 
-                                    // The organisation suffixes are replaced in the order written.
-                                    // Because the bare organisation component is removed first,
-                                    // the longer OU forms no longer match afterwards.
+                                    // The organisation suffixes are replaced in the order written:
+                                    // the OU forms with their leading '/' become the mail domain
+                                    // before the bare organisation component is removed.
                                     email1 = email1.Replace("CN=", "");
+                                    email1 = email1.Replace("/OU=ZNotes/O=dalvira", "@dalvira.com");
+                                    email1 = email1.Replace("/OU=Notes/O=dalvira", "@dalvira.com");
                                     email1 = email1.Replace("O=dalvira", "");
-                                    email1 = email1.Replace("OU=ZNotes/O=dalvira", "@dalvira.com");
-                                    email1 = email1.Replace("OU=Notes/O=dalvira", "@dalvira.com");
 
                                     if (email1.Contains("@dalvira.com"))
                                     {
@@ -3293,9 +3311,9 @@ namespace WelraVia
                                 if (!string.IsNullOrEmpty(email1))
                                 {
                                     email1 = email1.Replace("CN=", "");
+                                    email1 = email1.Replace("/OU=ZNotes/O=dalvira", "@dalvira.com");
+                                    email1 = email1.Replace("/OU=Notes/O=dalvira", "@dalvira.com");
                                     email1 = email1.Replace("O=dalvira", "");
-                                    email1 = email1.Replace("OU=ZNotes/O=dalvira", "@dalvira.com");
-                                    email1 = email1.Replace("OU=Notes/O=dalvira", "@dalvira.com");
                                 }
 
                                 if (email1.Contains("@dalvira.com"))

@@ -143,6 +143,27 @@ public class Office365Tests : IDisposable
         Assert.Contains("LOCATION:Hotel Lindenhof\\, room Birch", appointment);
         Assert.True(File.Exists(Mailbox("($Calendar)", "Spring review (attachments)", "venue.txt")));
         Assert.Contains("DUE:20240311T", File.ReadAllText(Mailbox("($ToDo)", "Prepare Q1 slides.ics")));
+        Assert.DoesNotContain("DUE:2024", File.ReadAllText(Mailbox("($ToDo)", "Renew the parking permit.ics"))); // after a dated task
+    }
+
+    // A parent folder listed after its subfolder gets the tree node that already stands for it; an OU name of the
+    // built-in organisation becomes an address of its mail domain.
+    [Fact]
+    public void ParentFolderAfterItsSubfolderAndOrganisationUnitNamesMigrate()
+    {
+        string nsf = Path.Combine(root, "nest.nsf");
+        File.WriteAllText(nsf, "<database><view title='Projects\\Alpha' docs='a'/><view title='Projects' docs='p'/>"
+            + "<document id='a'><item name='Subject'><text>Alpha</text></item><item name='SendTo'><text>CN=ilund/OU=Notes/O=dalvira</text></item></document>"
+            + "<document id='p'><item name='Subject'><text>Parent</text></item></document></database>");
+        InDialog(nsf, dlg =>
+        {
+            LogIn(dlg, "anna@example.com", "secret");
+            MainWindow.Pump(() => boxes.Any(), 30000);
+            Assert.Equal(new[] { Done }, boxes);
+        });
+        string box = Path.Combine(ews, "anna@example.com", "nest.nsf", "Root", "Projects");
+        Assert.Equal("ilund@dalvira.com", MimeKit.MimeMessage.Load(Path.Combine(box, "Alpha", "Alpha.eml")).To.Mailboxes.Single().Address);
+        Assert.True(File.Exists(Path.Combine(box, "Parent.eml")));
     }
 
     [Fact]
