@@ -287,6 +287,9 @@ namespace WelraVia
         }
         SMTPCNMapping _CNMapping = null;
         string filepath;
+        // Held by the scan and the import worker for their whole run, so they take turns on
+        // nscnList and the SQLite store.
+        readonly object workLock = new object();
         public SMTPConfigration()
         {
             InitializeComponent();
@@ -562,8 +565,9 @@ namespace WelraVia
             }
         }
         /// <summary>
-        /// Starts the scan on a background worker and returns at once. There is no completion
-        /// handler; the final status is set from inside LoadData.
+        /// Starts the scan on a background worker and returns at once; it waits for an import
+        /// still running. There is no completion handler; the final status is set from inside
+        /// LoadData.
         /// </summary>
         private void configurationBtn_Click(object sender, EventArgs e)
         {
@@ -572,7 +576,7 @@ namespace WelraVia
             {
                 BackgroundWorker thread;
                 thread = new BackgroundWorker();
-                thread.DoWork += LoadData;
+                thread.DoWork += (s, a) => { lock (workLock) { LoadData(s, a); } };
                 thread.RunWorkerAsync();
             }
         }
@@ -712,8 +716,8 @@ namespace WelraVia
         }
 
         /// <summary>
-        /// This handler imports a CSV. filepath must be set before the worker starts, because
-        /// LoadDataUploading reads it from the field.
+        /// This handler imports a CSV; its worker waits for a scan still running. filepath must
+        /// be set before the worker starts, because LoadDataUploading reads it from the field.
         /// </summary>
         private void saveBtn_Click(object sender, EventArgs e)
         {
@@ -728,7 +732,7 @@ namespace WelraVia
                 stateLbl.Text = "Refresh External Domain CSV, Please Wait......";
                 BackgroundWorker thread;
                 thread = new BackgroundWorker();
-                thread.DoWork += LoadDataUploading;
+                thread.DoWork += (s, a) => { lock (workLock) { LoadDataUploading(s, a); } };
                 thread.RunWorkerAsync();
                 
             }
