@@ -25,9 +25,8 @@ namespace WDEj9QdHhIMZ0GDGfU {
                 if (!string.IsNullOrEmpty(e))
                 {
                     string[] o = e.Split(mimeMarkers, StringSplitOptions.RemoveEmptyEntries);
-                    // Text made only of separators leaves the array empty, so indexing throws and
-                    // the catch returns the input unchanged.
-                    e = o[0];
+                    // Text made only of separators leaves the array empty, and gives "".
+                    e = o.Length > 0 ? o[0] : "";
                 }
             }
             catch { }

@@ -443,10 +443,10 @@ namespace TextProcessing
                             if (CurrentLine.ToLower().Contains("charset="))
                             {
                                 // Lines were split on "\n" only, so a line may still end in "\r".
-                                // The class [\r\n$] matches that "\r", which lets this first
-                                // pattern succeed. A line without it falls through to the
-                                // quoted-value pattern below.
-                                Regex embeddedmarkerparser = new Regex("charset=.*[\\r\\n$]");
+                                // The value ends before a ";" (further parameters) or that "\r",
+                                // which lets this first pattern succeed. A line with neither falls
+                                // through to the quoted-value pattern below.
+                                Regex embeddedmarkerparser = new Regex("charset=[^;\\r\\n]*(?=[;\\r\\n$])");
                                 Match m = embeddedmarkerparser.Match(CurrentLine.ToLower());
                                 if (m.Success == false)
                                 {
@@ -461,11 +461,11 @@ namespace TextProcessing
                                 {
                                     String strResult = m.Value;
 
-                                    // Worked example: "charset=utf-8\r" becomes "utf-8\r", and
-                                    // Trim turns it into "utf-8". Unquoted "charset=utf-8" with no
-                                    // trailing "\r" matches neither pattern and leaves the
-                                    // encoding unchanged. A later charset line overwrites an
-                                    // earlier one, so the last match wins.
+                                    // Worked example: "charset=utf-8; format=flowed\r" matches
+                                    // "charset=utf-8", which becomes "utf-8". Unquoted
+                                    // "charset=utf-8" with no ";" or trailing "\r" matches neither
+                                    // pattern and leaves the encoding unchanged. A later charset
+                                    // line overwrites an earlier one, so the last match wins.
                                     strResult = strResult.Replace("charset=", "");
                                     if (!string.IsNullOrEmpty(strResult))
                                     {
@@ -476,12 +476,11 @@ namespace TextProcessing
                                 }
                             }
                             // Only the first line containing "content-type:" sets the part type;
-                            // later Content-Type lines are collected as ordinary body text. If
-                            // that first line has no "text/html", strmessageType stays empty but
-                            // the following lines are still collected.
+                            // later Content-Type lines are collected as ordinary body text. The
+                            // match runs up to the first ";", so it holds the media type alone.
                             if (foundmessageType == false && CurrentLine.ToLower().Contains("content-type:"))
                             {
-                                Regex regex1 = new Regex("text/html");
+                                Regex regex1 = new Regex("content-type:[^;]*");
                                 Match match1 = regex1.Match(CurrentLine.ToLower());
                                 if (match1.Success == true)
                                 {
@@ -562,15 +561,14 @@ namespace TextProcessing
                     try
                     {
 
-                        string[] seperator = new string[] { "T", "Z", "." };
+                        string[] seperator = new string[] { "Z", "." };
 
-                        // Splitting on "T", "Z" and "." keeps only the text before the first of
-                        // them. Fractional seconds and the UTC marker are therefore dropped, and
-                        // the result parses as unspecified local time. Strings such as a weekday
-                        // name or "GMT" that contain "T" are cut as well, usually fail to parse,
-                        // and go to the catch below.
-                        strvalue = strvalue.Split(seperator, StringSplitOptions.RemoveEmptyEntries)[0];
-                        dt = DateTime.Parse(strvalue);
+                        // Splitting on "Z" and "." keeps only the text before the first of them,
+                        // so the date and time of day stay. Fractional seconds and the UTC marker
+                        // are dropped, and the result parses as unspecified local time. The cut
+                        // is parsed apart, so the catch below still sees the whole value.
+                        string datePart = strvalue.Split(seperator, StringSplitOptions.RemoveEmptyEntries)[0];
+                        dt = DateTime.Parse(datePart);
                         // DateTime.ToString uses the current culture, so the output format depends
                         // on the machine running the conversion.
                         strvalue = dt.ToString();
@@ -582,7 +580,7 @@ namespace TextProcessing
                             String regModified = "";
                             if ((strvalue.Contains("GMT")))
                             {
-                                regModified = strvalue.Split(',')[0];
+                                regModified = strvalue.Split(new string[] { " GMT" }, StringSplitOptions.None)[0];
                             }
                             if ((regModified.Contains("+")))
                             {

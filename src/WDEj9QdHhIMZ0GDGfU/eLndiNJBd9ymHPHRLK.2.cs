@@ -30,14 +30,14 @@ namespace WDEj9QdHhIMZ0GDGfU
                     v = v.Replace("\r\r", "\r");
                     v = v.Replace("\n\r", "\r");
                     x = v;
-                    if (v.Contains("messagebody"))
+                    if (v.Contains("mimetype: text/plain"))
                     {
                         try
                         {
                             // Begins the text at the marker so that ShowText sees the marker at
                             // its start. IndexOf is only reached when Contains is true, so this
                             // Substring cannot go out of range.
-                            x = v.Substring(v.IndexOf("messagebody"));
+                            x = v.Substring(v.IndexOf("mimetype: text/plain"));
                         }
                         catch
                         {

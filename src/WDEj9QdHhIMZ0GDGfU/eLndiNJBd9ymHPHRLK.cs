@@ -32,10 +32,8 @@ namespace WDEj9QdHhIMZ0GDGfU
                     .Replace('\x00E', ' ').Replace('\x012', ' ').Replace('\x013', ' ');
                     if (tokens.Count > 0)
                     {
-                        // The loop stops one short of the list's end, so the last token is never
-                        // substituted. The caller's list order therefore decides which token is
-                        // left out.
-                        for (int i = 0; i < tokens.Count - 1; i++)
+                        // Every token in the list is tried, the last one included.
+                        for (int i = 0; i < tokens.Count; i++)
                         {
                             // A failure on one token is swallowed here so that the remaining
                             // tokens are still processed.
