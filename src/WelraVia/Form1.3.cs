@@ -360,9 +360,8 @@ namespace WelraVia
                            
                            startdate_timezone="",
                            enddate_timezone="";
-                    // The field variables are declared outside the loop and set only when a
-                    // matching item exists. A document lacking an item keeps the previous
-                    // document's value.
+                    // The field variables are declared outside the loop and cleared for each
+                    // document, so a document lacking an item shows that field empty.
                     int no = 0;
                     List<AttachmentList> L_at = new List<AttachmentList>();
                     if (MessageTree.InvokeRequired)
@@ -398,6 +397,7 @@ namespace WelraVia
                             break;
                         }
                         body = "";
+                        fromname = subject = sentDate = startdate = enddate = startdate_timezone = enddate_timezone = "";
                         NotesViewEntry viewEntry = viewEntryCollection.GetNthEntry(i);
                         NotesDocument document = viewEntry.Document;
                         object Items = document.Items;

@@ -282,7 +282,7 @@ namespace WelraVia
                             currentMessageHeader.InternetAddress = InternetAddress;
                             currentMessageHeader.BusinessAddress = BusinessAddress;
                             currentMessageHeader.htmlbody = szBody;
-                            currentMessageHeader.plainbody = szplain;
+                            currentMessageHeader.plainbody = plainbody;
                             currentMessageHeader.szDate = msgdate;
                             // Every record is marked as a contact with an all-zero attachment
                             // status, whatever the document actually holds.

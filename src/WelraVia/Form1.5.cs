@@ -113,10 +113,9 @@ namespace WelraVia {
                                                         Body_ = fnBody(Body_);
                                                         // Soft line breaks ("=" followed by a newline) are
                                                         // first marked with "&shy". The next line then
-                                                        // removes each marker that is itself followed by a
-                                                        // newline.
+                                                        // removes each marker.
                                                         Body_ = Body_.Replace("=" + Environment.NewLine, "&shy");
-                                                        Body_ = Body_.Replace("&shy" + Environment.NewLine, "");
+                                                        Body_ = Body_.Replace("&shy", "");
                                                         DisplayBody += Body_;
                                                     }
                                                     else if (mimeChild.ContentSubType.ToLower().ToString() == "html")
@@ -131,7 +130,7 @@ namespace WelraVia {
                                                     {
                                                         Body_ = mimeChild.ContentAsText;
                                                         Body_ = Body_.Replace("=" + Environment.NewLine, "&shy");
-                                                        Body_ = Body_.Replace("&shy" + Environment.NewLine, "");
+                                                        Body_ = Body_.Replace("&shy", "");
                                                         DisplayBody += Body_;
                                                     }
                                                     else if (mimeChild.ContentSubType.ToLower().ToString() == "html")
@@ -172,11 +171,8 @@ namespace WelraVia {
                                                         Body_ = mymime.ContentAsText;
                                                         Body_ = fnBody(Body_);
                                                         Body_ = Body_.Replace("=" + Environment.NewLine, "&shy");
-                                                        // Unlike the multipart branch, this step removes ";"
-                                                        // followed by a newline, not the "&shy" marker. The
-                                                        // marker text that the line above inserts stays in
-                                                        // the body.
-                                                        Body_ = Body_.Replace(";" + Environment.NewLine, "");
+                                                        // As in the multipart branch, the marker is removed.
+                                                        Body_ = Body_.Replace("&shy", "");
                                                         DisplayBody += Body_;
                                                     }
                                                     else if (mymime.ContentSubType.ToLower().ToString() == "html")
@@ -459,8 +455,8 @@ namespace WelraVia {
         /// <summary>
         /// Maps a Notes canonical name to a display address. With the lookup table loaded, only an
         /// exact match of the whole string is converted, into "Name&lt;smtp&gt;" or just "Name";
-        /// any other value comes back unchanged. Without the table, every value is cut at the first
-        /// "/" and "cn=" is stripped, so "cn=Kim/ou=Sales/o=Org" becomes "Kim".
+        /// any other value comes back unchanged. Without the table, each ";"-joined name is cut at
+        /// its first "/" and "cn=" is stripped, so "cn=Kim/ou=Sales/o=Org" becomes "Kim".
         /// </summary>
         private string fnNsfToSmtpMail(string nsfAddr)
         {
@@ -493,7 +489,7 @@ namespace WelraVia {
                 }
                 else
                 {
-                    string emailAddrTmp = nsfAddr.Split('/')[0];
+                    string emailAddrTmp = string.Join(";", nsfAddr.Split(';').Select(a => a.Split('/')[0]));
                     emailAddrTmp = emailAddrTmp.Replace(Environment.NewLine, "");
                     emailAddrTmp = Regex.Replace(emailAddrTmp, "cn=", "", RegexOptions.IgnoreCase);
                     emailAddr = emailAddrTmp;
@@ -512,6 +508,15 @@ namespace WelraVia {
         {
             try
             {
+                // While a folder still loads, that load is stopped and this selection is taken
+                // again once it has ended, so two loads never share the list and the fields.
+                if (folderWorker != null && folderWorker.IsBusy)
+                {
+                    bl_On_stop = true;
+                    folderWorker.RunWorkerCompleted -= OnFolderLoadEnded;
+                    folderWorker.RunWorkerCompleted += OnFolderLoadEnded;
+                    return;
+                }
                 // Clears the stop flag so that loading a new folder is not cancelled by an earlier
                 // stop request.
                 bl_On_stop = false;
@@ -567,7 +572,7 @@ namespace WelraVia {
                     _clsMessageHeader = new List<clsMessageHeader>();
                     objMapiMessage = new List<MapiMessage>();
                     //노츠 폴더에서 제목과 본문 데이터만 읽어온다...
-                    BackgroundWorker worker = new BackgroundWorker();
+                    BackgroundWorker worker = folderWorker = new BackgroundWorker();
                     worker.DoWork += BackgroundWorker1_DoWork;
                     worker.RunWorkerAsync();
                 }
@@ -577,6 +582,14 @@ namespace WelraVia {
             {
                 MessageBox.Show(ex.Message.ToString(), pd.pd_title);
             }
+        }
+
+        /// <summary>
+        /// Takes the selection made while the last folder was loading.
+        /// </summary>
+        private void OnFolderLoadEnded(object sender, RunWorkerCompletedEventArgs e)
+        {
+            TV_Folder_AfterSelect(sender, null);
         }
 
         #endregion

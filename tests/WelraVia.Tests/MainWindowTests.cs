@@ -59,7 +59,7 @@ public class LoadedWindow : IDisposable
         string home = Home = Environment.GetEnvironmentVariable("HOME");
         Big = Path.Combine(home, "big.nsf");
         string docs = string.Join(" ", Enumerable.Range(1, 300).Select(i => "b" + i));
-        var xml = new StringBuilder("<database><view title=\"Big\" docs=\"" + docs + "\"/><view title=\"Big Contacts\" docs=\"" + docs + "\"/><view title=\"Mailing\" docs=\"b7\"/>");
+        var xml = new StringBuilder("<database><view title=\"Big\" docs=\"" + docs + "\"/><view title=\"Big Contacts\" docs=\"" + docs + "\"/><view title=\"Mailing\" docs=\"b7\"/><view title=\"team_demo\" docs=\"b1 n1\"/><document id=\"n1\"/>");
         for (int i = 1; i <= 300; i++) xml.Append("<document id=\"b" + i + "\"><item name=\"Subject\"><text>Item " + i + "</text></item><item name=\"$FILE\"><file name=\"b.txt\">Yg==</file></item></document>");
         File.WriteAllText(Big, xml.Append("</database>").ToString());
         Broken = Path.Combine(home, "broken.nsf");
@@ -133,6 +133,10 @@ public class MainWindowJobs : IClassFixture<LoadedWindow>
         SelectFolder(F, "($Contacts)");
         Assert.All(Rows, r => Assert.Equal("IPF.Contact", r.szTYPE));
         Assert.Equal(new[] { "Welra GmbH", "Santos Consulting" }, Rows.Select(r => r.szSubject));
+        Assert.Equal("maria.vcf;", Rows[1].plainbody);
+
+        SelectFolder(F, "team_demo"); // Load_teamDoc: a document without a subject shows none
+        Assert.Equal(new[] { "Item 1", "" }, Rows.Select(r => r.szSubject));
     }
 
     [Fact]
@@ -150,6 +154,16 @@ public class MainWindowJobs : IClassFixture<LoadedWindow>
             Assert.True(List.Items.Count < 300);
             Assert.Equal(300, Item<ToolStripProgressBar>("progressBar").Maximum);
         }
+
+        // another folder chosen (Outlook bar: contacts) while one loads: only the new one is listed
+        var bar = Item<OutlookStyleControls.OutlookBar>("outlookBar");
+        EventHandler choose = (s, e) => { if (stop.Visible) Call(bar, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 10, bar.ButtonHeight + 5, 0)); };
+        stop.VisibleChanged += choose;
+        SelectFolder(F, "Big");
+        stop.VisibleChanged -= choose;
+        WaitFor(() => Tree.Enabled && Tree.SelectedNode.Text == "($Contacts)" && List.Items.Count >= 2);
+        Pump(() => false, 1000);
+        Assert.Equal(new[] { "Welra GmbH", "Santos Consulting" }, Rows.Select(r => r.szSubject));
     }
 
     [Fact]
