@@ -634,8 +634,13 @@ namespace WelraVia
 
                 if (nodes.Length == 0)
                 {
-                    // The image is chosen from the single segment name, not from the whole path.
+                    // The image is chosen from the single segment name, else from the whole
+                    // path so far, such as "Root\Trash".
                     imageIndex = getImageIndex(nodeName);
+                    if (imageIndex == 0)
+                    {
+                        imageIndex = getImageIndex(path.TrimEnd(separator));
+                    }
 
                     // This method runs on the worker thread, so node creation is marshalled to the
                     // tree's UI thread. The captured currentNode is updated inside the delegate,

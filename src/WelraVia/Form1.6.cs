@@ -80,7 +80,7 @@ namespace WelraVia
 
                         #region HTML Body
                         // displaying the Html file
-                        HtmlBody = HtmlBody.Replace(StringTable.wtZFpyGgYw(8078), StringTable.wtZFpyGgYw(7094));
+                        HtmlBody = HtmlBody?.Replace(StringTable.wtZFpyGgYw(8078), StringTable.wtZFpyGgYw(7094));
                         string HtmlFilePath = TempPath + StringTable.wtZFpyGgYw(45762);
 
                         StreamWriter SWForBuff = new StreamWriter(HtmlFilePath);
