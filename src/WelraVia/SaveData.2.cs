@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -109,6 +110,8 @@ namespace WelraVia
                             string[] SubKeyArr = objSubKey.GetSubKeyNames();
                             for (int i = 0; i < SubKeyArr.Length; i++)
                             {
+                                // Subkeys are named by version, e.g. "8.5"; other names give 0.
+                                double.TryParse(SubKeyArr[i], NumberStyles.Float, CultureInfo.InvariantCulture, out dblChkVersion);
                                 if ((dblChkVersion > dblVersion))
                                 {
                                     dblVersion = dblChkVersion;
@@ -119,7 +122,7 @@ namespace WelraVia
                             {
                                 // The version's dots become underscores in the ProgID, e.g. 8.5
                                 // gives "Lotus.Notes.8_5".
-                                objDomino = Type.GetTypeFromProgID("Lotus.Notes." + dblVersion.ToString().Replace(".", "_"), false);
+                                objDomino = Type.GetTypeFromProgID("Lotus.Notes." + dblVersion.ToString(CultureInfo.InvariantCulture).Replace(".", "_"), false);
                             }
                         }
                     }
@@ -281,6 +284,9 @@ namespace WelraVia
                 try
                 {
                     int FilteryearLimit = 1;
+                    // Replaced by the error of a folder that fails, so the end of the run does not
+                    // report success while that folder's data is missing.
+                    string completed = "Conversion completed successfully.";
                     // When called from the worker, InvokeRequired is true and the UI changes go
                     // through Invoke; the else branch covers a direct call on the UI thread.
                     if (startButton.InvokeRequired)
@@ -392,8 +398,8 @@ namespace WelraVia
                                                 }
                                             }
 
-                                            // A failure in one folder is swallowed so the
-                                            // remaining folders still export.
+                                            // A failure in one folder is kept for the end report
+                                            // and the remaining folders still export.
                                             try
                                             {
                                                 // The folder must exist in the store and be selected
@@ -402,9 +408,9 @@ namespace WelraVia
                                                 initFolder(flist.folderpath.ToString());
                                                 NSFDataExport(flist.foldername, "");
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
-
+                                                completed = "Error: " + ex.Message;
                                             }
                                         }
                                         else if ((TNC8U7Vs4g == "MSG" || (TNC8U7Vs4g == "EML")) || (TNC8U7Vs4g == "EMLX") || (TNC8U7Vs4g == "HTML"))
@@ -418,9 +424,9 @@ namespace WelraVia
                                                 Directory.CreateDirectory(filePath);
                                                 NSFDataExport(flist.foldername, filePath);
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
-
+                                                completed = "Error: " + ex.Message;
                                             }
                                         }
                                         else if (TNC8U7Vs4g == "MBOX")
@@ -431,9 +437,9 @@ namespace WelraVia
                                                 Directory.CreateDirectory(filePath2);
                                                 NSFDataExport(flist.foldername, filePath2);
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
-
+                                                completed = "Error: " + ex.Message;
                                             }
                                         }
                                         else if (TNC8U7Vs4g == "CSV")
@@ -451,9 +457,9 @@ namespace WelraVia
                                                     NSFDataExport(flist.foldername, filePath);
                                                 }
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
-
+                                                completed = "Error: " + ex.Message;
                                             }
                                         }
                                         else if (TNC8U7Vs4g == "MHT")
@@ -464,8 +470,9 @@ namespace WelraVia
                                                 Directory.CreateDirectory(filePath);
                                                 NSFDataExport(flist.foldername, filePath);
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
+                                                completed = "Error: " + ex.Message;
                                             }
                                         }
                                         else if (TNC8U7Vs4g == "PDF")
@@ -477,9 +484,9 @@ namespace WelraVia
                                                 Directory.CreateDirectory(filePath);
                                                 NSFDataExport(flist.foldername, filePath);
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
-
+                                                completed = "Error: " + ex.Message;
                                             }
                                         }
                                     }
@@ -523,8 +530,8 @@ namespace WelraVia
                             UCk8RTLfWU.Enabled = true;
                             k7Y8BM6RvT.Enabled = true;
                             startButton.Text = "Close";
-                            statusLabel.Text = "Conversion completed successfully.";
-                            MessageBox.Show("Conversion completed successfully.", pd.pd_title);
+                            statusLabel.Text = completed;
+                            MessageBox.Show(completed, pd.pd_title);
                             // Opens the destination folder once every source file is done.
                             Process.Start(destinationDir);
                         });
@@ -542,8 +549,8 @@ namespace WelraVia
                         loadingSpinner.Active = false;
                         k7Y8BM6RvT.Enabled = true;
                         startButton.Text = "Close";
-                        statusLabel.Text = "Conversion completed successfully.";
-                        MessageBox.Show("Conversion completed successfully.", pd.pd_title);
+                        statusLabel.Text = completed;
+                        MessageBox.Show(completed, pd.pd_title);
                         Process.Start(destinationDir);
                     }
                 }
