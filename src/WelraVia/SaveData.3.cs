@@ -14,8 +14,8 @@ namespace WelraVia
     {
         /// <summary>
         /// Exports the entries of the named view as tasks, either into the open Outlook data file
-        /// or as one .msg file per entry. Every failure is swallowed, so a bad entry is
-        /// skipped and a bad view or database ends the export silently.
+        /// or as one .msg file per entry. A bad entry is skipped; an error with the view or
+        /// database is passed on to the caller.
         /// </summary>
         private void SaveStickyNotes(string db_path, string outfilepath)
         {
@@ -66,12 +66,12 @@ namespace WelraVia
                     {
                         try
                         {
-                            // Reset per entry so attachment names from the previous note do not
-                            // carry over.
+                            // Reset per entry so attachment names, subject and dates from the
+                            // previous note do not carry over to a note that lacks those items.
                             Note_Body = "";
-                            // Subject, Category and MailBox are declared outside the loop and only
-                            // set when the item exists, so a note missing one of these items keeps
-                            // the value from the previous note.
+                            Subject = "";
+                            Category = "";
+                            MailBox = "";
                             Domino.NotesViewEntry viewEntry = collection.GetNthEntry(j);
                             Domino.NotesDocument notesDocument = viewEntry.Document;
                             object items = notesDocument.Items;
@@ -213,12 +213,10 @@ namespace WelraVia
                                 name = RemoveSpecialCharacters(name);
                                 string paths = outfilepath + "\\" + name + "(" + j.ToString() + ").msg";
                                 // Paths over 250 characters are shortened by cutting the name to
-                                // 50 characters. Substring throws when the cleaned name is shorter
-                                // than 50, so the entry is then dropped by the enclosing catch; a
-                                // long output folder alone can cause this.
+                                // at most 50 characters; shorter names are left whole.
                                 if (paths.Length > 250)
                                 {
-                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + ").msg";
+                                    paths = outfilepath + "\\" + name.Substring(0, Math.Min(50, name.Length)) + "(" + j.ToString() + ").msg";
                                 }
                                 Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
 
@@ -306,13 +304,14 @@ namespace WelraVia
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 
         /// <summary>
         /// Exports the entries of the named view as appointments, either into the open Outlook data
         /// file or as one .ics (EML) or .msg file per entry. Like the
-        /// sticky-note export, all errors are swallowed per entry and per call.
+        /// sticky-note export, errors are swallowed per entry and passed on per call.
         /// </summary>
         private void SaveCalendar(string db_path, string outfilepath)
         {
@@ -449,11 +448,10 @@ namespace WelraVia
                                 }
                                 name = RemoveSpecialCharacters(name);
                                 string paths = outfilepath + "\\" + name + "(" + j.ToString() + (TNC8U7Vs4g == "EML" ? ").ics" : ").msg");
-                                // The same 250-character shortening applies here, and it throws
-                                // for cleaned names under 50 characters, which skips the entry.
+                                // The same 250-character shortening applies here.
                                 if (paths.Length > 250)
                                 {
-                                    paths = outfilepath + "\\" + name.Substring(0, 50) + "(" + j.ToString() + (TNC8U7Vs4g == "EML" ? ").ics" : ").msg");
+                                    paths = outfilepath + "\\" + name.Substring(0, Math.Min(50, name.Length)) + "(" + j.ToString() + (TNC8U7Vs4g == "EML" ? ").ics" : ").msg");
                                 }
                                 Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
 
@@ -547,6 +545,7 @@ namespace WelraVia
             }
             catch (Exception er)
             {
+                throw;
             }
         }
     }

@@ -41,7 +41,10 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 
     public void Dispose() => Directory.Delete(root, true);
 
-    void Answer() => MainWindow.AnswerFolderBrowser(root);
+    // The folder the folder browser is answered with: the test folder unless a test picks one in it.
+    string browse;
+
+    void Answer() => MainWindow.AnswerFolderBrowser(browse ?? root);
 
     static T Get<T>(SaveData d, string name) => MainWindow.Get<T>(d, name);
 
@@ -91,7 +94,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
             before?.Invoke(d);
             Get<Button>(d, "startButton").PerformClick();
         });
-        return Directory.GetDirectories(root).Single();
+        return Directory.GetDirectories(browse ?? root).Single();
     }
 
     static Dictionary<string, byte[]> Zip(string file)
@@ -218,6 +221,8 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
     [InlineData("HTML")]
     public void ExportsEachItemToAFileOfTheChosenFormatInItsFolder(string format)
     {
+        // MBOX goes to a deep folder, so the calendar and task file paths pass 250 characters.
+        if (format == "MBOX") browse = Directory.CreateDirectory(Path.Combine(root, new string('d', 200))).FullName;
         string dir = Export(format);
         string Folder(string name) => Path.Combine(dir, "Root", name);
         Assert.Equal(new[] { "($Calendar)", "($Contacts)", "($Drafts)", "($Inbox)", "($Journal)", "($Sent)", "($ToDo)", "Archive", "Projects" },
@@ -267,6 +272,12 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
             // "Team offsite" and "Renew the parking permit" have no dates.
             foreach (var (folder, file, subject) in new[] { ("($ToDo)", "PrepareQ1slides", "Prepare Q1 slides"), ("($Calendar)", "Teamoffsite", "Team offsite"), ("($ToDo)", "Renewtheparkingpermit", "Renew the parking permit") })
                 using (var m = Msg(File.ReadAllBytes(Directory.GetFiles(Folder(folder), file + "*.msg").Single()))) Assert.Equal(subject, m.Subject);
+            // The task without dates keeps none from the task before it (MsgReader fills Task once Type is read).
+            using (var m = Msg(File.ReadAllBytes(Directory.GetFiles(Folder("($ToDo)"), "Renewtheparkingpermit*.msg").Single())))
+            {
+                Assert.Equal(MsgReader.Outlook.MessageType.Task, m.Type);
+                Assert.Null(m.Task.DueDate);
+            }
         }
         if (format == "EML")
             Assert.Contains("Review of the first quarter", File.ReadAllText(Directory.GetFiles(Folder("($Calendar)"), "Springreview*.ics").Single()));
