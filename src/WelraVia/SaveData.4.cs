@@ -25,7 +25,7 @@ namespace WelraVia
         private void ExportViewEntries(string ViewName, string batText)
         {
             // An exception at this level, including one from opening the view or the text file,
-            // ends the whole export with no message and leaves the progress bar where it stopped.
+            // is passed on to the caller, which reports it when the export ends.
             try
             {
                 string GetData = "";
@@ -38,7 +38,7 @@ namespace WelraVia
                 if (database != null)
                 {
                     // The view is looked up by name. If it cannot be obtained, the next line
-                    // throws and the outer catch ends the export.
+                    // throws and the outer catch passes the error on.
                     NotesView View = database.GetView(ViewName);
                     NotesViewEntryCollection EntryColl = View.AllEntries;
 
@@ -94,10 +94,9 @@ namespace WelraVia
                         string bb = "";
 
                         // A failure anywhere in one entry drops the rest of that entry and moves
-                        // on to the next. It can come from reading the document, from
-                        // DateTime.Parse, from extracting a file or from saving. A failed entry
-                        // writes no line, adds no contact and saves no file, but it is still
-                        // counted in the status text.
+                        // on to the next. It can come from reading the document or from
+                        // saving. A failed entry writes no line, adds no contact and saves no
+                        // file, but it is still counted in the status text.
                         try
                         {
                             // Looked up by position on every pass, so the entry order is the
@@ -184,7 +183,7 @@ namespace WelraVia
                                     car = createString(Doc.GetItemValue("ZCarPhone"));
                                     workphone2 = createString(Doc.GetItemValue("ZWorkPhone2"));
                                     homephone = createString(Doc.GetItemValue("ZHomePhone"));
-                                    homefax = createString(Doc.GetItemValue("ZFaxNumber"));
+                                    homefax = createString(Doc.GetItemValue("HomeFAXPhoneNumber"));
                                     homepage = createString(Doc.GetItemValue("ZHomePage"));
                                     workzip = createString(Doc.GetItemValue("ZWorkZIP"));
                                     workcountry = createString(Doc.GetItemValue("ZWorkCountry"));
@@ -367,22 +366,22 @@ namespace WelraVia
                                     contact.PhysicalAddresses.HomeAddress.Country = homecountry;
                                 }
 
-                                if (birthday != "")
+                                if (birthday != "" && DateTime.TryParse(birthday, out DateTime birthdayDate))
                                 {
-                                    // DateTime.Parse uses the current culture and throws on text
-                                    // it cannot read. The throw drops the whole contact through
-                                    // the catch around the entry.
-                                    contact.Events.Birthday = DateTime.Parse(birthday);
+                                    // DateTime.TryParse uses the current culture; text it cannot
+                                    // read leaves the birthday unset and the contact is still
+                                    // exported.
+                                    contact.Events.Birthday = birthdayDate;
                                 }
 
                                 if (email1 != "")
                                 {
-                                    contact.ElectronicAddresses.Email1.DisplayName = email1;
+                                    contact.ElectronicAddresses.Email1.EmailAddress = email1;
                                 }
 
                                 if (email2 != "")
                                 {
-                                    contact.ElectronicAddresses.Email1.EmailAddress = email2;
+                                    contact.ElectronicAddresses.Email2.EmailAddress = email2;
                                 }
 
                                 if (first != "")
@@ -400,9 +399,9 @@ namespace WelraVia
                                     contact.Telephones.PagerTelephoneNumber = pager;
                                 }
 
-                                if (anniversary != "")
+                                if (anniversary != "" && DateTime.TryParse(anniversary, out DateTime anniversaryDate))
                                 {
-                                    contact.Events.WeddingAnniversary = DateTime.Parse(anniversary);
+                                    contact.Events.WeddingAnniversary = anniversaryDate;
                                 }
 
                                 if (initial != "")
@@ -512,16 +511,12 @@ namespace WelraVia
                                             // directly inside the entry's folder.
                                             string addFile = mimetempPath + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
                                             {
-                                                // This extraction sits outside the inner try. If it
-                                                // fails, the contact is dropped through the catch
-                                                // around the entry.
-                                                Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
-
                                                 try
                                                 {
-                                                    // If reading or adding the file fails, only this
-                                                    // attachment is left out and the contact is still
-                                                    // exported.
+                                                    // If extracting, reading or adding the file fails,
+                                                    // only this attachment is left out and the contact
+                                                    // is still exported.
+                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
                                                     contact.Attachments.Add(addFile, File.ReadAllBytes(addFile));
                                                 }
                                                 catch
@@ -663,19 +658,19 @@ namespace WelraVia
                                     contact.PhysicalAddresses.HomeAddress.Country = homecountry;
                                 }
 
-                                if (birthday != "")
+                                if (birthday != "" && DateTime.TryParse(birthday, out DateTime birthdayDate))
                                 {
-                                    contact.Events.Birthday = DateTime.Parse(birthday);
+                                    contact.Events.Birthday = birthdayDate;
                                 }
 
                                 if (email1 != "")
                                 {
-                                    contact.ElectronicAddresses.Email1.DisplayName = email1;
+                                    contact.ElectronicAddresses.Email1.EmailAddress = email1;
                                 }
 
                                 if (email2 != "")
                                 {
-                                    contact.ElectronicAddresses.Email1.EmailAddress = email2;
+                                    contact.ElectronicAddresses.Email2.EmailAddress = email2;
                                 }
 
                                 if (first != "")
@@ -693,9 +688,9 @@ namespace WelraVia
                                     contact.Telephones.PagerTelephoneNumber = pager;
                                 }
 
-                                if (anniversary != "")
+                                if (anniversary != "" && DateTime.TryParse(anniversary, out DateTime anniversaryDate))
                                 {
-                                    contact.Events.WeddingAnniversary = DateTime.Parse(anniversary);
+                                    contact.Events.WeddingAnniversary = anniversaryDate;
                                 }
 
                                 if (initial != "")
@@ -786,10 +781,9 @@ namespace WelraVia
                                             System.IO.Directory.CreateDirectory(mimetempPath);
                                             string addFile = mimetempPath + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
                                             {
-                                                Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
-
                                                 try
                                                 {
+                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
                                                     contact.Attachments.Add(addFile, File.ReadAllBytes(addFile));
                                                 }
                                                 catch
@@ -918,19 +912,19 @@ namespace WelraVia
                                     contact.PhysicalAddresses.HomeAddress.Country = homecountry;
                                 }
 
-                                if (birthday != "")
+                                if (birthday != "" && DateTime.TryParse(birthday, out DateTime birthdayDate))
                                 {
-                                    contact.Events.Birthday = DateTime.Parse(birthday);
+                                    contact.Events.Birthday = birthdayDate;
                                 }
 
                                 if (email1 != "")
                                 {
-                                    contact.ElectronicAddresses.Email1.DisplayName = email1;
+                                    contact.ElectronicAddresses.Email1.EmailAddress = email1;
                                 }
 
                                 if (email2 != "")
                                 {
-                                    contact.ElectronicAddresses.Email1.EmailAddress = email2;
+                                    contact.ElectronicAddresses.Email2.EmailAddress = email2;
                                 }
 
                                 if (first != "")
@@ -948,9 +942,9 @@ namespace WelraVia
                                     contact.Telephones.PagerTelephoneNumber = pager;
                                 }
 
-                                if (anniversary != "")
+                                if (anniversary != "" && DateTime.TryParse(anniversary, out DateTime anniversaryDate))
                                 {
-                                    contact.Events.WeddingAnniversary = DateTime.Parse(anniversary);
+                                    contact.Events.WeddingAnniversary = anniversaryDate;
                                 }
 
                                 if (initial != "")
@@ -1041,10 +1035,9 @@ namespace WelraVia
                                             System.IO.Directory.CreateDirectory(mimetempPath);
                                             string addFile = mimetempPath + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
                                             {
-                                                Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
-
                                                 try
                                                 {
+                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
                                                     contact.Attachments.Add(addFile, File.ReadAllBytes(addFile));
                                                 }
                                                 catch
@@ -1097,6 +1090,7 @@ namespace WelraVia
             }
             catch (System.Exception ex)
             {
+                throw;
             }
         }
     }

@@ -281,7 +281,12 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         }
         if (format == "EML")
             Assert.Contains("Review of the first quarter", File.ReadAllText(Directory.GetFiles(Folder("($Calendar)"), "Springreview*.ics").Single()));
-        Assert.Contains("FN:Maria Santos", File.ReadAllText(Directory.GetFiles(Folder("($Contacts)"), "Maria*.vcf").Single()));
+        string maria = File.ReadAllText(Directory.GetFiles(Folder("($Contacts)"), "Maria*.vcf").Single());
+        Assert.Contains("FN:Maria Santos", maria);
+        Assert.Contains("EMAIL;TYPE=INTERNET:maria@santos.example.com", maria);
+        Assert.DoesNotContain("TYPE=HOME,FAX", maria);
+        // Jonas's birthday text can't be read as a date; his card is still written.
+        Assert.Contains("TEL;TYPE=HOME,FAX:+49 30 5550 7789", File.ReadAllText(Directory.GetFiles(Folder("($Contacts)"), "Jonas*.vcf").Single()));
     }
 
     // Job 4: with "Specific Folders(s)" the tree can be changed (other options lock it); only the
