@@ -34,6 +34,7 @@ namespace WelraVia
                     string Subject = "";
                     string Note_Body = "";
                     string Body = "";
+                    string NoteText = "";
                     // Only the "Outlook for Mac" edition exports the whole view; every other value
                     // of SoftwareAs caps the run at 30 entries, e.g. a view of 120 entries yields
                     // 30 items.
@@ -66,9 +67,10 @@ namespace WelraVia
                     {
                         try
                         {
-                            // Reset per entry so attachment names, subject and dates from the
-                            // previous note do not carry over to a note that lacks those items.
+                            // Reset per entry so attachment names, subject, dates and text from
+                            // the previous note do not carry over to a note that lacks those items.
                             Note_Body = "";
+                            NoteText = "";
                             Subject = "";
                             Category = "";
                             MailBox = "";
@@ -114,7 +116,7 @@ namespace WelraVia
                                 }
                                 if (notesItem.Name == "Body")
                                 {
-                                    string NoteText = notesItem.Text;
+                                    NoteText = notesItem.Text;
                                 }
                             }
                             if (TNC8U7Vs4g == "PST")
@@ -126,6 +128,7 @@ namespace WelraVia
                                     try
                                     {
                                         ap.Subject = Subject;
+                                        ap.Body = NoteText;
                                         try
                                         {
                                             // Empty or unparseable dates are ignored so one bad
@@ -225,6 +228,7 @@ namespace WelraVia
                                     try
                                     {
                                         ap.Subject = Subject;
+                                        ap.Body = NoteText;
                                         try
                                         {
                                             if (Category != "")

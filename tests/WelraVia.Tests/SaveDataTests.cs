@@ -278,6 +278,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
                 Assert.Equal(MsgReader.Outlook.MessageType.Task, m.Type);
                 Assert.Null(m.Task.DueDate);
             }
+            using (var m = Msg(File.ReadAllBytes(Directory.GetFiles(Folder("($ToDo)"), "PrepareQ1slides*.msg").Single()))) Assert.Contains("ten slides at most", m.BodyText);
         }
         if (format == "EML")
             Assert.Contains("Review of the first quarter", File.ReadAllText(Directory.GetFiles(Folder("($Calendar)"), "Springreview*.ics").Single()));
