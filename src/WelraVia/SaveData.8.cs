@@ -237,37 +237,37 @@ namespace WelraVia
             if (dialogResult == DialogResult.Yes)
             {
                 // The flag is set before the worker is touched, so it is already raised even if
-                // the suspend attempt below throws.
+                // the abort attempt below throws.
                 NfXWPmtVCT = 1; // it means Abort Button was pressed
                 try
                 {
-                    // Thread state is compared as text. Any exception, including a null thread, is
-                    // swallowed so that Close still runs.
-                    if ((worker.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.worker != null)
+                    // A live worker thread, in any state, is ended. Any exception is swallowed so
+                    // that Close still runs.
+                    if (this.worker != null && this.worker.IsAlive)
                     {
-                        this.worker.Suspend();
+                        this.worker.Abort();
                         this.workerStart = null;
                     }
                 }
                 catch
                 { }
-                // Close raises FormClosing, which repeats the same running-thread check.
+                // Close raises FormClosing, which repeats the same live-thread check.
                 this.Close();
             }
 
         }
         /// <summary>
-        /// Runs on every close, not only after an abort, so a running worker is suspended whenever
-        /// the form goes away.
+        /// Runs on every close, not only after an abort, so a running export stops after its
+        /// current item and a live worker thread is ended whenever the form goes away.
         /// </summary>
         private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
         {
-
+            NfXWPmtVCT = 1;
             try
             {
-                if ((worker.ThreadState.ToString().ToString() == System.Threading.ThreadState.Running.ToString()) && this.worker != null)
+                if (this.worker != null && this.worker.IsAlive)
                 {
-                    this.worker.Suspend();
+                    this.worker.Abort();
                     this.workerStart = null;
                 }
             }

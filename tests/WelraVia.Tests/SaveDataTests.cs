@@ -331,4 +331,20 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" },
             Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
     }
+
+    // Job 5, closing: the dialog closed by Cancel at the second mail stops the export after that one.
+    [Fact]
+    public void ClosingTheDialogStopsTheRunningExportAfterTheCurrentItem()
+    {
+        Show(d =>
+        {
+            Get<Button>(d, "browseButton").PerformClick();
+            Get<ComboBox>(d, "formatCombo").Text = "MSG";
+            Get<Label>(d, "statusLabel").TextChanged += (s, e) => { if (statuses.Count == 2) Get<Button>(d, "cancelButton").PerformClick(); };
+            Get<Button>(d, "startButton").PerformClick();
+        });
+        MainWindow.Pump(() => false, 2000);
+        Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" },
+            Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
+    }
 }
