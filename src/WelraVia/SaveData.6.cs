@@ -330,9 +330,13 @@ namespace WelraVia
                                                 attachmentList.Add(attachlistvalue);
                                                 // The file is extracted only after it has been
                                                 // recorded in attachmentList. If extraction throws,
-                                                // the entry remains listed but the rest of the
-                                                // document's attachments are abandoned by the catch.
-                                                document.GetAttachment(FileName[0].ToString()).ExtractFile(filePath);
+                                                // the entry remains listed and the rest of the
+                                                // document's attachments are still extracted.
+                                                try
+                                                {
+                                                    document.GetAttachment(FileName[0].ToString()).ExtractFile(filePath);
+                                                }
+                                                catch { }
                                             }
                                         }
                                     }

@@ -797,7 +797,13 @@ namespace WelraVia
                                 tempEntity2.ContentDisposition_FileName = AttachFileName;
                                 // The part takes its data from the file at filepath and is
                                 // Base64-encoded. Its file name is the last segment of that path.
-                                tempEntity2.DataFromFile(item.filepath);
+                                // A file that cannot be read leaves its part empty, and the
+                                // attachments after it are still added.
+                                try
+                                {
+                                    tempEntity2.DataFromFile(item.filepath);
+                                }
+                                catch { }
                             }
                         }
                     }

@@ -347,4 +347,20 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" },
             Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
     }
+
+    // Job 3: an attachment that cannot be written to the temporary folder (a folder in its place)
+    // does not drop the attachments after it from the mail.
+    [Fact]
+    public void AnUnwritableAttachmentKeepsTheOthersInTheMail()
+    {
+        string blocked = null;
+        string dir = Export("EML", d =>
+        {
+            blocked = Path.Combine(d.tempPath, "2", "budget.csv");
+            if (File.Exists(blocked)) File.Delete(blocked);
+            Directory.CreateDirectory(blocked);
+        });
+        Directory.Delete(blocked);
+        Assert.Contains("logo.png", MimeMessage.Load(Directory.GetFiles(Path.Combine(dir, "Root", "($Inbox)"), "Budget*").Single()).Attachments.Select(a => a.ContentDisposition.FileName));
+    }
 }
