@@ -416,11 +416,9 @@ namespace WelraVia
                                     string msgfilePath = folderbackupPath + @"\" + emlfileName + ".";
                                     #region filelength
                                     // Paths over 250 characters fall back to the first 50
-                                    // characters of the cleaned subject. Substring(0, 50) throws
-                                    // for subjects shorter than 50. The per-item catch then
-                                    // absorbs that, and the item is not written.
+                                    // characters of the cleaned subject, or all of a shorter one.
                                     if ((msgfilePath + @"" + index.ToString() + ".eml").Length > 250)
-                                      msgfilePath = folderbackupPath + @"\" + (emlfileName.Substring(0, 50)) + ".";
+                                      msgfilePath = folderbackupPath + @"\" + (emlfileName.Substring(0, Math.Min(50, emlfileName.Length))) + ".";
                                     #endregion
                                     // The index is added to the file name, so messages with
                                     // identical subjects get distinct files. For example,
@@ -441,7 +439,7 @@ namespace WelraVia
                                     string filePath = folderbackupPath + @"\" + emlfileName + ".";
                                     #region
                                     if ((filePath + @"" + index.ToString() + "." + TNC8U7Vs4g).Length > 250)
-                                       filePath = folderbackupPath + @"\" + (emlfileName.Substring(0, 50)) + ".";
+                                       filePath = folderbackupPath + @"\" + (emlfileName.Substring(0, Math.Min(50, emlfileName.Length))) + ".";
                                     #endregion
                                     try
                                     {
@@ -574,7 +572,7 @@ namespace WelraVia
 
                                         #region
                                         if (temporaryEMLpath.Length > 250)
-                                            temporaryEMLpath = tempPath + @"\" + (emlfileName.Substring(0, 50)) + "." + index.ToString() + ".eml";
+                                            temporaryEMLpath = tempPath + @"\" + (emlfileName.Substring(0, Math.Min(50, emlfileName.Length))) + "." + index.ToString() + ".eml";
                                         #endregion
 
                                         EmlMessage(temporaryEMLpath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);

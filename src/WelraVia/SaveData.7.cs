@@ -246,7 +246,7 @@ namespace WelraVia
                     {
                         // The body is chosen in this order: HTML body first, then the text body,
                         // then the raw data of the entities. Text that contains "<html>" is stored
-                        // with the Rtf content type rather than as plain text.
+                        // with the Html content type rather than as plain text.
                         if (tempEml.BodyHtml != null)
                         {
                             msg.SetBodyContent(tempEml.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
@@ -255,7 +255,7 @@ namespace WelraVia
                         {
                             if (tempEml.BodyText.Contains("<html>"))
                             {
-                                msg.SetBodyContent(tempEml.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+                                msg.SetBodyContent(tempEml.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
                             }
                             else
                             {
@@ -354,10 +354,11 @@ namespace WelraVia
             {
                 // FileMode.Create truncates an existing file. Any failure is written to the
                 // console and reported as false, and the method does not throw.
-                System.IO.FileStream fs = new System.IO.FileStream(_FileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-
-                fs.Write(_ByteArray, 0, _ByteArray.Length);
-                fs.Close();
+                using (System.IO.FileStream fs = new System.IO.FileStream(_FileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                {
+                    fs.Write(_ByteArray, 0, _ByteArray.Length);
+                    fs.Close();
+                }
                 return true;
             }
             catch (Exception ex)
@@ -854,19 +855,17 @@ namespace WelraVia
             int len = 0;
             // The final true allows a byte order mark to override UTF-8.
             streamReader = new System.IO.StreamReader(filename, System.Text.Encoding.UTF8, true);
-            do
+            while (!streamReader.EndOfStream)
             {
                 ch = (char)streamReader.Read();
-                // NUL characters are dropped from the result. The loop also reads once before
-                // testing EndOfStream, and on an empty file that read returns -1, which is cast to
-                // U+FFFF.
+                // NUL characters are dropped from the result. EndOfStream is tested before each
+                // read, so an empty file gives "".
                 if (System.Convert.ToInt32(ch) != 0)
                 {
                     text = text + ch;
                 }
                 len++;
             }
-            while (!streamReader.EndOfStream);
             streamReader.Close();
             streamReader.Dispose();
             return text;

@@ -48,9 +48,8 @@ namespace WelraVia
             result = System.Text.RegularExpressions.Regex.Replace(result, @"<iframe>([\s\S]*?)<\/iframe>", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result = System.Text.RegularExpressions.Regex.Replace(result, @"<script.*?>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result = System.Text.RegularExpressions.Regex.Replace(result, @"<noscript.*?>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            // Runs of two or more spaces are removed outright rather than collapsed. "a  b"
-            // becomes "ab".
-            result = System.Text.RegularExpressions.Regex.Replace(result, @" {2,}", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            // Runs of two or more spaces are collapsed to one. "a  b" becomes "a b".
+            result = System.Text.RegularExpressions.Regex.Replace(result, @" {2,}", " ", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // This drops any '&' followed by one to six characters and a ';'. For example, "&amp;"
             // and "&nbsp;" both vanish, along with the text between a stray '&' and a nearby ';'.
             result = System.Text.RegularExpressions.Regex.Replace(result, @"&.{1,6};", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
@@ -103,8 +102,7 @@ namespace WelraVia
                 Type t = lis.GetType();
 
                 // If the value is not an object[], the cast throws and the catch below returns "".
-                // Inside the loop, a non-string element throws as well, and the catch then returns
-                // whatever was joined up to that point.
+                // Elements that are not strings, such as numbers or dates, are joined as text.
                 object[] arrayLis = (object[])lis;
 
                 if (arrayLis.Count() != 0)
@@ -115,7 +113,7 @@ namespace WelraVia
                     }
                     else
                     {
-                        foreach (string li in arrayLis)
+                        foreach (object li in arrayLis)
                         {
                             myTempBuffer = myTempBuffer + li + ",";
                         }
@@ -215,7 +213,7 @@ namespace WelraVia
             string destinationPST = destinationDir + "\\" + e4sW8EiKhP + "";
 
             // An existing file is never overwritten. Instead, a culture-formatted current time
-            // with '/', '\', spaces and ':' removed is appended after the name.
+            // with '/', '\', spaces and ':' removed is appended after the name, before ".pst".
             if (File.Exists(destinationPST))
             {
                 string dt;
@@ -225,7 +223,7 @@ namespace WelraVia
                 dt = dt.Replace("\\", "");
                 dt = dt.Replace(" ", "");
                 dt = dt.Replace(":", "");
-                destinationPST = destinationDir + "\\" + e4sW8EiKhP + dt + ".pst";
+                destinationPST = destinationDir + "\\" + Path.GetFileNameWithoutExtension(e4sW8EiKhP) + dt + ".pst";
             }
             ctUWWx7pZr = destinationPST;
             return destinationPST;

@@ -645,6 +645,7 @@ namespace WelraVia
             mf.StartPosition = FormStartPosition.CenterParent;
             mf.FormClosed += new FormClosedEventHandler(mf_FormClosed);
             mf.ShowDialog();
+            mf.Dispose();
         }
 
         void mf_FormClosed(object sender, FormClosedEventArgs e)
