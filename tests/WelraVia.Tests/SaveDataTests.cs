@@ -318,9 +318,12 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
     }
 
     // Job 5: while the export runs its status and progress show and the dialog's choices are
-    // locked; Abort, confirmed at the second mail, stops it after that one.
-    [Fact]
-    public void AbortStopsTheRunningExportAfterTheCurrentItem()
+    // locked; Abort, confirmed at the second mail, or closing the dialog by Cancel there, stops it
+    // after that one.
+    [Theory]
+    [InlineData("abortButton")]
+    [InlineData("cancelButton")]
+    public void AbortStopsTheRunningExportAfterTheCurrentItem(string button)
     {
         int progress = 0;
         bool treeLocked = false, optionsLocked = false;
@@ -335,7 +338,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
                 progress = Get<ProgressBar>(d, "progressBar").Value;
                 treeLocked = !Get<TreeView>(d, "folderTree").Enabled;
                 optionsLocked = !Get<GroupBox>(d, "RHd8ZdDITq").Enabled;
-                Get<Button>(d, "abortButton").PerformClick();
+                Get<Button>(d, button).PerformClick();
             };
             Get<Button>(d, "startButton").PerformClick();
         });
@@ -344,23 +347,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Equal(1, progress);
         Assert.True(treeLocked);
         Assert.True(optionsLocked);
-        Assert.Contains("Are you sure to abort the NSF to PST conversion? ", messages);
-        Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" },
-            Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
-    }
-
-    // Job 5, closing: the dialog closed by Cancel at the second mail stops the export after that one.
-    [Fact]
-    public void ClosingTheDialogStopsTheRunningExportAfterTheCurrentItem()
-    {
-        Show(d =>
-        {
-            Get<Button>(d, "browseButton").PerformClick();
-            Get<ComboBox>(d, "formatCombo").Text = "MSG";
-            Get<Label>(d, "statusLabel").TextChanged += (s, e) => { if (statuses.Count == 2) Get<Button>(d, "cancelButton").PerformClick(); };
-            Get<Button>(d, "startButton").PerformClick();
-        });
-        MainWindow.Pump(() => false, 2000);
+        if (button == "abortButton") Assert.Contains("Are you sure to abort the NSF to PST conversion? ", messages);
         Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" },
             Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
     }
