@@ -58,6 +58,7 @@ namespace WelraVia
                     loadingLabel.Text = "Loading";
                     statusLabel.Text = "";
                     loadingPanelButton.Visible = false;
+                    OnFolderLoadEnded();
                 });
             }
             else
@@ -69,6 +70,7 @@ namespace WelraVia
                 loadingLabel.Text = "Loading";
                 statusLabel.Text = "";
                 loadingPanelButton.Visible = false;
+                OnFolderLoadEnded();
             }
 
         }

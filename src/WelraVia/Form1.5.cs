@@ -510,11 +510,9 @@ namespace WelraVia {
             {
                 // While a folder still loads, that load is stopped and this selection is taken
                 // again once it has ended, so two loads never share the list and the fields.
-                if (folderWorker != null && folderWorker.IsBusy)
+                if (folderLoading)
                 {
-                    bl_On_stop = true;
-                    folderWorker.RunWorkerCompleted -= OnFolderLoadEnded;
-                    folderWorker.RunWorkerCompleted += OnFolderLoadEnded;
+                    bl_On_stop = folderPending = true;
                     return;
                 }
                 // Clears the stop flag so that loading a new folder is not cancelled by an earlier
@@ -572,7 +570,8 @@ namespace WelraVia {
                     _clsMessageHeader = new List<clsMessageHeader>();
                     objMapiMessage = new List<MapiMessage>();
                     //노츠 폴더에서 제목과 본문 데이터만 읽어온다...
-                    BackgroundWorker worker = folderWorker = new BackgroundWorker();
+                    folderLoading = true;
+                    BackgroundWorker worker = new BackgroundWorker();
                     worker.DoWork += BackgroundWorker1_DoWork;
                     worker.RunWorkerAsync();
                 }
@@ -585,11 +584,17 @@ namespace WelraVia {
         }
 
         /// <summary>
-        /// Takes the selection made while the last folder was loading.
+        /// Runs on the window's thread as a folder load ends, and takes the selection made while
+        /// it was loading.
         /// </summary>
-        private void OnFolderLoadEnded(object sender, RunWorkerCompletedEventArgs e)
+        private void OnFolderLoadEnded()
         {
-            TV_Folder_AfterSelect(sender, null);
+            folderLoading = false;
+            if (folderPending)
+            {
+                folderPending = false;
+                TV_Folder_AfterSelect(this, null);
+            }
         }
 
         #endregion

@@ -61,7 +61,7 @@ namespace WelraVia
         Point lastLocation;
         Point restoreLocation = new Point(0, 0);
         bool bl_On_stop;
-        BackgroundWorker folderWorker;
+        bool folderLoading, folderPending;
         FormWindowState lastWindowState = FormWindowState.Minimized;
         string szProductName = "";
         string szRegistryKey = "";

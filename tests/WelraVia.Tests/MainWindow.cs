@@ -91,9 +91,14 @@ static class MainWindow
         return opened;
     }
 
+    /// <summary>
+    /// Starts the main window as Program.Main does: the splash first, which the window closes. Under Mono the
+    /// first thread that makes a control then owns the window messages that a BackgroundWorker's end posts.
+    /// </summary>
     public static Form1 Start()
     {
         NewHome();
+        Splasher.Show(typeof(SplashForm));
         var form = new Form1();
         WhenShown<EvaluationsDlg>(dlg => { dlg.Close(); return true; });
         form.Show();
