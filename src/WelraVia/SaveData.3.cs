@@ -65,6 +65,11 @@ namespace WelraVia
                     // temp folder names.
                     for (int j = 1; j <= newcount; j++)
                     {
+                        // As in the mail export, a stop takes effect before the next entry.
+                        if (NfXWPmtVCT == 1)
+                        {
+                            break;
+                        }
                         try
                         {
                             // Reset per entry so attachment names, subject, dates and text from
@@ -359,6 +364,11 @@ namespace WelraVia
 
                     for (int j = 1; j <= newcount; j++)
                     {
+                        // As in the mail export, a stop takes effect before the next entry.
+                        if (NfXWPmtVCT == 1)
+                        {
+                            break;
+                        }
                         try
                         {
                             // Body only collects attachment names and is reset here for each

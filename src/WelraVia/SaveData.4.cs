@@ -91,6 +91,11 @@ namespace WelraVia
                     // attachment folders.
                     for (int eCnt = 1; eCnt <= nMatches; eCnt++)
                     {
+                        // As in the mail export, a stop takes effect before the next entry.
+                        if (NfXWPmtVCT == 1)
+                        {
+                            break;
+                        }
                         string bb = "";
 
                         // A failure anywhere in one entry drops the rest of that entry and moves

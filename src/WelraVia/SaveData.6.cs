@@ -13,7 +13,8 @@ namespace WelraVia
         /// <summary>
         /// Walks every entry of the named view and writes each one to folderbackupPath in the
         /// format held in TNC8U7Vs4g. Any failure for a single item is caught inside the loop, so
-        /// that item is skipped and the rest still export.
+        /// that item is skipped and the rest still export; an error with the view or database is
+        /// passed on to the caller.
         /// </summary>
         private void ExportViewItems(
               string CategoriesOrSubjectOrBodyOrFieldName,
@@ -224,7 +225,7 @@ namespace WelraVia
                                                 }
                                                 // If the entity yields no text, the item's own text
                                                 // rendering is used instead.
-                                                if (toBody == null)
+                                                if (string.IsNullOrEmpty(toBody) && string.IsNullOrEmpty(RawContent))
                                                 {
                                                     toBody = item.Text;
                                                 }
@@ -352,9 +353,8 @@ namespace WelraVia
 
                             // When plain text exists, it gets a fixed series of removals of
                             // leftover quoted-printable sequences. The order matters: "=C2=A0"
-                            // must be removed before "=C2" and "=A0" separately. "3D" is removed
-                            // before "=3D20", so that later replacement only applies to text that
-                            // never contained "3D".
+                            // must be removed before "=C2" and "=A0" separately, and "=3D20"
+                            // before "3D".
                             if (!string.IsNullOrEmpty(body))
                             {
                                 strPathName = "Text";
@@ -368,11 +368,11 @@ namespace WelraVia
                                 body = body.Replace("=C2", "");
                                 body = body.Replace("=A0", "");
                                 body = body.Replace("&nbsp;", "");
+                                body = body.Replace("=3D20", "");
                                 body = body.Replace("3D7B", "");
                                 body = body.Replace("3D22", "");
                                 body = body.Replace("3D", "");
                                 body = body.Replace("=7E", "");
-                                body = body.Replace("=3D20", "");
                                 body = body.Replace("==\r\n", "");
                             }
                             else
@@ -624,6 +624,7 @@ namespace WelraVia
             }
             catch (Exception Ex)
             {
+                throw;
             }
         }
 

@@ -834,11 +834,11 @@ namespace WelraVia
                 catch { }
 
 
-                // Any failure, including the write, is swallowed, and emlPath is returned whether
-                // or not the file exists.
+                // A failure of the write is passed on, so the caller does not take a missing or
+                // earlier file for this message.
                 tempMime.ToFile(emlPath);
             }
-            catch { }
+            catch { throw; }
             return emlPath;
         }
         /// <summary>

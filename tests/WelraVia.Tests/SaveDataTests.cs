@@ -319,11 +319,12 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 
     // Job 5: while the export runs its status and progress show and the dialog's choices are
     // locked; Abort, confirmed at the second mail, or closing the dialog by Cancel there, stops it
-    // after that one.
+    // after that one; so does closing it at the second calendar entry, with tasks and contacts after it.
     [Theory]
-    [InlineData("abortButton")]
-    [InlineData("cancelButton")]
-    public void AbortStopsTheRunningExportAfterTheCurrentItem(string button)
+    [InlineData("abortButton", "($Inbox)")]
+    [InlineData("cancelButton", "($Inbox)")]
+    [InlineData("cancelButton", "($Calendar)")]
+    public void AbortStopsTheRunningExportAfterTheCurrentItem(string button, string folder)
     {
         int progress = 0;
         bool treeLocked = false, optionsLocked = false;
@@ -331,6 +332,12 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         {
             Get<Button>(d, "browseButton").PerformClick();
             Get<ComboBox>(d, "formatCombo").Text = "MSG";
+            if (folder == "($Calendar)")
+            {
+                Option(d, "Specific Folders(s)");
+                Get<TreeView>(d, "folderTree").Nodes[0].Checked = false;
+                Node(d, "($Calendar)").Checked = Node(d, "($ToDo)").Checked = Node(d, "($Contacts)").Checked = true;
+            }
             var status = Get<Label>(d, "statusLabel");
             status.TextChanged += (s, e) =>
             {
@@ -343,13 +350,20 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
             Get<Button>(d, "startButton").PerformClick();
         });
         MainWindow.Pump(() => false, 2000);
+        var files = Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories);
+        if (folder == "($Calendar)")
+        {
+            Assert.Equal(new[] { "Data Migrated : 1", "Data Migrated : 2" }, statuses);
+            Assert.Equal(2, files.Count(f => Path.GetFileName(Path.GetDirectoryName(f)) == folder));
+            Assert.Equal(2, files.Length);
+            return;
+        }
         Assert.Equal(new[] { "Exporting Email Item: Spring review: agenda and venue", "Exporting Email Item: Budget 2024 figures" }, statuses);
         Assert.Equal(1, progress);
         Assert.True(treeLocked);
         Assert.True(optionsLocked);
         if (button == "abortButton") Assert.Contains("Are you sure to abort the NSF to PST conversion? ", messages);
-        Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" },
-            Directory.GetFiles(Directory.GetDirectories(root).Single(), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" }, files.Select(Path.GetFileName).OrderBy(n => n));
     }
 
     // Job 3: an attachment that cannot be written to the temporary folder (a folder in its place)
