@@ -10,10 +10,5 @@ namespace Strings
         {
             return "[" + id + "]";
         }
-
-        public static string wtZFpyGgYw(int id)
-        {
-            return Get(id);
-        }
     }
 }

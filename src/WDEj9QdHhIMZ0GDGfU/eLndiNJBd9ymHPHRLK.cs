@@ -42,7 +42,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                                 // A token is substituted only when it differs from both the
                                 // caller's excluded value and one fixed lookup value. Every other
                                 // token, wherever it occurs, becomes the replacement string.
-                                if (tokens[i] != excluded && tokens[i] != USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(15702))
+                                if (tokens[i] != excluded && tokens[i] != Strings.StringTable.Get(15702))
                                 {
                                     // The substitutions run in list order on text that earlier
                                     // passes have already changed. A replacement string that
@@ -112,7 +112,7 @@ namespace WDEj9QdHhIMZ0GDGfU
         /// </summary>
         public string yVRAQB4blr(XmlNode node)
         {
-            string result = USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20448);
+            string result = Strings.StringTable.Get(20448);
             string attributes = "";
 
             int i;
@@ -125,66 +125,66 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     attribute = node.Attributes[i];
                     name = attribute.Name;
-                    if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20462))
+                    if (name == Strings.StringTable.Get(20462))
                     {
-                        attributes += attribute.Name + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20478) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                        attributes += attribute.Name + Strings.StringTable.Get(20478) + attribute.Value + Strings.StringTable.Get(20486);
                     }
-                    else if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20494))
+                    else if (name == Strings.StringTable.Get(20494))
                     {
-                        attributes += attribute.Name + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20478) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                        attributes += attribute.Name + Strings.StringTable.Get(20478) + attribute.Value + Strings.StringTable.Get(20486);
                     }
                 }
             }
 
-            result += attributes + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20508);
+            result += attributes + Strings.StringTable.Get(20508);
 
             // Every branch that wraps content runs the same four cleanup steps on the child's
             // inner XML. Only the opening fragment differs, so a new branch must repeat all four
             // steps to give matching output.
             foreach (XmlNode child in node.ChildNodes)
             {
-                if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20522))
+                if (child.Name == Strings.StringTable.Get(20522))
                 {
                     string content = child.InnerXml;
                     // The builder capacity is twice the content length, which leaves room for
                     // replacements that grow the text. For a 100-character child, the capacity
                     // starts at 200.
-                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), Strings.StringTable.Get(20534), "");
                     // These removals run after the builder pass and in this order. A marker that
                     // the builder pass creates is still removed here.
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
-                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20550) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                    content = content.Replace(Strings.StringTable.Get(20540), "");
+                    content = content.Replace(Strings.StringTable.Get(7094), "");
+                    content = content.Replace(Strings.StringTable.Get(7400), "");
+                    result = result + Strings.StringTable.Get(20550) + content + Strings.StringTable.Get(20600);
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20608))
+                else if (child.Name == Strings.StringTable.Get(20608))
                 {
                     string content = child.InnerXml;
-                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
-                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20618) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), Strings.StringTable.Get(20534), "");
+                    content = content.Replace(Strings.StringTable.Get(20540), "");
+                    content = content.Replace(Strings.StringTable.Get(7094), "");
+                    content = content.Replace(Strings.StringTable.Get(7400), "");
+                    result = result + Strings.StringTable.Get(20618) + content + Strings.StringTable.Get(20600);
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20666))
+                else if (child.Name == Strings.StringTable.Get(20666))
                 {
                     string content = child.InnerXml;
-                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
-                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20676) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), Strings.StringTable.Get(20534), "");
+                    content = content.Replace(Strings.StringTable.Get(20540), "");
+                    content = content.Replace(Strings.StringTable.Get(7094), "");
+                    content = content.Replace(Strings.StringTable.Get(7400), "");
+                    result = result + Strings.StringTable.Get(20676) + content + Strings.StringTable.Get(20600);
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20724))
+                else if (child.Name == Strings.StringTable.Get(20724))
                 {
                     string content = child.InnerXml;
-                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
-                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20750) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), Strings.StringTable.Get(20534), "");
+                    content = content.Replace(Strings.StringTable.Get(20540), "");
+                    content = content.Replace(Strings.StringTable.Get(7094), "");
+                    content = content.Replace(Strings.StringTable.Get(7400), "");
+                    result = result + Strings.StringTable.Get(20750) + content + Strings.StringTable.Get(20600);
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20798))
+                else if (child.Name == Strings.StringTable.Get(20798))
                 {
                     // If the named attribute is absent, this child contributes only the closing
                     // fragment.
@@ -195,7 +195,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                             XmlAttribute childAttribute = child.Attributes[j];
                             string childName = childAttribute.Name;
-                            if (childName == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20818))
+                            if (childName == Strings.StringTable.Get(20818))
                             {
                                 // If the named attribute appears more than once, the last match
                                 // wins.
@@ -204,18 +204,18 @@ namespace WDEj9QdHhIMZ0GDGfU
                         }
                     }
 
-                    result = result + value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                    result = result + value + Strings.StringTable.Get(20600);
                 }
                 else
                 {
                     string content = child.InnerXml;
-                    content = ReplaceText(new StringBuilder(content, content.Length * 2), USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20534), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20540), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7094), "");
-                    content = content.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(7400), "");
+                    content = ReplaceText(new StringBuilder(content, content.Length * 2), Strings.StringTable.Get(20534), "");
+                    content = content.Replace(Strings.StringTable.Get(20540), "");
+                    content = content.Replace(Strings.StringTable.Get(7094), "");
+                    content = content.Replace(Strings.StringTable.Get(7400), "");
                     // An unrecognised child gets the same opening fragment as the second named
                     // child, so its content is not lost.
-                    result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20618) + content + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20600);
+                    result = result + Strings.StringTable.Get(20618) + content + Strings.StringTable.Get(20600);
                 }
             }
 
@@ -232,7 +232,7 @@ namespace WDEj9QdHhIMZ0GDGfU
             bool addNewLines = true;
             foreach (XmlNode child in node.ChildNodes)
             {
-                if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20830))
+                if (child.Name == Strings.StringTable.Get(20830))
                 {
                     if (child.HasChildNodes)
                     {
@@ -245,46 +245,46 @@ namespace WDEj9QdHhIMZ0GDGfU
                         }
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20846))
+                else if (child.Name == Strings.StringTable.Get(20846))
                 {
                     if (addNewLines)
                     {
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20858))
+                else if (child.Name == Strings.StringTable.Get(20858))
                 {
                     if (addNewLines)
                     {
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20870))
+                else if (child.Name == Strings.StringTable.Get(20870))
                 {
                     if (addNewLines)
                     {
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20888))
+                else if (child.Name == Strings.StringTable.Get(20888))
                 {
                     if (child.HasChildNodes)
                     {
                         // If a child has children, it recurses. Otherwise it falls back to the
                         // inner text. A child whose children are only text nodes still recurses,
                         // and the text comes back through the default branch.
-                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20898) + OuNAt0fNCe(child) + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20908);
+                        result = result + Strings.StringTable.Get(20898) + OuNAt0fNCe(child) + Strings.StringTable.Get(20908);
                     }
                     else
                     {
-                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20898) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20908);
+                        result = result + Strings.StringTable.Get(20898) + child.InnerText + Strings.StringTable.Get(20908);
                     }
                     if (addNewLines)
                     {
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20920))
+                else if (child.Name == Strings.StringTable.Get(20920))
                 {
                     if (child.HasChildNodes)
                     {
@@ -310,7 +310,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                     }
 
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20930))
+                else if (child.Name == Strings.StringTable.Get(20930))
                 {
                     if (child.HasChildNodes)
                     {
@@ -321,7 +321,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20960))
+                else if (child.Name == Strings.StringTable.Get(20960))
                 {
                     if (child.HasChildNodes)
                     {
@@ -334,7 +334,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20978))
+                else if (child.Name == Strings.StringTable.Get(20978))
                 {
                     if (child.HasChildNodes)
                     {
@@ -347,21 +347,21 @@ namespace WDEj9QdHhIMZ0GDGfU
                         }
                         else
                         {
-                            result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20992) + inner + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21010);
+                            result = result + Strings.StringTable.Get(20992) + inner + Strings.StringTable.Get(21010);
                         }
                     }
                     else
                     {
                         // This uses the inner XML rather than the inner text, so markup inside
                         // this leaf is copied into the output as it stands.
-                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20992) + child.InnerXml + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21010);
+                        result = result + Strings.StringTable.Get(20992) + child.InnerXml + Strings.StringTable.Get(21010);
                     }
                     if (addNewLines)
                     {
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21030))
+                else if (child.Name == Strings.StringTable.Get(21030))
                 {
                     if (child.HasChildNodes)
                     {
@@ -372,12 +372,12 @@ namespace WDEj9QdHhIMZ0GDGfU
                         }
                         else
                         {
-                            result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21050) + inner + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21062);
+                            result = result + Strings.StringTable.Get(21050) + inner + Strings.StringTable.Get(21062);
                         }
                     }
                     else
                     {
-                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21050) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21062);
+                        result = result + Strings.StringTable.Get(21050) + child.InnerText + Strings.StringTable.Get(21062);
                     }
                     if (addNewLines)
                     {
@@ -385,7 +385,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                     }
 
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21076))
+                else if (child.Name == Strings.StringTable.Get(21076))
                 {
                     if (child.HasChildNodes)
                     {
@@ -396,19 +396,19 @@ namespace WDEj9QdHhIMZ0GDGfU
                         }
                         else
                         {
-                            result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21098) + inner + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21110);
+                            result = result + Strings.StringTable.Get(21098) + inner + Strings.StringTable.Get(21110);
                         }
                     }
                     else
                     {
-                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21098) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21110);
+                        result = result + Strings.StringTable.Get(21098) + child.InnerText + Strings.StringTable.Get(21110);
                     }
                     if (addNewLines)
                     {
                         result += Environment.NewLine;
                     }
                 }
-                else if (child.Name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21124))
+                else if (child.Name == Strings.StringTable.Get(21124))
                 {
                     string attributes = "";
                     if (child.Attributes.Count > 0)
@@ -417,15 +417,15 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                             XmlAttribute attribute = child.Attributes[j];
                             string name = attribute.Name;
-                            if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21142))
+                            if (name == Strings.StringTable.Get(21142))
                             {
-                                attributes += attribute.Name + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20478) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                                attributes += attribute.Name + Strings.StringTable.Get(20478) + attribute.Value + Strings.StringTable.Get(20486);
                             }
-                            else if (name == USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21154))
+                            else if (name == Strings.StringTable.Get(21154))
                             {
                                 // The second matched attribute is written with a fixed prefix in
                                 // place of its own name.
-                                attributes += USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21180) + attribute.Value + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20486);
+                                attributes += Strings.StringTable.Get(21180) + attribute.Value + Strings.StringTable.Get(20486);
                             }
                         }
                     }
@@ -435,11 +435,11 @@ namespace WDEj9QdHhIMZ0GDGfU
                         // The attributes gathered above go between the opening fragment and the
                         // closing character of the tag. The content follows, then the closing
                         // fragment.
-                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21200) + attributes + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(748) + OuNAt0fNCe(child) + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21210);
+                        result = result + Strings.StringTable.Get(21200) + attributes + Strings.StringTable.Get(748) + OuNAt0fNCe(child) + Strings.StringTable.Get(21210);
                     }
                     else
                     {
-                        result = result + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21200) + attributes + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(748) + child.InnerText + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21210);
+                        result = result + Strings.StringTable.Get(21200) + attributes + Strings.StringTable.Get(748) + child.InnerText + Strings.StringTable.Get(21210);
                     }
                     if (addNewLines)
                     {
@@ -472,10 +472,10 @@ namespace WDEj9QdHhIMZ0GDGfU
             }
             // The cleanup runs on the result at every level of recursion, so nested output is
             // cleaned more than once.
-            result = result.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(21222), "");
+            result = result.Replace(Strings.StringTable.Get(21222), "");
             // This removes a wrapper that contains only a newline, which is left when a wrapped
             // child renders as an empty line.
-            result = result.Replace(USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20898) + Environment.NewLine + USLf0icH0J46uoJsDS.qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(20908), "");
+            result = result.Replace(Strings.StringTable.Get(20898) + Environment.NewLine + Strings.StringTable.Get(20908), "");
             return result;
         }
     }

@@ -20,11 +20,6 @@ namespace WelraVia
         bool IsSaving;
         FormClosedEventHandler SaveFormClosedHandler;
 
-        private static string TwoReversalBack(int id)
-        {
-            return Strings.StringTable.Get(id);
-        }
-
         /// <summary>
         /// Asks for the databases to open; the dialog's choices are taken over when it closes.
         /// </summary>

@@ -14,6 +14,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.IO.Compression;
 using System.Globalization;
+using Strings;
 
 namespace WelraVia
 {
@@ -464,65 +465,65 @@ namespace WelraVia
             subPath = subPath.Replace("/", "");
             subPath = subPath.Replace("|", "");
 
-            string c = TwoReversalBack(838);
+            string c = StringTable.Get(838);
 
             // The test is case-insensitive and uses substrings, so any folder whose name contains
             // "sent" gets this class.
             if (subPath.ToLower().Contains("sent"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("inbox"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("trash"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("drafts"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("outbox"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("deleted"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("work in progress section"))
             {
-                c = TwoReversalBack(116);
+                c = StringTable.Get(116);
             }
             else if (subPath.ToLower().Contains("completed assignments section"))
             {
-                c = TwoReversalBack(414);
+                c = StringTable.Get(414);
             }
             else if (subPath.ToLower().Contains("tasks"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("journal"))
             {
-                c = TwoReversalBack(414);
+                c = StringTable.Get(414);
             }
             else if (subPath.ToLower().Contains("notes"))
             {
-                c = TwoReversalBack(116);
+                c = StringTable.Get(116);
             }
             else if (subPath.ToLower().Contains("contacts"))
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("calendar"))
             {
-                c = TwoReversalBack(86);
+                c = StringTable.Get(86);
             }
             else
             {
-                c = TwoReversalBack(838);
+                c = StringTable.Get(838);
             }
             return c;
         }

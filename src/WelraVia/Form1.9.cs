@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Domino;
-using USLf0icH0J46uoJsDS;
+using Strings;
 
 namespace WelraVia
 {
@@ -10,7 +10,7 @@ namespace WelraVia
 	{
 		static Form1()
 		{
-			PdName = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(51666);
+			PdName = StringTable.Get(51666);
 		}
 
 		/// <summary>
@@ -26,8 +26,8 @@ namespace WelraVia
 				try
 				{
 					PdName = pd.pd_title;
-					SoftwareAs = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(2280);
-					Text = PdName + qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(51622);
+					SoftwareAs = StringTable.Get(2280);
+					Text = PdName + StringTable.Get(51622);
 				}
 				catch (Exception ex)
 				{
@@ -39,8 +39,8 @@ namespace WelraVia
 				try
 				{
 					PdName = pd.pd_title;
-					SoftwareAs = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(2280);
-					Text = PdName + qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(51622);
+					SoftwareAs = StringTable.Get(2280);
+					Text = PdName + StringTable.Get(51622);
 				}
 				catch (Exception ex2)
 				{
@@ -74,7 +74,7 @@ namespace WelraVia
 			statusLabel.Text = "";
 			statusLabel.Visible = false;
 			loadingPanel.Visible = false;
-			loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(38036);
+			loadingLabel.Text = StringTable.Get(38036);
 			loadingCircle.Active = false;
 		}
 
@@ -99,7 +99,7 @@ namespace WelraVia
 			statusLabel.Visible = true;
 			loadingPanel.Visible = true;
 			loadingCircle.Active = true;
-			loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45592);
+			loadingLabel.Text = StringTable.Get(45592);
 		}
 
 		/// <summary>
@@ -113,7 +113,7 @@ namespace WelraVia
 			loadingPanel.Visible = false;
 			loadingCircle.Active = false;
 			loadingPanelButton.Visible = false;
-			loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45592);
+			loadingLabel.Text = StringTable.Get(45592);
 			statusLabel.Text = "";
 			loadingPanelButton.Visible = false;
 		}
@@ -173,7 +173,7 @@ namespace WelraVia
 			public void bW2X62sA5y()
 			{
 				bCRXtai1LF.loadingPanel.Visible = true;
-				bCRXtai1LF.loadingLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(37618);
+				bCRXtai1LF.loadingLabel.Text = StringTable.Get(37618);
 				bCRXtai1LF.loadingCircle.Active = true;
 				Xs5XSXc9CI.IR6XVae8Ko = bCRXtai1LF.MessageTree.Nodes.Add(bCRXtai1LF.szDominoPath, bCRXtai1LF.szDominoPath, E25XQZWETo, E25XQZWETo);
 			}
@@ -193,7 +193,7 @@ namespace WelraVia
 
 			public void NUPXm83vXS()
 			{
-				DgDXGkhkaR.bCRXtai1LF.statusLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(37680) + ai0XBsZKop.foldername.ToString() + qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(6898);
+				DgDXGkhkaR.bCRXtai1LF.statusLabel.Text = StringTable.Get(37680) + ai0XBsZKop.foldername.ToString() + StringTable.Get(6898);
 			}
 		}
 
@@ -417,7 +417,7 @@ namespace WelraVia
 			{
 				this.t6LOiphRsH.U4fOE2MNUK.itemList.AddObject(this.BiHOgWdBUF);
 				// Shows the status prefix followed by skSO9pKUP7.
-				this.t6LOiphRsH.U4fOE2MNUK.statusLabel.Text = qo4tBeb0oaPwrGMqm1.wtZFpyGgYw(45710) + this.skSO9pKUP7;
+				this.t6LOiphRsH.U4fOE2MNUK.statusLabel.Text = StringTable.Get(45710) + this.skSO9pKUP7;
 				this.t6LOiphRsH.U4fOE2MNUK.progressBar.Value = this.LMEOIeQM1E.Jy7O2vpYdn;
 			}
 		}

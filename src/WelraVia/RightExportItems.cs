@@ -9,7 +9,7 @@ using Aspose.Email;
 using Aspose.Email.Mapi;
 using System.Text.RegularExpressions;
 using System.Linq;
-using AlreLio_NSF_to_PST_Converter;
+using Strings;
 using System.Collections;
 using Aspose.Email.Storage.Pst;
 using System.ComponentModel;
@@ -234,7 +234,7 @@ namespace WelraVia
         /// </summary>
         public RightExportItems()
         {
-            dataFolder = Util.GetTranslationText(6474);
+            dataFolder = StringTable.Get(6474);
             filePath = "";
             folderpath = "";
             InitializeComponent();
@@ -507,7 +507,7 @@ namespace WelraVia
             this.radioCheckedItems.Size = new System.Drawing.Size(129, 17);
             this.radioCheckedItems.TabIndex = 2;
             this.radioCheckedItems.TabStop = true;
-            this.radioCheckedItems.Text = Util.GetTranslationText(9432);
+            this.radioCheckedItems.Text = StringTable.Get(9432);
             this.radioCheckedItems.UseVisualStyleBackColor = true;
             this.radioCheckedItems.Visible = false;
             this.radioCheckedItems.CheckedChanged += new System.EventHandler(this.radioCheckedItems_CheckedChanged);
@@ -521,7 +521,7 @@ namespace WelraVia
             this.radioAllItems.Size = new System.Drawing.Size(134, 17);
             this.radioAllItems.TabIndex = 1;
             this.radioAllItems.TabStop = true;
-            this.radioAllItems.Text = Util.GetTranslationText(9508);
+            this.radioAllItems.Text = StringTable.Get(9508);
             this.radioAllItems.UseVisualStyleBackColor = true;
             this.radioAllItems.CheckedChanged += new System.EventHandler(this.radioAllItems_CheckedChanged);
             //
@@ -532,7 +532,7 @@ namespace WelraVia
             this.radioSelectedItems.Name = "radioSelectedItems";
             this.radioSelectedItems.Size = new System.Drawing.Size(146, 17);
             this.radioSelectedItems.TabIndex = 0;
-            this.radioSelectedItems.Text = Util.GetTranslationText(9590);
+            this.radioSelectedItems.Text = StringTable.Get(9590);
             this.radioSelectedItems.UseVisualStyleBackColor = true;
             this.radioSelectedItems.CheckedChanged += new System.EventHandler(this.radioSelectedItems_CheckedChanged);
             //
@@ -667,14 +667,14 @@ namespace WelraVia
                     // output folder has been created yet.
                     if (filePath == "")
                     {
-                        MessageBox.Show(Util.GetTranslationText(6666), pd.pd_title);
+                        MessageBox.Show(StringTable.Get(6666), pd.pd_title);
                         return;
                     }
                     // A non-full licence only shows a notice here and the export still runs. The
                     // item cap is applied inside LoadData.
-                    if (SoftwareAs != Util.GetTranslationText(6732))
+                    if (SoftwareAs != StringTable.Get(6732))
                     {
-                        MessageBox.Show(Util.GetTranslationText(6744), pd.pd_title);
+                        MessageBox.Show(StringTable.Get(6744), pd.pd_title);
                     }
 
                     // Errors raised while starting the worker are ignored. Errors inside the
@@ -756,7 +756,7 @@ namespace WelraVia
                     if (tempMessageList.Count > 0)
                     {
                         //Create New PST.
-                        if (dataFolder == Util.GetTranslationText(6474))
+                        if (dataFolder == StringTable.Get(6474))
                         {
                             // The store must exist before AddFolder and initFolder run, because
                             // both walk pstStore.RootFolder.
@@ -779,7 +779,7 @@ namespace WelraVia
                                     // x is incremented before the cap test, so a non-full licence
                                     // exports items 1 to 29 and stops when the 30th is reached.
                                     x++;
-                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    if (SoftwareAs != StringTable.Get(6732) && x > 29)
                                     {
                                         break;
                                     }
@@ -800,7 +800,7 @@ namespace WelraVia
                                                 // keeps the previous item's text.
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -808,7 +808,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -819,7 +819,7 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == Util.GetTranslationText(6906))
+                        else if (dataFolder == StringTable.Get(6906))
                         {
                             // Each export gets its own subfolder, named from the selected folder
                             // path with reserved characters and underscores removed.
@@ -834,7 +834,7 @@ namespace WelraVia
                                     if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
-                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    if (SoftwareAs != StringTable.Get(6732) && x > 29)
                                     {
                                         break;
                                     }
@@ -883,7 +883,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -891,7 +891,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -904,7 +904,7 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == Util.GetTranslationText(6484))
+                        else if (dataFolder == StringTable.Get(6484))
                         {
                             string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
                             System.IO.Directory.CreateDirectory(SourceOSTPathData);
@@ -917,7 +917,7 @@ namespace WelraVia
                                     if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
-                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    if (SoftwareAs != StringTable.Get(6732) && x > 29)
                                     {
                                         break;
                                     }
@@ -927,9 +927,9 @@ namespace WelraVia
                                         // Items whose lowercased message class contains any of the
                                         // five listed fragments are not written. Progress is still
                                         // updated for them below.
-                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        if (!msg.MessageClass.ToLower().Contains(StringTable.Get(772)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(874)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(850)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(810)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(6964)))
                                         {
                                             string fileNameString = msg.Subject;
 
@@ -1055,7 +1055,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1063,7 +1063,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1076,15 +1076,15 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == Util.GetTranslationText(7044))
+                        else if (dataFolder == StringTable.Get(7044))
                         {
                             // Reserved characters are removed first, then one more configured
                             // sequence becomes "_". The RTF file is named after the created
                             // folder's own name with further characters mapped to "_".
                             string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            SourceOSTPathData = SourceOSTPathData.Replace(Util.GetTranslationText(1878), "_");
+                            SourceOSTPathData = SourceOSTPathData.Replace(StringTable.Get(1878), "_");
                             DirectoryInfo di = System.IO.Directory.CreateDirectory(SourceOSTPathData);
-                            String outlookFilesDestination = di.Name.Replace(Util.GetTranslationText(6916), "_").Replace(@"\", "_").Replace(Util.GetTranslationText(6940), "_").Replace(Util.GetTranslationText(1878), "_");
+                            String outlookFilesDestination = di.Name.Replace(StringTable.Get(6916), "_").Replace(@"\", "_").Replace(StringTable.Get(6940), "_").Replace(StringTable.Get(1878), "_");
                             string filePath1 = SourceOSTPathData + @"\" + outlookFilesDestination + ".rtf";
                             // One writer collects every item of this run into a single file. It is
                             // closed only after the loop.
@@ -1101,16 +1101,16 @@ namespace WelraVia
                                     if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
-                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    if (SoftwareAs != StringTable.Get(6732) && x > 29)
                                     {
                                         break;
                                     }
 
                                     try
                                     {
-                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        if (!msg.MessageClass.ToLower().Contains(StringTable.Get(772)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(874)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(850)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(810)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(6964)))
                                         {
 
                                             string fileNameString = msg.Subject;
@@ -1147,7 +1147,7 @@ namespace WelraVia
                                             {
                                                 if (System.IO.File.Exists(emlFileName))
                                                 {
-                                                    string itemHeader = Util.GetTranslationText(7076);
+                                                    string itemHeader = StringTable.Get(7076);
                                                     string emlFile = emlFileName;
                                                     // The reader is closed before File.Delete, because
                                                     // the delete would fail while the file is still
@@ -1156,9 +1156,9 @@ namespace WelraVia
                                                     string emlContent = emlReader.ReadToEnd();
                                                     emlReader.Close();
                                                     sw.Write(itemHeader);
-                                                    sw.Write(Util.GetTranslationText(7094));
+                                                    sw.Write(StringTable.Get(7094));
                                                     sw.Write(emlContent);
-                                                    sw.Write(Util.GetTranslationText(7094));
+                                                    sw.Write(StringTable.Get(7094));
                                                     System.IO.File.Delete(emlFile);
                                                 }
                                             }
@@ -1183,7 +1183,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1191,7 +1191,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1206,7 +1206,7 @@ namespace WelraVia
 
                             sw.Close();
                         }
-                        else if (dataFolder == Util.GetTranslationText(7102))
+                        else if (dataFolder == StringTable.Get(7102))
                         {
                             string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
                             System.IO.Directory.CreateDirectory(SourceOSTPathData);
@@ -1219,16 +1219,16 @@ namespace WelraVia
                                     if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
-                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    if (SoftwareAs != StringTable.Get(6732) && x > 29)
                                     {
                                         break;
                                     }
 
                                     try
                                     {
-                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        if (!msg.MessageClass.ToLower().Contains(StringTable.Get(772)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(874)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(850)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(810)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(6964)))
                                         {
 
 
@@ -1259,7 +1259,7 @@ namespace WelraVia
                                             // Same naming rules as the other branches. The
                                             // extension comes from a translation entry and the
                                             // saved format is EMLX.
-                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + Util.GetTranslationText(7114), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + StringTable.Get(7114), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
                                         }
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -1268,7 +1268,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1276,7 +1276,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1300,16 +1300,16 @@ namespace WelraVia
                                     if (isCnacelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
-                                    if (SoftwareAs != Util.GetTranslationText(6732) && x > 29)
+                                    if (SoftwareAs != StringTable.Get(6732) && x > 29)
                                     {
                                         break;
                                     }
 
                                     try
                                     {
-                                        if (!msg.MessageClass.ToLower().Contains(Util.GetTranslationText(772)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(874)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(850)) && !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(810)) &&
-                            !msg.MessageClass.ToLower().Contains(Util.GetTranslationText(6964)))
+                                        if (!msg.MessageClass.ToLower().Contains(StringTable.Get(772)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(874)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(850)) && !msg.MessageClass.ToLower().Contains(StringTable.Get(810)) &&
+                            !msg.MessageClass.ToLower().Contains(StringTable.Get(6964)))
                                         {
 
 
@@ -1339,7 +1339,7 @@ namespace WelraVia
 
                                             // Saved with the library's default HTML options. The
                                             // extension comes from a translation entry.
-                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + Util.GetTranslationText(7128), SaveOptions.DefaultHtml);
+                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + StringTable.Get(7128), SaveOptions.DefaultHtml);
                                         }
 
                                         if (lblStatus.InvokeRequired)
@@ -1349,7 +1349,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1357,7 +1357,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = Util.GetTranslationText(6852) + x + @" of " + y + Util.GetTranslationText(6886) + msg.Subject.ToString() + Util.GetTranslationText(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1391,8 +1391,8 @@ namespace WelraVia
                             loadingCircleMBOX.Active = false;
                             checkBoxAddAttachment.Enabled = true;
 
-                            lblStatus.Text = Util.GetTranslationText(7142);
-                            MessageBox.Show(Util.GetTranslationText(7142), pd.pd_title);
+                            lblStatus.Text = StringTable.Get(7142);
+                            MessageBox.Show(StringTable.Get(7142), pd.pd_title);
 
                             // Process.Start on a folder path opens it in the default file manager.
                             System.Diagnostics.Process.Start(filePath);
@@ -1409,8 +1409,8 @@ namespace WelraVia
                         // above re-enables it.
                         checkBoxAddAttachment.Enabled = false;
 
-                        lblStatus.Text = Util.GetTranslationText(7142);
-                        MessageBox.Show(Util.GetTranslationText(7142), pd.pd_title);
+                        lblStatus.Text = StringTable.Get(7142);
+                        MessageBox.Show(StringTable.Get(7142), pd.pd_title);
 
                         System.Diagnostics.Process.Start(filePath);
                     }
@@ -1541,13 +1541,13 @@ namespace WelraVia
                 pstStore.Store.ChangeDisplayName(PSTStoreName);
                 try
                 {
-                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(332), StandardIpmFolder.Appointments);
-                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(260), StandardIpmFolder.Contacts);
-                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(498), StandardIpmFolder.Journal);
-                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(54), StandardIpmFolder.Inbox);
-                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(7272), StandardIpmFolder.Outbox);
-                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(134), StandardIpmFolder.SentItems);
-                    pstStore.CreatePredefinedFolder(Util.GetTranslationText(244), StandardIpmFolder.Tasks);
+                    pstStore.CreatePredefinedFolder(StringTable.Get(332), StandardIpmFolder.Appointments);
+                    pstStore.CreatePredefinedFolder(StringTable.Get(260), StandardIpmFolder.Contacts);
+                    pstStore.CreatePredefinedFolder(StringTable.Get(498), StandardIpmFolder.Journal);
+                    pstStore.CreatePredefinedFolder(StringTable.Get(54), StandardIpmFolder.Inbox);
+                    pstStore.CreatePredefinedFolder(StringTable.Get(7272), StandardIpmFolder.Outbox);
+                    pstStore.CreatePredefinedFolder(StringTable.Get(134), StandardIpmFolder.SentItems);
+                    pstStore.CreatePredefinedFolder(StringTable.Get(244), StandardIpmFolder.Tasks);
                 }
                 catch
                 { }
@@ -1578,25 +1578,25 @@ namespace WelraVia
             string[] folds = folderPath.Split('\\');
             // Each pair of accepted type names is reduced to one container type before any folder
             // is created.
-            if (FolderType == Util.GetTranslationText(7288) || FolderType == Util.GetTranslationText(790))
+            if (FolderType == StringTable.Get(7288) || FolderType == StringTable.Get(790))
             {
-                FolderType = Util.GetTranslationText(352);
+                FolderType = StringTable.Get(352);
             }
-            else if (FolderType == Util.GetTranslationText(7314) || FolderType == Util.GetTranslationText(886))
+            else if (FolderType == StringTable.Get(7314) || FolderType == StringTable.Get(886))
             {
-                FolderType = Util.GetTranslationText(7334);
+                FolderType = StringTable.Get(7334);
             }
-            else if (FolderType == Util.GetTranslationText(602) || FolderType == Util.GetTranslationText(874))
+            else if (FolderType == StringTable.Get(602) || FolderType == StringTable.Get(874))
             {
-                FolderType = Util.GetTranslationText(614);
+                FolderType = StringTable.Get(614);
             }
-            else if (FolderType == Util.GetTranslationText(420) || FolderType == Util.GetTranslationText(7362))
+            else if (FolderType == StringTable.Get(420) || FolderType == StringTable.Get(7362))
             {
-                FolderType = Util.GetTranslationText(434);
+                FolderType = StringTable.Get(434);
             }
-            else if (FolderType == Util.GetTranslationText(2032) || FolderType == Util.GetTranslationText(772))
+            else if (FolderType == StringTable.Get(2032) || FolderType == StringTable.Get(772))
             {
-                FolderType = Util.GetTranslationText(280);
+                FolderType = StringTable.Get(280);
             }
 
             // This dereferences pstStore before the null check inside the loop, so CreatePST must
@@ -1626,33 +1626,33 @@ namespace WelraVia
                             // levels reuse that type.
                             if (FolderType == "")
                             {
-                                if (fold == Util.GetTranslationText(54))
+                                if (fold == StringTable.Get(54))
                                 {
-                                    FolderType = Util.GetTranslationText(1826);
+                                    FolderType = StringTable.Get(1826);
                                 }
-                                else if (fold == Util.GetTranslationText(260))
+                                else if (fold == StringTable.Get(260))
                                 {
-                                    FolderType = Util.GetTranslationText(280);
+                                    FolderType = StringTable.Get(280);
                                 }
-                                else if (fold == Util.GetTranslationText(332))
+                                else if (fold == StringTable.Get(332))
                                 {
-                                    FolderType = Util.GetTranslationText(352);
+                                    FolderType = StringTable.Get(352);
                                 }
-                                else if (fold == Util.GetTranslationText(498))
+                                else if (fold == StringTable.Get(498))
                                 {
-                                    FolderType = Util.GetTranslationText(7334);
+                                    FolderType = StringTable.Get(7334);
                                 }
-                                else if (fold == Util.GetTranslationText(420))
+                                else if (fold == StringTable.Get(420))
                                 {
-                                    FolderType = Util.GetTranslationText(434);
+                                    FolderType = StringTable.Get(434);
                                 }
-                                else if (fold == Util.GetTranslationText(7374))
+                                else if (fold == StringTable.Get(7374))
                                 {
-                                    FolderType = Util.GetTranslationText(614);
+                                    FolderType = StringTable.Get(614);
                                 }
                                 else
                                 {
-                                    FolderType = Util.GetTranslationText(1826);
+                                    FolderType = StringTable.Get(1826);
                                 }
                             }
 
@@ -1725,10 +1725,10 @@ namespace WelraVia
                                         ToPeopleName = ToPeopleName.Replace(@"''", "");
                                         ToPeopleName = ToPeopleName.Replace(@"<", "");
                                         ToPeopleName = ToPeopleName.Replace(@"~", "");
-                                        ToPeopleName = ToPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        ToPeopleName = ToPeopleName.Replace(@"/", StringTable.Get(7056));
                                         ToPeopleName = ToPeopleName.Trim();
                                         ToPeopleEmail = username_domain[1];
-                                        ToPeopleEmail = ToPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                        ToPeopleEmail = ToPeopleEmail.Replace(@">", StringTable.Get(7056));
                                     }
                                     // When the name and address are equal, only one argument is
                                     // given, so the address is not written twice.
@@ -1791,10 +1791,10 @@ namespace WelraVia
                                         CcPeopleName = CcPeopleName.Replace(@"''", "");
                                         CcPeopleName = CcPeopleName.Replace(@"<", "");
                                         CcPeopleName = CcPeopleName.Replace(@"~", "");
-                                        CcPeopleName = CcPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        CcPeopleName = CcPeopleName.Replace(@"/", StringTable.Get(7056));
                                         CcPeopleName = CcPeopleName.Trim();
                                         CcPeopleEmail = username_domain[1];
-                                        CcPeopleEmail = CcPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                        CcPeopleEmail = CcPeopleEmail.Replace(@">", StringTable.Get(7056));
                                     }
                                     if (CcPeopleName == CcPeopleEmail)
                                     {
@@ -1852,10 +1852,10 @@ namespace WelraVia
                                         BccPeopleName = BccPeopleName.Replace(@"''", "");
                                         BccPeopleName = BccPeopleName.Replace(@"<", "");
                                         BccPeopleName = BccPeopleName.Replace(@"~", "");
-                                        BccPeopleName = BccPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        BccPeopleName = BccPeopleName.Replace(@"/", StringTable.Get(7056));
                                         BccPeopleName = BccPeopleName.Trim();
                                         BccPeopleEmail = username_domain[1];
-                                        BccPeopleEmail = BccPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                        BccPeopleEmail = BccPeopleEmail.Replace(@">", StringTable.Get(7056));
                                     }
                                     if (BccPeopleName == BccPeopleEmail)
                                     {
@@ -1910,10 +1910,10 @@ namespace WelraVia
                                         FromPeopleName = FromPeopleName.Replace(@"''", "");
                                         FromPeopleName = FromPeopleName.Replace(@"<", "");
                                         FromPeopleName = FromPeopleName.Replace(@"~", "");
-                                        FromPeopleName = FromPeopleName.Replace(@"/", Util.GetTranslationText(7056));
+                                        FromPeopleName = FromPeopleName.Replace(@"/", StringTable.Get(7056));
                                         FromPeopleName = FromPeopleName.Trim();
                                         FromPeopleEmail = username_domain[1];
-                                        FromPeopleEmail = FromPeopleEmail.Replace(@">", Util.GetTranslationText(7056));
+                                        FromPeopleEmail = FromPeopleEmail.Replace(@">", StringTable.Get(7056));
                                     }
                                     if (FromPeopleName == FromPeopleEmail)
                                     {
@@ -2014,53 +2014,53 @@ namespace WelraVia
         //function for convert HTML to Plain Text only 
         public static string ConvertHtmlToText(string source)
         {
-            var result = source.Replace(Util.GetTranslationText(7394), Util.GetTranslationText(7056));
-            result = result.Replace(Util.GetTranslationText(7400), Util.GetTranslationText(7056));
-            result = result.Replace(Util.GetTranslationText(7406), string.Empty);
-            result = Regex.Replace(result, Util.GetTranslationText(7412), Util.GetTranslationText(7056));
-            result = Regex.Replace(result, Util.GetTranslationText(7424), Util.GetTranslationText(7462), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7478), Util.GetTranslationText(7528), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7546), string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7588), Util.GetTranslationText(7630), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7650), Util.GetTranslationText(7704), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7726), string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7776), Util.GetTranslationText(7816), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7834), Util.GetTranslationText(7886), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7906), string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7952), Util.GetTranslationText(7406), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(7986), Util.GetTranslationText(7094), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8014), Util.GetTranslationText(7094), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8042), Util.GetTranslationText(8078), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8090), Util.GetTranslationText(8078), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8124), Util.GetTranslationText(8156), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8164), string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8182), Util.GetTranslationText(7056), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8198), Util.GetTranslationText(8214), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8224), Util.GetTranslationText(6922), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8244), Util.GetTranslationText(748), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8264), Util.GetTranslationText(8282), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8294), Util.GetTranslationText(1878), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(6922), Util.GetTranslationText(6922), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(748), Util.GetTranslationText(748), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8312), Util.GetTranslationText(8328), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8338), Util.GetTranslationText(8352), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8362), string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8386), Util.GetTranslationText(8156), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8410), Util.GetTranslationText(8434), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8442), Util.GetTranslationText(8466), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8474), Util.GetTranslationText(8498), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8506), Util.GetTranslationText(8156), RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, Util.GetTranslationText(8530), Util.GetTranslationText(8498), RegexOptions.IgnoreCase);
-            string junkString = Util.GetTranslationText(8548);
-            string junkString1 = Util.GetTranslationText(8558);
+            var result = source.Replace(StringTable.Get(7394), StringTable.Get(7056));
+            result = result.Replace(StringTable.Get(7400), StringTable.Get(7056));
+            result = result.Replace(StringTable.Get(7406), string.Empty);
+            result = Regex.Replace(result, StringTable.Get(7412), StringTable.Get(7056));
+            result = Regex.Replace(result, StringTable.Get(7424), StringTable.Get(7462), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7478), StringTable.Get(7528), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7546), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7588), StringTable.Get(7630), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7650), StringTable.Get(7704), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7726), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7776), StringTable.Get(7816), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7834), StringTable.Get(7886), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7906), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7952), StringTable.Get(7406), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(7986), StringTable.Get(7094), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8014), StringTable.Get(7094), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8042), StringTable.Get(8078), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8090), StringTable.Get(8078), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8124), StringTable.Get(8156), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8164), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8182), StringTable.Get(7056), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8198), StringTable.Get(8214), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8224), StringTable.Get(6922), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8244), StringTable.Get(748), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8264), StringTable.Get(8282), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8294), StringTable.Get(1878), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(6922), StringTable.Get(6922), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(748), StringTable.Get(748), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8312), StringTable.Get(8328), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8338), StringTable.Get(8352), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8362), string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8386), StringTable.Get(8156), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8410), StringTable.Get(8434), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8442), StringTable.Get(8466), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8474), StringTable.Get(8498), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8506), StringTable.Get(8156), RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, StringTable.Get(8530), StringTable.Get(8498), RegexOptions.IgnoreCase);
+            string junkString = StringTable.Get(8548);
+            string junkString1 = StringTable.Get(8558);
             // Each pass grows both search strings by one more unit, so longer runs are replaced on
             // later passes. The number of passes follows the current length of result.
             for (int i = 0; i < result.Length; i++)
             {
-                result = result.Replace(junkString, Util.GetTranslationText(8156));
-                result = result.Replace(junkString1, Util.GetTranslationText(8572));
-                junkString += Util.GetTranslationText(7394);
-                junkString1 += Util.GetTranslationText(7406);
+                result = result.Replace(junkString, StringTable.Get(8156));
+                result = result.Replace(junkString1, StringTable.Get(8572));
+                junkString += StringTable.Get(7394);
+                junkString1 += StringTable.Get(7406);
 
             }
 
@@ -2071,7 +2071,7 @@ namespace WelraVia
         {
             // Replaces every match of the configured pattern with the configured replacement
             // string.
-            return Regex.Replace(str, Util.GetTranslationText(8584), Util.GetTranslationText(7056), RegexOptions.Compiled);
+            return Regex.Replace(str, StringTable.Get(8584), StringTable.Get(7056), RegexOptions.Compiled);
         }
 
         /// <summary>
@@ -2134,7 +2134,7 @@ namespace WelraVia
                 todaydatetime = todaydatetime.Replace(" ", "");
                 todaydatetime = todaydatetime.Replace(@"-", "_");
                 todaydatetime = todaydatetime.Replace(@"-", "_");
-                filePath = filePath + Util.GetTranslationText(8624) + todaydatetime + @"\";
+                filePath = filePath + StringTable.Get(8624) + todaydatetime + @"\";
                 Directory.CreateDirectory(filePath);
                 textBoxBrowserFolderPath.Text = filePath;
             }
@@ -2147,15 +2147,15 @@ namespace WelraVia
         /// </summary>
         public string getPSTPath(string SelectedFolder)
         {
-            string pstPath = filePath + @"\" + DestinationStoreName + Util.GetTranslationText(8646);
+            string pstPath = filePath + @"\" + DestinationStoreName + StringTable.Get(8646);
             if (System.IO.File.Exists(pstPath))
             {
                 string todaydatetime = System.DateTime.Now.ToString();
-                todaydatetime = todaydatetime.Replace(Util.GetTranslationText(6916), "");
+                todaydatetime = todaydatetime.Replace(StringTable.Get(6916), "");
                 todaydatetime = todaydatetime.Replace(@"\", "");
-                todaydatetime = todaydatetime.Replace(Util.GetTranslationText(1878), "");
-                todaydatetime = todaydatetime.Replace(Util.GetTranslationText(6940), "");
-                pstPath = filePath + @"\" + DestinationStoreName + todaydatetime + Util.GetTranslationText(8646);
+                todaydatetime = todaydatetime.Replace(StringTable.Get(1878), "");
+                todaydatetime = todaydatetime.Replace(StringTable.Get(6940), "");
+                pstPath = filePath + @"\" + DestinationStoreName + todaydatetime + StringTable.Get(8646);
             }
             return pstPath;
         }
@@ -2166,27 +2166,27 @@ namespace WelraVia
         /// </summary>
         private void RadioAsPST_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = Util.GetTranslationText(6474);
+            dataFolder = StringTable.Get(6474);
         }
 
         private void RadioShowSelectedItem_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = Util.GetTranslationText(7102);
+            dataFolder = StringTable.Get(7102);
         }
 
         private void RadioShowAllItem_CheckedChanged(object sender, EventArgs e)
         {
-            dataFolder = Util.GetTranslationText(7044);
+            dataFolder = StringTable.Get(7044);
         }
 
         private void RadioAsEML_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = Util.GetTranslationText(6484);
+            dataFolder = StringTable.Get(6484);
         }
 
         private void RadioAsMsg_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = Util.GetTranslationText(6906);
+            dataFolder = StringTable.Get(6906);
         }
 
         /// <summary>
@@ -2201,7 +2201,7 @@ namespace WelraVia
         private void ButtonCancel_Click(object sender, EventArgs e)
         {
             // Only a Yes answer sets the flag and closes the dialog.
-            System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(Util.GetTranslationText(8658), Util.GetTranslationText(8706), MessageBoxButtons.YesNo);
+            System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(StringTable.Get(8658), StringTable.Get(8706), MessageBoxButtons.YesNo);
             if (dr == System.Windows.Forms.DialogResult.Yes)
             {
                 isCnacelExport = 1;

@@ -5,7 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using AlreLio_NSF_to_PST_Converter;
+using Strings;
 using MimeKit;
 using WelraVia;
 using Xunit;
@@ -67,7 +67,7 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
         export.PerformClick();
         // A cancelled export's worker ends after the dialog has closed.
         MainWindow.Pump(() => false, 500);
-        return Directory.GetDirectories(root).Single(d => Path.GetFileName(d).StartsWith("out" + Util.GetTranslationText(8624)));
+        return Directory.GetDirectories(root).Single(d => Path.GetFileName(d).StartsWith("out" + StringTable.Get(8624)));
     }
 
     // Browses to root/out, picks the radios, exports; Answer closes the dialog at the end.
@@ -103,7 +103,7 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
     {
         if (MainWindow.AnswerFolderBrowser(Path.Combine(root, "out")))
             return;
-        if (ri != null && ri.Visible && (Find<Label>("lblStatus").Text == Util.GetTranslationText(7142) || DateTime.Now > deadline)) ri.Close();
+        if (ri != null && ri.Visible && (Find<Label>("lblStatus").Text == StringTable.Get(7142) || DateTime.Now > deadline)) ri.Close();
     }
 
     static string[] Files(string dir, string pattern = "*") => Directory.GetFiles(dir, pattern, SearchOption.AllDirectories).OrderBy(f => f).ToArray();
@@ -182,7 +182,7 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
     {
         string dir = Export("Reports", "DataAsTypeEML", "radioSelectedItems", rows: new[] { 0, 2 });
         Assert.Equal(new[] { "Weekly report", "Weekly report" }, Files(dir, "*.eml").Select(f => MimeMessage.Load(f).Subject));
-        Assert.Equal(Util.GetTranslationText(6852) + "2 of 2" + Util.GetTranslationText(6886) + "Weekly report" + Util.GetTranslationText(6898) + " 2/2", statuses[statuses.Count - 2]);
+        Assert.Equal(StringTable.Get(6852) + "2 of 2" + StringTable.Get(6886) + "Weekly report" + StringTable.Get(6898) + " 2/2", statuses[statuses.Count - 2]);
     }
 
     // Cancel (answered Yes) or closing the dialog during the first item stops the export after it,
@@ -195,7 +195,7 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
         int shown = MainWindow.Messages.Count;
         string dir = Export("($Inbox)", "DataTypeAsMsg", onFirstStatus: () => { if (cancelButton) Find<Button>("buttonCancel").PerformClick(); else ri.Close(); });
         Assert.Single(Files(dir, "*.msg"));
-        Assert.DoesNotContain(Util.GetTranslationText(7142), MainWindow.MessagesSince(shown));
+        Assert.DoesNotContain(StringTable.Get(7142), MainWindow.MessagesSince(shown));
     }
 
     // The trial run stops at the cap as coded: 29 of 31 items.
