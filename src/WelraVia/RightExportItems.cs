@@ -27,7 +27,7 @@ namespace WelraVia
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.RadioButton DataTypeAsPST;
         private System.Windows.Forms.RadioButton DataTypeAsMsg;
-        private System.Windows.Forms.RadioButton DataAsTypeEML;
+        private System.Windows.Forms.RadioButton DataTypeAsEML;
         private System.Windows.Forms.TextBox textBoxBrowserFolderPath;
         private System.Windows.Forms.GroupBox groupBox8;
         private System.Windows.Forms.GroupBox GroupBoxBrowserLocationPath;
@@ -41,9 +41,9 @@ namespace WelraVia
         private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
         private System.Windows.Forms.LinkLabel LinkLabelSelectAllFolder;
         private System.Windows.Forms.LinkLabel LinkLabelDeSelectAllFolder;
-        private System.Windows.Forms.RadioButton RadioShowAllItem;
-        private System.Windows.Forms.RadioButton RadioShowSelectedItem;
-        private System.Windows.Forms.RadioButton RadioDeselectedAllItem;
+        private System.Windows.Forms.RadioButton DataTypeAsRTF;
+        private System.Windows.Forms.RadioButton DataTypeAsEMLX;
+        private System.Windows.Forms.RadioButton DataTypeAsHTML;
         private System.Windows.Forms.GroupBox groupBoxShowAndSelectDeselectFolders;
         private System.Windows.Forms.RadioButton radioAllItems;
         private System.Windows.Forms.RadioButton radioSelectedItems;
@@ -257,12 +257,12 @@ namespace WelraVia
             ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RightExportItems));
             this.DataTypeAsPST = new System.Windows.Forms.RadioButton();
             this.DataTypeAsMsg = new System.Windows.Forms.RadioButton();
-            this.DataAsTypeEML = new System.Windows.Forms.RadioButton();
+            this.DataTypeAsEML = new System.Windows.Forms.RadioButton();
             this.textBoxBrowserFolderPath = new System.Windows.Forms.TextBox();
             this.groupBox8 = new System.Windows.Forms.GroupBox();
-            this.RadioDeselectedAllItem = new RadioButton();
-            this.RadioShowAllItem = new System.Windows.Forms.RadioButton();
-            this.RadioShowSelectedItem = new System.Windows.Forms.RadioButton();
+            this.DataTypeAsHTML = new RadioButton();
+            this.DataTypeAsRTF = new System.Windows.Forms.RadioButton();
+            this.DataTypeAsEMLX = new System.Windows.Forms.RadioButton();
             this.GroupBoxBrowserLocationPath = new System.Windows.Forms.GroupBox();
             this.buttonBrowser = new System.Windows.Forms.Button();
             this.LinkLabelBrowser = new System.Windows.Forms.LinkLabel();
@@ -315,16 +315,16 @@ namespace WelraVia
             this.DataTypeAsMsg.UseVisualStyleBackColor = true;
             this.DataTypeAsMsg.CheckedChanged += new System.EventHandler(this.RadioAsMsg_CheckedChanged);
             //
-            // DataAsTypeEML
+            // DataTypeAsEML
             //
-            this.DataAsTypeEML.AutoSize = true;
-            this.DataAsTypeEML.Location = new System.Drawing.Point(188, 25);
-            this.DataAsTypeEML.Name = "DataAsTypeEML";
-            this.DataAsTypeEML.Size = new System.Drawing.Size(89, 17);
-            this.DataAsTypeEML.TabIndex = 3;
-            this.DataAsTypeEML.Text = "Export as EML";
-            this.DataAsTypeEML.UseVisualStyleBackColor = true;
-            this.DataAsTypeEML.CheckedChanged += new System.EventHandler(this.RadioAsEML_CheckedChanged);
+            this.DataTypeAsEML.AutoSize = true;
+            this.DataTypeAsEML.Location = new System.Drawing.Point(188, 25);
+            this.DataTypeAsEML.Name = "DataTypeAsEML";
+            this.DataTypeAsEML.Size = new System.Drawing.Size(89, 17);
+            this.DataTypeAsEML.TabIndex = 3;
+            this.DataTypeAsEML.Text = "Export as EML";
+            this.DataTypeAsEML.UseVisualStyleBackColor = true;
+            this.DataTypeAsEML.CheckedChanged += new System.EventHandler(this.RadioAsEML_CheckedChanged);
             //
             // textBoxBrowserFolderPath
             //
@@ -337,50 +337,50 @@ namespace WelraVia
             //
             // groupBox8
             //
-            this.groupBox8.Controls.Add(this.RadioDeselectedAllItem);
-            this.groupBox8.Controls.Add(this.RadioShowAllItem);
-            this.groupBox8.Controls.Add(this.RadioShowSelectedItem);
+            this.groupBox8.Controls.Add(this.DataTypeAsHTML);
+            this.groupBox8.Controls.Add(this.DataTypeAsRTF);
+            this.groupBox8.Controls.Add(this.DataTypeAsEMLX);
             this.groupBox8.Controls.Add(this.DataTypeAsPST);
             this.groupBox8.Controls.Add(this.DataTypeAsMsg);
-            this.groupBox8.Controls.Add(this.DataAsTypeEML);
+            this.groupBox8.Controls.Add(this.DataTypeAsEML);
             this.groupBox8.Location = new System.Drawing.Point(3, 149);
             this.groupBox8.Name = "groupBox8";
             this.groupBox8.Size = new System.Drawing.Size(470, 84);
             this.groupBox8.TabIndex = 7;
             this.groupBox8.TabStop = false;
             //
-            // RadioDeselectedAllItem
+            // DataTypeAsHTML
             //
-            this.RadioDeselectedAllItem.AutoSize = true;
-            this.RadioDeselectedAllItem.Location = new System.Drawing.Point(339, 57);
-            this.RadioDeselectedAllItem.Name = "RadioDeselectedAllItem";
-            this.RadioDeselectedAllItem.Size = new System.Drawing.Size(95, 17);
-            this.RadioDeselectedAllItem.TabIndex = 6;
-            this.RadioDeselectedAllItem.Text = "Export as HTML";
-            this.RadioDeselectedAllItem.UseVisualStyleBackColor = true;
-            this.RadioDeselectedAllItem.CheckedChanged += new System.EventHandler(this.RadioDeselectedAllItem_CheckedChanged);
+            this.DataTypeAsHTML.AutoSize = true;
+            this.DataTypeAsHTML.Location = new System.Drawing.Point(339, 57);
+            this.DataTypeAsHTML.Name = "DataTypeAsHTML";
+            this.DataTypeAsHTML.Size = new System.Drawing.Size(95, 17);
+            this.DataTypeAsHTML.TabIndex = 6;
+            this.DataTypeAsHTML.Text = "Export as HTML";
+            this.DataTypeAsHTML.UseVisualStyleBackColor = true;
+            this.DataTypeAsHTML.CheckedChanged += new System.EventHandler(this.RadioAsHTML_CheckedChanged);
             //
-            // RadioShowAllItem
+            // DataTypeAsRTF
             //
-            this.RadioShowAllItem.AutoSize = true;
-            this.RadioShowAllItem.Location = new System.Drawing.Point(188, 57);
-            this.RadioShowAllItem.Name = "RadioShowAllItem";
-            this.RadioShowAllItem.Size = new System.Drawing.Size(96, 17);
-            this.RadioShowAllItem.TabIndex = 5;
-            this.RadioShowAllItem.Text = "Export as one RTF file";
-            this.RadioShowAllItem.UseVisualStyleBackColor = true;
-            this.RadioShowAllItem.CheckedChanged += new System.EventHandler(this.RadioShowAllItem_CheckedChanged);
+            this.DataTypeAsRTF.AutoSize = true;
+            this.DataTypeAsRTF.Location = new System.Drawing.Point(188, 57);
+            this.DataTypeAsRTF.Name = "DataTypeAsRTF";
+            this.DataTypeAsRTF.Size = new System.Drawing.Size(96, 17);
+            this.DataTypeAsRTF.TabIndex = 5;
+            this.DataTypeAsRTF.Text = "Export as one RTF file";
+            this.DataTypeAsRTF.UseVisualStyleBackColor = true;
+            this.DataTypeAsRTF.CheckedChanged += new System.EventHandler(this.RadioAsRTF_CheckedChanged);
             //
-            // RadioShowSelectedItem
+            // DataTypeAsEMLX
             //
-            this.RadioShowSelectedItem.AutoSize = true;
-            this.RadioShowSelectedItem.Location = new System.Drawing.Point(16, 57);
-            this.RadioShowSelectedItem.Name = "RadioShowSelectedItem";
-            this.RadioShowSelectedItem.Size = new System.Drawing.Size(94, 17);
-            this.RadioShowSelectedItem.TabIndex = 4;
-            this.RadioShowSelectedItem.Text = "Export as EMLX";
-            this.RadioShowSelectedItem.UseVisualStyleBackColor = true;
-            this.RadioShowSelectedItem.CheckedChanged += new System.EventHandler(this.RadioShowSelectedItem_CheckedChanged);
+            this.DataTypeAsEMLX.AutoSize = true;
+            this.DataTypeAsEMLX.Location = new System.Drawing.Point(16, 57);
+            this.DataTypeAsEMLX.Name = "DataTypeAsEMLX";
+            this.DataTypeAsEMLX.Size = new System.Drawing.Size(94, 17);
+            this.DataTypeAsEMLX.TabIndex = 4;
+            this.DataTypeAsEMLX.Text = "Export as EMLX";
+            this.DataTypeAsEMLX.UseVisualStyleBackColor = true;
+            this.DataTypeAsEMLX.CheckedChanged += new System.EventHandler(this.RadioAsEMLX_CheckedChanged);
             //
             // GroupBoxBrowserLocationPath
             //
@@ -2169,12 +2169,12 @@ namespace WelraVia
             dataFolder = StringTable.Get(6474);
         }
 
-        private void RadioShowSelectedItem_CheckedChanged(object sender, System.EventArgs e)
+        private void RadioAsEMLX_CheckedChanged(object sender, System.EventArgs e)
         {
             dataFolder = StringTable.Get(7102);
         }
 
-        private void RadioShowAllItem_CheckedChanged(object sender, EventArgs e)
+        private void RadioAsRTF_CheckedChanged(object sender, EventArgs e)
         {
             dataFolder = StringTable.Get(7044);
         }
@@ -2193,7 +2193,7 @@ namespace WelraVia
         /// This option uses the literal "text/html" as its key, and LoadData compares against the
         /// same literal.
         /// </summary>
-        private void RadioDeselectedAllItem_CheckedChanged(object sender, System.EventArgs e)
+        private void RadioAsHTML_CheckedChanged(object sender, System.EventArgs e)
         {
             dataFolder = "text/html";
         }

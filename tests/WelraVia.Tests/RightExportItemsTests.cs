@@ -116,10 +116,10 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
     [Theory]
     [InlineData("DataTypeAsPST")]
     [InlineData("DataTypeAsMsg")]
-    [InlineData("DataAsTypeEML")]
-    [InlineData("RadioShowSelectedItem")]
-    [InlineData("RadioDeselectedAllItem")]
-    [InlineData("RadioShowAllItem")]
+    [InlineData("DataTypeAsEML")]
+    [InlineData("DataTypeAsEMLX")]
+    [InlineData("DataTypeAsHTML")]
+    [InlineData("DataTypeAsRTF")]
     public void EachFormatRadioWritesItsOwnFormat(string format)
     {
         string dir = Export("($Inbox)", format, attachments: true);
@@ -144,14 +144,14 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
                 foreach (var f in msgs) Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, File.ReadAllBytes(f).Take(4));
                 Assert.Contains(msgs, f => Encoding.Unicode.GetString(File.ReadAllBytes(f)).Contains("Budget 2024 figures"));
                 break;
-            case "DataAsTypeEML":
+            case "DataTypeAsEML":
                 var emls = Files(dir, "*.eml").Select(f => MimeMessage.Load(f)).ToList();
                 Assert.Equal(subjects.OrderBy(s => s), emls.Select(m => m.Subject).OrderBy(s => s));
                 var first = emls.Single(m => m.Subject == subjects[0]);
                 Assert.Contains("lena.hoffmann@example.org", first.From.ToString());
                 Assert.Equal("agenda.txt", first.Attachments.OfType<MimePart>().Single().FileName);
                 break;
-            case "RadioShowSelectedItem":
+            case "DataTypeAsEMLX":
                 var emlx = Files(dir).Select(File.ReadAllBytes).ToList();
                 Assert.All(emlx, b =>
                 {
@@ -161,13 +161,13 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
                 });
                 Assert.Equal(3, emlx.Count);
                 break;
-            case "RadioDeselectedAllItem":
+            case "DataTypeAsHTML":
                 var pages = Files(dir).Select(File.ReadAllText).ToList();
                 Assert.Equal(3, pages.Count);
                 Assert.All(pages, p => Assert.StartsWith("<!DOCTYPE html>", p));
                 Assert.Contains(pages, p => p.Contains("<b>12 March</b>"));
                 break;
-            case "RadioShowAllItem":
+            case "DataTypeAsRTF":
                 string combined = File.ReadAllText(Files(dir, "*.rtf").Single());
                 Assert.Contains("Subject: Spring review: agenda and venue", combined);
                 Assert.Contains("Subject: Budget 2024 figures", combined);
@@ -180,7 +180,7 @@ public class RightExportItemsTests : IClassFixture<RightExportWindow>, IDisposab
     [Fact]
     public void SelectedRowsWithOneSubjectKeepTheirFilesAndStatusRunsToTheEnd()
     {
-        string dir = Export("Reports", "DataAsTypeEML", "radioSelectedItems", rows: new[] { 0, 2 });
+        string dir = Export("Reports", "DataTypeAsEML", "radioSelectedItems", rows: new[] { 0, 2 });
         Assert.Equal(new[] { "Weekly report", "Weekly report" }, Files(dir, "*.eml").Select(f => MimeMessage.Load(f).Subject));
         Assert.Equal(StringTable.Get(6852) + "2 of 2" + StringTable.Get(6886) + "Weekly report" + StringTable.Get(6898) + " 2/2", statuses[statuses.Count - 2]);
     }
