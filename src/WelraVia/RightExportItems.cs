@@ -35,7 +35,7 @@ namespace WelraVia
         private System.Windows.Forms.Button buttonBrowser;
         private System.Windows.Forms.Button buttonExport;
         private System.Windows.Forms.Button buttonCancel;
-        private System.Windows.Forms.LinkLabel LinkSelectATFolderList;
+        private System.Windows.Forms.LinkLabel LinkLabelShowErrorLogs;
         private System.Windows.Forms.ProgressBar progressBar1;
         private System.Windows.Forms.Label lblStatus;
         private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
@@ -49,10 +49,10 @@ namespace WelraVia
         private System.Windows.Forms.RadioButton radioSelectedItems;
         private System.Windows.Forms.RadioButton radioCheckedItems;
         private System.Windows.Forms.LinkLabel linkLabelSelectAttachments;
-        private System.Windows.Forms.Panel panelSelectedAttachment;
+        private System.Windows.Forms.Panel panelExportRunning;
         private MRG.Controls.UI.LoadingCircle loadingCircleMBOX;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.GroupBox GroupBoxExportFilesPathLocation;
+        private System.Windows.Forms.GroupBox GroupBoxAttachments;
         private CheckBox checkBoxAddAttachment;
         string dataFolder;
         string filePath;
@@ -270,7 +270,7 @@ namespace WelraVia
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.lblStatus = new System.Windows.Forms.Label();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-            this.LinkSelectATFolderList = new System.Windows.Forms.LinkLabel();
+            this.LinkLabelShowErrorLogs = new System.Windows.Forms.LinkLabel();
             this.LinkLabelDeSelectAllFolder = new System.Windows.Forms.LinkLabel();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonExport = new System.Windows.Forms.Button();
@@ -278,17 +278,17 @@ namespace WelraVia
             this.radioCheckedItems = new System.Windows.Forms.RadioButton();
             this.radioAllItems = new System.Windows.Forms.RadioButton();
             this.radioSelectedItems = new System.Windows.Forms.RadioButton();
-            this.panelSelectedAttachment = new System.Windows.Forms.Panel();
+            this.panelExportRunning = new System.Windows.Forms.Panel();
             this.loadingCircleMBOX = new MRG.Controls.UI.LoadingCircle();
             this.label1 = new System.Windows.Forms.Label();
-            this.GroupBoxExportFilesPathLocation = new System.Windows.Forms.GroupBox();
+            this.GroupBoxAttachments = new System.Windows.Forms.GroupBox();
             this.linkLabelSelectAttachments = new System.Windows.Forms.LinkLabel();
             this.checkBoxAddAttachment = new System.Windows.Forms.CheckBox();
             this.groupBox8.SuspendLayout();
             this.GroupBoxBrowserLocationPath.SuspendLayout();
             this.groupBoxShowAndSelectDeselectFolders.SuspendLayout();
-            this.panelSelectedAttachment.SuspendLayout();
-            this.GroupBoxExportFilesPathLocation.SuspendLayout();
+            this.panelExportRunning.SuspendLayout();
+            this.GroupBoxAttachments.SuspendLayout();
             this.SuspendLayout();
             //
             // DataTypeAsPST
@@ -442,15 +442,15 @@ namespace WelraVia
             this.lblStatus.TabIndex = 18;
             this.lblStatus.Text = "0 out of 0 Item exported.";
             //
-            // LinkSelectATFolderList
+            // LinkLabelShowErrorLogs
             //
-            this.LinkSelectATFolderList.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
-            this.LinkSelectATFolderList.Location = new System.Drawing.Point(12, 361);
-            this.LinkSelectATFolderList.Name = "LinkSelectATFolderList";
-            this.LinkSelectATFolderList.Size = new System.Drawing.Size(457, 23);
-            this.LinkSelectATFolderList.TabIndex = 19;
-            this.LinkSelectATFolderList.TabStop = true;
-            this.LinkSelectATFolderList.Text = "Show Error Logs";
+            this.LinkLabelShowErrorLogs.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.LinkLabelShowErrorLogs.Location = new System.Drawing.Point(12, 361);
+            this.LinkLabelShowErrorLogs.Name = "LinkLabelShowErrorLogs";
+            this.LinkLabelShowErrorLogs.Size = new System.Drawing.Size(457, 23);
+            this.LinkLabelShowErrorLogs.TabIndex = 19;
+            this.LinkLabelShowErrorLogs.TabStop = true;
+            this.LinkLabelShowErrorLogs.Text = "Show Error Logs";
             //
             // LinkLabelDeSelectAllFolder
             //
@@ -536,17 +536,17 @@ namespace WelraVia
             this.radioSelectedItems.UseVisualStyleBackColor = true;
             this.radioSelectedItems.CheckedChanged += new System.EventHandler(this.radioSelectedItems_CheckedChanged);
             //
-            // panelSelectedAttachment
+            // panelExportRunning
             //
-            this.panelSelectedAttachment.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
-            this.panelSelectedAttachment.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.panelSelectedAttachment.Controls.Add(this.loadingCircleMBOX);
-            this.panelSelectedAttachment.Controls.Add(this.label1);
-            this.panelSelectedAttachment.Location = new System.Drawing.Point(252, 327);
-            this.panelSelectedAttachment.Name = "panelSelectedAttachment";
-            this.panelSelectedAttachment.Size = new System.Drawing.Size(214, 31);
-            this.panelSelectedAttachment.TabIndex = 22;
-            this.panelSelectedAttachment.Visible = false;
+            this.panelExportRunning.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.panelExportRunning.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.panelExportRunning.Controls.Add(this.loadingCircleMBOX);
+            this.panelExportRunning.Controls.Add(this.label1);
+            this.panelExportRunning.Location = new System.Drawing.Point(252, 327);
+            this.panelExportRunning.Name = "panelExportRunning";
+            this.panelExportRunning.Size = new System.Drawing.Size(214, 31);
+            this.panelExportRunning.TabIndex = 22;
+            this.panelExportRunning.Visible = false;
             //
             // loadingCircleMBOX
             //
@@ -575,15 +575,15 @@ namespace WelraVia
             this.label1.TabIndex = 0;
             this.label1.Text = "Start Export MBOX Emails......";
             //
-            // GroupBoxExportFilesPathLocation
+            // GroupBoxAttachments
             //
-            this.GroupBoxExportFilesPathLocation.Controls.Add(this.linkLabelSelectAttachments);
-            this.GroupBoxExportFilesPathLocation.Controls.Add(this.checkBoxAddAttachment);
-            this.GroupBoxExportFilesPathLocation.Location = new System.Drawing.Point(3, 239);
-            this.GroupBoxExportFilesPathLocation.Name = "GroupBoxExportFilesPathLocation";
-            this.GroupBoxExportFilesPathLocation.Size = new System.Drawing.Size(466, 55);
-            this.GroupBoxExportFilesPathLocation.TabIndex = 34;
-            this.GroupBoxExportFilesPathLocation.TabStop = false;
+            this.GroupBoxAttachments.Controls.Add(this.linkLabelSelectAttachments);
+            this.GroupBoxAttachments.Controls.Add(this.checkBoxAddAttachment);
+            this.GroupBoxAttachments.Location = new System.Drawing.Point(3, 239);
+            this.GroupBoxAttachments.Name = "GroupBoxAttachments";
+            this.GroupBoxAttachments.Size = new System.Drawing.Size(466, 55);
+            this.GroupBoxAttachments.TabIndex = 34;
+            this.GroupBoxAttachments.TabStop = false;
             //
             // linkLabelSelectAttachments
             //
@@ -594,8 +594,8 @@ namespace WelraVia
             this.linkLabelSelectAttachments.TabIndex = 26;
             this.linkLabelSelectAttachments.TabStop = true;
             this.linkLabelSelectAttachments.Text = "Click here to specify which Attachments to export";
-            this.linkLabelSelectAttachments.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
-            this.linkLabelSelectAttachments.Click += new System.EventHandler(this.linkLabel2_Click);
+            this.linkLabelSelectAttachments.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelSelectAttachments_LinkClicked);
+            this.linkLabelSelectAttachments.Click += new System.EventHandler(this.linkLabelSelectAttachments_Click);
             //
             // checkBoxAddAttachment
             //
@@ -613,11 +613,11 @@ namespace WelraVia
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.FromArgb(243, 243, 243);
             this.ClientSize = new System.Drawing.Size(479, 466);
-            this.Controls.Add(this.GroupBoxExportFilesPathLocation);
-            this.Controls.Add(this.panelSelectedAttachment);
+            this.Controls.Add(this.GroupBoxAttachments);
+            this.Controls.Add(this.panelExportRunning);
             this.Controls.Add(this.groupBoxShowAndSelectDeselectFolders);
             this.Controls.Add(this.LinkLabelDeSelectAllFolder);
-            this.Controls.Add(this.LinkSelectATFolderList);
+            this.Controls.Add(this.LinkLabelShowErrorLogs);
             this.Controls.Add(this.lblStatus);
             this.Controls.Add(this.progressBar1);
             this.Controls.Add(this.LinkLabelSelectAllFolder);
@@ -633,18 +633,18 @@ namespace WelraVia
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Convert Emails to different file formats";
-            this.Load += new System.EventHandler(this.GotoDestinationFolder_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GotoDestinationFolder_FormClosing);
+            this.Load += new System.EventHandler(this.RightExportItems_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.RightExportItems_FormClosing);
             this.groupBox8.ResumeLayout(false);
             this.groupBox8.PerformLayout();
             this.GroupBoxBrowserLocationPath.ResumeLayout(false);
             this.GroupBoxBrowserLocationPath.PerformLayout();
             this.groupBoxShowAndSelectDeselectFolders.ResumeLayout(false);
             this.groupBoxShowAndSelectDeselectFolders.PerformLayout();
-            this.panelSelectedAttachment.ResumeLayout(false);
-            this.panelSelectedAttachment.PerformLayout();
-            this.GroupBoxExportFilesPathLocation.ResumeLayout(false);
-            this.GroupBoxExportFilesPathLocation.PerformLayout();
+            this.panelExportRunning.ResumeLayout(false);
+            this.panelExportRunning.PerformLayout();
+            this.GroupBoxAttachments.ResumeLayout(false);
+            this.GroupBoxAttachments.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -719,7 +719,7 @@ namespace WelraVia
                         buttonExport.Invoke(new MethodInvoker(delegate
                         {
                             buttonExport.Enabled = false;
-                            panelSelectedAttachment.Visible = true;
+                            panelExportRunning.Visible = true;
                             loadingCircleMBOX.Active = true;
                             checkBoxAddAttachment.Enabled = false;
 
@@ -738,7 +738,7 @@ namespace WelraVia
                     else
                     {
                         buttonExport.Enabled = false;
-                        panelSelectedAttachment.Visible = true;
+                        panelExportRunning.Visible = true;
                         loadingCircleMBOX.Active = true;
                         checkBoxAddAttachment.Enabled = false;
 
@@ -1386,8 +1386,8 @@ namespace WelraVia
                         {
                             buttonExport.Enabled = true;
                             progressBar1.Value = 0;
-                            LinkSelectATFolderList.Text = "";
-                            panelSelectedAttachment.Visible = false;
+                            LinkLabelShowErrorLogs.Text = "";
+                            panelExportRunning.Visible = false;
                             loadingCircleMBOX.Active = false;
                             checkBoxAddAttachment.Enabled = true;
 
@@ -1402,8 +1402,8 @@ namespace WelraVia
                     {
                         buttonExport.Enabled = true;
                         progressBar1.Value = 0;
-                        LinkSelectATFolderList.Text = "";
-                        panelSelectedAttachment.Visible = false;
+                        LinkLabelShowErrorLogs.Text = "";
+                        panelExportRunning.Visible = false;
                         loadingCircleMBOX.Active = false;
                         // On this path the attachment box is left disabled, while the Invoke path
                         // above re-enables it.
@@ -2226,7 +2226,7 @@ namespace WelraVia
         }
 
         //Form closing (cross button)
-        private void GotoDestinationFolder_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        private void RightExportItems_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // Closing the dialog stops a running export as Cancel does.
             isCnacelExport = 1;
@@ -2278,7 +2278,7 @@ namespace WelraVia
         /// <summary>
         /// On open, every message is preselected, matching the default "all items" option.
         /// </summary>
-        private void GotoDestinationFolder_Load(object sender, EventArgs e)
+        private void RightExportItems_Load(object sender, EventArgs e)
         {
             List<int> listItemIndex = new List<int>();
             int iItemCount = 0;
@@ -2305,7 +2305,7 @@ namespace WelraVia
             ExportItemIndex = listItemIndex;
         }
 
-        private void linkLabel2_Click(object sender, EventArgs e)
+        private void linkLabelSelectAttachments_Click(object sender, EventArgs e)
         {
             SMTPConfigration smtpConfigration = new SMTPConfigration();
             smtpConfigration.sourceFileListData = sourceFileListData;
@@ -2323,11 +2323,11 @@ namespace WelraVia
             smtpConfigration.ShowDialog();
         }
 
-        private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelSelectAttachments_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // The link's click also raises Click, which opens the dialog. This forwards
             // LinkClicked to the same method.
-            linkLabel2_Click(null, null);
+            linkLabelSelectAttachments_Click(null, null);
         }
     }
 }
