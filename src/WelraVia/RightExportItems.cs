@@ -54,8 +54,8 @@ namespace WelraVia
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.GroupBox GroupBoxAttachments;
         private CheckBox checkBoxAddAttachment;
-        string dataFolder;
-        string filePath;
+        string exportFormat;
+        string exportPath;
         string folderpath;
         /// <summary>
         /// The export thread and its start delegate are read only by the cancel and closing
@@ -68,9 +68,9 @@ namespace WelraVia
         /// Set to 1 by Cancel or by closing the dialog, and reset to 0 at each export start. Each
         /// export loop stops at its next item once it is set.
         /// </summary>
-        int isCnacelExport = 0;
+        int isCancelExport = 0;
         PersonalStorage pstStore = null;
-        Aspose.Email.Storage.Pst.FolderInfo pstparentReceiveFolder;
+        Aspose.Email.Storage.Pst.FolderInfo pstTargetFolder;
         /// <summary>
         /// Copy of the attachment check box, taken on the UI thread, so the worker never reads the
         /// control directly.
@@ -79,7 +79,7 @@ namespace WelraVia
         /// <summary>
         /// Writer for the combined text file. It is opened and closed within a single export run.
         /// </summary>
-        StreamWriter sw;
+        StreamWriter rtfWriter;
 
         string selectedFolder;
         public string SelectedFolder
@@ -194,18 +194,18 @@ namespace WelraVia
             }
         }
 
-        string userpath;
+        string tempPathData;
         public string tempPath
         {
-            get { return userpath; }
-            set { userpath = value; }
+            get { return tempPathData; }
+            set { tempPathData = value; }
         }
-        string folderCat;
+        string folderClassData;
 
         public string folderClass
         {
-            get { return folderCat; }
-            set { folderCat = value; }
+            get { return folderClassData; }
+            set { folderClassData = value; }
         }
         List<NSSMTPCN> nscnListData;
 
@@ -229,13 +229,13 @@ namespace WelraVia
             set { sourceFileListfordata = value; }
         }
         /// <summary>
-        /// The starting dataFolder matches the store-file option, which the designer checks by
+        /// The starting exportFormat matches the store-file option, which the designer checks by
         /// default. This keeps the two in step until the user picks another option.
         /// </summary>
         public RightExportItems()
         {
-            dataFolder = StringTable.Get(6474);
-            filePath = "";
+            exportFormat = StringTable.Get(6474);
+            exportPath = "";
             folderpath = "";
             InitializeComponent();
         }
@@ -659,13 +659,13 @@ namespace WelraVia
             {
                 // The cancel flag is cleared so that a previous cancel does not carry over into
                 // this run.
-                isCnacelExport = 0;
+                isCancelExport = 0;
 
-                if ((dataFolder != "") && (buttonExport.Text == "Export"))
+                if ((exportFormat != "") && (buttonExport.Text == "Export"))
                 {
-                    // filePath is set only by the Browse button. An empty value means no dated
+                    // exportPath is set only by the Browse button. An empty value means no dated
                     // output folder has been created yet.
-                    if (filePath == "")
+                    if (exportPath == "")
                     {
                         MessageBox.Show(StringTable.Get(6666), pd.pd_title);
                         return;
@@ -756,14 +756,14 @@ namespace WelraVia
                     if (tempMessageList.Count > 0)
                     {
                         //Create New PST.
-                        if (dataFolder == StringTable.Get(6474))
+                        if (exportFormat == StringTable.Get(6474))
                         {
                             // The store must exist before AddFolder and initFolder run, because
                             // both walk pstStore.RootFolder.
                             CreatePST(getPSTPath(folderpath), DestinationStoreName);
                             AddFolder(SelectedFolder, folderClass);
                             // initFolder walks the same path again and leaves
-                            // pstparentReceiveFolder pointing at its deepest folder, which is the
+                            // pstTargetFolder pointing at its deepest folder, which is the
                             // target of AddMessage below.
                             initFolder(SelectedFolder);
                             try
@@ -774,7 +774,7 @@ namespace WelraVia
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     // x is incremented before the cap test, so a non-full licence
                                     // exports items 1 to 29 and stops when the 30th is reached.
@@ -787,7 +787,7 @@ namespace WelraVia
                                     try
                                     {
                                         //Add MAPI Message in New Folder.
-                                        pstparentReceiveFolder.AddMessage(msg);
+                                        pstTargetFolder.AddMessage(msg);
                                         //Show the Task Description.
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -819,11 +819,11 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == StringTable.Get(6906))
+                        else if (exportFormat == StringTable.Get(6906))
                         {
                             // Each export gets its own subfolder, named from the selected folder
                             // path with reserved characters and underscores removed.
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
                             System.IO.Directory.CreateDirectory(SourceOSTPathData);
                             try
                             {
@@ -831,7 +831,7 @@ namespace WelraVia
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -904,9 +904,9 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == StringTable.Get(6484))
+                        else if (exportFormat == StringTable.Get(6484))
                         {
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
                             System.IO.Directory.CreateDirectory(SourceOSTPathData);
                             try
                             {
@@ -914,7 +914,7 @@ namespace WelraVia
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -1076,19 +1076,19 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == StringTable.Get(7044))
+                        else if (exportFormat == StringTable.Get(7044))
                         {
                             // Reserved characters are removed first, then one more configured
                             // sequence becomes "_". The RTF file is named after the created
                             // folder's own name with further characters mapped to "_".
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
                             SourceOSTPathData = SourceOSTPathData.Replace(StringTable.Get(1878), "_");
                             DirectoryInfo di = System.IO.Directory.CreateDirectory(SourceOSTPathData);
                             String outlookFilesDestination = di.Name.Replace(StringTable.Get(6916), "_").Replace(@"\", "_").Replace(StringTable.Get(6940), "_").Replace(StringTable.Get(1878), "_");
                             string filePath1 = SourceOSTPathData + @"\" + outlookFilesDestination + ".rtf";
                             // One writer collects every item of this run into a single file. It is
                             // closed only after the loop.
-                            sw = new StreamWriter(filePath1);
+                            rtfWriter = new StreamWriter(filePath1);
 
                             try
                             {
@@ -1098,7 +1098,7 @@ namespace WelraVia
 
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -1155,10 +1155,10 @@ namespace WelraVia
                                                     StreamReader emlReader = new StreamReader(emlFile);
                                                     string emlContent = emlReader.ReadToEnd();
                                                     emlReader.Close();
-                                                    sw.Write(itemHeader);
-                                                    sw.Write(StringTable.Get(7094));
-                                                    sw.Write(emlContent);
-                                                    sw.Write(StringTable.Get(7094));
+                                                    rtfWriter.Write(itemHeader);
+                                                    rtfWriter.Write(StringTable.Get(7094));
+                                                    rtfWriter.Write(emlContent);
+                                                    rtfWriter.Write(StringTable.Get(7094));
                                                     System.IO.File.Delete(emlFile);
                                                 }
                                             }
@@ -1204,11 +1204,11 @@ namespace WelraVia
                             catch
                             { }
 
-                            sw.Close();
+                            rtfWriter.Close();
                         }
-                        else if (dataFolder == StringTable.Get(7102))
+                        else if (exportFormat == StringTable.Get(7102))
                         {
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
                             System.IO.Directory.CreateDirectory(SourceOSTPathData);
                             try
                             {
@@ -1216,7 +1216,7 @@ namespace WelraVia
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -1287,9 +1287,9 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == "text/html")
+                        else if (exportFormat == "text/html")
                         {
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
+                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
                             System.IO.Directory.CreateDirectory(SourceOSTPathData);
                             try
                             {
@@ -1297,7 +1297,7 @@ namespace WelraVia
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -1376,7 +1376,7 @@ namespace WelraVia
                     ReleaseStore();
                     // A cancelled run ends here: its dialog has closed, so nothing is reset or
                     // reported as done.
-                    if (isCnacelExport == 1) return;
+                    if (isCancelExport == 1) return;
 
                     // The finishing steps run on the UI thread: the controls are reset, the
                     // completion message is shown, and the output folder opens through the shell.
@@ -1395,7 +1395,7 @@ namespace WelraVia
                             MessageBox.Show(StringTable.Get(7142), pd.pd_title);
 
                             // Process.Start on a folder path opens it in the default file manager.
-                            System.Diagnostics.Process.Start(filePath);
+                            System.Diagnostics.Process.Start(exportPath);
                         }));
                     }
                     else
@@ -1412,7 +1412,7 @@ namespace WelraVia
                         lblStatus.Text = StringTable.Get(7142);
                         MessageBox.Show(StringTable.Get(7142), pd.pd_title);
 
-                        System.Diagnostics.Process.Start(filePath);
+                        System.Diagnostics.Process.Start(exportPath);
                     }
                 }
                 catch
@@ -1510,7 +1510,7 @@ namespace WelraVia
                 }
                 // Becomes the target folder for AddMessage. If an exception occurs before this
                 // line, the previous value is kept.
-                pstparentReceiveFolder = root1;
+                pstTargetFolder = root1;
             }
             catch
             {
@@ -1518,7 +1518,7 @@ namespace WelraVia
             }
             // This line is outside the try block. If no folder was ever set, it throws to the
             // caller.
-            return pstparentReceiveFolder.RetrieveFullPath();
+            return pstTargetFolder.RetrieveFullPath();
         }
         public void CreatePST(string Path, string PSTStoreName)
         {
@@ -2125,29 +2125,29 @@ namespace WelraVia
 
             if (result == DialogResult.OK)
             {
-                // A trailing "\" is kept on filePath, so later joins with @"\" produce a double
+                // A trailing "\" is kept on exportPath, so later joins with @"\" produce a double
                 // separator, which Windows accepts.
-                filePath = fbd.SelectedPath;
+                exportPath = fbd.SelectedPath;
                 string todaydatetime = System.DateTime.Now.ToString();
                 todaydatetime = todaydatetime.Replace(@"/", "");
                 todaydatetime = todaydatetime.Replace(":", "");
                 todaydatetime = todaydatetime.Replace(" ", "");
                 todaydatetime = todaydatetime.Replace(@"-", "_");
                 todaydatetime = todaydatetime.Replace(@"-", "_");
-                filePath = filePath + StringTable.Get(8624) + todaydatetime + @"\";
-                Directory.CreateDirectory(filePath);
-                textBoxBrowserFolderPath.Text = filePath;
+                exportPath = exportPath + StringTable.Get(8624) + todaydatetime + @"\";
+                Directory.CreateDirectory(exportPath);
+                textBoxBrowserFolderPath.Text = exportPath;
             }
         }
 
         /// <summary>
-        /// The parameter is not used. The store goes into filePath under DestinationStoreName. If
+        /// The parameter is not used. The store goes into exportPath under DestinationStoreName. If
         /// that file already exists, the current time with some characters stripped is added before
         /// the extension, so an earlier export is not reused.
         /// </summary>
         public string getPSTPath(string SelectedFolder)
         {
-            string pstPath = filePath + @"\" + DestinationStoreName + StringTable.Get(8646);
+            string pstPath = exportPath + @"\" + DestinationStoreName + StringTable.Get(8646);
             if (System.IO.File.Exists(pstPath))
             {
                 string todaydatetime = System.DateTime.Now.ToString();
@@ -2155,38 +2155,38 @@ namespace WelraVia
                 todaydatetime = todaydatetime.Replace(@"\", "");
                 todaydatetime = todaydatetime.Replace(StringTable.Get(1878), "");
                 todaydatetime = todaydatetime.Replace(StringTable.Get(6940), "");
-                pstPath = filePath + @"\" + DestinationStoreName + todaydatetime + StringTable.Get(8646);
+                pstPath = exportPath + @"\" + DestinationStoreName + todaydatetime + StringTable.Get(8646);
             }
             return pstPath;
         }
 
         /// <summary>
         /// CheckedChanged fires for both the option being checked and the one being cleared.
-        /// dataFolder keeps whichever handler ran last.
+        /// exportFormat keeps whichever handler ran last.
         /// </summary>
         private void RadioAsPST_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(6474);
+            exportFormat = StringTable.Get(6474);
         }
 
         private void RadioAsEMLX_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(7102);
+            exportFormat = StringTable.Get(7102);
         }
 
         private void RadioAsRTF_CheckedChanged(object sender, EventArgs e)
         {
-            dataFolder = StringTable.Get(7044);
+            exportFormat = StringTable.Get(7044);
         }
 
         private void RadioAsEML_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(6484);
+            exportFormat = StringTable.Get(6484);
         }
 
         private void RadioAsMsg_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(6906);
+            exportFormat = StringTable.Get(6906);
         }
 
         /// <summary>
@@ -2195,7 +2195,7 @@ namespace WelraVia
         /// </summary>
         private void RadioAsHTML_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = "text/html";
+            exportFormat = "text/html";
         }
 
         private void ButtonCancel_Click(object sender, EventArgs e)
@@ -2204,7 +2204,7 @@ namespace WelraVia
             System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(StringTable.Get(8658), StringTable.Get(8706), MessageBoxButtons.YesNo);
             if (dr == System.Windows.Forms.DialogResult.Yes)
             {
-                isCnacelExport = 1;
+                isCancelExport = 1;
                 try
                 {
                     // ExportItemThread is dereferenced before its null test. When it is null, the
@@ -2229,7 +2229,7 @@ namespace WelraVia
         private void RightExportItems_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // Closing the dialog stops a running export as Cancel does.
-            isCnacelExport = 1;
+            isCancelExport = 1;
             try
             {
                 if ((ExportItemThread.ThreadState).ToString() == (ThreadState.Running).ToString() && ExportItemThread != null)
