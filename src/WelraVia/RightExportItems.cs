@@ -823,8 +823,8 @@ namespace WelraVia
                         {
                             // Each export gets its own subfolder, named from the selected folder
                             // path with reserved characters and underscores removed.
-                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
@@ -867,14 +867,14 @@ namespace WelraVia
                                         // The length checked is the full path plus the counter,
                                         // without the extension. When it is over 250 characters,
                                         // only the first 25 characters of the subject are kept.
-                                        if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                        if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                         {
                                             fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                         }
 
                                         // The counter x in the name keeps files apart when
                                         // subjects repeat.
-                                        msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".msg");
+                                        msg.Save(folderExportPath + @"\" + fileNameString + x.ToString() + ".msg");
 
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -906,8 +906,8 @@ namespace WelraVia
                         }
                         else if (exportFormat == StringTable.Get(6484))
                         {
-                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
@@ -950,7 +950,7 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
@@ -983,7 +983,7 @@ namespace WelraVia
 
                                             // Each attachment is written to the temp folder under
                                             // its own file name, and the paths are joined with
-                                            // ";". SendEmailToCreatEML splits on ";" again. Two
+                                            // ";". CreateEmlFile splits on ";" again. Two
                                             // attachments with the same name share one temp path,
                                             // so the later one overwrites the earlier.
                                             if (msg.Attachments.Count > 0)
@@ -1005,7 +1005,7 @@ namespace WelraVia
                                             }
 
                                             // The sender becomes "Name<address>" when an address
-                                            // exists, so the "<" split in SendEmailToCreatEML can
+                                            // exists, so the "<" split in CreateEmlFile can
                                             // separate the two parts.
                                             string strSenderInfo = msg.SenderName;
                                             if (msg.SenderEmailAddress != "" && msg.SenderEmailAddress != null)
@@ -1019,7 +1019,7 @@ namespace WelraVia
                                             string strBCC = "";
 
                                             // Each recipient is added as "Name<address>;".
-                                            // SendEmailToCreatEML splits first on ";" and then on
+                                            // CreateEmlFile splits first on ";" and then on
                                             // "<". A recipient whose type is not To, Cc or Bcc is
                                             // dropped.
                                             foreach (MapiRecipient recipient in msg.Recipients)
@@ -1043,7 +1043,7 @@ namespace WelraVia
 
                                             // The counter x in the name keeps files apart when
                                             // subjects repeat, as in the other branches.
-                                            SendEmailToCreatEML(SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".eml", msg.Headers.ToString(),
+                                            CreateEmlFile(folderExportPath + @"\" + fileNameString + x.ToString() + ".eml", msg.Headers.ToString(),
                                              strBody, strBodyType, strAttachmentFiles, strSenderInfo, strTo, strCC, strBCC, msg.DeliveryTime.ToString(), msg.Subject);
                                         }
 
@@ -1081,14 +1081,14 @@ namespace WelraVia
                             // Reserved characters are removed first, then one more configured
                             // sequence becomes "_". The RTF file is named after the created
                             // folder's own name with further characters mapped to "_".
-                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            SourceOSTPathData = SourceOSTPathData.Replace(StringTable.Get(1878), "_");
-                            DirectoryInfo di = System.IO.Directory.CreateDirectory(SourceOSTPathData);
-                            String outlookFilesDestination = di.Name.Replace(StringTable.Get(6916), "_").Replace(@"\", "_").Replace(StringTable.Get(6940), "_").Replace(StringTable.Get(1878), "_");
-                            string filePath1 = SourceOSTPathData + @"\" + outlookFilesDestination + ".rtf";
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            folderExportPath = folderExportPath.Replace(StringTable.Get(1878), "_");
+                            DirectoryInfo di = System.IO.Directory.CreateDirectory(folderExportPath);
+                            String rtfFileName = di.Name.Replace(StringTable.Get(6916), "_").Replace(@"\", "_").Replace(StringTable.Get(6940), "_").Replace(StringTable.Get(1878), "_");
+                            string rtfFilePath = folderExportPath + @"\" + rtfFileName + ".rtf";
                             // One writer collects every item of this run into a single file. It is
                             // closed only after the loop.
-                            rtfWriter = new StreamWriter(filePath1);
+                            rtfWriter = new StreamWriter(rtfFilePath);
 
                             try
                             {
@@ -1132,12 +1132,12 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
-                                            string emlFileName = SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".eml";
+                                            string emlFileName = folderExportPath + @"\" + fileNameString + x.ToString() + ".eml";
                                             // Each message is saved as a temporary EML beside the
                                             // output file. It is then read back, appended between
                                             // separator strings, and deleted, so only the combined
@@ -1168,7 +1168,7 @@ namespace WelraVia
                                             // saved as child files in a folder named like the item.
                                             if (checkBoxAddAttachmentCheck && msg.Attachments.Count > 0)
                                             {
-                                                string attachmentFolder = SourceOSTPathData + @"\" + fileNameString + x.ToString();
+                                                string attachmentFolder = folderExportPath + @"\" + fileNameString + x.ToString();
                                                 System.IO.Directory.CreateDirectory(attachmentFolder);
                                                 foreach (MapiAttachment attachment in msg.Attachments)
                                                 {
@@ -1208,8 +1208,8 @@ namespace WelraVia
                         }
                         else if (exportFormat == StringTable.Get(7102))
                         {
-                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
@@ -1251,7 +1251,7 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
@@ -1259,7 +1259,7 @@ namespace WelraVia
                                             // Same naming rules as the other branches. The
                                             // extension comes from a translation entry and the
                                             // saved format is EMLX.
-                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + StringTable.Get(7114), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                            msg.Save(folderExportPath + @"\" + fileNameString + x.ToString() + StringTable.Get(7114), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
                                         }
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -1289,8 +1289,8 @@ namespace WelraVia
                         }
                         else if (exportFormat == "text/html")
                         {
-                            string SourceOSTPathData = exportPath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
@@ -1332,14 +1332,14 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
                                             // Saved with the library's default HTML options. The
                                             // extension comes from a translation entry.
-                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + StringTable.Get(7128), SaveOptions.DefaultHtml);
+                                            msg.Save(folderExportPath + @"\" + fileNameString + x.ToString() + StringTable.Get(7128), SaveOptions.DefaultHtml);
                                         }
 
                                         if (lblStatus.InvokeRequired)
@@ -1421,23 +1421,23 @@ namespace WelraVia
             }
         }
         // remove the special characters
-        private string JunkToHexIdentify(string temstr)
+        private string RemovePathCharacters(string text)
         {
             // Removes the reserved path characters and every underscore. For example, "In/box_1"
             // becomes "Inbox1". Only "/" and "\" split paths, so a folder path becomes a single
             // directory name.
-            temstr = temstr.Replace("/", "");
-            temstr = temstr.Replace(@"\", "");
-            temstr = temstr.Replace("?", "");
-            temstr = temstr.Replace(":", "");
-            temstr = temstr.Replace("*", "");
-            temstr = temstr.Replace("/", "");
-            temstr = temstr.Replace("<", "");
-            temstr = temstr.Replace(">", "");
-            temstr = temstr.Replace("|", "");
+            text = text.Replace("/", "");
+            text = text.Replace(@"\", "");
+            text = text.Replace("?", "");
+            text = text.Replace(":", "");
+            text = text.Replace("*", "");
+            text = text.Replace("/", "");
+            text = text.Replace("<", "");
+            text = text.Replace(">", "");
+            text = text.Replace("|", "");
 
 
-            return temstr.Replace("_", string.Empty);
+            return text.Replace("_", string.Empty);
 
 
         }
@@ -1482,27 +1482,27 @@ namespace WelraVia
                 // Split uses the Notes separator, so "Inbox\Work" yields two levels. An empty
                 // segment is looked up and created like any other name.
                 string[] folds = FolderPath.Split('\\');
-                Aspose.Email.Storage.Pst.FolderInfo root1 = pstStore.RootFolder;
+                Aspose.Email.Storage.Pst.FolderInfo currentFolder = pstStore.RootFolder;
                 foreach (string fold in folds)
                 {
                     if (pstStore != null)
                     {
                         try
                         {
-                            IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = root1.EnumerateFolders();
+                            IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = currentFolder.EnumerateFolders();
                             bool isfound = false;
                             foreach (Aspose.Email.Storage.Pst.FolderInfo subdir in subFolders)
                             {
                                 if (subdir.DisplayName == fold)
                                 {
                                     isfound = true;
-                                    root1 = subdir;
+                                    currentFolder = subdir;
                                 }
                             }
 
                             if (!isfound)
                             {
-                                root1 = root1.AddSubFolder(fold);
+                                currentFolder = currentFolder.AddSubFolder(fold);
                             }
                         }
                         catch { }
@@ -1510,7 +1510,7 @@ namespace WelraVia
                 }
                 // Becomes the target folder for AddMessage. If an exception occurs before this
                 // line, the previous value is kept.
-                pstTargetFolder = root1;
+                pstTargetFolder = currentFolder;
             }
             catch
             {
@@ -1601,21 +1601,21 @@ namespace WelraVia
 
             // This dereferences pstStore before the null check inside the loop, so CreatePST must
             // have run first.
-            Aspose.Email.Storage.Pst.FolderInfo root1 = pstStore.RootFolder;
+            Aspose.Email.Storage.Pst.FolderInfo currentFolder = pstStore.RootFolder;
             foreach (string fold in folds)
             {
                 if (pstStore != null)
                 {
                     try
                     {
-                        IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = root1.EnumerateFolders();
+                        IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = currentFolder.EnumerateFolders();
                         bool isfound = false;
                         foreach (Aspose.Email.Storage.Pst.FolderInfo subdir in subFolders)
                         {
                             if (subdir.DisplayName == fold)
                             {
                                 isfound = true;
-                                root1 = subdir;
+                                currentFolder = subdir;
                             }
                         }
 
@@ -1657,7 +1657,7 @@ namespace WelraVia
                             }
 
                             // Later segments are created under the folder found or added here.
-                            root1 = root1.AddSubFolder(fold, FolderType);
+                            currentFolder = currentFolder.AddSubFolder(fold, FolderType);
                         }
                     }
                     catch
@@ -1669,12 +1669,12 @@ namespace WelraVia
         }
 
         // build an EML file from the message parts
-        private string SendEmailToCreatEML(string fN, string EmlHeaders, string bodyString, string strBodyType,
+        private string CreateEmlFile(string emlPath, string EmlHeaders, string bodyString, string strBodyType,
           string attachString, string SenderInfo, string ToInfo, string CcInfo,
          string BccInfo, string sentDateInfo, string Subject)
         {
             // Builds an EML file by hand from the parts gathered in LoadData. Every step has its
-            // own try block, so bad addresses or dates only leave that header out. fN is returned
+            // own try block, so bad addresses or dates only leave that header out. emlPath is returned
             // whether or not the file was written.
             string attachFilename = "";
             try
@@ -1966,16 +1966,16 @@ namespace WelraVia
                             if (strPath != "")
                             {
                                 attachFilename = System.IO.Path.GetFileName(strPath);
-                                MimeEntity mimeNode = entity.ChildEntities.Add();
-                                mimeNode.ContentType = MediaType_enum.Application_octet_stream;
-                                mimeNode.ContentDisposition = ContentDisposition_enum.Attachment;
-                                mimeNode.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+                                MimeEntity attachmentNode = entity.ChildEntities.Add();
+                                attachmentNode.ContentType = MediaType_enum.Application_octet_stream;
+                                attachmentNode.ContentDisposition = ContentDisposition_enum.Attachment;
+                                attachmentNode.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
 
-                                mimeNode.ContentDisposition_FileName = attachFilename;
+                                attachmentNode.ContentDisposition_FileName = attachFilename;
 
                                 // The attachment bytes are read from the temp file written by
                                 // ByteArrayToFile in LoadData.
-                                mimeNode.DataFromFile(strPath);
+                                attachmentNode.DataFromFile(strPath);
                             }
                         }
                     }
@@ -1984,31 +1984,31 @@ namespace WelraVia
 
                 try
                 {
-                    MimeEntity combineNode = entity.ChildEntities.Add();
+                    MimeEntity bodyNode = entity.ChildEntities.Add();
 
                     // Only the plain and HTML types get a body part. Any other type leaves an
                     // empty part.
                     if (strBodyType == "text/plain")
                     {
-                        combineNode.ContentType = MediaType_enum.Text_plain;
-                        combineNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        combineNode.ContentDisposition = ContentDisposition_enum.Inline;
-                        combineNode.DataText = bodyString;
+                        bodyNode.ContentType = MediaType_enum.Text_plain;
+                        bodyNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyNode.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyNode.DataText = bodyString;
                     }
                     else if (strBodyType == "text/html")
                     {
-                        combineNode.ContentType = MediaType_enum.Text_html;
-                        combineNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        combineNode.ContentDisposition = ContentDisposition_enum.Inline;
-                        combineNode.DataText = bodyString;
+                        bodyNode.ContentType = MediaType_enum.Text_html;
+                        bodyNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyNode.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyNode.DataText = bodyString;
                     }
                 }
                 catch { }
 
-                mimeMessage.ToFile(fN);
+                mimeMessage.ToFile(emlPath);
             }
             catch { }
-            return fN;
+            return emlPath;
         }
 
         //function for convert HTML to Plain Text only 
@@ -2100,20 +2100,20 @@ namespace WelraVia
         }
 
         //count string
-        private int EAddStringInt(string r)
+        private int StringLength(string text)
         {
-            int VheaderCount = 0;
+            int length = 0;
 
             try
             {
-                VheaderCount = r.Length;
+                length = text.Length;
             }
             catch
             {
 
             }
 
-            return VheaderCount;
+            return length;
         }
 
         private void ButtonBrowser_Click(object sender, System.EventArgs e)
@@ -2297,9 +2297,9 @@ namespace WelraVia
             int iItemCount;
             // Checked rows give their index through clsMessageHeader.no, which the loaders count
             // from 1. A row of any other type throws an InvalidCastException here.
-            foreach (clsMessageHeader mediaData in lstCheckedObject)
+            foreach (clsMessageHeader header in lstCheckedObject)
             {
-                iItemCount = int.Parse(mediaData.no.ToString()) - 1;
+                iItemCount = int.Parse(header.no.ToString()) - 1;
                 listItemIndex.Add(iItemCount);
             }
             ExportItemIndex = listItemIndex;
