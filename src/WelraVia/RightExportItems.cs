@@ -800,7 +800,7 @@ namespace WelraVia
                                                 // keeps the previous item's text.
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -808,7 +808,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -883,7 +883,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -891,7 +891,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1055,7 +1055,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1063,7 +1063,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1148,18 +1148,17 @@ namespace WelraVia
                                                 if (System.IO.File.Exists(emlFileName))
                                                 {
                                                     string itemHeader = StringTable.Get(7076);
-                                                    string emlFile = emlFileName;
                                                     // The reader is closed before File.Delete, because
                                                     // the delete would fail while the file is still
                                                     // open.
-                                                    StreamReader emlReader = new StreamReader(emlFile);
+                                                    StreamReader emlReader = new StreamReader(emlFileName);
                                                     string emlContent = emlReader.ReadToEnd();
                                                     emlReader.Close();
                                                     rtfWriter.Write(itemHeader);
                                                     rtfWriter.Write(StringTable.Get(7094));
                                                     rtfWriter.Write(emlContent);
                                                     rtfWriter.Write(StringTable.Get(7094));
-                                                    System.IO.File.Delete(emlFile);
+                                                    System.IO.File.Delete(emlFileName);
                                                 }
                                             }
                                             catch
@@ -1183,7 +1182,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1191,7 +1190,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1268,7 +1267,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1276,7 +1275,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1349,7 +1348,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1357,7 +1356,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -2299,7 +2298,7 @@ namespace WelraVia
             // from 1. A row of any other type throws an InvalidCastException here.
             foreach (clsMessageHeader header in lstCheckedObject)
             {
-                iItemCount = int.Parse(header.no.ToString()) - 1;
+                iItemCount = header.no - 1;
                 listItemIndex.Add(iItemCount);
             }
             ExportItemIndex = listItemIndex;
