@@ -27,7 +27,7 @@ namespace WelraVia
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.RadioButton DataTypeAsPST;
         private System.Windows.Forms.RadioButton DataTypeAsMsg;
-        private System.Windows.Forms.RadioButton DataAsTypeEML;
+        private System.Windows.Forms.RadioButton DataTypeAsEML;
         private System.Windows.Forms.TextBox textBoxBrowserFolderPath;
         private System.Windows.Forms.GroupBox groupBox8;
         private System.Windows.Forms.GroupBox GroupBoxBrowserLocationPath;
@@ -35,27 +35,27 @@ namespace WelraVia
         private System.Windows.Forms.Button buttonBrowser;
         private System.Windows.Forms.Button buttonExport;
         private System.Windows.Forms.Button buttonCancel;
-        private System.Windows.Forms.LinkLabel LinkSelectATFolderList;
+        private System.Windows.Forms.LinkLabel LinkLabelShowErrorLogs;
         private System.Windows.Forms.ProgressBar progressBar1;
         private System.Windows.Forms.Label lblStatus;
         private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
         private System.Windows.Forms.LinkLabel LinkLabelSelectAllFolder;
         private System.Windows.Forms.LinkLabel LinkLabelDeSelectAllFolder;
-        private System.Windows.Forms.RadioButton RadioShowAllItem;
-        private System.Windows.Forms.RadioButton RadioShowSelectedItem;
-        private System.Windows.Forms.RadioButton RadioDeselectedAllItem;
+        private System.Windows.Forms.RadioButton DataTypeAsRTF;
+        private System.Windows.Forms.RadioButton DataTypeAsEMLX;
+        private System.Windows.Forms.RadioButton DataTypeAsHTML;
         private System.Windows.Forms.GroupBox groupBoxShowAndSelectDeselectFolders;
         private System.Windows.Forms.RadioButton radioAllItems;
         private System.Windows.Forms.RadioButton radioSelectedItems;
         private System.Windows.Forms.RadioButton radioCheckedItems;
         private System.Windows.Forms.LinkLabel linkLabelSelectAttachments;
-        private System.Windows.Forms.Panel panelSelectedAttachment;
+        private System.Windows.Forms.Panel panelExportRunning;
         private MRG.Controls.UI.LoadingCircle loadingCircleMBOX;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.GroupBox GroupBoxExportFilesPathLocation;
+        private System.Windows.Forms.GroupBox GroupBoxAttachments;
         private CheckBox checkBoxAddAttachment;
-        string dataFolder;
-        string filePath;
+        string exportFormat;
+        string exportPath;
         string folderpath;
         /// <summary>
         /// The export thread and its start delegate are read only by the cancel and closing
@@ -68,9 +68,9 @@ namespace WelraVia
         /// Set to 1 by Cancel or by closing the dialog, and reset to 0 at each export start. Each
         /// export loop stops at its next item once it is set.
         /// </summary>
-        int isCnacelExport = 0;
+        int isCancelExport = 0;
         PersonalStorage pstStore = null;
-        Aspose.Email.Storage.Pst.FolderInfo pstparentReceiveFolder;
+        Aspose.Email.Storage.Pst.FolderInfo pstTargetFolder;
         /// <summary>
         /// Copy of the attachment check box, taken on the UI thread, so the worker never reads the
         /// control directly.
@@ -79,7 +79,7 @@ namespace WelraVia
         /// <summary>
         /// Writer for the combined text file. It is opened and closed within a single export run.
         /// </summary>
-        StreamWriter sw;
+        StreamWriter rtfWriter;
 
         string selectedFolder;
         public string SelectedFolder
@@ -194,18 +194,18 @@ namespace WelraVia
             }
         }
 
-        string userpath;
+        string tempPathData;
         public string tempPath
         {
-            get { return userpath; }
-            set { userpath = value; }
+            get { return tempPathData; }
+            set { tempPathData = value; }
         }
-        string folderCat;
+        string folderClassData;
 
         public string folderClass
         {
-            get { return folderCat; }
-            set { folderCat = value; }
+            get { return folderClassData; }
+            set { folderClassData = value; }
         }
         List<NSSMTPCN> nscnListData;
 
@@ -229,13 +229,13 @@ namespace WelraVia
             set { sourceFileListfordata = value; }
         }
         /// <summary>
-        /// The starting dataFolder matches the store-file option, which the designer checks by
+        /// The starting exportFormat matches the store-file option, which the designer checks by
         /// default. This keeps the two in step until the user picks another option.
         /// </summary>
         public RightExportItems()
         {
-            dataFolder = StringTable.Get(6474);
-            filePath = "";
+            exportFormat = StringTable.Get(6474);
+            exportPath = "";
             folderpath = "";
             InitializeComponent();
         }
@@ -257,12 +257,12 @@ namespace WelraVia
             ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RightExportItems));
             this.DataTypeAsPST = new System.Windows.Forms.RadioButton();
             this.DataTypeAsMsg = new System.Windows.Forms.RadioButton();
-            this.DataAsTypeEML = new System.Windows.Forms.RadioButton();
+            this.DataTypeAsEML = new System.Windows.Forms.RadioButton();
             this.textBoxBrowserFolderPath = new System.Windows.Forms.TextBox();
             this.groupBox8 = new System.Windows.Forms.GroupBox();
-            this.RadioDeselectedAllItem = new RadioButton();
-            this.RadioShowAllItem = new System.Windows.Forms.RadioButton();
-            this.RadioShowSelectedItem = new System.Windows.Forms.RadioButton();
+            this.DataTypeAsHTML = new RadioButton();
+            this.DataTypeAsRTF = new System.Windows.Forms.RadioButton();
+            this.DataTypeAsEMLX = new System.Windows.Forms.RadioButton();
             this.GroupBoxBrowserLocationPath = new System.Windows.Forms.GroupBox();
             this.buttonBrowser = new System.Windows.Forms.Button();
             this.LinkLabelBrowser = new System.Windows.Forms.LinkLabel();
@@ -270,7 +270,7 @@ namespace WelraVia
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.lblStatus = new System.Windows.Forms.Label();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-            this.LinkSelectATFolderList = new System.Windows.Forms.LinkLabel();
+            this.LinkLabelShowErrorLogs = new System.Windows.Forms.LinkLabel();
             this.LinkLabelDeSelectAllFolder = new System.Windows.Forms.LinkLabel();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonExport = new System.Windows.Forms.Button();
@@ -278,17 +278,17 @@ namespace WelraVia
             this.radioCheckedItems = new System.Windows.Forms.RadioButton();
             this.radioAllItems = new System.Windows.Forms.RadioButton();
             this.radioSelectedItems = new System.Windows.Forms.RadioButton();
-            this.panelSelectedAttachment = new System.Windows.Forms.Panel();
+            this.panelExportRunning = new System.Windows.Forms.Panel();
             this.loadingCircleMBOX = new MRG.Controls.UI.LoadingCircle();
             this.label1 = new System.Windows.Forms.Label();
-            this.GroupBoxExportFilesPathLocation = new System.Windows.Forms.GroupBox();
+            this.GroupBoxAttachments = new System.Windows.Forms.GroupBox();
             this.linkLabelSelectAttachments = new System.Windows.Forms.LinkLabel();
             this.checkBoxAddAttachment = new System.Windows.Forms.CheckBox();
             this.groupBox8.SuspendLayout();
             this.GroupBoxBrowserLocationPath.SuspendLayout();
             this.groupBoxShowAndSelectDeselectFolders.SuspendLayout();
-            this.panelSelectedAttachment.SuspendLayout();
-            this.GroupBoxExportFilesPathLocation.SuspendLayout();
+            this.panelExportRunning.SuspendLayout();
+            this.GroupBoxAttachments.SuspendLayout();
             this.SuspendLayout();
             //
             // DataTypeAsPST
@@ -315,16 +315,16 @@ namespace WelraVia
             this.DataTypeAsMsg.UseVisualStyleBackColor = true;
             this.DataTypeAsMsg.CheckedChanged += new System.EventHandler(this.RadioAsMsg_CheckedChanged);
             //
-            // DataAsTypeEML
+            // DataTypeAsEML
             //
-            this.DataAsTypeEML.AutoSize = true;
-            this.DataAsTypeEML.Location = new System.Drawing.Point(188, 25);
-            this.DataAsTypeEML.Name = "DataAsTypeEML";
-            this.DataAsTypeEML.Size = new System.Drawing.Size(89, 17);
-            this.DataAsTypeEML.TabIndex = 3;
-            this.DataAsTypeEML.Text = "Export as EML";
-            this.DataAsTypeEML.UseVisualStyleBackColor = true;
-            this.DataAsTypeEML.CheckedChanged += new System.EventHandler(this.RadioAsEML_CheckedChanged);
+            this.DataTypeAsEML.AutoSize = true;
+            this.DataTypeAsEML.Location = new System.Drawing.Point(188, 25);
+            this.DataTypeAsEML.Name = "DataTypeAsEML";
+            this.DataTypeAsEML.Size = new System.Drawing.Size(89, 17);
+            this.DataTypeAsEML.TabIndex = 3;
+            this.DataTypeAsEML.Text = "Export as EML";
+            this.DataTypeAsEML.UseVisualStyleBackColor = true;
+            this.DataTypeAsEML.CheckedChanged += new System.EventHandler(this.RadioAsEML_CheckedChanged);
             //
             // textBoxBrowserFolderPath
             //
@@ -337,50 +337,50 @@ namespace WelraVia
             //
             // groupBox8
             //
-            this.groupBox8.Controls.Add(this.RadioDeselectedAllItem);
-            this.groupBox8.Controls.Add(this.RadioShowAllItem);
-            this.groupBox8.Controls.Add(this.RadioShowSelectedItem);
+            this.groupBox8.Controls.Add(this.DataTypeAsHTML);
+            this.groupBox8.Controls.Add(this.DataTypeAsRTF);
+            this.groupBox8.Controls.Add(this.DataTypeAsEMLX);
             this.groupBox8.Controls.Add(this.DataTypeAsPST);
             this.groupBox8.Controls.Add(this.DataTypeAsMsg);
-            this.groupBox8.Controls.Add(this.DataAsTypeEML);
+            this.groupBox8.Controls.Add(this.DataTypeAsEML);
             this.groupBox8.Location = new System.Drawing.Point(3, 149);
             this.groupBox8.Name = "groupBox8";
             this.groupBox8.Size = new System.Drawing.Size(470, 84);
             this.groupBox8.TabIndex = 7;
             this.groupBox8.TabStop = false;
             //
-            // RadioDeselectedAllItem
+            // DataTypeAsHTML
             //
-            this.RadioDeselectedAllItem.AutoSize = true;
-            this.RadioDeselectedAllItem.Location = new System.Drawing.Point(339, 57);
-            this.RadioDeselectedAllItem.Name = "RadioDeselectedAllItem";
-            this.RadioDeselectedAllItem.Size = new System.Drawing.Size(95, 17);
-            this.RadioDeselectedAllItem.TabIndex = 6;
-            this.RadioDeselectedAllItem.Text = "Export as HTML";
-            this.RadioDeselectedAllItem.UseVisualStyleBackColor = true;
-            this.RadioDeselectedAllItem.CheckedChanged += new System.EventHandler(this.RadioDeselectedAllItem_CheckedChanged);
+            this.DataTypeAsHTML.AutoSize = true;
+            this.DataTypeAsHTML.Location = new System.Drawing.Point(339, 57);
+            this.DataTypeAsHTML.Name = "DataTypeAsHTML";
+            this.DataTypeAsHTML.Size = new System.Drawing.Size(95, 17);
+            this.DataTypeAsHTML.TabIndex = 6;
+            this.DataTypeAsHTML.Text = "Export as HTML";
+            this.DataTypeAsHTML.UseVisualStyleBackColor = true;
+            this.DataTypeAsHTML.CheckedChanged += new System.EventHandler(this.RadioAsHTML_CheckedChanged);
             //
-            // RadioShowAllItem
+            // DataTypeAsRTF
             //
-            this.RadioShowAllItem.AutoSize = true;
-            this.RadioShowAllItem.Location = new System.Drawing.Point(188, 57);
-            this.RadioShowAllItem.Name = "RadioShowAllItem";
-            this.RadioShowAllItem.Size = new System.Drawing.Size(96, 17);
-            this.RadioShowAllItem.TabIndex = 5;
-            this.RadioShowAllItem.Text = "Export as one RTF file";
-            this.RadioShowAllItem.UseVisualStyleBackColor = true;
-            this.RadioShowAllItem.CheckedChanged += new System.EventHandler(this.RadioShowAllItem_CheckedChanged);
+            this.DataTypeAsRTF.AutoSize = true;
+            this.DataTypeAsRTF.Location = new System.Drawing.Point(188, 57);
+            this.DataTypeAsRTF.Name = "DataTypeAsRTF";
+            this.DataTypeAsRTF.Size = new System.Drawing.Size(96, 17);
+            this.DataTypeAsRTF.TabIndex = 5;
+            this.DataTypeAsRTF.Text = "Export as one RTF file";
+            this.DataTypeAsRTF.UseVisualStyleBackColor = true;
+            this.DataTypeAsRTF.CheckedChanged += new System.EventHandler(this.RadioAsRTF_CheckedChanged);
             //
-            // RadioShowSelectedItem
+            // DataTypeAsEMLX
             //
-            this.RadioShowSelectedItem.AutoSize = true;
-            this.RadioShowSelectedItem.Location = new System.Drawing.Point(16, 57);
-            this.RadioShowSelectedItem.Name = "RadioShowSelectedItem";
-            this.RadioShowSelectedItem.Size = new System.Drawing.Size(94, 17);
-            this.RadioShowSelectedItem.TabIndex = 4;
-            this.RadioShowSelectedItem.Text = "Export as EMLX";
-            this.RadioShowSelectedItem.UseVisualStyleBackColor = true;
-            this.RadioShowSelectedItem.CheckedChanged += new System.EventHandler(this.RadioShowSelectedItem_CheckedChanged);
+            this.DataTypeAsEMLX.AutoSize = true;
+            this.DataTypeAsEMLX.Location = new System.Drawing.Point(16, 57);
+            this.DataTypeAsEMLX.Name = "DataTypeAsEMLX";
+            this.DataTypeAsEMLX.Size = new System.Drawing.Size(94, 17);
+            this.DataTypeAsEMLX.TabIndex = 4;
+            this.DataTypeAsEMLX.Text = "Export as EMLX";
+            this.DataTypeAsEMLX.UseVisualStyleBackColor = true;
+            this.DataTypeAsEMLX.CheckedChanged += new System.EventHandler(this.RadioAsEMLX_CheckedChanged);
             //
             // GroupBoxBrowserLocationPath
             //
@@ -442,15 +442,15 @@ namespace WelraVia
             this.lblStatus.TabIndex = 18;
             this.lblStatus.Text = "0 out of 0 Item exported.";
             //
-            // LinkSelectATFolderList
+            // LinkLabelShowErrorLogs
             //
-            this.LinkSelectATFolderList.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
-            this.LinkSelectATFolderList.Location = new System.Drawing.Point(12, 361);
-            this.LinkSelectATFolderList.Name = "LinkSelectATFolderList";
-            this.LinkSelectATFolderList.Size = new System.Drawing.Size(457, 23);
-            this.LinkSelectATFolderList.TabIndex = 19;
-            this.LinkSelectATFolderList.TabStop = true;
-            this.LinkSelectATFolderList.Text = "Show Error Logs";
+            this.LinkLabelShowErrorLogs.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.LinkLabelShowErrorLogs.Location = new System.Drawing.Point(12, 361);
+            this.LinkLabelShowErrorLogs.Name = "LinkLabelShowErrorLogs";
+            this.LinkLabelShowErrorLogs.Size = new System.Drawing.Size(457, 23);
+            this.LinkLabelShowErrorLogs.TabIndex = 19;
+            this.LinkLabelShowErrorLogs.TabStop = true;
+            this.LinkLabelShowErrorLogs.Text = "Show Error Logs";
             //
             // LinkLabelDeSelectAllFolder
             //
@@ -536,17 +536,17 @@ namespace WelraVia
             this.radioSelectedItems.UseVisualStyleBackColor = true;
             this.radioSelectedItems.CheckedChanged += new System.EventHandler(this.radioSelectedItems_CheckedChanged);
             //
-            // panelSelectedAttachment
+            // panelExportRunning
             //
-            this.panelSelectedAttachment.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
-            this.panelSelectedAttachment.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.panelSelectedAttachment.Controls.Add(this.loadingCircleMBOX);
-            this.panelSelectedAttachment.Controls.Add(this.label1);
-            this.panelSelectedAttachment.Location = new System.Drawing.Point(252, 327);
-            this.panelSelectedAttachment.Name = "panelSelectedAttachment";
-            this.panelSelectedAttachment.Size = new System.Drawing.Size(214, 31);
-            this.panelSelectedAttachment.TabIndex = 22;
-            this.panelSelectedAttachment.Visible = false;
+            this.panelExportRunning.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.panelExportRunning.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.panelExportRunning.Controls.Add(this.loadingCircleMBOX);
+            this.panelExportRunning.Controls.Add(this.label1);
+            this.panelExportRunning.Location = new System.Drawing.Point(252, 327);
+            this.panelExportRunning.Name = "panelExportRunning";
+            this.panelExportRunning.Size = new System.Drawing.Size(214, 31);
+            this.panelExportRunning.TabIndex = 22;
+            this.panelExportRunning.Visible = false;
             //
             // loadingCircleMBOX
             //
@@ -575,15 +575,15 @@ namespace WelraVia
             this.label1.TabIndex = 0;
             this.label1.Text = "Start Export MBOX Emails......";
             //
-            // GroupBoxExportFilesPathLocation
+            // GroupBoxAttachments
             //
-            this.GroupBoxExportFilesPathLocation.Controls.Add(this.linkLabelSelectAttachments);
-            this.GroupBoxExportFilesPathLocation.Controls.Add(this.checkBoxAddAttachment);
-            this.GroupBoxExportFilesPathLocation.Location = new System.Drawing.Point(3, 239);
-            this.GroupBoxExportFilesPathLocation.Name = "GroupBoxExportFilesPathLocation";
-            this.GroupBoxExportFilesPathLocation.Size = new System.Drawing.Size(466, 55);
-            this.GroupBoxExportFilesPathLocation.TabIndex = 34;
-            this.GroupBoxExportFilesPathLocation.TabStop = false;
+            this.GroupBoxAttachments.Controls.Add(this.linkLabelSelectAttachments);
+            this.GroupBoxAttachments.Controls.Add(this.checkBoxAddAttachment);
+            this.GroupBoxAttachments.Location = new System.Drawing.Point(3, 239);
+            this.GroupBoxAttachments.Name = "GroupBoxAttachments";
+            this.GroupBoxAttachments.Size = new System.Drawing.Size(466, 55);
+            this.GroupBoxAttachments.TabIndex = 34;
+            this.GroupBoxAttachments.TabStop = false;
             //
             // linkLabelSelectAttachments
             //
@@ -594,8 +594,8 @@ namespace WelraVia
             this.linkLabelSelectAttachments.TabIndex = 26;
             this.linkLabelSelectAttachments.TabStop = true;
             this.linkLabelSelectAttachments.Text = "Click here to specify which Attachments to export";
-            this.linkLabelSelectAttachments.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
-            this.linkLabelSelectAttachments.Click += new System.EventHandler(this.linkLabel2_Click);
+            this.linkLabelSelectAttachments.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelSelectAttachments_LinkClicked);
+            this.linkLabelSelectAttachments.Click += new System.EventHandler(this.linkLabelSelectAttachments_Click);
             //
             // checkBoxAddAttachment
             //
@@ -613,11 +613,11 @@ namespace WelraVia
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.FromArgb(243, 243, 243);
             this.ClientSize = new System.Drawing.Size(479, 466);
-            this.Controls.Add(this.GroupBoxExportFilesPathLocation);
-            this.Controls.Add(this.panelSelectedAttachment);
+            this.Controls.Add(this.GroupBoxAttachments);
+            this.Controls.Add(this.panelExportRunning);
             this.Controls.Add(this.groupBoxShowAndSelectDeselectFolders);
             this.Controls.Add(this.LinkLabelDeSelectAllFolder);
-            this.Controls.Add(this.LinkSelectATFolderList);
+            this.Controls.Add(this.LinkLabelShowErrorLogs);
             this.Controls.Add(this.lblStatus);
             this.Controls.Add(this.progressBar1);
             this.Controls.Add(this.LinkLabelSelectAllFolder);
@@ -633,18 +633,18 @@ namespace WelraVia
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Convert Emails to different file formats";
-            this.Load += new System.EventHandler(this.GotoDestinationFolder_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GotoDestinationFolder_FormClosing);
+            this.Load += new System.EventHandler(this.RightExportItems_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.RightExportItems_FormClosing);
             this.groupBox8.ResumeLayout(false);
             this.groupBox8.PerformLayout();
             this.GroupBoxBrowserLocationPath.ResumeLayout(false);
             this.GroupBoxBrowserLocationPath.PerformLayout();
             this.groupBoxShowAndSelectDeselectFolders.ResumeLayout(false);
             this.groupBoxShowAndSelectDeselectFolders.PerformLayout();
-            this.panelSelectedAttachment.ResumeLayout(false);
-            this.panelSelectedAttachment.PerformLayout();
-            this.GroupBoxExportFilesPathLocation.ResumeLayout(false);
-            this.GroupBoxExportFilesPathLocation.PerformLayout();
+            this.panelExportRunning.ResumeLayout(false);
+            this.panelExportRunning.PerformLayout();
+            this.GroupBoxAttachments.ResumeLayout(false);
+            this.GroupBoxAttachments.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -659,13 +659,13 @@ namespace WelraVia
             {
                 // The cancel flag is cleared so that a previous cancel does not carry over into
                 // this run.
-                isCnacelExport = 0;
+                isCancelExport = 0;
 
-                if ((dataFolder != "") && (buttonExport.Text == "Export"))
+                if ((exportFormat != "") && (buttonExport.Text == "Export"))
                 {
-                    // filePath is set only by the Browse button. An empty value means no dated
+                    // exportPath is set only by the Browse button. An empty value means no dated
                     // output folder has been created yet.
-                    if (filePath == "")
+                    if (exportPath == "")
                     {
                         MessageBox.Show(StringTable.Get(6666), pd.pd_title);
                         return;
@@ -719,7 +719,7 @@ namespace WelraVia
                         buttonExport.Invoke(new MethodInvoker(delegate
                         {
                             buttonExport.Enabled = false;
-                            panelSelectedAttachment.Visible = true;
+                            panelExportRunning.Visible = true;
                             loadingCircleMBOX.Active = true;
                             checkBoxAddAttachment.Enabled = false;
 
@@ -738,7 +738,7 @@ namespace WelraVia
                     else
                     {
                         buttonExport.Enabled = false;
-                        panelSelectedAttachment.Visible = true;
+                        panelExportRunning.Visible = true;
                         loadingCircleMBOX.Active = true;
                         checkBoxAddAttachment.Enabled = false;
 
@@ -756,14 +756,14 @@ namespace WelraVia
                     if (tempMessageList.Count > 0)
                     {
                         //Create New PST.
-                        if (dataFolder == StringTable.Get(6474))
+                        if (exportFormat == StringTable.Get(6474))
                         {
                             // The store must exist before AddFolder and initFolder run, because
                             // both walk pstStore.RootFolder.
                             CreatePST(getPSTPath(folderpath), DestinationStoreName);
                             AddFolder(SelectedFolder, folderClass);
                             // initFolder walks the same path again and leaves
-                            // pstparentReceiveFolder pointing at its deepest folder, which is the
+                            // pstTargetFolder pointing at its deepest folder, which is the
                             // target of AddMessage below.
                             initFolder(SelectedFolder);
                             try
@@ -774,7 +774,7 @@ namespace WelraVia
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     // x is incremented before the cap test, so a non-full licence
                                     // exports items 1 to 29 and stops when the 30th is reached.
@@ -787,7 +787,7 @@ namespace WelraVia
                                     try
                                     {
                                         //Add MAPI Message in New Folder.
-                                        pstparentReceiveFolder.AddMessage(msg);
+                                        pstTargetFolder.AddMessage(msg);
                                         //Show the Task Description.
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -800,7 +800,7 @@ namespace WelraVia
                                                 // keeps the previous item's text.
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -808,7 +808,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -819,19 +819,19 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == StringTable.Get(6906))
+                        else if (exportFormat == StringTable.Get(6906))
                         {
                             // Each export gets its own subfolder, named from the selected folder
                             // path with reserved characters and underscores removed.
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -867,14 +867,14 @@ namespace WelraVia
                                         // The length checked is the full path plus the counter,
                                         // without the extension. When it is over 250 characters,
                                         // only the first 25 characters of the subject are kept.
-                                        if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                        if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                         {
                                             fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                         }
 
                                         // The counter x in the name keeps files apart when
                                         // subjects repeat.
-                                        msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".msg");
+                                        msg.Save(folderExportPath + @"\" + fileNameString + x.ToString() + ".msg");
 
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -883,7 +883,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -891,7 +891,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -904,17 +904,17 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == StringTable.Get(6484))
+                        else if (exportFormat == StringTable.Get(6484))
                         {
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -950,7 +950,7 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
@@ -983,7 +983,7 @@ namespace WelraVia
 
                                             // Each attachment is written to the temp folder under
                                             // its own file name, and the paths are joined with
-                                            // ";". SendEmailToCreatEML splits on ";" again. Two
+                                            // ";". CreateEmlFile splits on ";" again. Two
                                             // attachments with the same name share one temp path,
                                             // so the later one overwrites the earlier.
                                             if (msg.Attachments.Count > 0)
@@ -1005,7 +1005,7 @@ namespace WelraVia
                                             }
 
                                             // The sender becomes "Name<address>" when an address
-                                            // exists, so the "<" split in SendEmailToCreatEML can
+                                            // exists, so the "<" split in CreateEmlFile can
                                             // separate the two parts.
                                             string strSenderInfo = msg.SenderName;
                                             if (msg.SenderEmailAddress != "" && msg.SenderEmailAddress != null)
@@ -1019,7 +1019,7 @@ namespace WelraVia
                                             string strBCC = "";
 
                                             // Each recipient is added as "Name<address>;".
-                                            // SendEmailToCreatEML splits first on ";" and then on
+                                            // CreateEmlFile splits first on ";" and then on
                                             // "<". A recipient whose type is not To, Cc or Bcc is
                                             // dropped.
                                             foreach (MapiRecipient recipient in msg.Recipients)
@@ -1043,7 +1043,7 @@ namespace WelraVia
 
                                             // The counter x in the name keeps files apart when
                                             // subjects repeat, as in the other branches.
-                                            SendEmailToCreatEML(SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".eml", msg.Headers.ToString(),
+                                            CreateEmlFile(folderExportPath + @"\" + fileNameString + x.ToString() + ".eml", msg.Headers.ToString(),
                                              strBody, strBodyType, strAttachmentFiles, strSenderInfo, strTo, strCC, strBCC, msg.DeliveryTime.ToString(), msg.Subject);
                                         }
 
@@ -1055,7 +1055,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1063,7 +1063,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1076,19 +1076,19 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == StringTable.Get(7044))
+                        else if (exportFormat == StringTable.Get(7044))
                         {
                             // Reserved characters are removed first, then one more configured
                             // sequence becomes "_". The RTF file is named after the created
                             // folder's own name with further characters mapped to "_".
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            SourceOSTPathData = SourceOSTPathData.Replace(StringTable.Get(1878), "_");
-                            DirectoryInfo di = System.IO.Directory.CreateDirectory(SourceOSTPathData);
-                            String outlookFilesDestination = di.Name.Replace(StringTable.Get(6916), "_").Replace(@"\", "_").Replace(StringTable.Get(6940), "_").Replace(StringTable.Get(1878), "_");
-                            string filePath1 = SourceOSTPathData + @"\" + outlookFilesDestination + ".rtf";
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            folderExportPath = folderExportPath.Replace(StringTable.Get(1878), "_");
+                            DirectoryInfo di = System.IO.Directory.CreateDirectory(folderExportPath);
+                            String rtfFileName = di.Name.Replace(StringTable.Get(6916), "_").Replace(@"\", "_").Replace(StringTable.Get(6940), "_").Replace(StringTable.Get(1878), "_");
+                            string rtfFilePath = folderExportPath + @"\" + rtfFileName + ".rtf";
                             // One writer collects every item of this run into a single file. It is
                             // closed only after the loop.
-                            sw = new StreamWriter(filePath1);
+                            rtfWriter = new StreamWriter(rtfFilePath);
 
                             try
                             {
@@ -1098,7 +1098,7 @@ namespace WelraVia
 
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -1132,12 +1132,12 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
-                                            string emlFileName = SourceOSTPathData + @"\" + fileNameString + x.ToString() + ".eml";
+                                            string emlFileName = folderExportPath + @"\" + fileNameString + x.ToString() + ".eml";
                                             // Each message is saved as a temporary EML beside the
                                             // output file. It is then read back, appended between
                                             // separator strings, and deleted, so only the combined
@@ -1148,18 +1148,17 @@ namespace WelraVia
                                                 if (System.IO.File.Exists(emlFileName))
                                                 {
                                                     string itemHeader = StringTable.Get(7076);
-                                                    string emlFile = emlFileName;
                                                     // The reader is closed before File.Delete, because
                                                     // the delete would fail while the file is still
                                                     // open.
-                                                    StreamReader emlReader = new StreamReader(emlFile);
+                                                    StreamReader emlReader = new StreamReader(emlFileName);
                                                     string emlContent = emlReader.ReadToEnd();
                                                     emlReader.Close();
-                                                    sw.Write(itemHeader);
-                                                    sw.Write(StringTable.Get(7094));
-                                                    sw.Write(emlContent);
-                                                    sw.Write(StringTable.Get(7094));
-                                                    System.IO.File.Delete(emlFile);
+                                                    rtfWriter.Write(itemHeader);
+                                                    rtfWriter.Write(StringTable.Get(7094));
+                                                    rtfWriter.Write(emlContent);
+                                                    rtfWriter.Write(StringTable.Get(7094));
+                                                    System.IO.File.Delete(emlFileName);
                                                 }
                                             }
                                             catch
@@ -1168,7 +1167,7 @@ namespace WelraVia
                                             // saved as child files in a folder named like the item.
                                             if (checkBoxAddAttachmentCheck && msg.Attachments.Count > 0)
                                             {
-                                                string attachmentFolder = SourceOSTPathData + @"\" + fileNameString + x.ToString();
+                                                string attachmentFolder = folderExportPath + @"\" + fileNameString + x.ToString();
                                                 System.IO.Directory.CreateDirectory(attachmentFolder);
                                                 foreach (MapiAttachment attachment in msg.Attachments)
                                                 {
@@ -1183,7 +1182,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1191,7 +1190,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1204,19 +1203,19 @@ namespace WelraVia
                             catch
                             { }
 
-                            sw.Close();
+                            rtfWriter.Close();
                         }
-                        else if (dataFolder == StringTable.Get(7102))
+                        else if (exportFormat == StringTable.Get(7102))
                         {
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -1251,7 +1250,7 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
@@ -1259,7 +1258,7 @@ namespace WelraVia
                                             // Same naming rules as the other branches. The
                                             // extension comes from a translation entry and the
                                             // saved format is EMLX.
-                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + StringTable.Get(7114), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                            msg.Save(folderExportPath + @"\" + fileNameString + x.ToString() + StringTable.Get(7114), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
                                         }
                                         if (lblStatus.InvokeRequired)
                                         {
@@ -1268,7 +1267,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1276,7 +1275,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1287,17 +1286,17 @@ namespace WelraVia
                             catch
                             { }
                         }
-                        else if (dataFolder == "text/html")
+                        else if (exportFormat == "text/html")
                         {
-                            string SourceOSTPathData = filePath + @"\" + JunkToHexIdentify(SelectedFolder);
-                            System.IO.Directory.CreateDirectory(SourceOSTPathData);
+                            string folderExportPath = exportPath + @"\" + RemovePathCharacters(SelectedFolder);
+                            System.IO.Directory.CreateDirectory(folderExportPath);
                             try
                             {
                                 int x = 0;
                                 int y = ExportItemIndex.Count;
                                 foreach (int n in ExportItemIndex)
                                 {
-                                    if (isCnacelExport == 1) break;
+                                    if (isCancelExport == 1) break;
                                     MapiMessage msg = tempMessageList[n];
                                     x++;
                                     if (SoftwareAs != StringTable.Get(6732) && x > 29)
@@ -1332,14 +1331,14 @@ namespace WelraVia
                                             fileNameString = fileNameString.Replace(">", "");
                                             fileNameString = fileNameString.Replace("|", "");
 
-                                            if (EAddStringInt(SourceOSTPathData + @"\" + fileNameString + x.ToString()) > 250)
+                                            if (StringLength(folderExportPath + @"\" + fileNameString + x.ToString()) > 250)
                                             {
                                                 fileNameString = fileNameString.Substring(0, Math.Min(25, fileNameString.Length));
                                             }
 
                                             // Saved with the library's default HTML options. The
                                             // extension comes from a translation entry.
-                                            msg.Save(SourceOSTPathData + @"\" + fileNameString + x.ToString() + StringTable.Get(7128), SaveOptions.DefaultHtml);
+                                            msg.Save(folderExportPath + @"\" + fileNameString + x.ToString() + StringTable.Get(7128), SaveOptions.DefaultHtml);
                                         }
 
                                         if (lblStatus.InvokeRequired)
@@ -1349,7 +1348,7 @@ namespace WelraVia
                                                 progressBar1.Value = x;
                                                 if (msg.Subject != null)
                                                 {
-                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                    lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                                 }
                                             }));
                                         }
@@ -1357,7 +1356,7 @@ namespace WelraVia
                                         {
                                             if (msg.Subject != null)
                                             {
-                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject.ToString() + StringTable.Get(6898);
+                                                lblStatus.Text = StringTable.Get(6852) + x + @" of " + y + StringTable.Get(6886) + msg.Subject + StringTable.Get(6898);
                                             }
                                         }
                                     }
@@ -1376,7 +1375,7 @@ namespace WelraVia
                     ReleaseStore();
                     // A cancelled run ends here: its dialog has closed, so nothing is reset or
                     // reported as done.
-                    if (isCnacelExport == 1) return;
+                    if (isCancelExport == 1) return;
 
                     // The finishing steps run on the UI thread: the controls are reset, the
                     // completion message is shown, and the output folder opens through the shell.
@@ -1386,8 +1385,8 @@ namespace WelraVia
                         {
                             buttonExport.Enabled = true;
                             progressBar1.Value = 0;
-                            LinkSelectATFolderList.Text = "";
-                            panelSelectedAttachment.Visible = false;
+                            LinkLabelShowErrorLogs.Text = "";
+                            panelExportRunning.Visible = false;
                             loadingCircleMBOX.Active = false;
                             checkBoxAddAttachment.Enabled = true;
 
@@ -1395,15 +1394,15 @@ namespace WelraVia
                             MessageBox.Show(StringTable.Get(7142), pd.pd_title);
 
                             // Process.Start on a folder path opens it in the default file manager.
-                            System.Diagnostics.Process.Start(filePath);
+                            System.Diagnostics.Process.Start(exportPath);
                         }));
                     }
                     else
                     {
                         buttonExport.Enabled = true;
                         progressBar1.Value = 0;
-                        LinkSelectATFolderList.Text = "";
-                        panelSelectedAttachment.Visible = false;
+                        LinkLabelShowErrorLogs.Text = "";
+                        panelExportRunning.Visible = false;
                         loadingCircleMBOX.Active = false;
                         // On this path the attachment box is left disabled, while the Invoke path
                         // above re-enables it.
@@ -1412,7 +1411,7 @@ namespace WelraVia
                         lblStatus.Text = StringTable.Get(7142);
                         MessageBox.Show(StringTable.Get(7142), pd.pd_title);
 
-                        System.Diagnostics.Process.Start(filePath);
+                        System.Diagnostics.Process.Start(exportPath);
                     }
                 }
                 catch
@@ -1421,23 +1420,23 @@ namespace WelraVia
             }
         }
         // remove the special characters
-        private string JunkToHexIdentify(string temstr)
+        private string RemovePathCharacters(string text)
         {
             // Removes the reserved path characters and every underscore. For example, "In/box_1"
             // becomes "Inbox1". Only "/" and "\" split paths, so a folder path becomes a single
             // directory name.
-            temstr = temstr.Replace("/", "");
-            temstr = temstr.Replace(@"\", "");
-            temstr = temstr.Replace("?", "");
-            temstr = temstr.Replace(":", "");
-            temstr = temstr.Replace("*", "");
-            temstr = temstr.Replace("/", "");
-            temstr = temstr.Replace("<", "");
-            temstr = temstr.Replace(">", "");
-            temstr = temstr.Replace("|", "");
+            text = text.Replace("/", "");
+            text = text.Replace(@"\", "");
+            text = text.Replace("?", "");
+            text = text.Replace(":", "");
+            text = text.Replace("*", "");
+            text = text.Replace("/", "");
+            text = text.Replace("<", "");
+            text = text.Replace(">", "");
+            text = text.Replace("|", "");
 
 
-            return temstr.Replace("_", string.Empty);
+            return text.Replace("_", string.Empty);
 
 
         }
@@ -1482,27 +1481,27 @@ namespace WelraVia
                 // Split uses the Notes separator, so "Inbox\Work" yields two levels. An empty
                 // segment is looked up and created like any other name.
                 string[] folds = FolderPath.Split('\\');
-                Aspose.Email.Storage.Pst.FolderInfo root1 = pstStore.RootFolder;
+                Aspose.Email.Storage.Pst.FolderInfo currentFolder = pstStore.RootFolder;
                 foreach (string fold in folds)
                 {
                     if (pstStore != null)
                     {
                         try
                         {
-                            IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = root1.EnumerateFolders();
+                            IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = currentFolder.EnumerateFolders();
                             bool isfound = false;
                             foreach (Aspose.Email.Storage.Pst.FolderInfo subdir in subFolders)
                             {
                                 if (subdir.DisplayName == fold)
                                 {
                                     isfound = true;
-                                    root1 = subdir;
+                                    currentFolder = subdir;
                                 }
                             }
 
                             if (!isfound)
                             {
-                                root1 = root1.AddSubFolder(fold);
+                                currentFolder = currentFolder.AddSubFolder(fold);
                             }
                         }
                         catch { }
@@ -1510,7 +1509,7 @@ namespace WelraVia
                 }
                 // Becomes the target folder for AddMessage. If an exception occurs before this
                 // line, the previous value is kept.
-                pstparentReceiveFolder = root1;
+                pstTargetFolder = currentFolder;
             }
             catch
             {
@@ -1518,7 +1517,7 @@ namespace WelraVia
             }
             // This line is outside the try block. If no folder was ever set, it throws to the
             // caller.
-            return pstparentReceiveFolder.RetrieveFullPath();
+            return pstTargetFolder.RetrieveFullPath();
         }
         public void CreatePST(string Path, string PSTStoreName)
         {
@@ -1601,21 +1600,21 @@ namespace WelraVia
 
             // This dereferences pstStore before the null check inside the loop, so CreatePST must
             // have run first.
-            Aspose.Email.Storage.Pst.FolderInfo root1 = pstStore.RootFolder;
+            Aspose.Email.Storage.Pst.FolderInfo currentFolder = pstStore.RootFolder;
             foreach (string fold in folds)
             {
                 if (pstStore != null)
                 {
                     try
                     {
-                        IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = root1.EnumerateFolders();
+                        IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> subFolders = currentFolder.EnumerateFolders();
                         bool isfound = false;
                         foreach (Aspose.Email.Storage.Pst.FolderInfo subdir in subFolders)
                         {
                             if (subdir.DisplayName == fold)
                             {
                                 isfound = true;
-                                root1 = subdir;
+                                currentFolder = subdir;
                             }
                         }
 
@@ -1657,7 +1656,7 @@ namespace WelraVia
                             }
 
                             // Later segments are created under the folder found or added here.
-                            root1 = root1.AddSubFolder(fold, FolderType);
+                            currentFolder = currentFolder.AddSubFolder(fold, FolderType);
                         }
                     }
                     catch
@@ -1669,12 +1668,12 @@ namespace WelraVia
         }
 
         // build an EML file from the message parts
-        private string SendEmailToCreatEML(string fN, string EmlHeaders, string bodyString, string strBodyType,
+        private string CreateEmlFile(string emlPath, string EmlHeaders, string bodyString, string strBodyType,
           string attachString, string SenderInfo, string ToInfo, string CcInfo,
          string BccInfo, string sentDateInfo, string Subject)
         {
             // Builds an EML file by hand from the parts gathered in LoadData. Every step has its
-            // own try block, so bad addresses or dates only leave that header out. fN is returned
+            // own try block, so bad addresses or dates only leave that header out. emlPath is returned
             // whether or not the file was written.
             string attachFilename = "";
             try
@@ -1966,16 +1965,16 @@ namespace WelraVia
                             if (strPath != "")
                             {
                                 attachFilename = System.IO.Path.GetFileName(strPath);
-                                MimeEntity mimeNode = entity.ChildEntities.Add();
-                                mimeNode.ContentType = MediaType_enum.Application_octet_stream;
-                                mimeNode.ContentDisposition = ContentDisposition_enum.Attachment;
-                                mimeNode.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+                                MimeEntity attachmentNode = entity.ChildEntities.Add();
+                                attachmentNode.ContentType = MediaType_enum.Application_octet_stream;
+                                attachmentNode.ContentDisposition = ContentDisposition_enum.Attachment;
+                                attachmentNode.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
 
-                                mimeNode.ContentDisposition_FileName = attachFilename;
+                                attachmentNode.ContentDisposition_FileName = attachFilename;
 
                                 // The attachment bytes are read from the temp file written by
                                 // ByteArrayToFile in LoadData.
-                                mimeNode.DataFromFile(strPath);
+                                attachmentNode.DataFromFile(strPath);
                             }
                         }
                     }
@@ -1984,31 +1983,31 @@ namespace WelraVia
 
                 try
                 {
-                    MimeEntity combineNode = entity.ChildEntities.Add();
+                    MimeEntity bodyNode = entity.ChildEntities.Add();
 
                     // Only the plain and HTML types get a body part. Any other type leaves an
                     // empty part.
                     if (strBodyType == "text/plain")
                     {
-                        combineNode.ContentType = MediaType_enum.Text_plain;
-                        combineNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        combineNode.ContentDisposition = ContentDisposition_enum.Inline;
-                        combineNode.DataText = bodyString;
+                        bodyNode.ContentType = MediaType_enum.Text_plain;
+                        bodyNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyNode.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyNode.DataText = bodyString;
                     }
                     else if (strBodyType == "text/html")
                     {
-                        combineNode.ContentType = MediaType_enum.Text_html;
-                        combineNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        combineNode.ContentDisposition = ContentDisposition_enum.Inline;
-                        combineNode.DataText = bodyString;
+                        bodyNode.ContentType = MediaType_enum.Text_html;
+                        bodyNode.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyNode.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyNode.DataText = bodyString;
                     }
                 }
                 catch { }
 
-                mimeMessage.ToFile(fN);
+                mimeMessage.ToFile(emlPath);
             }
             catch { }
-            return fN;
+            return emlPath;
         }
 
         //function for convert HTML to Plain Text only 
@@ -2100,20 +2099,20 @@ namespace WelraVia
         }
 
         //count string
-        private int EAddStringInt(string r)
+        private int StringLength(string text)
         {
-            int VheaderCount = 0;
+            int length = 0;
 
             try
             {
-                VheaderCount = r.Length;
+                length = text.Length;
             }
             catch
             {
 
             }
 
-            return VheaderCount;
+            return length;
         }
 
         private void ButtonBrowser_Click(object sender, System.EventArgs e)
@@ -2125,29 +2124,29 @@ namespace WelraVia
 
             if (result == DialogResult.OK)
             {
-                // A trailing "\" is kept on filePath, so later joins with @"\" produce a double
+                // A trailing "\" is kept on exportPath, so later joins with @"\" produce a double
                 // separator, which Windows accepts.
-                filePath = fbd.SelectedPath;
+                exportPath = fbd.SelectedPath;
                 string todaydatetime = System.DateTime.Now.ToString();
                 todaydatetime = todaydatetime.Replace(@"/", "");
                 todaydatetime = todaydatetime.Replace(":", "");
                 todaydatetime = todaydatetime.Replace(" ", "");
                 todaydatetime = todaydatetime.Replace(@"-", "_");
                 todaydatetime = todaydatetime.Replace(@"-", "_");
-                filePath = filePath + StringTable.Get(8624) + todaydatetime + @"\";
-                Directory.CreateDirectory(filePath);
-                textBoxBrowserFolderPath.Text = filePath;
+                exportPath = exportPath + StringTable.Get(8624) + todaydatetime + @"\";
+                Directory.CreateDirectory(exportPath);
+                textBoxBrowserFolderPath.Text = exportPath;
             }
         }
 
         /// <summary>
-        /// The parameter is not used. The store goes into filePath under DestinationStoreName. If
+        /// The parameter is not used. The store goes into exportPath under DestinationStoreName. If
         /// that file already exists, the current time with some characters stripped is added before
         /// the extension, so an earlier export is not reused.
         /// </summary>
         public string getPSTPath(string SelectedFolder)
         {
-            string pstPath = filePath + @"\" + DestinationStoreName + StringTable.Get(8646);
+            string pstPath = exportPath + @"\" + DestinationStoreName + StringTable.Get(8646);
             if (System.IO.File.Exists(pstPath))
             {
                 string todaydatetime = System.DateTime.Now.ToString();
@@ -2155,47 +2154,47 @@ namespace WelraVia
                 todaydatetime = todaydatetime.Replace(@"\", "");
                 todaydatetime = todaydatetime.Replace(StringTable.Get(1878), "");
                 todaydatetime = todaydatetime.Replace(StringTable.Get(6940), "");
-                pstPath = filePath + @"\" + DestinationStoreName + todaydatetime + StringTable.Get(8646);
+                pstPath = exportPath + @"\" + DestinationStoreName + todaydatetime + StringTable.Get(8646);
             }
             return pstPath;
         }
 
         /// <summary>
         /// CheckedChanged fires for both the option being checked and the one being cleared.
-        /// dataFolder keeps whichever handler ran last.
+        /// exportFormat keeps whichever handler ran last.
         /// </summary>
         private void RadioAsPST_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(6474);
+            exportFormat = StringTable.Get(6474);
         }
 
-        private void RadioShowSelectedItem_CheckedChanged(object sender, System.EventArgs e)
+        private void RadioAsEMLX_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(7102);
+            exportFormat = StringTable.Get(7102);
         }
 
-        private void RadioShowAllItem_CheckedChanged(object sender, EventArgs e)
+        private void RadioAsRTF_CheckedChanged(object sender, EventArgs e)
         {
-            dataFolder = StringTable.Get(7044);
+            exportFormat = StringTable.Get(7044);
         }
 
         private void RadioAsEML_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(6484);
+            exportFormat = StringTable.Get(6484);
         }
 
         private void RadioAsMsg_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = StringTable.Get(6906);
+            exportFormat = StringTable.Get(6906);
         }
 
         /// <summary>
         /// This option uses the literal "text/html" as its key, and LoadData compares against the
         /// same literal.
         /// </summary>
-        private void RadioDeselectedAllItem_CheckedChanged(object sender, System.EventArgs e)
+        private void RadioAsHTML_CheckedChanged(object sender, System.EventArgs e)
         {
-            dataFolder = "text/html";
+            exportFormat = "text/html";
         }
 
         private void ButtonCancel_Click(object sender, EventArgs e)
@@ -2204,7 +2203,7 @@ namespace WelraVia
             System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(StringTable.Get(8658), StringTable.Get(8706), MessageBoxButtons.YesNo);
             if (dr == System.Windows.Forms.DialogResult.Yes)
             {
-                isCnacelExport = 1;
+                isCancelExport = 1;
                 try
                 {
                     // ExportItemThread is dereferenced before its null test. When it is null, the
@@ -2226,10 +2225,10 @@ namespace WelraVia
         }
 
         //Form closing (cross button)
-        private void GotoDestinationFolder_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        private void RightExportItems_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // Closing the dialog stops a running export as Cancel does.
-            isCnacelExport = 1;
+            isCancelExport = 1;
             try
             {
                 if ((ExportItemThread.ThreadState).ToString() == (ThreadState.Running).ToString() && ExportItemThread != null)
@@ -2278,7 +2277,7 @@ namespace WelraVia
         /// <summary>
         /// On open, every message is preselected, matching the default "all items" option.
         /// </summary>
-        private void GotoDestinationFolder_Load(object sender, EventArgs e)
+        private void RightExportItems_Load(object sender, EventArgs e)
         {
             List<int> listItemIndex = new List<int>();
             int iItemCount = 0;
@@ -2297,15 +2296,15 @@ namespace WelraVia
             int iItemCount;
             // Checked rows give their index through clsMessageHeader.no, which the loaders count
             // from 1. A row of any other type throws an InvalidCastException here.
-            foreach (clsMessageHeader mediaData in lstCheckedObject)
+            foreach (clsMessageHeader header in lstCheckedObject)
             {
-                iItemCount = int.Parse(mediaData.no.ToString()) - 1;
+                iItemCount = header.no - 1;
                 listItemIndex.Add(iItemCount);
             }
             ExportItemIndex = listItemIndex;
         }
 
-        private void linkLabel2_Click(object sender, EventArgs e)
+        private void linkLabelSelectAttachments_Click(object sender, EventArgs e)
         {
             SMTPConfigration smtpConfigration = new SMTPConfigration();
             smtpConfigration.sourceFileListData = sourceFileListData;
@@ -2323,11 +2322,11 @@ namespace WelraVia
             smtpConfigration.ShowDialog();
         }
 
-        private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelSelectAttachments_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // The link's click also raises Click, which opens the dialog. This forwards
             // LinkClicked to the same method.
-            linkLabel2_Click(null, null);
+            linkLabelSelectAttachments_Click(null, null);
         }
     }
 }
