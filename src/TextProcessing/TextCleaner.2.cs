@@ -15,9 +15,9 @@ namespace TextProcessing
         /// </summary>
         string[] StringSeperators = new string[] { "\r\n" };
 
-        WelraVia.NodeDataValue GetNode(string key, string value, string type) => new WDEj9QdHhIMZ0GDGfU.eLndiNJBd9ymHPHRLK().oIAASikqjA(key, value, type);
+        WelraVia.NodeDataValue GetNode(string key, string value, string type) => new TextProcessing.MessageTextHelper().CreateNode(key, value, type);
 
-        string walkTreenode(XmlNode node) => new WDEj9QdHhIMZ0GDGfU.eLndiNJBd9ymHPHRLK().OuNAt0fNCe(node);
+        string walkTreenode(XmlNode node) => new TextProcessing.MessageTextHelper().RichTextToHtml(node);
         /// <summary>
         /// Builds one dxlfiledataobject from the lines of an exported document: doctype, field
         /// values in document order, and decoded attachments. Returns null if anything throws.

@@ -31,7 +31,7 @@ namespace WelraVia
             }
         }
         /// <summary>
-        /// The parsed nodes, in document order. qbSAR70fgt relies on this order, because the first
+        /// The parsed nodes, in document order. GetFieldValue relies on this order, because the first
         /// match or the last match wins depending on the branch taken.
         /// </summary>
         System.Collections.Generic.List<NodeDataValue> _dxldata;

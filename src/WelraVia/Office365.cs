@@ -15,7 +15,7 @@ namespace WelraVia
     using System.Text;
     using System.Threading;
     using System.Windows.Forms;
-    using WDEj9QdHhIMZ0GDGfU;
+    using TextProcessing;
 
     public class Office365 : Form
     {

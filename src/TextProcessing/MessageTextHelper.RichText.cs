@@ -7,15 +7,15 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Data.SQLite;
 
-namespace WDEj9QdHhIMZ0GDGfU
+namespace TextProcessing
 {
-    internal partial class eLndiNJBd9ymHPHRLK
+    internal partial class MessageTextHelper
     {
         /// <summary>
         /// This cleans the text in place through ref. A null or empty string is left as it is, and
         /// any exception inside is swallowed, so the caller may get back partly cleaned text.
         /// </summary>
-        static private void eYaA7M5RQY(ref string text, List<string> tokens, string replacement, string excluded)
+        static private void CleanAndReplaceTokens(ref string text, List<string> tokens, string replacement, string excluded)
         {
             try
             {
@@ -65,7 +65,7 @@ namespace WDEj9QdHhIMZ0GDGfU
             }
         }
 
-        public string WqbAViqecc(string base64)
+        public string DecodeBase64Text(string base64)
         {
             // Line feeds are turned into spaces before decoding, because the decoder ignores
             // whitespace. Removing them would give the same bytes.
@@ -86,7 +86,7 @@ namespace WDEj9QdHhIMZ0GDGfU
         /// This returns the raw decoded bytes with no whitespace handling. Input with a line feed
         /// in an invalid position throws.
         /// </summary>
-        public byte[] bivA6sXluL(string base64)
+        public byte[] DecodeBase64(string base64)
         {
             byte[] bytes = Convert.FromBase64String(base64);
             return bytes;
@@ -95,7 +95,7 @@ namespace WDEj9QdHhIMZ0GDGfU
         /// <summary>
         /// This wraps the three strings as given, with no check for null or empty values.
         /// </summary>
-        public NodeDataValue oIAASikqjA(string key, string value, string type)
+        public NodeDataValue CreateNode(string key, string value, string type)
         {
             return new NodeDataValue
             {
@@ -110,7 +110,7 @@ namespace WDEj9QdHhIMZ0GDGfU
         /// tag and then turns each child into a tagged fragment. The string is built by plain
         /// concatenation, so the cost grows with the number of children.
         /// </summary>
-        public string yVRAQB4blr(XmlNode node)
+        public string NodeToHtml(XmlNode node)
         {
             string result = Strings.StringTable.Get(20448);
             string attributes = "";
@@ -226,7 +226,7 @@ namespace WDEj9QdHhIMZ0GDGfU
         /// This walks the child nodes recursively and converts each to text or markup. Because
         /// addNewLines is always true, almost every branch ends with a newline.
         /// </summary>
-        public string OuNAt0fNCe(XmlNode node)
+        public string RichTextToHtml(XmlNode node)
         {
             string result = "";
             bool addNewLines = true;
@@ -238,7 +238,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                     {
                         // A matched child with no children adds nothing, not even a newline,
                         // unlike the other branches.
-                        result += OuNAt0fNCe(child);
+                        result += RichTextToHtml(child);
                         if (addNewLines)
                         {
                             result += Environment.NewLine;
@@ -273,7 +273,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         // If a child has children, it recurses. Otherwise it falls back to the
                         // inner text. A child whose children are only text nodes still recurses,
                         // and the text comes back through the default branch.
-                        result = result + Strings.StringTable.Get(20898) + OuNAt0fNCe(child) + Strings.StringTable.Get(20908);
+                        result = result + Strings.StringTable.Get(20898) + RichTextToHtml(child) + Strings.StringTable.Get(20908);
                     }
                     else
                     {
@@ -288,7 +288,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     if (child.HasChildNodes)
                     {
-                        string inner = OuNAt0fNCe(child);
+                        string inner = RichTextToHtml(child);
                         // When the recursive result is empty, the inner text is used instead, so
                         // content is not dropped silently.
                         if (string.IsNullOrEmpty(inner))
@@ -314,7 +314,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     if (child.HasChildNodes)
                     {
-                        result += OuNAt0fNCe(child);
+                        result += RichTextToHtml(child);
                     }
                     if (addNewLines)
                     {
@@ -325,9 +325,9 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     if (child.HasChildNodes)
                     {
-                        // This child is rendered by yVRAQB4blr. That method handles only its
+                        // This child is rendered by NodeToHtml. That method handles only its
                         // direct children and does not recurse further.
-                        result += yVRAQB4blr(child);
+                        result += NodeToHtml(child);
                     }
                     if (addNewLines)
                     {
@@ -338,7 +338,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     if (child.HasChildNodes)
                     {
-                        string inner = OuNAt0fNCe(child);
+                        string inner = RichTextToHtml(child);
                         if (string.IsNullOrEmpty(inner))
                         {
                             // An empty recursive result adds the raw inner text without the
@@ -365,7 +365,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     if (child.HasChildNodes)
                     {
-                        string inner = OuNAt0fNCe(child);
+                        string inner = RichTextToHtml(child);
                         if (string.IsNullOrEmpty(inner))
                         {
                             result += child.InnerText;
@@ -389,7 +389,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     if (child.HasChildNodes)
                     {
-                        string inner = OuNAt0fNCe(child);
+                        string inner = RichTextToHtml(child);
                         if (string.IsNullOrEmpty(inner))
                         {
                             result += child.InnerText;
@@ -435,7 +435,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         // The attributes gathered above go between the opening fragment and the
                         // closing character of the tag. The content follows, then the closing
                         // fragment.
-                        result = result + Strings.StringTable.Get(21200) + attributes + Strings.StringTable.Get(748) + OuNAt0fNCe(child) + Strings.StringTable.Get(21210);
+                        result = result + Strings.StringTable.Get(21200) + attributes + Strings.StringTable.Get(748) + RichTextToHtml(child) + Strings.StringTable.Get(21210);
                     }
                     else
                     {
@@ -450,7 +450,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                 {
                     if (child.HasChildNodes)
                     {
-                        string inner = OuNAt0fNCe(child);
+                        string inner = RichTextToHtml(child);
                         if (string.IsNullOrEmpty(inner))
                         {
                             result += child.InnerText;

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace WDEj9QdHhIMZ0GDGfU {
+namespace TextProcessing {
     /// <summary>
-    /// The text helpers of eLndiNJBd9ymHPHRLK, kept in their own file.
+    /// The part-marker helpers of MessageTextHelper.
     /// </summary>
-    partial class eLndiNJBd9ymHPHRLK {
+    partial class MessageTextHelper {
         string[] separators;
         List<string> items;
 
@@ -37,7 +37,7 @@ namespace WDEj9QdHhIMZ0GDGfU {
         /// Returns the part that follows the marker o, up to the next part marker. Text without
         /// the marker is cut at the first part marker.
         /// </summary>
-        public string ShowText(string e, string o) {
+        public string TextAfterMarker(string e, string o) {
             int start = string.IsNullOrEmpty(e) ? -1 : e.IndexOf(o);
             return TakeFirstSegment(start < 0 ? e : e.Substring(start + o.Length));
         }

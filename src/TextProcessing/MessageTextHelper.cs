@@ -1,6 +1,6 @@
-namespace WDEj9QdHhIMZ0GDGfU
+namespace TextProcessing
 {
-    internal partial class eLndiNJBd9ymHPHRLK
+    internal partial class MessageTextHelper
     {
         string[] mimeMarkers;
         /// <summary>
@@ -9,7 +9,7 @@ namespace WDEj9QdHhIMZ0GDGfU
         /// but the final catch-all branch keeps looping, so there a later matching node overwrites
         /// an earlier one.
         /// </summary>
-        public string qbSAR70fgt(System.Collections.Generic.List<WelraVia.NodeDataValue> e, string o)
+        public string GetFieldValue(System.Collections.Generic.List<WelraVia.NodeDataValue> e, string o)
         {
             string x = "";
             foreach (WelraVia.NodeDataValue node in e)
@@ -34,8 +34,8 @@ namespace WDEj9QdHhIMZ0GDGfU
                     {
                         try
                         {
-                            // Begins the text at the marker so that ShowText sees the marker at
-                            // its start. IndexOf is only reached when Contains is true, so this
+                            // Begins the text at the marker so that TextAfterMarker sees the marker
+                            // at its start. IndexOf is only reached when Contains is true, so this
                             // Substring cannot go out of range.
                             x = v.Substring(v.IndexOf("mimetype: text/plain"));
                         }
@@ -43,7 +43,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                         }
                     }
-                    x = ShowText(x, "mimetype: text/plain");
+                    x = TextAfterMarker(x, "mimetype: text/plain");
                     break;
                 }
                 else if (b.Contains(o.ToLower()) && o == "messagebody.app.8")
@@ -61,7 +61,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                         }
                     }
-                    x = ShowText(x, "mimetype: text/html");
+                    x = TextAfterMarker(x, "mimetype: text/html");
                     break;
                 }
                 else if (b.Contains(o.ToLower()) && o == (char)17 + "App.8")
@@ -79,7 +79,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                         }
                     }
-                    x = ShowText(x, "mimetype: text/html");
+                    x = TextAfterMarker(x, "mimetype: text/html");
                     break;
                 }
                 else if (b.Contains(o.ToLower()) && o == (char)17 + "registrationkeyauto")
@@ -97,7 +97,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                         }
                     }
-                    x = ShowText(x, "technology.notes.calendar.schema.general.22");
+                    x = TextAfterMarker(x, "technology.notes.calendar.schema.general.22");
                     break;
                 }
                 else if (b.Contains(o.ToLower()) && o == (char)17 + "registereddays")
@@ -115,7 +115,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                         }
                     }
-                    x = ShowText(x, "technology.notes.calendar.schema.general.12");
+                    x = TextAfterMarker(x, "technology.notes.calendar.schema.general.12");
                     break;
                 }
                 else if (b.Contains(o.ToLower()) && o == (char)17 + "independentcustomer")
@@ -133,9 +133,9 @@ namespace WDEj9QdHhIMZ0GDGfU
                         {
                         }
                     }
-                    x = ShowText(x, "technology.notes.calendar.schema.appointment.56");
-                    // Applies a second pass with the one-argument ShowText to the section that was
-                    // already cut out.
+                    x = TextAfterMarker(x, "technology.notes.calendar.schema.appointment.56");
+                    // Applies a second pass with TakeFirstSegment to the section that was already
+                    // cut out.
                     x = TakeFirstSegment(x);
                     break;
                 }
@@ -152,7 +152,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         catch
                         {
                         }
-                        x = ShowText(x, "text/calendar");
+                        x = TextAfterMarker(x, "text/calendar");
                         break;
                     }
                     else if (v.Contains("ms_tnef"))
@@ -164,7 +164,7 @@ namespace WDEj9QdHhIMZ0GDGfU
                         catch
                         {
                         }
-                        x = ShowText(x, "ms_tnef");
+                        x = TextAfterMarker(x, "ms_tnef");
                         break;
                     }
                     else
@@ -190,16 +190,16 @@ namespace WDEj9QdHhIMZ0GDGfU
                     }
                     else
                     {
-                        x = ShowText(x, o.ToLower());
+                        x = TextAfterMarker(x, o.ToLower());
                     }
                 }
             }
             return x;
         }
-        public eLndiNJBd9ymHPHRLK()
+        public MessageTextHelper()
         {
             // Part markers. They are kept lower-case to match the lowercase literals that
-            // qbSAR70fgt searches for.
+            // GetFieldValue searches for.
             mimeMarkers = new string[]
             {
                 "mimetype: text/calendar",
