@@ -13,33 +13,33 @@ namespace TextProcessing {
         /// <summary>
         /// Changes the caller's builder in place, then returns its whole text.
         /// </summary>
-        string ReplaceText(StringBuilder e, string o, string x) {
-            e.Replace(o, x);
-            return e.ToString();
+        string ReplaceText(StringBuilder builder, string oldValue, string newValue) {
+            builder.Replace(oldValue, newValue);
+            return builder.ToString();
         }
 
-        public string TakeFirstSegment(string e) {
+        public string TakeFirstSegment(string text) {
 
             try
             {
-                if (!string.IsNullOrEmpty(e))
+                if (!string.IsNullOrEmpty(text))
                 {
-                    string[] o = e.Split(mimeMarkers, StringSplitOptions.RemoveEmptyEntries);
+                    string[] parts = text.Split(mimeMarkers, StringSplitOptions.RemoveEmptyEntries);
                     // Text made only of separators leaves the array empty, and gives "".
-                    e = o.Length > 0 ? o[0] : "";
+                    text = parts.Length > 0 ? parts[0] : "";
                 }
             }
             catch { }
-            return e;
+            return text;
         }
 
         /// <summary>
-        /// Returns the part that follows the marker o, up to the next part marker. Text without
+        /// Returns the part that follows the marker, up to the next part marker. Text without
         /// the marker is cut at the first part marker.
         /// </summary>
-        public string TextAfterMarker(string e, string o) {
-            int start = string.IsNullOrEmpty(e) ? -1 : e.IndexOf(o);
-            return TakeFirstSegment(start < 0 ? e : e.Substring(start + o.Length));
+        public string TextAfterMarker(string text, string marker) {
+            int start = string.IsNullOrEmpty(text) ? -1 : text.IndexOf(marker);
+            return TakeFirstSegment(start < 0 ? text : text.Substring(start + marker.Length));
         }
 
     }

@@ -4,185 +4,185 @@ namespace TextProcessing
     {
         string[] mimeMarkers;
         /// <summary>
-        /// Scans the nodes in order and returns the value picked for the field named by o, or an
+        /// Scans the nodes in order and returns the value picked for the given field, or an
         /// empty string when no node key matches. Each specific branch stops at its first match,
         /// but the final catch-all branch keeps looping, so there a later matching node overwrites
         /// an earlier one.
         /// </summary>
-        public string GetFieldValue(System.Collections.Generic.List<WelraVia.NodeDataValue> e, string o)
+        public string GetFieldValue(System.Collections.Generic.List<WelraVia.NodeDataValue> nodes, string field)
         {
-            string x = "";
-            foreach (WelraVia.NodeDataValue node in e)
+            string text = "";
+            foreach (WelraVia.NodeDataValue node in nodes)
             {
-                var b = node.Key.ToLower();
-                var v = node.Value;
+                var key = node.Key.ToLower();
+                var value = node.Value;
                 // Markup is stripped from every node before the key is tested, so the branches
                 // below always work on plain text, even for nodes that end up skipped.
-                v = WelraVia.RightExportItems.ConvertHtmlToText(v);
-                // The key is compared case-insensitively, but o itself must equal the exact
+                value = WelraVia.RightExportItems.ConvertHtmlToText(value);
+                // The key is compared case-insensitively, but field itself must equal the exact
                 // literal, so "MessageBody" falls through to the catch-all branch.
-                if (b.Contains(o.ToLower()) && o == "messagebody")
+                if (key.Contains(field.ToLower()) && field == "messagebody")
                 {
                     // Order matters: \n becomes \r first, so "\r\n" turns into "\r\r" and the next
                     // line collapses it to one \r. Only one pass is made, so "\n\n\n" becomes
                     // "\r\r" rather than "\r".
-                    v = v.Replace("\n", "\r");
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    x = v;
-                    if (v.Contains("mimetype: text/plain"))
+                    value = value.Replace("\n", "\r");
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    text = value;
+                    if (value.Contains("mimetype: text/plain"))
                     {
                         try
                         {
                             // Begins the text at the marker so that TextAfterMarker sees the marker
                             // at its start. IndexOf is only reached when Contains is true, so this
                             // Substring cannot go out of range.
-                            x = v.Substring(v.IndexOf("mimetype: text/plain"));
+                            text = value.Substring(value.IndexOf("mimetype: text/plain"));
                         }
                         catch
                         {
                         }
                     }
-                    x = TextAfterMarker(x, "mimetype: text/plain");
+                    text = TextAfterMarker(text, "mimetype: text/plain");
                     break;
                 }
-                else if (b.Contains(o.ToLower()) && o == "messagebody.app.8")
+                else if (key.Contains(field.ToLower()) && field == "messagebody.app.8")
                 {
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    x = v;
-                    if (v.Contains("mimetype: text/html"))
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    text = value;
+                    if (value.Contains("mimetype: text/html"))
                     {
                         try
                         {
-                            x = v.Substring(v.IndexOf("mimetype: text/html"));
+                            text = value.Substring(value.IndexOf("mimetype: text/html"));
                         }
                         catch
                         {
                         }
                     }
-                    x = TextAfterMarker(x, "mimetype: text/html");
+                    text = TextAfterMarker(text, "mimetype: text/html");
                     break;
                 }
-                else if (b.Contains(o.ToLower()) && o == (char)17 + "App.8")
+                else if (key.Contains(field.ToLower()) && field == (char)17 + "App.8")
                 {
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    x = v;
-                    if (v.Contains("mimetype: text/html"))
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    text = value;
+                    if (value.Contains("mimetype: text/html"))
                     {
                         try
                         {
-                            x = v.Substring(v.IndexOf("mimetype: text/html"));
+                            text = value.Substring(value.IndexOf("mimetype: text/html"));
                         }
                         catch
                         {
                         }
                     }
-                    x = TextAfterMarker(x, "mimetype: text/html");
+                    text = TextAfterMarker(text, "mimetype: text/html");
                     break;
                 }
-                else if (b.Contains(o.ToLower()) && o == (char)17 + "registrationkeyauto")
+                else if (key.Contains(field.ToLower()) && field == (char)17 + "registrationkeyauto")
                 {
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    x = v;
-                    if (v.Contains("technology.notes.calendar.schema.general.22"))
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    text = value;
+                    if (value.Contains("technology.notes.calendar.schema.general.22"))
                     {
                         try
                         {
-                            x = v.Substring(v.IndexOf("technology.notes.calendar.schema.general.22"));
+                            text = value.Substring(value.IndexOf("technology.notes.calendar.schema.general.22"));
                         }
                         catch
                         {
                         }
                     }
-                    x = TextAfterMarker(x, "technology.notes.calendar.schema.general.22");
+                    text = TextAfterMarker(text, "technology.notes.calendar.schema.general.22");
                     break;
                 }
-                else if (b.Contains(o.ToLower()) && o == (char)17 + "registereddays")
+                else if (key.Contains(field.ToLower()) && field == (char)17 + "registereddays")
                 {
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    x = v;
-                    if (v.Contains("technology.notes.calendar.schema.general.12"))
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    text = value;
+                    if (value.Contains("technology.notes.calendar.schema.general.12"))
                     {
                         try
                         {
-                            x = v.Substring(v.IndexOf("technology.notes.calendar.schema.general.12"));
+                            text = value.Substring(value.IndexOf("technology.notes.calendar.schema.general.12"));
                         }
                         catch
                         {
                         }
                     }
-                    x = TextAfterMarker(x, "technology.notes.calendar.schema.general.12");
+                    text = TextAfterMarker(text, "technology.notes.calendar.schema.general.12");
                     break;
                 }
-                else if (b.Contains(o.ToLower()) && o == (char)17 + "independentcustomer")
+                else if (key.Contains(field.ToLower()) && field == (char)17 + "independentcustomer")
                 {
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    x = v;
-                    if (v.Contains("technology.notes.calendar.schema.appointment.56"))
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    text = value;
+                    if (value.Contains("technology.notes.calendar.schema.appointment.56"))
                     {
                         try
                         {
-                            x = v.Substring(v.IndexOf("technology.notes.calendar.schema.appointment.56"));
+                            text = value.Substring(value.IndexOf("technology.notes.calendar.schema.appointment.56"));
                         }
                         catch
                         {
                         }
                     }
-                    x = TextAfterMarker(x, "technology.notes.calendar.schema.appointment.56");
+                    text = TextAfterMarker(text, "technology.notes.calendar.schema.appointment.56");
                     // Applies a second pass with TakeFirstSegment to the section that was already
                     // cut out.
-                    x = TakeFirstSegment(x);
+                    text = TakeFirstSegment(text);
                     break;
                 }
-                else if (b.Contains(o.ToLower()) && o == "\aapt_sinceid" && b.ToLower().StartsWith(o.ToLower()))
+                else if (key.Contains(field.ToLower()) && field == "\aapt_sinceid" && key.ToLower().StartsWith(field.ToLower()))
                 {
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    if (v.Contains("text/calendar"))
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    if (value.Contains("text/calendar"))
                     {
                         try
                         {
-                            x = v.Substring(v.IndexOf("text/calendar"));
+                            text = value.Substring(value.IndexOf("text/calendar"));
                         }
                         catch
                         {
                         }
-                        x = TextAfterMarker(x, "text/calendar");
+                        text = TextAfterMarker(text, "text/calendar");
                         break;
                     }
-                    else if (v.Contains("ms_tnef"))
+                    else if (value.Contains("ms_tnef"))
                     {
                         try
                         {
-                            x = v.Substring(v.IndexOf("ms_tnef"));
+                            text = value.Substring(value.IndexOf("ms_tnef"));
                         }
                         catch
                         {
                         }
-                        x = TextAfterMarker(x, "ms_tnef");
+                        text = TextAfterMarker(text, "ms_tnef");
                         break;
                     }
                     else
                     {
-                        x = v;
+                        text = value;
                         break;
                     }
                 }
-                else if (node.Key.Contains(o))
+                else if (node.Key.Contains(field))
                 {
-                    v = v.Replace("\r\r", "\r");
-                    v = v.Replace("\n\r", "\r");
-                    x = v;
+                    value = value.Replace("\r\r", "\r");
+                    value = value.Replace("\n\r", "\r");
+                    text = value;
                     if (node.type == "0421")
                     {
                         try
                         {
-                            x = TakeFirstSegment(x);
+                            text = TakeFirstSegment(text);
                         }
                         catch
                         {
@@ -190,11 +190,11 @@ namespace TextProcessing
                     }
                     else
                     {
-                        x = TextAfterMarker(x, o.ToLower());
+                        text = TextAfterMarker(text, field.ToLower());
                     }
                 }
             }
-            return x;
+            return text;
         }
         public MessageTextHelper()
         {
