@@ -114,19 +114,19 @@ namespace WelraVia
             }
         }
         /// <summary>
-        /// StareDate holds the start date, separate from StartDateTime and StartTime. Nothing here
+        /// StartDate holds the start date, separate from StartDateTime and StartTime. Nothing here
         /// keeps these three values consistent with one another.
         /// </summary>
-        string _stareDate;
-        public string StareDate
+        string _startDate;
+        public string StartDate
         {
             get
             {
-                return this._stareDate;
+                return this._startDate;
             }
             set
             {
-                this._stareDate = value;
+                this._startDate = value;
             }
         }
         string _endDate;
