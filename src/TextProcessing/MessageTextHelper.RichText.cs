@@ -88,8 +88,7 @@ namespace TextProcessing
         /// </summary>
         public byte[] DecodeBase64(string base64)
         {
-            byte[] bytes = Convert.FromBase64String(base64);
-            return bytes;
+            return Convert.FromBase64String(base64);
         }
 
         /// <summary>

@@ -269,7 +269,7 @@ namespace TextProcessing
                                                                 //get the nodetype
                                                                 if (n2.Attributes.Count > 0)
                                                                 {
-                                                                    nodeType = n2.Attributes[0].Value.ToString();
+                                                                    nodeType = n2.Attributes[0].Value;
                                                                 }
                                                                 dxltreevalues.Add(GetNode(nodeType, valueString, itemchildnode.Name));
 
@@ -289,7 +289,7 @@ namespace TextProcessing
                                                                 //get the datatype
                                                                 if (n2.Attributes.Count > 0)
                                                                 {
-                                                                    nodeType = n2.Attributes[0].Value.ToString();
+                                                                    nodeType = n2.Attributes[0].Value;
                                                                 }
                                                                 dxltreevalues.Add(GetNode(nodeType, valueString, itemchildnode.Name));
 
@@ -304,7 +304,7 @@ namespace TextProcessing
                                                                 //get the datatype
                                                                 if (n2.Attributes.Count > 0)
                                                                 {
-                                                                    nodeType = n2.Attributes[0].Value.ToString();
+                                                                    nodeType = n2.Attributes[0].Value;
                                                                 }
                                                                 dxltreevalues.Add(GetNode(nodeType, valueString, itemchildnode.Name));
 
@@ -321,7 +321,7 @@ namespace TextProcessing
                                                                 //get the datatype
                                                                 if (n2.Attributes.Count > 0)
                                                                 {
-                                                                    nodeType = n2.Attributes[0].Value.ToString();
+                                                                    nodeType = n2.Attributes[0].Value;
                                                                 }
 
                                                                 // walkTreenode output is wrapped in an html/body
@@ -411,14 +411,14 @@ namespace TextProcessing
                 {
                     if (dxltreevalue.type == "richtext")
                     {
-                        if (string.IsNullOrEmpty(dxltreevalue.Value.ToString()) == false && strDataKey == "richtext1")
+                        if (string.IsNullOrEmpty(dxltreevalue.Value) == false && strDataKey == "richtext1")
                         {
 
                             WelraVia.messageBody NEW_Message = new WelraVia.messageBody
                             {
                                 messagetype = "richtext",
                                 encoding = "",
-                                MessageBody = strdataValue.ToString()
+                                MessageBody = strdataValue
                             };
                             ListOf_messagebodies.Add(NEW_Message);
                         }
