@@ -31,7 +31,7 @@ namespace WelraVia
             }
         }
         /// <summary>
-        /// The parsed nodes, in document order. qbSAR70fgt relies on this order, because the first
+        /// The parsed nodes, in document order. GetFieldValue relies on this order, because the first
         /// match or the last match wins depending on the branch taken.
         /// </summary>
         System.Collections.Generic.List<NodeDataValue> _dxldata;
@@ -114,19 +114,19 @@ namespace WelraVia
             }
         }
         /// <summary>
-        /// StareDate holds the start date, separate from StartDateTime and StartTime. Nothing here
+        /// StartDate holds the start date, separate from StartDateTime and StartTime. Nothing here
         /// keeps these three values consistent with one another.
         /// </summary>
-        string _stareDate;
-        public string StareDate
+        string _startDate;
+        public string StartDate
         {
             get
             {
-                return this._stareDate;
+                return this._startDate;
             }
             set
             {
-                this._stareDate = value;
+                this._startDate = value;
             }
         }
         string _endDate;
