@@ -220,7 +220,7 @@ namespace WelraVia
             this.MinimizeBox = false;
             this.Name = "SMTPConfigration";
             this.Text = "SMTP External Domain Configuration";
-            this.Load += new System.EventHandler(this.CN_Load);
+            this.Load += new System.EventHandler(this.SMTPConfigration_Load);
             ((System.ComponentModel.ISupportInitialize)(this.olv)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -304,7 +304,7 @@ namespace WelraVia
         /// The list is loaded and the scan started only when a SQLite connection exists. Any
         /// exception during load is ignored, leaving the view empty.
         /// </summary>
-        private void CN_Load(object sender, EventArgs e)
+        private void SMTPConfigration_Load(object sender, EventArgs e)
         {
             try
             {
@@ -325,14 +325,14 @@ namespace WelraVia
         /// entry goes into the list, the SQLite store and the view, in that order. This runs on the
         /// scan worker, so the view update is marshalled through saveBtn.Invoke.
         /// </summary>
-        private void CNSMTPMapping(NSSMTPCN cn)
+        private void AddCNIfNew(NSSMTPCN cn)
         {
-            bool check = false;
-            foreach (NSSMTPCN records in nscnList)
+            bool found = false;
+            foreach (NSSMTPCN row in nscnList)
             {
-                if (records.cn_address == cn.cn_address) { check = true; break; }
+                if (row.cn_address == cn.cn_address) { found = true; break; }
             }
-            if(check==false)
+            if(found==false)
             { 
                 nscnList.Add(cn);
                 sqldata.AddCNSMTP(cn);
@@ -355,29 +355,28 @@ namespace WelraVia
         /// entries containing "CN=" are kept. For example, "CN=A B/O=X" is stored, while "A B" or
         /// an empty string is dropped.
         /// </summary>
-        private void GetCNList(object CNLIST)
+        private void AddCNNames(object itemValue)
         {
-            if (CNLIST != null)
+            if (itemValue != null)
             {
                 try
                 {
-                    var propValue = CNLIST.GetType();
-                    Object[] cnlist = (Object[])CNLIST;
-                    if (cnlist.Count() > 0)
+                    Object[] values = (Object[])itemValue;
+                    if (values.Count() > 0)
                     {
-                        string cnname;
-                        foreach (var listcn in cnlist)
+                        string name;
+                        foreach (var value in values)
                         {
-                            cnname = listcn.ToString();
-                            if (string.IsNullOrEmpty(cnname) == false)
+                            name = value.ToString();
+                            if (string.IsNullOrEmpty(name) == false)
                             {
                                 try
                                 {
-                                    if (cnname.Contains("CN="))
+                                    if (name.Contains("CN="))
                                     {
                                         NSSMTPCN cn = new NSSMTPCN();
-                                        cn.cn_address = cnname;
-                                        CNSMTPMapping(cn);
+                                        cn.cn_address = name;
+                                        AddCNIfNew(cn);
                                     }
                                 }catch { }
                             }
@@ -399,26 +398,25 @@ namespace WelraVia
             CsvReader csv;
             try
             {
-                List<List<string>> rowscvs = new List<List<string>>();
                 csv = new CsvReader(filepath, Encoding.Default);
                 try
                 {
-                    int save_counterk = 0;
-                    int stmpnamecolumn = 0;
-                    int cnameColumn = 0;
-                    // save_counterk counts records including the header, so the status for the
+                    int recordCount = 0;
+                    int smtpColumn = 0;
+                    int cnColumn = 0;
+                    // recordCount counts records including the header, so the status for the
                     // first data row shows 1.
                     while (csv.ReadNextRecord())
                     {
-                            if (save_counterk == 0)
+                            if (recordCount == 0)
                             {
                                 int h = 0;
                                 if (csv.Fields.Count >= 2)
                                 {
                                     foreach (string columnname in csv.Fields)
                                     {
-                                        if (columnname == "smtp_address") { stmpnamecolumn = h; }
-                                        if (columnname == "cn_address") { cnameColumn = h; }
+                                        if (columnname == "smtp_address") { smtpColumn = h; }
+                                        if (columnname == "cn_address") { cnColumn = h; }
                                         h++;
                                     }
                                 }
@@ -427,23 +425,23 @@ namespace WelraVia
                             {
                                 try
                                 {
-                                    string cnname = csv.Fields[cnameColumn];
-                                    string smtpdomain = csv.Fields[stmpnamecolumn];
-                                    ChangeMappingField(cnname, smtpdomain);
+                                    string cnname = csv.Fields[cnColumn];
+                                    string smtp = csv.Fields[smtpColumn];
+                                    ChangeMappingField(cnname, smtp);
                                     if (saveBtn.InvokeRequired)
                                     {
-                                        saveBtn.Invoke((MethodInvoker)(() => stateLbl.Text = "Searching for CN:" + save_counterk.ToString()));
+                                        saveBtn.Invoke((MethodInvoker)(() => stateLbl.Text = "Searching for CN:" + recordCount.ToString()));
                                     }
                                     else
                                     {
-                                        stateLbl.Text = "Searching for CN:" + save_counterk.ToString();
+                                        stateLbl.Text = "Searching for CN:" + recordCount.ToString();
                                     }
                                 }
                                 catch { } 
                                 
 
                             }
-                            save_counterk += 1;
+                            recordCount += 1;
                         
                     }
 
@@ -466,7 +464,7 @@ namespace WelraVia
                 {
                     olv.ClearObjects();
                     olv.AddObjects(nscnList);
-                    stateLbl.Text = "SMTP External Domain List Complete"; ;
+                    stateLbl.Text = "SMTP External Domain List Complete";
 
                 }
             }
@@ -523,10 +521,10 @@ namespace WelraVia
 
                                         // These four items are the ones read for Notes names. Each
                                         // one goes through the same "CN=" filter.
-                                        GetCNList(srcDoc.GetItemValue("AltRecipient"));
-                                        GetCNList(srcDoc.GetItemValue("$PublicAccessGroups"));
-                                        GetCNList(srcDoc.GetItemValue("Principal"));
-                                        GetCNList(srcDoc.GetItemValue("SenderName"));
+                                        AddCNNames(srcDoc.GetItemValue("AltRecipient"));
+                                        AddCNNames(srcDoc.GetItemValue("$PublicAccessGroups"));
+                                        AddCNNames(srcDoc.GetItemValue("Principal"));
+                                        AddCNNames(srcDoc.GetItemValue("SenderName"));
 
                                         if (saveBtn.InvokeRequired)
                                         {
@@ -574,10 +572,10 @@ namespace WelraVia
             // With an empty source list, no scan starts.
             if (sourceFileListData.Count > 0)
             {
-                BackgroundWorker thread;
-                thread = new BackgroundWorker();
-                thread.DoWork += (s, a) => { lock (workLock) { LoadData(s, a); } };
-                thread.RunWorkerAsync();
+                BackgroundWorker worker;
+                worker = new BackgroundWorker();
+                worker.DoWork += (s, a) => { lock (workLock) { LoadData(s, a); } };
+                worker.RunWorkerAsync();
             }
         }
 
@@ -618,8 +616,8 @@ namespace WelraVia
                 { 
                 // Column 0 holds the CN name and sub-item 1 the SMTP address. If the CN column is
                 // empty, no dialog opens.
-                string cn = olv.SelectedItem.Text.ToString();
-                string smtp = olv.SelectedItem.SubItems[1].Text.ToString();
+                string cn = olv.SelectedItem.Text;
+                string smtp = olv.SelectedItem.SubItems[1].Text;
                 if (cn != "" && nscnList.Count > 0 && _CNMapping == null)
                 {
                     _CNMapping = new SMTPCNMapping();
@@ -630,7 +628,7 @@ namespace WelraVia
                     // cleared in either case so the next click can open a new dialog.
                     _CNMapping.FormClosed += delegate (object o, FormClosedEventArgs arg)
                     {
-                        if (_CNMapping != null && _CNMapping.changeAction == true)
+                        if (_CNMapping != null && _CNMapping.changeAction)
                         {
                             cn = _CNMapping.cn_address;
                             smtp = _CNMapping.smtp_address;
@@ -673,9 +671,9 @@ namespace WelraVia
                 // "\"A\",\"B\"".
                 headers = headers.Substring(0, headers.Length - 1);
                 sb.AppendLine(headers);
-                TextWriter s1 = new StreamWriter(csvPath, true);
-                s1.Write(sb.ToString());
-                s1.Close();
+                TextWriter headerWriter = new StreamWriter(csvPath, true);
+                headerWriter.Write(sb.ToString());
+                headerWriter.Close();
             }
             foreach (T data in genericList)
             {
@@ -689,9 +687,9 @@ namespace WelraVia
                 sb.AppendLine(records);
                 // The file is reopened in append mode for each row, so rows written before a
                 // failure remain on disk.
-                TextWriter s2 = new StreamWriter(csvPath, true);
-                s2.Write(sb.ToString());
-                s2.Close();
+                TextWriter rowWriter = new StreamWriter(csvPath, true);
+                rowWriter.Write(sb.ToString());
+                rowWriter.Close();
             }
         }
 
@@ -721,19 +719,19 @@ namespace WelraVia
         /// </summary>
         private void saveBtn_Click(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog1 = new OpenFileDialog();
-            openFileDialog1.Filter = "Comma Seprated File (.csv)|*.csv";
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "Comma Seprated File (.csv)|*.csv";
 
-            openFileDialog1.Title = "Select Templete Form to Import Data to Existing PDF";
-            DialogResult result = openFileDialog1.ShowDialog(); // Show the dialog.
+            openFileDialog.Title = "Select Templete Form to Import Data to Existing PDF";
+            DialogResult result = openFileDialog.ShowDialog(); // Show the dialog.
             if (result == DialogResult.OK) // Test result.
             {
-                filepath = openFileDialog1.FileName;
+                filepath = openFileDialog.FileName;
                 stateLbl.Text = "Refresh External Domain CSV, Please Wait......";
-                BackgroundWorker thread;
-                thread = new BackgroundWorker();
-                thread.DoWork += (s, a) => { lock (workLock) { LoadDataUploading(s, a); } };
-                thread.RunWorkerAsync();
+                BackgroundWorker worker;
+                worker = new BackgroundWorker();
+                worker.DoWork += (s, a) => { lock (workLock) { LoadDataUploading(s, a); } };
+                worker.RunWorkerAsync();
                 
             }
         }
