@@ -27,23 +27,23 @@ namespace WelraVia
         private System.Windows.Forms.ImageList ImgList;
         private System.Windows.Forms.Button btnExit;
         private System.Windows.Forms.GroupBox groupBox5;
-        private System.Windows.Forms.CheckBox chkAttchment;
+        private System.Windows.Forms.CheckBox chkDateFilter;
         private System.Windows.Forms.Label label12;
         private System.Windows.Forms.Label label13;
         private System.Windows.Forms.DateTimePicker dtFromDate;
         private System.Windows.Forms.DateTimePicker dtToDate;
         private System.Windows.Forms.TextBox txt_imap_server;
         private System.Windows.Forms.Label gmaillabel8;
-        private System.Windows.Forms.ComboBox cmbExchangeLocation;
+        private System.Windows.Forms.ComboBox cmbSecurityType;
         private System.Windows.Forms.Panel panel2;
         private MRG.Controls.UI.LoadingCircle loadingCircle1;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.Label label8;
-        private System.Windows.Forms.TextBox txt_litigation;
+        private System.Windows.Forms.TextBox txt_imap_port;
         private System.Windows.Forms.Label lblProfileName;
         private System.Windows.Forms.GroupBox groupBox6;
         private System.Windows.Forms.LinkLabel lnkSMTP;
-        private System.Windows.Forms.CheckBox chkEnableSourceCleanup;
+        private System.Windows.Forms.CheckBox chkUseSmtpMap;
         /// <summary> 
         /// Clean up any resources being used.
         /// </summary>
@@ -69,9 +69,9 @@ namespace WelraVia
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WelraVia.GMailMigration));
             this.gpbIMAPCredentials = new System.Windows.Forms.GroupBox();
             this.label8 = new System.Windows.Forms.Label();
-            this.txt_litigation = new System.Windows.Forms.TextBox();
+            this.txt_imap_port = new System.Windows.Forms.TextBox();
             this.gmaillabel8 = new System.Windows.Forms.Label();
-            this.cmbExchangeLocation = new System.Windows.Forms.ComboBox();
+            this.cmbSecurityType = new System.Windows.Forms.ComboBox();
             this.txt_imap_server = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.txt_imap_password = new System.Windows.Forms.TextBox();
@@ -83,9 +83,9 @@ namespace WelraVia
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
             this.lnkSMTP = new System.Windows.Forms.LinkLabel();
-            this.chkEnableSourceCleanup = new System.Windows.Forms.CheckBox();
+            this.chkUseSmtpMap = new System.Windows.Forms.CheckBox();
             this.groupBox5 = new System.Windows.Forms.GroupBox();
-            this.chkAttchment = new System.Windows.Forms.CheckBox();
+            this.chkDateFilter = new System.Windows.Forms.CheckBox();
             this.label12 = new System.Windows.Forms.Label();
             this.label13 = new System.Windows.Forms.Label();
             this.dtFromDate = new System.Windows.Forms.DateTimePicker();
@@ -117,9 +117,9 @@ namespace WelraVia
             // gpbIMAPCredentials
             // 
             this.gpbIMAPCredentials.Controls.Add(this.label8);
-            this.gpbIMAPCredentials.Controls.Add(this.txt_litigation);
+            this.gpbIMAPCredentials.Controls.Add(this.txt_imap_port);
             this.gpbIMAPCredentials.Controls.Add(this.gmaillabel8);
-            this.gpbIMAPCredentials.Controls.Add(this.cmbExchangeLocation);
+            this.gpbIMAPCredentials.Controls.Add(this.cmbSecurityType);
             this.gpbIMAPCredentials.Controls.Add(this.txt_imap_server);
             this.gpbIMAPCredentials.Controls.Add(this.label1);
             this.gpbIMAPCredentials.Controls.Add(this.txt_imap_password);
@@ -144,12 +144,12 @@ namespace WelraVia
             this.label8.TabIndex = 14;
             this.label8.Text = "Port :";
             // 
-            // txt_litigation
+            // txt_imap_port
             // 
-            this.txt_litigation.Location = new System.Drawing.Point(151, 118);
-            this.txt_litigation.Name = "txt_litigation";
-            this.txt_litigation.Size = new System.Drawing.Size(314, 20);
-            this.txt_litigation.TabIndex = 13;
+            this.txt_imap_port.Location = new System.Drawing.Point(151, 118);
+            this.txt_imap_port.Name = "txt_imap_port";
+            this.txt_imap_port.Size = new System.Drawing.Size(314, 20);
+            this.txt_imap_port.TabIndex = 13;
             // 
             // gmaillabel8
             // 
@@ -160,20 +160,20 @@ namespace WelraVia
             this.gmaillabel8.TabIndex = 12;
             this.gmaillabel8.Text = "Security / Port :";
             // 
-            // cmbExchangeLocation
+            // cmbSecurityType
             // 
-            this.cmbExchangeLocation.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmbExchangeLocation.FormattingEnabled = true;
-            this.cmbExchangeLocation.Items.AddRange(new object[] {
+            this.cmbSecurityType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbSecurityType.FormattingEnabled = true;
+            this.cmbSecurityType.Items.AddRange(new object[] {
             "Secure Socket Layer (SSL)",
             "None",
             "SSL (Always)",
             "SSL (If Available)",
             "TLS (If Available)"});
-            this.cmbExchangeLocation.Location = new System.Drawing.Point(151, 149);
-            this.cmbExchangeLocation.Name = "cmbExchangeLocation";
-            this.cmbExchangeLocation.Size = new System.Drawing.Size(314, 21);
-            this.cmbExchangeLocation.TabIndex = 11;
+            this.cmbSecurityType.Location = new System.Drawing.Point(151, 149);
+            this.cmbSecurityType.Name = "cmbSecurityType";
+            this.cmbSecurityType.Size = new System.Drawing.Size(314, 21);
+            this.cmbSecurityType.TabIndex = 11;
             // 
             // txt_imap_server
             // 
@@ -233,7 +233,7 @@ namespace WelraVia
             this.btnExitIMAP.TabIndex = 1;
             this.btnExitIMAP.Text = "Exit";
             this.btnExitIMAP.UseVisualStyleBackColor = true;
-            this.btnExitIMAP.Click += new System.EventHandler(this.btnExit_Click);
+            this.btnExitIMAP.Click += new System.EventHandler(this.btnExitIMAP_Click);
             // 
             // btnIMAPConnect
             // 
@@ -261,7 +261,7 @@ namespace WelraVia
             // groupBox6
             // 
             this.groupBox6.Controls.Add(this.lnkSMTP);
-            this.groupBox6.Controls.Add(this.chkEnableSourceCleanup);
+            this.groupBox6.Controls.Add(this.chkUseSmtpMap);
             this.groupBox6.Location = new System.Drawing.Point(9, 128);
             this.groupBox6.Name = "groupBox6";
             this.groupBox6.Size = new System.Drawing.Size(460, 55);
@@ -279,19 +279,19 @@ namespace WelraVia
             this.lnkSMTP.Text = "Click here to Upload NScnAddress.NSF(Optional)";
             this.lnkSMTP.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkSMTP_LinkClicked);
             // 
-            // chkEnableSourceCleanup
+            // chkUseSmtpMap
             // 
-            this.chkEnableSourceCleanup.AutoSize = true;
-            this.chkEnableSourceCleanup.Location = new System.Drawing.Point(10, 0);
-            this.chkEnableSourceCleanup.Name = "chkEnableSourceCleanup";
-            this.chkEnableSourceCleanup.Size = new System.Drawing.Size(215, 17);
-            this.chkEnableSourceCleanup.TabIndex = 25;
-            this.chkEnableSourceCleanup.Text = "Upgrade Single to legacy E-mail";
-            this.chkEnableSourceCleanup.UseVisualStyleBackColor = true;
+            this.chkUseSmtpMap.AutoSize = true;
+            this.chkUseSmtpMap.Location = new System.Drawing.Point(10, 0);
+            this.chkUseSmtpMap.Name = "chkUseSmtpMap";
+            this.chkUseSmtpMap.Size = new System.Drawing.Size(215, 17);
+            this.chkUseSmtpMap.TabIndex = 25;
+            this.chkUseSmtpMap.Text = "Upgrade Single to legacy E-mail";
+            this.chkUseSmtpMap.UseVisualStyleBackColor = true;
             // 
             // groupBox5
             // 
-            this.groupBox5.Controls.Add(this.chkAttchment);
+            this.groupBox5.Controls.Add(this.chkDateFilter);
             this.groupBox5.Controls.Add(this.label12);
             this.groupBox5.Controls.Add(this.label13);
             this.groupBox5.Controls.Add(this.dtFromDate);
@@ -303,15 +303,15 @@ namespace WelraVia
             this.groupBox5.TabIndex = 30;
             this.groupBox5.TabStop = false;
             // 
-            // chkAttchment
+            // chkDateFilter
             // 
-            this.chkAttchment.AutoSize = true;
-            this.chkAttchment.Location = new System.Drawing.Point(7, 0);
-            this.chkAttchment.Name = "chkAttchment";
-            this.chkAttchment.Size = new System.Drawing.Size(108, 17);
-            this.chkAttchment.TabIndex = 4;
-            this.chkAttchment.Text = "Date Filter (utc)";
-            this.chkAttchment.UseVisualStyleBackColor = true;
+            this.chkDateFilter.AutoSize = true;
+            this.chkDateFilter.Location = new System.Drawing.Point(7, 0);
+            this.chkDateFilter.Name = "chkDateFilter";
+            this.chkDateFilter.Size = new System.Drawing.Size(108, 17);
+            this.chkDateFilter.TabIndex = 4;
+            this.chkDateFilter.Text = "Date Filter (utc)";
+            this.chkDateFilter.UseVisualStyleBackColor = true;
             // 
             // label12
             // 
@@ -353,7 +353,7 @@ namespace WelraVia
             this.btnCancel.TabIndex = 3;
             this.btnCancel.Text = "Exit";
             this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new System.EventHandler(this.btnExitIMAP_Click);
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // btnStartMigration
             // 
@@ -498,7 +498,7 @@ namespace WelraVia
             this.btnExit.TabIndex = 2;
             this.btnExit.Text = "Exit";
             this.btnExit.UseVisualStyleBackColor = true;
-            this.btnExit.Click += new System.EventHandler(this.btnCancel_Click);
+            this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
             // 
             // lblStatus
             // 
@@ -533,7 +533,7 @@ namespace WelraVia
             this.MinimizeBox = false;
             this.Name = "GMailMigration";
             this.Text = "Gmail";
-            this.Load += new System.EventHandler(this.MigrationIMAP_Load);
+            this.Load += new System.EventHandler(this.GMailMigration_Load);
             this.gpbIMAPCredentials.ResumeLayout(false);
             this.gpbIMAPCredentials.PerformLayout();
             this.groupBox2.ResumeLayout(false);

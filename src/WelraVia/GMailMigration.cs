@@ -53,7 +53,7 @@ namespace WelraVia
             InitializeComponent();
         }
 
-        private void MigrationIMAP_Load(object sender, EventArgs e)
+        private void GMailMigration_Load(object sender, EventArgs e)
         {
             // Each source file gets its own root node keyed by its file path.
             // ExportMessageFolderList keeps the list that the tree nodes were built from, for
@@ -68,10 +68,10 @@ namespace WelraVia
             }
             trvFolders.ExpandAll();
             // FindString returns -1 when the text is missing, which leaves no item selected.
-            int index = cmbExchangeLocation.FindString("Secure Socket Layer (SSL)");
-            cmbExchangeLocation.SelectedIndex = index;
+            int index = cmbSecurityType.FindString("Secure Socket Layer (SSL)");
+            cmbSecurityType.SelectedIndex = index;
         }
-        private void btnExit_Click(object sender, EventArgs e)
+        private void btnExitIMAP_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -460,7 +460,7 @@ namespace WelraVia
                 CheckAllChildNodes(e.Node, false);
         }
 
-        private void btnCancel_Click(object sender, EventArgs e)
+        private void btnExit_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -509,17 +509,17 @@ namespace WelraVia
                 txt_imap_user.Focus();
                 return;
             }
-            if (string.IsNullOrEmpty(cmbExchangeLocation.Text))
+            if (string.IsNullOrEmpty(cmbSecurityType.Text))
             {
                 MessageBox.Show("Kindly Select Security Type", pd.pd_title);
-                cmbExchangeLocation.Focus();
+                cmbSecurityType.Focus();
                 return;
             }
-            // txt_litigation supplies the port, so an empty value is rejected before connecting.
-            if (string.IsNullOrEmpty(txt_litigation.Text))
+            // txt_imap_port supplies the port, so an empty value is rejected before connecting.
+            if (string.IsNullOrEmpty(txt_imap_port.Text))
             {
                 MessageBox.Show("Kindly Enter Port", pd.pd_title);
-                txt_litigation.Focus();
+                txt_imap_port.Focus();
                 return;
             }
             this.Cursor = Cursors.WaitCursor;
@@ -527,7 +527,7 @@ namespace WelraVia
             lblConnectionStatus.Visible = true;
             lblConnectionStatus.Text = "Please wait...";
 
-            IMAPConnect(txt_imap_user.Text, txt_imap_password.Text, cmbExchangeLocation.Text, txt_imap_server.Text, txt_litigation.Text);
+            IMAPConnect(txt_imap_user.Text, txt_imap_password.Text, cmbSecurityType.Text, txt_imap_server.Text, txt_imap_port.Text);
             this.Cursor = Cursors.Default;
             // On success the credential group is disabled, so host, user and port cannot change
             // under a connected client.
@@ -585,11 +585,11 @@ namespace WelraVia
                 imapClient.Host = imapServer;
                 imapClient.Username = imapEmail;
                 imapClient.Password = imapPassword;
-                // The port comes from txt_litigation. A non-numeric value makes int.Parse throw,
+                // The port comes from txt_imap_port. A non-numeric value makes int.Parse throw,
                 // which sets IMAPError through the outer catch and ends the wait loop in
                 // IMAPConnect.
                 imapClient.Port = int.Parse(port);
-                // The strings must match the cmbExchangeLocation items exactly; any unmatched text
+                // The strings must match the cmbSecurityType items exactly; any unmatched text
                 // falls back to SecurityOptions.Auto.
                 if (securityType == "Secure Socket Layer (SSL)")
                     imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.Auto;
@@ -690,7 +690,7 @@ namespace WelraVia
             return IMAPIsConnected;
         }
 
-        private void btnExitIMAP_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -924,8 +924,8 @@ namespace WelraVia
                     // isupdate is read from the checkbox on the UI thread before the loop; it
                     // decides whether Notes names are resolved through nscnList in getEmailList.
                     if (btnExitIMAP.InvokeRequired)
-                    { btnExitIMAP.Invoke((MethodInvoker)delegate () { btnExitIMAP.Enabled = false; trvFolders.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkEnableSourceCleanup.Enabled = false; if (chkEnableSourceCleanup.Checked) { isupdate = true; } else { isupdate = false; } }); }
-                    else { btnExitIMAP.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; trvFolders.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkEnableSourceCleanup.Enabled = false; if (chkEnableSourceCleanup.Checked) { isupdate = true; } else { isupdate = false; } }
+                    { btnExitIMAP.Invoke((MethodInvoker)delegate () { btnExitIMAP.Enabled = false; trvFolders.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkUseSmtpMap.Enabled = false; if (chkUseSmtpMap.Checked) { isupdate = true; } else { isupdate = false; } }); }
+                    else { btnExitIMAP.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; trvFolders.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkUseSmtpMap.Enabled = false; if (chkUseSmtpMap.Checked) { isupdate = true; } else { isupdate = false; } }
 
                     #region MIgration
                     // session1, database, exporter and folderList are replaced for every source
@@ -988,7 +988,7 @@ namespace WelraVia
                             btnExit.Text = "Cancel";
                             panel2.Visible = false;
                             loadingCircle1.Active = false;
-                            chkEnableSourceCleanup.Enabled = true;
+                            chkUseSmtpMap.Enabled = true;
                             lblStatus.Text = "Completed.";
                             MessageBox.Show("Completed.", pd.pd_title);
                         });
@@ -1004,7 +1004,7 @@ namespace WelraVia
                         btnExit.Text = "Cancel";
                         panel2.Visible = false;
                         loadingCircle1.Active = false;
-                        chkEnableSourceCleanup.Enabled = true;
+                        chkUseSmtpMap.Enabled = true;
 
                         lblStatus.Text = "Completed.";
                         MessageBox.Show("Completed.", pd.pd_title);
@@ -1013,7 +1013,7 @@ namespace WelraVia
                 }
                 catch (Exception ex)
                 {
-                    btnExitIMAP.Invoke((MethodInvoker)delegate () { btnExitIMAP.Enabled = true; trvFolders.Enabled = true; gpbIMAPCredentials.Enabled = true; groupBox2.Enabled = true; groupBox1.Enabled = true; panel2.Visible = false; loadingCircle1.Active = false; chkEnableSourceCleanup.Enabled = true; lblStatus.Text = ex.Message; MessageBox.Show(ex.Message, pd.pd_title); });
+                    btnExitIMAP.Invoke((MethodInvoker)delegate () { btnExitIMAP.Enabled = true; trvFolders.Enabled = true; gpbIMAPCredentials.Enabled = true; groupBox2.Enabled = true; groupBox1.Enabled = true; panel2.Visible = false; loadingCircle1.Active = false; chkUseSmtpMap.Enabled = true; lblStatus.Text = ex.Message; MessageBox.Show(ex.Message, pd.pd_title); });
                 }
             }
         }
@@ -1665,7 +1665,7 @@ namespace WelraVia
                                 }
                                 sentdate = getMIMEValue(date.GetItemValue("PostedDate"));
                                 DateTime postedDate;
-                                if (chkAttchment.Checked && !(DateTime.TryParse(sentdate, out postedDate) && CheckDateInRange(postedDate, dtFromDate.Value, dtToDate.Value)))
+                                if (chkDateFilter.Checked && !(DateTime.TryParse(sentdate, out postedDate) && CheckDateInRange(postedDate, dtFromDate.Value, dtToDate.Value)))
                                 {
                                     continue;
                                 }

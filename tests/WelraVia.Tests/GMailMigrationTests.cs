@@ -64,8 +64,8 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
         Get<TextBox>(f, "txt_imap_server").Text = "127.0.0.1";
         Get<TextBox>(f, "txt_imap_user").Text = user;
         Get<TextBox>(f, "txt_imap_password").Text = password;
-        Get<TextBox>(f, "txt_litigation").Text = port;
-        Get<ComboBox>(f, "cmbExchangeLocation").SelectedItem = security;
+        Get<TextBox>(f, "txt_imap_port").Text = port;
+        Get<ComboBox>(f, "cmbSecurityType").SelectedItem = security;
         int before = shown.Count;
         Get<Button>(f, "btnIMAPConnect").PerformClick();
         return shown.Count > before ? shown.Last() : Get<Label>(f, "lblConnectionStatus").Text;
@@ -124,7 +124,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
         {
             var tree = Get<TreeView>(f, "treeView");
             tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive").Checked = false;
-            Get<CheckBox>(f, "chkEnableSourceCleanup").Checked = true;   // names through the CN-SMTP list
+            Get<CheckBox>(f, "chkUseSmtpMap").Checked = true;   // names through the CN-SMTP list
             var status = new List<string>();
             Get<Label>(f, "lblStatus").TextChanged += (s, e) => status.Add(((Label)s).Text);
             Assert.Equal("Connected", Connect(f, user));
@@ -164,7 +164,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     [Fact]
     public void DateFilterMigratesOnlyMailOfTheChosenDates() => Run(Sample, f =>
     {
-        Get<CheckBox>(f, "chkAttchment").Checked = true;
+        Get<CheckBox>(f, "chkDateFilter").Checked = true;
         Get<DateTimePicker>(f, "dtFromDate").Value = new DateTime(2024, 3, 1);
         Get<DateTimePicker>(f, "dtToDate").Value = new DateTime(2024, 3, 5, 23, 0, 0);
         Assert.Equal("Connected", Connect(f, user));
