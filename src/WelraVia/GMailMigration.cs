@@ -19,15 +19,15 @@ namespace WelraVia
         private ImapClient imapClient = new ImapClient();
         private List<TreeNode> workNodes = new List<TreeNode>();
         string IMAPError = "";
-        string Add_User = "", Add_Pass = ""; bool IMAPIsConnected = false;
+        string connectUser = "", connectPassword = ""; bool IMAPIsConnected = false;
         PersonalStorage personalStorage;
         bool StopThread;
-        string Add_litigation = "Secure Socket Layer (SSL)", Add_Host = "imap.gmail.com", Add_Port = "";
+        string connectSecurity = "Secure Socket Layer (SSL)", connectHost = "imap.gmail.com", connectPort = "";
         ImapFolderInfoCollection folders;
         string draftFolderName = "Inbox";
         ImapFolderInfo destDirectory;
         private NotesDXLExporter exporter;
-        bool isupdate = false;
+        bool useSmtpMap = false;
         #endregion
 
         #region Properties
@@ -58,13 +58,13 @@ namespace WelraVia
             // Each source file gets its own root node keyed by its file path.
             // ExportMessageFolderList keeps the list that the tree nodes were built from, for
             // LoadData to read later.
-            foreach (sourceFileList msgFolderList in sourceFileListData)
+            foreach (sourceFileList source in sourceFileListData)
             {
-                folderList = msgFolderList.FolderList;
-                TreeNode trnode = trvFolders.Nodes.Add(msgFolderList.FilePath, msgFolderList.FilePath, 10, 10);
-                addSubFolder2("Local Address Books", trnode);
-                msgFolderList.ExportMessageFolderList = folderList;
-                trnode.Checked = true;
+                folderList = source.FolderList;
+                TreeNode rootNode = trvFolders.Nodes.Add(source.FilePath, source.FilePath, 10, 10);
+                addSubFolder("Local Address Books", rootNode);
+                source.ExportMessageFolderList = folderList;
+                rootNode.Checked = true;
             }
             trvFolders.ExpandAll();
             // FindString returns -1 when the text is missing, which leaves no item selected.
@@ -129,30 +129,30 @@ namespace WelraVia
         /// with a matching entry becomes "user1&lt;smtp_address&gt;", or just "user1" when the
         /// entry has no SMTP address. Without a match the input is returned unchanged.
         /// </summary>
-        private string getNotesContatctValue(string EmailAddress)
+        private string getNotesContatctValue(string notesName)
         {
-            string outStr = EmailAddress;
+            string result = notesName;
             try
             {
-                string FirstName;
+                string name;
                 if (nscnList != null)
                 {
-                    foreach (NSSMTPCN nsSMTPCN in nscnList)
+                    foreach (NSSMTPCN row in nscnList)
                     {
-                        if (nsSMTPCN.cn_address != null && nsSMTPCN.cn_address == EmailAddress)
+                        if (row.cn_address != null && row.cn_address == notesName)
                         {
                             // Only the part before the first '/' is kept, with "CN=" and "O="
                             // removed.
-                            FirstName = EmailAddress.Split(new char[] { '/' })[0];
-                            FirstName = FirstName.Replace("CN=", "");
-                            FirstName = FirstName.Replace("O=", "");
-                            if (!string.IsNullOrEmpty(nsSMTPCN.smtp_address))
+                            name = notesName.Split(new char[] { '/' })[0];
+                            name = name.Replace("CN=", "");
+                            name = name.Replace("O=", "");
+                            if (!string.IsNullOrEmpty(row.smtp_address))
                             {
-                                outStr = FirstName + "<" + nsSMTPCN.smtp_address + ">";
+                                result = name + "<" + row.smtp_address + ">";
                             }
                             else
                             {
-                                outStr = FirstName;
+                                result = name;
                             }
                             break;
                         }
@@ -160,14 +160,14 @@ namespace WelraVia
                 }
                 else
                 {
-                    FirstName = EmailAddress.Split(new char[] { '/' })[0];
-                    FirstName = FirstName.Replace("CN=", "");
-                    FirstName = FirstName.Replace("O=", "");
-                    outStr = FirstName;
+                    name = notesName.Split(new char[] { '/' })[0];
+                    name = name.Replace("CN=", "");
+                    name = name.Replace("O=", "");
+                    result = name;
                 }
             }
             catch { }
-            return outStr;
+            return result;
         }
 
 
@@ -176,55 +176,55 @@ namespace WelraVia
         /// Only the "Local Address Books" branch takes every folder with a path; the other roots
         /// filter by FolderList.type.
         /// </summary>
-        private void addSubFolder2(string rootName, TreeNode node)
+        private void addSubFolder(string rootName, TreeNode node)
         {
-            char charDelimeter = '\\';
+            char delimiter = '\\';
             #region src
             if (rootName == "Local Address Books")
             {
                 string fullPath = "";
-                TreeNode temp = null;
-                foreach (FolderList crsfolder in folderList)
+                TreeNode lastNode = null;
+                foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    temp = null;
-                    string folderPath = crsfolder.folderpath;
+                    lastNode = null;
+                    string folderPath = folderItem.folderpath;
                     if (folderPath != null)
                     {
                         // The root node's text (the file path) is removed so that only the
                         // folder's own levels are split.
                         folderPath = folderPath.Replace(node.Text, "");
-                        foreach (string folderName in folderPath.Split(charDelimeter))
+                        foreach (string folderName in folderPath.Split(delimiter))
                         {
                             if (folderName != "")
                             {
-                                string folderName1 = folderName.Replace(".key", "");
-                                folderName1 = folderName1.Replace(".lnk", "");
-                                folderName1 = folderName1.Replace(".info", "");
+                                string cleanName = folderName.Replace(".key", "");
+                                cleanName = cleanName.Replace(".lnk", "");
+                                cleanName = cleanName.Replace(".info", "");
                                 // Node keys are the cumulative path with a trailing backslash, for
                                 // example "Inbox\\Work\\". Find searches all descendants, so
                                 // existing levels are reused and not duplicated.
-                                fullPath = fullPath + folderName1 + charDelimeter;
-                                int iconInd = applyImage(folderName1, crsfolder.type);
+                                fullPath = fullPath + cleanName + delimiter;
+                                int iconInd = applyImage(cleanName, folderItem.type);
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (temp == null)
+                                    if (lastNode == null)
                                     {
-                                        // crsfolder.TreeNode ends on its deepest level, a new
+                                        // folderItem.TreeNode ends on its deepest level, a new
                                         // node or one that already exists.
-                                        temp = node.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                     else
                                     {
-                                        temp = temp.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                 }
                                 else
-                                    crsfolder.TreeNode = temp = foundNodes[0];
-                                temp.Expand();
+                                    folderItem.TreeNode = lastNode = foundNodes[0];
+                                lastNode.Expand();
                             }
                         }
                     }
@@ -233,41 +233,41 @@ namespace WelraVia
             else if (rootName == "Archived")
             {
                 string fullPath = "";
-                TreeNode temp = null;
-                foreach (FolderList crsfolder in folderList)
+                TreeNode lastNode = null;
+                foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    temp = null;
-                    string folderPath = crsfolder.folderpath;
-                    if (folderPath != null && crsfolder.type.ToLower().Contains("Archived".ToLower()))
+                    lastNode = null;
+                    string folderPath = folderItem.folderpath;
+                    if (folderPath != null && folderItem.type.ToLower().Contains("Archived".ToLower()))
                     {
                         folderPath = folderPath.Replace(node.Text, "");
-                        foreach (string folderName in folderPath.Split(charDelimeter))
+                        foreach (string folderName in folderPath.Split(delimiter))
                         {
                             if (folderName != "")
                             {
-                                string folderName1 = folderName.Replace(".key", "");
-                                folderName1 = folderName1.Replace(".lnk", "");
-                                folderName1 = folderName1.Replace(".info", "");
-                                fullPath = fullPath + folderName1 + charDelimeter;
-                                int iconInd = applyImage(folderName1, crsfolder.type);
+                                string cleanName = folderName.Replace(".key", "");
+                                cleanName = cleanName.Replace(".lnk", "");
+                                cleanName = cleanName.Replace(".info", "");
+                                fullPath = fullPath + cleanName + delimiter;
+                                int iconInd = applyImage(cleanName, folderItem.type);
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (temp == null)
+                                    if (lastNode == null)
                                     {
-                                        temp = node.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                     else
                                     {
-                                        temp = temp.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                 }
                                 else
-                                    crsfolder.TreeNode = temp = foundNodes[0];
-                                temp.Expand();
+                                    folderItem.TreeNode = lastNode = foundNodes[0];
+                                lastNode.Expand();
                             }
                         }
                     }
@@ -276,41 +276,41 @@ namespace WelraVia
             else if (rootName == "Calendar")
             {
                 string fullPath = "";
-                TreeNode temp = null;
-                foreach (FolderList crsfolder in folderList)
+                TreeNode lastNode = null;
+                foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    temp = null;
-                    string folderPath = crsfolder.folderpath;
-                    if (folderPath != null && crsfolder.type.ToLower().Contains("APPOINTMENTS".ToLower()))
+                    lastNode = null;
+                    string folderPath = folderItem.folderpath;
+                    if (folderPath != null && folderItem.type.ToLower().Contains("APPOINTMENTS".ToLower()))
                     {
                         folderPath = folderPath.Replace(node.Text, "");
-                        foreach (string folderName in folderPath.Split(charDelimeter))
+                        foreach (string folderName in folderPath.Split(delimiter))
                         {
                             if (folderName != "")
                             {
-                                string folderName1 = folderName.Replace(".key", "");
-                                folderName1 = folderName1.Replace(".lnk", "");
-                                folderName1 = folderName1.Replace(".info", "");
-                                fullPath = fullPath + folderName1 + charDelimeter;
-                                int iconInd = applyImage(folderName1, crsfolder.type);
+                                string cleanName = folderName.Replace(".key", "");
+                                cleanName = cleanName.Replace(".lnk", "");
+                                cleanName = cleanName.Replace(".info", "");
+                                fullPath = fullPath + cleanName + delimiter;
+                                int iconInd = applyImage(cleanName, folderItem.type);
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (temp == null)
+                                    if (lastNode == null)
                                     {
-                                        temp = node.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                     else
                                     {
-                                        temp = temp.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                 }
                                 else
-                                    crsfolder.TreeNode = temp = foundNodes[0];
-                                temp.Expand();
+                                    folderItem.TreeNode = lastNode = foundNodes[0];
+                                lastNode.Expand();
                             }
                         }
                     }
@@ -319,41 +319,41 @@ namespace WelraVia
             else if (rootName == "Inbox")
             {
                 string fullPath = "";
-                TreeNode temp = null;
-                foreach (FolderList crsfolder in folderList)
+                TreeNode lastNode = null;
+                foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    temp = null;
-                    string folderPath = crsfolder.folderpath;
-                    if (folderPath != null && crsfolder.type.ToLower().Contains("MAIL_INBOX".ToLower()))
+                    lastNode = null;
+                    string folderPath = folderItem.folderpath;
+                    if (folderPath != null && folderItem.type.ToLower().Contains("MAIL_INBOX".ToLower()))
                     {
                         folderPath = folderPath.Replace(node.Text, "");
-                        foreach (string folderName in folderPath.Split(charDelimeter))
+                        foreach (string folderName in folderPath.Split(delimiter))
                         {
                             if (folderName != "")
                             {
-                                string folderName1 = folderName.Replace(".key", "");
-                                folderName1 = folderName1.Replace(".lnk", "");
-                                folderName1 = folderName1.Replace(".info", "");
-                                fullPath = fullPath + folderName1 + charDelimeter;
-                                int iconInd = applyImage(folderName1, crsfolder.type);
+                                string cleanName = folderName.Replace(".key", "");
+                                cleanName = cleanName.Replace(".lnk", "");
+                                cleanName = cleanName.Replace(".info", "");
+                                fullPath = fullPath + cleanName + delimiter;
+                                int iconInd = applyImage(cleanName, folderItem.type);
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (temp == null)
+                                    if (lastNode == null)
                                     {
-                                        temp = node.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                     else
                                     {
-                                        temp = temp.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                 }
                                 else
-                                    crsfolder.TreeNode = temp = foundNodes[0];
-                                temp.Expand();
+                                    folderItem.TreeNode = lastNode = foundNodes[0];
+                                lastNode.Expand();
                             }
                         }
                     }
@@ -362,41 +362,41 @@ namespace WelraVia
             else if (rootName == "Sent")
             {
                 string fullPath = "";
-                TreeNode temp = null;
-                foreach (FolderList crsfolder in folderList)
+                TreeNode lastNode = null;
+                foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    temp = null;
-                    string folderPath = crsfolder.folderpath;
-                    if (folderPath != null && crsfolder.type.ToLower().Contains("SENT".ToLower()))
+                    lastNode = null;
+                    string folderPath = folderItem.folderpath;
+                    if (folderPath != null && folderItem.type.ToLower().Contains("SENT".ToLower()))
                     {
                         folderPath = folderPath.Replace(node.Text, "");
-                        foreach (string folderName in folderPath.Split(charDelimeter))
+                        foreach (string folderName in folderPath.Split(delimiter))
                         {
                             if (folderName != "")
                             {
-                                string folderName1 = folderName.Replace(".key", "");
-                                folderName1 = folderName1.Replace(".lnk", "");
-                                folderName1 = folderName1.Replace(".info", "");
-                                fullPath = fullPath + folderName1 + charDelimeter;
-                                int iconInd = applyImage(folderName1, crsfolder.type);
+                                string cleanName = folderName.Replace(".key", "");
+                                cleanName = cleanName.Replace(".lnk", "");
+                                cleanName = cleanName.Replace(".info", "");
+                                fullPath = fullPath + cleanName + delimiter;
+                                int iconInd = applyImage(cleanName, folderItem.type);
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (temp == null)
+                                    if (lastNode == null)
                                     {
-                                        temp = node.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                     else
                                     {
-                                        temp = temp.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                 }
                                 else
-                                    crsfolder.TreeNode = temp = foundNodes[0];
-                                temp.Expand();
+                                    folderItem.TreeNode = lastNode = foundNodes[0];
+                                lastNode.Expand();
                             }
                         }
                     }
@@ -405,41 +405,41 @@ namespace WelraVia
             else if (rootName == "Deleted Items")
             {
                 string fullPath = "";
-                TreeNode temp = null;
-                foreach (FolderList crsfolder in folderList)
+                TreeNode lastNode = null;
+                foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    temp = null;
-                    string folderPath = crsfolder.folderpath;
-                    if (folderPath != null && crsfolder.type.ToLower().Contains("Deleted Items".ToLower()))
+                    lastNode = null;
+                    string folderPath = folderItem.folderpath;
+                    if (folderPath != null && folderItem.type.ToLower().Contains("Deleted Items".ToLower()))
                     {
                         folderPath = folderPath.Replace(node.Text, "");
-                        foreach (string folderName in folderPath.Split(charDelimeter))
+                        foreach (string folderName in folderPath.Split(delimiter))
                         {
                             if (folderName != "")
                             {
-                                string folderName1 = folderName.Replace(".key", "");
-                                folderName1 = folderName1.Replace(".lnk", "");
-                                folderName1 = folderName1.Replace(".info", "");
-                                fullPath = fullPath + folderName1 + charDelimeter;
-                                int iconInd = applyImage(folderName1, crsfolder.type);
+                                string cleanName = folderName.Replace(".key", "");
+                                cleanName = cleanName.Replace(".lnk", "");
+                                cleanName = cleanName.Replace(".info", "");
+                                fullPath = fullPath + cleanName + delimiter;
+                                int iconInd = applyImage(cleanName, folderItem.type);
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (temp == null)
+                                    if (lastNode == null)
                                     {
-                                        temp = node.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                     else
                                     {
-                                        temp = temp.Nodes.Add(fullPath, folderName1, iconInd, iconInd);
-                                        crsfolder.TreeNode = temp;
+                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = lastNode;
                                     }
                                 }
                                 else
-                                    crsfolder.TreeNode = temp = foundNodes[0];
-                                temp.Expand();
+                                    folderItem.TreeNode = lastNode = foundNodes[0];
+                                lastNode.Expand();
                             }
                         }
                     }
@@ -544,11 +544,11 @@ namespace WelraVia
         }
         private void IMAPConnect(string user, string password, string securityType, string host, string port)
         {
-            Add_User = user;
-            Add_Pass = password;
-            Add_Port = port;
-            Add_Host = host;
-            Add_litigation = securityType;
+            connectUser = user;
+            connectPassword = password;
+            connectPort = port;
+            connectHost = host;
+            connectSecurity = securityType;
             IMAPIsConnected = false;
             IMAPError = "";
             Thread IMAPConnectThread = new Thread(new ThreadStart(IMAPConnectThreadFunction));
@@ -570,13 +570,13 @@ namespace WelraVia
             try
             {
                 imapClient = null;
-                IMAPIsConnected = IMAPWebDavConnect(Add_User, Add_Pass, Add_Host, Add_litigation, Add_Port);
+                IMAPIsConnected = IMAPConnectClient(connectUser, connectPassword, connectHost, connectSecurity, connectPort);
             }
             catch
             {
             }
         }
-        private bool IMAPWebDavConnect(string imapEmail, string imapPassword, string imapServer, string securityType, string port)
+        private bool IMAPConnectClient(string imapEmail, string imapPassword, string imapServer, string securityType, string port)
         {
             IMAPIsConnected = false;
             try
@@ -764,11 +764,11 @@ namespace WelraVia
                     {
                         if (path == "\\Drafts" || path == "Drafts")
                         {
-                            IMAPCreateDraftMessage(name);
+                            IMAPAppendMessage(name);
                         }
                         else
                         {
-                            IMAPCreateDraftMessage(name);
+                            IMAPAppendMessage(name);
                         }
                     }
                     catch (Exception)
@@ -921,11 +921,11 @@ namespace WelraVia
             {
                 try
                 {
-                    // isupdate is read from the checkbox on the UI thread before the loop; it
+                    // useSmtpMap is read from the checkbox on the UI thread before the loop; it
                     // decides whether Notes names are resolved through nscnList in getEmailList.
                     if (btnExitIMAP.InvokeRequired)
-                    { btnExitIMAP.Invoke((MethodInvoker)delegate () { btnExitIMAP.Enabled = false; trvFolders.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkUseSmtpMap.Enabled = false; if (chkUseSmtpMap.Checked) { isupdate = true; } else { isupdate = false; } }); }
-                    else { btnExitIMAP.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; trvFolders.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkUseSmtpMap.Enabled = false; if (chkUseSmtpMap.Checked) { isupdate = true; } else { isupdate = false; } }
+                    { btnExitIMAP.Invoke((MethodInvoker)delegate () { btnExitIMAP.Enabled = false; trvFolders.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkUseSmtpMap.Enabled = false; if (chkUseSmtpMap.Checked) { useSmtpMap = true; } else { useSmtpMap = false; } }); }
+                    else { btnExitIMAP.Enabled = false; gpbIMAPCredentials.Enabled = false; groupBox2.Enabled = false; groupBox1.Enabled = false; trvFolders.Enabled = false; panel2.Visible = true; loadingCircle1.Active = true; chkUseSmtpMap.Enabled = false; if (chkUseSmtpMap.Checked) { useSmtpMap = true; } else { useSmtpMap = false; } }
 
                     #region MIgration
                     // session1, database, exporter and folderList are replaced for every source
@@ -940,32 +940,32 @@ namespace WelraVia
                         DestinationStoreName = fileList.FileName;
                         if (folderList != null)
                         {
-                            foreach (FolderList crsfolder in folderList)
+                            foreach (FolderList folderItem in folderList)
                             {
                                 // Only folders whose tree node is checked are exported. A
                                 // FolderList whose TreeNode was never assigned throws here and
                                 // lands in the catch of the whole migration loop, which reports it.
-                                if (crsfolder.TreeNode.Checked)
+                                if (folderItem.TreeNode.Checked)
                                 {
                                     try
                                     {
                                         try
                                         {
                                             if (btnExitIMAP.InvokeRequired)
-                                            { btnExitIMAP.Invoke((MethodInvoker)delegate () { lblProfileName.Text = fileList.FilePath; lblStatus.Text = "Exporting data for folder : " + crsfolder.folderpath; }); }
-                                            else { lblProfileName.Text = fileList.FilePath; lblStatus.Text = "Exporting data for folder : " + crsfolder.folderpath; }
-                                            if (!string.IsNullOrEmpty(crsfolder.folderpath))
+                                            { btnExitIMAP.Invoke((MethodInvoker)delegate () { lblProfileName.Text = fileList.FilePath; lblStatus.Text = "Exporting data for folder : " + folderItem.folderpath; }); }
+                                            else { lblProfileName.Text = fileList.FilePath; lblStatus.Text = "Exporting data for folder : " + folderItem.folderpath; }
+                                            if (!string.IsNullOrEmpty(folderItem.folderpath))
                                             {
                                                 // folderpath is rewritten in place with the file
                                                 // path removed. A second migration run in the same
                                                 // dialog sees the already-shortened path.
-                                                crsfolder.folderpath = crsfolder.folderpath.Replace(fileList.FilePath, "");
+                                                folderItem.folderpath = folderItem.folderpath.Replace(fileList.FilePath, "");
                                             }
                                             // The IMAP destination is the store name followed by
                                             // the folder path, for example "mail1\\Inbox" for
                                             // store "mail1" and path "Inbox". CreateFolderIMAP
                                             // turns backslashes into "/" levels.
-                                            NSFDataExport(crsfolder.foldername, DestinationStoreName + "\\" + crsfolder.folderpath);
+                                            NSFDataExport(folderItem.foldername, DestinationStoreName + "\\" + folderItem.folderpath);
                                         }
                                         catch { }
                                     }
@@ -1056,53 +1056,53 @@ namespace WelraVia
         /// Multi-valued items are joined with commas and Notes "/O=" fragments are removed.
         /// Non-array values throw on the cast and yield an empty string.
         /// </summary>
-        private string getMIMEValue(object value)
+        private string getItemText(object value)
         {
-            string value1 = "";
+            string text = "";
             if (value == null)
                 return string.Empty;
             try
             {
                 var type = value.GetType();
-                object[] listString = (object[])value;
+                object[] values = (object[])value;
 
-                if (listString.Count() != 0)
+                if (values.Count() != 0)
                 {
-                    if (listString.Count() == 1)
-                        value1 = listString[0].ToString();
+                    if (values.Count() == 1)
+                        text = values[0].ToString();
                     else
                     {
-                        foreach (string str in listString)
-                            value1 = value1 + str + ",";
-                        if (value1.Length > 0)
-                            value1 = value1.Substring(0, value1.Length - 1);
+                        foreach (string str in values)
+                            text = text + str + ",";
+                        if (text.Length > 0)
+                            text = text.Substring(0, text.Length - 1);
                     }
                 }
-                if (!string.IsNullOrEmpty(value1))
+                if (!string.IsNullOrEmpty(text))
                 {
-                    value1 = value1.Replace("/O=CN", "");
-                    value1 = value1.Replace("/O=\"CN", "");
-                    value1 = value1.Replace("/O=\"", "");
+                    text = text.Replace("/O=CN", "");
+                    text = text.Replace("/O=\"CN", "");
+                    text = text.Replace("/O=\"", "");
                 }
             }
             catch { }
-            return value1;
+            return text;
         }
         /// <summary>
         /// A null input returns null, not an empty list; callers must handle that.
         /// </summary>
-        private List<string> getMIMEListValue(object value)
+        private List<string> getItemTextList(object value)
         {
-            List<string> lststr = new List<string>();
+            List<string> list = new List<string>();
             if (value == null)
                 return null;
             var type = value.GetType();
-            object[] listString = (object[])value;
-            foreach (object str in listString)
-                lststr.Add(str.ToString());
-            return lststr;
+            object[] values = (object[])value;
+            foreach (object str in values)
+                list.Add(str.ToString());
+            return list;
         }
-        private string Createemailmime(string destPath, string cc, string text, string emailFormat, List<AttachmentList> attachmentList, List<NSFEmailAddress> froms, List<NSFEmailAddress> toList, List<NSFEmailAddress> ccList, List<NSFEmailAddress> bccList, string sentDate, string subject, object recEmbedded)
+        private string Createemailmime(string destPath, string cc, string text, string emailFormat, List<AttachmentList> attachmentList, List<NSFEmailAddress> froms, List<NSFEmailAddress> toList, List<NSFEmailAddress> ccList, List<NSFEmailAddress> bccList, string sentDate, string subject, object receivedText)
         {
             string fileName = "";
             try
@@ -1238,11 +1238,11 @@ namespace WelraVia
                 }
                 try
                 {
-                    // getMIMEListValue returns null for a null input. The foreach then throws and
+                    // getItemTextList returns null for a null input. The foreach then throws and
                     // the catch skips the X-Lotus-FromDomain headers entirely, so a null
-                    // recEmbedded simply adds none.
-                    List<string> richEmbedded = getMIMEListValue(recEmbedded);
-                    foreach (string str in richEmbedded)
+                    // receivedText simply adds none.
+                    List<string> receivedValues = getItemTextList(receivedText);
+                    foreach (string str in receivedValues)
                     {
                         mainEntity.Header.Add("X-Lotus-FromDomain", str);
                     }
@@ -1263,17 +1263,17 @@ namespace WelraVia
                     // body part.
                     if (attachmentList.Count != 0)
                     {
-                        foreach (AttachmentList str in attachmentList)
+                        foreach (AttachmentList attachmentItem in attachmentList)
                         {
-                            if (str != null)
+                            if (attachmentItem != null)
                             {
-                                fileName = System.IO.Path.GetFileName(str.filepath);
+                                fileName = System.IO.Path.GetFileName(attachmentItem.filepath);
                                 attachment = mainEntity.ChildEntities.Add();
                                 attachment.ContentType = MediaType_enum.Application_octet_stream;
                                 attachment.ContentDisposition = ContentDisposition_enum.Attachment;
                                 attachment.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
                                 attachment.ContentDisposition_FileName = fileName;
-                                attachment.DataFromFile(str.filepath);
+                                attachment.DataFromFile(attachmentItem.filepath);
                             }
                         }
                     }
@@ -1356,7 +1356,7 @@ namespace WelraVia
         private List<NSFEmailAddress> getEmailList(object item)
         {
 
-            List<NSFEmailAddress> recepient = new List<NSFEmailAddress>();
+            List<NSFEmailAddress> recipients = new List<NSFEmailAddress>();
             string to = "";
             if (item == null)
             {
@@ -1366,11 +1366,11 @@ namespace WelraVia
             try
             {
                 item.GetType();
-                object[] listString1 = (object[])item;
+                object[] values = (object[])item;
 
-                if (listString1.Count() > 0)
+                if (values.Count() > 0)
                 {
-                    foreach (object str in listString1)
+                    foreach (object str in values)
                     {
                         to = str.ToString();
 
@@ -1383,7 +1383,7 @@ namespace WelraVia
                                 // Canonical names lose "CN=", '@' and ".NSF!!" become '-', and the
                                 // text is cut at the first '/' only when a '-' is present. The
                                 // result is then parsed as a mail address.
-                                if (isupdate)
+                                if (useSmtpMap)
                                 {
                                     to = getNotesContatctValue(to);
                                 }
@@ -1398,12 +1398,12 @@ namespace WelraVia
                                         to = to.Split(new char[] { '/' })[0];
                                     }
                                 }
-                                MailAddress address1 = new MailAddress(to);
-                                emailaddress.Address = address1.Address;
-                                emailaddress.Name = address1.DisplayName;
-                                if (string.IsNullOrEmpty(address1.DisplayName))
+                                MailAddress address = new MailAddress(to);
+                                emailaddress.Address = address.Address;
+                                emailaddress.Name = address.DisplayName;
+                                if (string.IsNullOrEmpty(address.DisplayName))
                                 {
-                                    emailaddress.Name = address1.Address;
+                                    emailaddress.Name = address.Address;
                                 }
                             }
                             catch
@@ -1425,13 +1425,13 @@ namespace WelraVia
                                     emailaddress.DisplayString = to;
                                 }
                             }
-                            recepient.Add(emailaddress);
+                            recipients.Add(emailaddress);
                         }
                     }
                 }
             }
             catch { }
-            return recepient;
+            return recipients;
         }
         private void MigrateMessagesIMAP(String NSFFolder, ImapFolderInfo folderInfo)
         {
@@ -1443,19 +1443,19 @@ namespace WelraVia
                 {
                     NotesView notesview;
                     List<AttachmentList> attachmentLists;
-                    string data, messageHTML, text, tempreceivedDate;
-                    NotesViewEntry doc;
+                    string data, plainBody, text, plainText;
+                    NotesViewEntry entry;
                     NotesDocument mail;
-                    NotesItem myitem;
-                    string messageText;
-                    NotesMIMEEntity richTextEntity, child, format;
-                    NotesViewEntry doc1;
+                    NotesItem bodyItem;
+                    string htmlBody;
+                    NotesMIMEEntity bodyEntity, child, nextEntity;
+                    NotesViewEntry headerEntry;
                     List<NSFEmailAddress> from, toList, ccList, bccList;
                     string emailsubject, sentdate, strFileName;
-                    object RichEmbedded;
-                    NotesDocument date;
-                    object[] items;
-                    string AttachmentFileName, AttachmentDisplayName, AttachmentPath;
+                    object receivedText;
+                    NotesDocument headerDoc;
+                    object[] fileNames;
+                    string AttachmentFileName, AttachmentDir, AttachmentPath;
                     AttachmentList oAttachment;
                     notesview = database.GetView(NSFFolder);
                     attachmentLists = new List<AttachmentList>();
@@ -1488,35 +1488,34 @@ namespace WelraVia
                             break;
                         }
                         data = "";
-                        messageHTML = "";
+                        plainBody = "";
                         text = "";
-                        tempreceivedDate = "";
+                        plainText = "";
                         try
                         {
-                            doc = collection.GetNthEntry(i);
-                            if (doc != null)
+                            entry = collection.GetNthEntry(i);
+                            if (entry != null)
                             {
-                                mail = doc.Document;
-                                myitem = mail.GetFirstItem("Body");
-                                messageText = "";
-                                if (myitem != null)
+                                mail = entry.Document;
+                                bodyItem = mail.GetFirstItem("Body");
+                                htmlBody = "";
+                                if (bodyItem != null)
                                 {
-                                    richTextEntity = myitem.GetMIMEEntity();
-                                    if (richTextEntity != null)
+                                    bodyEntity = bodyItem.GetMIMEEntity();
+                                    if (bodyEntity != null)
                                     {
-                                        if (richTextEntity.ContentType.ToLower().ToString() == "multipart")
+                                        if (bodyEntity.ContentType.ToLower().ToString() == "multipart")
                                         {
                                             // This walks the MIME tree depth-first: first child,
                                             // else next sibling, else the parent's next sibling.
                                             // It climbs only one level, so the walk stops when a
                                             // subtree two or more levels deep ends without a
                                             // sibling.
-                                            for (child = richTextEntity.GetFirstChildEntity(); child != null; child = format)
+                                            for (child = bodyEntity.GetFirstChildEntity(); child != null; child = nextEntity)
                                             {
                                                 // Base64 parts are decoded as UTF-8 before use. HTML
-                                                // parts accumulate into messageText and plain parts
-                                                // into messageHTML, so the names are swapped
-                                                // relative to their content.
+                                                // parts accumulate into htmlBody and plain parts
+                                                // into plainBody.
                                                 if (child.Encoding.ToString() == "base64")
                                                 {
                                                     if (child.ContentSubType.ToLower().ToString() == "html")
@@ -1525,12 +1524,12 @@ namespace WelraVia
                                                         text = DecodeFrom64(text);
                                                         text = text.Replace("&EMSP;", " ");
                                                         text = text.Replace(" " + Environment.NewLine, "");
-                                                        messageText += text;
+                                                        htmlBody += text;
                                                     }
                                                     else if (child.ContentSubType.ToLower().ToString() == "plain")
                                                     {
                                                         text = child.ContentAsText;
-                                                        messageHTML += DecodeFrom64(text);
+                                                        plainBody += DecodeFrom64(text);
                                                     }
                                                 }
                                                 else if (child.ContentSubType.ToLower().ToString() == "html")
@@ -1538,22 +1537,22 @@ namespace WelraVia
                                                     text = child.ContentAsText;
                                                     text = text.Replace("&EMSP;", " ");
                                                     text = text.Replace(" " + Environment.NewLine, "");
-                                                    messageText += text;
+                                                    htmlBody += text;
                                                 }
                                                 else if (child.ContentSubType.ToLower().ToString() == "plain")
                                                 {
-                                                    messageHTML += child.ContentAsText;
+                                                    plainBody += child.ContentAsText;
                                                 }
-                                                format = child.GetFirstChildEntity();
-                                                if (format == null)
+                                                nextEntity = child.GetFirstChildEntity();
+                                                if (nextEntity == null)
                                                 {
-                                                    format = child.GetNextSibling();
-                                                    if (format == null)
+                                                    nextEntity = child.GetNextSibling();
+                                                    if (nextEntity == null)
                                                     {
-                                                        format = child.GetParentEntity();
-                                                        if (format != null)
+                                                        nextEntity = child.GetParentEntity();
+                                                        if (nextEntity != null)
                                                         {
-                                                            format = format.GetNextSibling();
+                                                            nextEntity = nextEntity.GetNextSibling();
                                                         }
                                                     }
                                                 }
@@ -1561,22 +1560,22 @@ namespace WelraVia
                                         }
                                         else
                                         {
-                                            if (richTextEntity.Encoding.ToString() == "base64")
+                                            if (bodyEntity.Encoding.ToString() == "base64")
                                             {
                                                 try
                                                 {
-                                                    if (richTextEntity.ContentSubType.ToLower().ToString() == "html")
+                                                    if (bodyEntity.ContentSubType.ToLower().ToString() == "html")
                                                     {
-                                                        text = richTextEntity.ContentAsText;
+                                                        text = bodyEntity.ContentAsText;
                                                         text = DecodeFrom64(text);
                                                         text = text.Replace("&EMSP;", " ");
                                                         text = text.Replace("\r\n", "");
-                                                        messageText += text;
+                                                        htmlBody += text;
                                                     }
-                                                    else if (richTextEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                    else if (bodyEntity.ContentSubType.ToLower().ToString() == "plain")
                                                     {
-                                                        text = richTextEntity.ContentAsText;
-                                                        messageHTML += DecodeFrom64(text);
+                                                        text = bodyEntity.ContentAsText;
+                                                        plainBody += DecodeFrom64(text);
                                                     }
                                                 }
                                                 catch (Exception)
@@ -1588,13 +1587,13 @@ namespace WelraVia
                                             {
                                                 try
                                                 {
-                                                    if (richTextEntity.ContentSubType.ToLower().ToString() == "html")
+                                                    if (bodyEntity.ContentSubType.ToLower().ToString() == "html")
                                                     {
-                                                        messageText = richTextEntity.ContentAsText;
+                                                        htmlBody = bodyEntity.ContentAsText;
                                                     }
-                                                    else if (richTextEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                    else if (bodyEntity.ContentSubType.ToLower().ToString() == "plain")
                                                     {
-                                                        messageHTML += richTextEntity.ContentAsText;
+                                                        plainBody += bodyEntity.ContentAsText;
                                                     }
                                                 }
                                                 catch (Exception)
@@ -1602,9 +1601,9 @@ namespace WelraVia
 
                                                 }
                                             }
-                                            if (messageText == null)
+                                            if (htmlBody == null)
                                             {
-                                                messageText = myitem.Text;
+                                                htmlBody = bodyItem.Text;
                                             }
                                         }
                                     }
@@ -1614,20 +1613,20 @@ namespace WelraVia
                                         {
                                             if (extactBodyByDXL)
                                             {
-                                                messageText = extactDXLBody(mail);
+                                                htmlBody = extactDXLBody(mail);
                                             }
-                                            else messageHTML = myitem.Text;
+                                            else plainBody = bodyItem.Text;
                                         }
                                         catch { }
                                     }
-                                    data = messageText;
-                                    // tempreceivedDate carries the plain-text part. It becomes the
+                                    data = htmlBody;
+                                    // plainText carries the plain-text part. It becomes the
                                     // body only when no HTML text was found (see the EmailFormat =
                                     // "MIME" branch below).
-                                    tempreceivedDate = messageHTML;
+                                    plainText = plainBody;
                                 }
                             }
-                            doc = null;
+                            entry = null;
                         }
                         catch (Exception)
                         {
@@ -1635,7 +1634,7 @@ namespace WelraVia
                         // The same entry is fetched again so that header and attachment extraction
                         // runs in its own try block. A failure while reading the body therefore
                         // does not lose recipients, subject or attachments.
-                        doc1 = collection.GetNthEntry(i);
+                        headerEntry = collection.GetNthEntry(i);
                         string displayName = "";
                         from = null;
                         toList = null;
@@ -1643,49 +1642,49 @@ namespace WelraVia
                         bccList = null;
                         emailsubject = "";
                         sentdate = "";
-                        RichEmbedded = null;
-                        if (doc1 != null)
+                        receivedText = null;
+                        if (headerEntry != null)
                         {
                             try
                             {
-                                date = doc1.Document;
-                                displayName = getMIMEValue(date.GetItemValue("Subject"));
-                                toList = getEmailList(date.GetItemValue("SendTo"));
-                                ccList = getEmailList(date.GetItemValue("CopyTo"));
-                                bccList = getEmailList(date.GetItemValue("BlindCopyTo"));
-                                from = getEmailList(date.GetItemValue("From"));
-                                emailsubject = getMIMEValue(date.GetItemValue("Subject"));
-                                RichEmbedded = date.GetReceivedItemText();
+                                headerDoc = headerEntry.Document;
+                                displayName = getItemText(headerDoc.GetItemValue("Subject"));
+                                toList = getEmailList(headerDoc.GetItemValue("SendTo"));
+                                ccList = getEmailList(headerDoc.GetItemValue("CopyTo"));
+                                bccList = getEmailList(headerDoc.GetItemValue("BlindCopyTo"));
+                                from = getEmailList(headerDoc.GetItemValue("From"));
+                                emailsubject = getItemText(headerDoc.GetItemValue("Subject"));
+                                receivedText = headerDoc.GetReceivedItemText();
                                 // Some documents store the subject under "Subj" instead of
                                 // "Subject"; that item is tried only when "Subject" produced an
                                 // empty string.
                                 if (emailsubject == "" || emailsubject == null)
                                 {
-                                    emailsubject = getMIMEValue(date.GetItemValue("Subj"));
+                                    emailsubject = getItemText(headerDoc.GetItemValue("Subj"));
                                 }
-                                sentdate = getMIMEValue(date.GetItemValue("PostedDate"));
+                                sentdate = getItemText(headerDoc.GetItemValue("PostedDate"));
                                 DateTime postedDate;
                                 if (chkDateFilter.Checked && !(DateTime.TryParse(sentdate, out postedDate) && CheckDateInRange(postedDate, dtFromDate.Value, dtToDate.Value)))
                                 {
                                     continue;
                                 }
                                 attachmentLists = new List<AttachmentList>();
-                                if (date.HasEmbedded)
+                                if (headerDoc.HasEmbedded)
                                 {
-                                    object[] object1 = (object[])date.Items;
-                                    foreach (NotesItem notesitem in object1)
+                                    object[] docItems = (object[])headerDoc.Items;
+                                    foreach (NotesItem notesitem in docItems)
                                     {
                                         if (notesitem.Name.Equals("$FILE"))
                                         {
-                                            items = (object[])notesitem.Values;
-                                            AttachmentFileName = items[0].ToString();
+                                            fileNames = (object[])notesitem.Values;
+                                            AttachmentFileName = fileNames[0].ToString();
                                             // Each message's attachments go into their own
                                             // directory, named as tempPath followed by the entry
                                             // index i. This keeps same-named attachments from
                                             // different messages apart.
-                                            AttachmentDisplayName = tempPath + i.ToString();
-                                            Directory.CreateDirectory(AttachmentDisplayName);
-                                            string attachmentLocalName = Path.GetFileName(items[0].ToString());
+                                            AttachmentDir = tempPath + i.ToString();
+                                            Directory.CreateDirectory(AttachmentDir);
+                                            string attachmentLocalName = Path.GetFileName(fileNames[0].ToString());
                                             // Path.GetFileName drops any directory part of the
                                             // stored name. Empty, "." and ".." results are
                                             // skipped, so the extracted file always lands directly
@@ -1694,7 +1693,7 @@ namespace WelraVia
                                             {
                                                 continue;
                                             }
-                                            AttachmentPath = AttachmentDisplayName + "\\" + attachmentLocalName;
+                                            AttachmentPath = AttachmentDir + "\\" + attachmentLocalName;
                                             oAttachment = new AttachmentList();
                                             oAttachment.fileName = AttachmentFileName;
                                             oAttachment.filepath = AttachmentPath;
@@ -1704,7 +1703,7 @@ namespace WelraVia
                                             // names a file that does not exist, and the catch
                                             // around the loop ends processing of the remaining
                                             // items.
-                                            date.GetAttachment(items[0].ToString()).ExtractFile(AttachmentPath);
+                                            headerDoc.GetAttachment(fileNames[0].ToString()).ExtractFile(AttachmentPath);
                                         }
                                     }
                                 }
@@ -1713,7 +1712,7 @@ namespace WelraVia
                             {
                             }
                         }
-                        doc1 = null;
+                        headerEntry = null;
                         // HTML bodies are stripped of CDATA markers, zero-width and em-space
                         // entities, square brackets and simple div/font/i/br/p tags, and &nbsp;
                         // becomes a line break. Any literal '[' or ']' in the message text is
@@ -1743,7 +1742,7 @@ namespace WelraVia
                             // using the collected plain part (Createemailmime treats "MIME" as
                             // plain text).
                             EmailFormat = "MIME";
-                            data = tempreceivedDate;
+                            data = plainText;
                         }
                         try
                         {
@@ -1752,9 +1751,9 @@ namespace WelraVia
                             // The EML file gets a random 8+ digit name under tempPath.
                             // IMAPCreateMessage appends it to the currently selected IMAP folder,
                             // and the file is then deleted here as well as inside
-                            // IMAPCreateDraftMessage, so it only lives for one message.
+                            // IMAPAppendMessage, so it only lives for one message.
                             Createemailmime(strFileName, "", data, EmailFormat, attachmentLists,
-                                          from, toList, ccList, bccList, sentdate, emailsubject, RichEmbedded);
+                                          from, toList, ccList, bccList, sentdate, emailsubject, receivedText);
                             IMAPCreateMessage("ENU", strFileName);
                             File.Delete(strFileName);
                         }
@@ -1789,7 +1788,7 @@ namespace WelraVia
         /// The EML file is appended to the currently selected IMAP folder and then deleted.
         /// Failures are swallowed, so a failed append leaves the file for the caller's own delete.
         /// </summary>
-        private void IMAPCreateDraftMessage(string path)
+        private void IMAPAppendMessage(string path)
         {
             try
             {
