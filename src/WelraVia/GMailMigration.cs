@@ -1063,7 +1063,6 @@ namespace WelraVia
                 return string.Empty;
             try
             {
-                var type = value.GetType();
                 object[] values = (object[])value;
 
                 if (values.Count() != 0)
@@ -1096,7 +1095,6 @@ namespace WelraVia
             List<string> list = new List<string>();
             if (value == null)
                 return null;
-            var type = value.GetType();
             object[] values = (object[])value;
             foreach (object str in values)
                 list.Add(str.ToString());
@@ -1365,7 +1363,6 @@ namespace WelraVia
 
             try
             {
-                item.GetType();
                 object[] values = (object[])item;
 
                 if (values.Count() > 0)
@@ -1504,7 +1501,7 @@ namespace WelraVia
                                     bodyEntity = bodyItem.GetMIMEEntity();
                                     if (bodyEntity != null)
                                     {
-                                        if (bodyEntity.ContentType.ToLower().ToString() == "multipart")
+                                        if (bodyEntity.ContentType.ToLower() == "multipart")
                                         {
                                             // This walks the MIME tree depth-first: first child,
                                             // else next sibling, else the parent's next sibling.
@@ -1518,7 +1515,7 @@ namespace WelraVia
                                                 // into plainBody.
                                                 if (child.Encoding.ToString() == "base64")
                                                 {
-                                                    if (child.ContentSubType.ToLower().ToString() == "html")
+                                                    if (child.ContentSubType.ToLower() == "html")
                                                     {
                                                         text = child.ContentAsText;
                                                         text = DecodeFrom64(text);
@@ -1526,20 +1523,20 @@ namespace WelraVia
                                                         text = text.Replace(" " + Environment.NewLine, "");
                                                         htmlBody += text;
                                                     }
-                                                    else if (child.ContentSubType.ToLower().ToString() == "plain")
+                                                    else if (child.ContentSubType.ToLower() == "plain")
                                                     {
                                                         text = child.ContentAsText;
                                                         plainBody += DecodeFrom64(text);
                                                     }
                                                 }
-                                                else if (child.ContentSubType.ToLower().ToString() == "html")
+                                                else if (child.ContentSubType.ToLower() == "html")
                                                 {
                                                     text = child.ContentAsText;
                                                     text = text.Replace("&EMSP;", " ");
                                                     text = text.Replace(" " + Environment.NewLine, "");
                                                     htmlBody += text;
                                                 }
-                                                else if (child.ContentSubType.ToLower().ToString() == "plain")
+                                                else if (child.ContentSubType.ToLower() == "plain")
                                                 {
                                                     plainBody += child.ContentAsText;
                                                 }
@@ -1564,7 +1561,7 @@ namespace WelraVia
                                             {
                                                 try
                                                 {
-                                                    if (bodyEntity.ContentSubType.ToLower().ToString() == "html")
+                                                    if (bodyEntity.ContentSubType.ToLower() == "html")
                                                     {
                                                         text = bodyEntity.ContentAsText;
                                                         text = DecodeFrom64(text);
@@ -1572,7 +1569,7 @@ namespace WelraVia
                                                         text = text.Replace("\r\n", "");
                                                         htmlBody += text;
                                                     }
-                                                    else if (bodyEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                    else if (bodyEntity.ContentSubType.ToLower() == "plain")
                                                     {
                                                         text = bodyEntity.ContentAsText;
                                                         plainBody += DecodeFrom64(text);
@@ -1587,11 +1584,11 @@ namespace WelraVia
                                             {
                                                 try
                                                 {
-                                                    if (bodyEntity.ContentSubType.ToLower().ToString() == "html")
+                                                    if (bodyEntity.ContentSubType.ToLower() == "html")
                                                     {
                                                         htmlBody = bodyEntity.ContentAsText;
                                                     }
-                                                    else if (bodyEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                    else if (bodyEntity.ContentSubType.ToLower() == "plain")
                                                     {
                                                         plainBody += bodyEntity.ContentAsText;
                                                     }
