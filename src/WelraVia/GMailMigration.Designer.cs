@@ -384,11 +384,11 @@ namespace WelraVia
             this.trvFolders.ImageIndex = 0;
             this.trvFolders.ImageList = this.ImgList;
             this.trvFolders.Location = new System.Drawing.Point(3, 16);
-            this.trvFolders.Name = "treeView";
+            this.trvFolders.Name = "trvFolders";
             this.trvFolders.SelectedImageIndex = 0;
             this.trvFolders.Size = new System.Drawing.Size(221, 640);
             this.trvFolders.TabIndex = 21;
-            this.trvFolders.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.treeView_AfterCheck);
+            this.trvFolders.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.trvFolders_AfterCheck);
             // 
             // ImgList
             // 

@@ -24,7 +24,7 @@ namespace WelraVia
         bool StopThread;
         string connectSecurity = "Secure Socket Layer (SSL)", connectHost = "imap.gmail.com", connectPort = "";
         ImapFolderInfoCollection folders;
-        string draftFolderName = "Inbox";
+        string flaggedFolderName = "Inbox";
         ImapFolderInfo destDirectory;
         private NotesDXLExporter exporter;
         bool useSmtpMap = false;
@@ -452,7 +452,7 @@ namespace WelraVia
         /// Setting Checked on a child raises AfterCheck again for that child, so checking
         /// propagates down the whole subtree.
         /// </summary>
-        private void treeView_AfterCheck(object sender, TreeViewEventArgs e)
+        private void trvFolders_AfterCheck(object sender, TreeViewEventArgs e)
         {
             if (e.Node.Checked)
                 CheckAllChildNodes(e.Node, true);
@@ -631,7 +631,7 @@ namespace WelraVia
                             {
                                 if (imapfolder.Name.ToLower() == "flagged")
                                 {
-                                    draftFolderName = imapfolder.Name;
+                                    flaggedFolderName = imapfolder.Name;
                                 }
                             }
                         }
@@ -754,7 +754,7 @@ namespace WelraVia
             return false;
         }
 
-        private void IMAPCreateMessage(string path, string name)
+        private void IMAPCreateMessage(string path, string emlPath)
         {
             try
             {
@@ -764,11 +764,11 @@ namespace WelraVia
                     {
                         if (path == "\\Drafts" || path == "Drafts")
                         {
-                            IMAPAppendMessage(name);
+                            IMAPAppendMessage(emlPath);
                         }
                         else
                         {
-                            IMAPAppendMessage(name);
+                            IMAPAppendMessage(emlPath);
                         }
                     }
                     catch (Exception)
@@ -1448,7 +1448,7 @@ namespace WelraVia
                     NotesMIMEEntity bodyEntity, child, nextEntity;
                     NotesViewEntry headerEntry;
                     List<NSFEmailAddress> from, toList, ccList, bccList;
-                    string emailsubject, sentdate, strFileName;
+                    string emailsubject, sentdate, emlPath;
                     object receivedText;
                     NotesDocument headerDoc;
                     object[] fileNames;
@@ -1744,15 +1744,15 @@ namespace WelraVia
                         try
                         {
 
-                            strFileName = tempPath + "\\" + GetFormNumber() + ".eml";
+                            emlPath = tempPath + "\\" + GetFormNumber() + ".eml";
                             // The EML file gets a random 8+ digit name under tempPath.
                             // IMAPCreateMessage appends it to the currently selected IMAP folder,
                             // and the file is then deleted here as well as inside
                             // IMAPAppendMessage, so it only lives for one message.
-                            Createemailmime(strFileName, "", data, EmailFormat, attachmentLists,
+                            Createemailmime(emlPath, "", data, EmailFormat, attachmentLists,
                                           from, toList, ccList, bccList, sentdate, emailsubject, receivedText);
-                            IMAPCreateMessage("ENU", strFileName);
-                            File.Delete(strFileName);
+                            IMAPCreateMessage("ENU", emlPath);
+                            File.Delete(emlPath);
                         }
                         catch
                         { }
@@ -1785,14 +1785,14 @@ namespace WelraVia
         /// The EML file is appended to the currently selected IMAP folder and then deleted.
         /// Failures are swallowed, so a failed append leaves the file for the caller's own delete.
         /// </summary>
-        private void IMAPAppendMessage(string path)
+        private void IMAPAppendMessage(string emlPath)
         {
             try
             {
                 try
                 {
-                    imapClient.AppendMessage(imapClient.CurrentFolder.Name, path);
-                    File.Delete(path);
+                    imapClient.AppendMessage(imapClient.CurrentFolder.Name, emlPath);
+                    File.Delete(emlPath);
                 }
                 catch (Exception)
                 {

@@ -122,7 +122,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
         sql.sqlite_conn.Dispose();
         Run(Sample, f =>
         {
-            var tree = Get<TreeView>(f, "treeView");
+            var tree = Get<TreeView>(f, "trvFolders");
             tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive").Checked = false;
             Get<CheckBox>(f, "chkUseSmtpMap").Checked = true;   // names through the CN-SMTP list
             var status = new List<string>();
