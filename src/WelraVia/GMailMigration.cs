@@ -183,11 +183,11 @@ namespace WelraVia
             if (rootName == "Local Address Books")
             {
                 string fullPath = "";
-                TreeNode lastNode = null;
+                TreeNode temp = null;
                 foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    lastNode = null;
+                    temp = null;
                     string folderPath = folderItem.folderpath;
                     if (folderPath != null)
                     {
@@ -209,22 +209,22 @@ namespace WelraVia
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (lastNode == null)
+                                    if (temp == null)
                                     {
                                         // folderItem.TreeNode ends on its deepest level, a new
                                         // node or one that already exists.
-                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                     else
                                     {
-                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = temp.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                 }
                                 else
-                                    folderItem.TreeNode = lastNode = foundNodes[0];
-                                lastNode.Expand();
+                                    folderItem.TreeNode = temp = foundNodes[0];
+                                temp.Expand();
                             }
                         }
                     }
@@ -233,11 +233,11 @@ namespace WelraVia
             else if (rootName == "Archived")
             {
                 string fullPath = "";
-                TreeNode lastNode = null;
+                TreeNode temp = null;
                 foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    lastNode = null;
+                    temp = null;
                     string folderPath = folderItem.folderpath;
                     if (folderPath != null && folderItem.type.ToLower().Contains("Archived".ToLower()))
                     {
@@ -254,20 +254,20 @@ namespace WelraVia
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (lastNode == null)
+                                    if (temp == null)
                                     {
-                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                     else
                                     {
-                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = temp.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                 }
                                 else
-                                    folderItem.TreeNode = lastNode = foundNodes[0];
-                                lastNode.Expand();
+                                    folderItem.TreeNode = temp = foundNodes[0];
+                                temp.Expand();
                             }
                         }
                     }
@@ -276,11 +276,11 @@ namespace WelraVia
             else if (rootName == "Calendar")
             {
                 string fullPath = "";
-                TreeNode lastNode = null;
+                TreeNode temp = null;
                 foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    lastNode = null;
+                    temp = null;
                     string folderPath = folderItem.folderpath;
                     if (folderPath != null && folderItem.type.ToLower().Contains("APPOINTMENTS".ToLower()))
                     {
@@ -297,20 +297,20 @@ namespace WelraVia
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (lastNode == null)
+                                    if (temp == null)
                                     {
-                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                     else
                                     {
-                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = temp.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                 }
                                 else
-                                    folderItem.TreeNode = lastNode = foundNodes[0];
-                                lastNode.Expand();
+                                    folderItem.TreeNode = temp = foundNodes[0];
+                                temp.Expand();
                             }
                         }
                     }
@@ -319,11 +319,11 @@ namespace WelraVia
             else if (rootName == "Inbox")
             {
                 string fullPath = "";
-                TreeNode lastNode = null;
+                TreeNode temp = null;
                 foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    lastNode = null;
+                    temp = null;
                     string folderPath = folderItem.folderpath;
                     if (folderPath != null && folderItem.type.ToLower().Contains("MAIL_INBOX".ToLower()))
                     {
@@ -340,20 +340,20 @@ namespace WelraVia
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (lastNode == null)
+                                    if (temp == null)
                                     {
-                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                     else
                                     {
-                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = temp.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                 }
                                 else
-                                    folderItem.TreeNode = lastNode = foundNodes[0];
-                                lastNode.Expand();
+                                    folderItem.TreeNode = temp = foundNodes[0];
+                                temp.Expand();
                             }
                         }
                     }
@@ -362,11 +362,11 @@ namespace WelraVia
             else if (rootName == "Sent")
             {
                 string fullPath = "";
-                TreeNode lastNode = null;
+                TreeNode temp = null;
                 foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    lastNode = null;
+                    temp = null;
                     string folderPath = folderItem.folderpath;
                     if (folderPath != null && folderItem.type.ToLower().Contains("SENT".ToLower()))
                     {
@@ -383,20 +383,20 @@ namespace WelraVia
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (lastNode == null)
+                                    if (temp == null)
                                     {
-                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                     else
                                     {
-                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = temp.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                 }
                                 else
-                                    folderItem.TreeNode = lastNode = foundNodes[0];
-                                lastNode.Expand();
+                                    folderItem.TreeNode = temp = foundNodes[0];
+                                temp.Expand();
                             }
                         }
                     }
@@ -405,11 +405,11 @@ namespace WelraVia
             else if (rootName == "Deleted Items")
             {
                 string fullPath = "";
-                TreeNode lastNode = null;
+                TreeNode temp = null;
                 foreach (FolderList folderItem in folderList)
                 {
                     fullPath = "";
-                    lastNode = null;
+                    temp = null;
                     string folderPath = folderItem.folderpath;
                     if (folderPath != null && folderItem.type.ToLower().Contains("Deleted Items".ToLower()))
                     {
@@ -426,20 +426,20 @@ namespace WelraVia
                                 TreeNode[] foundNodes = node.Nodes.Find(fullPath, true);
                                 if (foundNodes.Length == 0)
                                 {
-                                    if (lastNode == null)
+                                    if (temp == null)
                                     {
-                                        lastNode = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = node.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                     else
                                     {
-                                        lastNode = lastNode.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
-                                        folderItem.TreeNode = lastNode;
+                                        temp = temp.Nodes.Add(fullPath, cleanName, iconInd, iconInd);
+                                        folderItem.TreeNode = temp;
                                     }
                                 }
                                 else
-                                    folderItem.TreeNode = lastNode = foundNodes[0];
-                                lastNode.Expand();
+                                    folderItem.TreeNode = temp = foundNodes[0];
+                                temp.Expand();
                             }
                         }
                     }
@@ -1441,7 +1441,7 @@ namespace WelraVia
                     NotesView notesview;
                     List<AttachmentList> attachmentLists;
                     string data, plainBody, text, plainText;
-                    NotesViewEntry entry;
+                    NotesViewEntry doc;
                     NotesDocument mail;
                     NotesItem bodyItem;
                     string htmlBody;
@@ -1451,7 +1451,7 @@ namespace WelraVia
                     string emailsubject, sentdate, emlPath;
                     object receivedText;
                     NotesDocument headerDoc;
-                    object[] fileNames;
+                    object[] items;
                     string AttachmentFileName, AttachmentDir, AttachmentPath;
                     AttachmentList oAttachment;
                     notesview = database.GetView(NSFFolder);
@@ -1490,10 +1490,10 @@ namespace WelraVia
                         plainText = "";
                         try
                         {
-                            entry = collection.GetNthEntry(i);
-                            if (entry != null)
+                            doc = collection.GetNthEntry(i);
+                            if (doc != null)
                             {
-                                mail = entry.Document;
+                                mail = doc.Document;
                                 bodyItem = mail.GetFirstItem("Body");
                                 htmlBody = "";
                                 if (bodyItem != null)
@@ -1623,7 +1623,7 @@ namespace WelraVia
                                     plainText = plainBody;
                                 }
                             }
-                            entry = null;
+                            doc = null;
                         }
                         catch (Exception)
                         {
@@ -1673,15 +1673,15 @@ namespace WelraVia
                                     {
                                         if (notesitem.Name.Equals("$FILE"))
                                         {
-                                            fileNames = (object[])notesitem.Values;
-                                            AttachmentFileName = fileNames[0].ToString();
+                                            items = (object[])notesitem.Values;
+                                            AttachmentFileName = items[0].ToString();
                                             // Each message's attachments go into their own
                                             // directory, named as tempPath followed by the entry
                                             // index i. This keeps same-named attachments from
                                             // different messages apart.
                                             AttachmentDir = tempPath + i.ToString();
                                             Directory.CreateDirectory(AttachmentDir);
-                                            string attachmentLocalName = Path.GetFileName(fileNames[0].ToString());
+                                            string attachmentLocalName = Path.GetFileName(items[0].ToString());
                                             // Path.GetFileName drops any directory part of the
                                             // stored name. Empty, "." and ".." results are
                                             // skipped, so the extracted file always lands directly
@@ -1700,7 +1700,7 @@ namespace WelraVia
                                             // names a file that does not exist, and the catch
                                             // around the loop ends processing of the remaining
                                             // items.
-                                            headerDoc.GetAttachment(fileNames[0].ToString()).ExtractFile(AttachmentPath);
+                                            headerDoc.GetAttachment(items[0].ToString()).ExtractFile(AttachmentPath);
                                         }
                                     }
                                 }
