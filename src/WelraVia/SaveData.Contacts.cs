@@ -92,7 +92,7 @@ namespace WelraVia
                     for (int eCnt = 1; eCnt <= nMatches; eCnt++)
                     {
                         // As in the mail export, a stop takes effect before the next entry.
-                        if (NfXWPmtVCT == 1)
+                        if (abortFlag == 1)
                         {
                             break;
                         }

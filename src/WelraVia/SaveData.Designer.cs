@@ -6,30 +6,29 @@ namespace WelraVia
 {
     partial class SaveData
     {
-        // Controls the other parts use under these names; SaveData.cs declares the rest.
-        private GroupBox jmd8uOjKNS, RHd8ZdDITq, TIa81QBHVx;
-        private Panel k7Y8BM6RvT, iet8Sa8OdX;
-        private ComboBox T1p8fdjO9N;
-        private CheckBox fv98n619f9, UCk8RTLfWU;
-        private Label dtk8HTDGqV;
+        private GroupBox foldersGroup, optionsGroup, destinationGroup;
+        private Panel settingsPanel, spinnerPanel;
+        private ComboBox splitSizeCombo;
+        private CheckBox splitPstBox, dottedAddressesBox;
+        private Label folderStatusLabel;
         private Button abortButton;
         private OLVColumn optionColumn, descriptionColumn;
 
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            jmd8uOjKNS = new GroupBox();
+            foldersGroup = new GroupBox();
             folderTree = new TreeView();
-            RHd8ZdDITq = new GroupBox();
+            optionsGroup = new GroupBox();
             fileListView = new FastObjectListView();
             optionColumn = new OLVColumn();
             descriptionColumn = new OLVColumn();
-            k7Y8BM6RvT = new Panel();
+            settingsPanel = new Panel();
             exportGroup = new GroupBox();
             formatCombo = new ComboBox();
-            fv98n619f9 = new CheckBox();
-            T1p8fdjO9N = new ComboBox();
-            UCk8RTLfWU = new CheckBox();
+            splitPstBox = new CheckBox();
+            splitSizeCombo = new ComboBox();
+            dottedAddressesBox = new CheckBox();
             filterGroup = new GroupBox();
             pstOption = new RadioButton();
             msgOption = new RadioButton();
@@ -45,13 +44,13 @@ namespace WelraVia
             fromPicker = new DateTimePicker();
             toLabel = new Label();
             toPicker = new DateTimePicker();
-            TIa81QBHVx = new GroupBox();
+            destinationGroup = new GroupBox();
             pathBox = new TextBox();
             browseButton = new Button();
-            dtk8HTDGqV = new Label();
+            folderStatusLabel = new Label();
             progressBar = new ProgressBar();
             statusLabel = new Label();
-            iet8Sa8OdX = new Panel();
+            spinnerPanel = new Panel();
             loadingSpinner = new MRG.Controls.UI.LoadingCircle();
             startButton = new Button();
             abortButton = new Button();
@@ -59,17 +58,17 @@ namespace WelraVia
             SuspendLayout();
 
             // Folders of the source files, checked for export.
-            jmd8uOjKNS.Text = "Folders";
-            jmd8uOjKNS.SetBounds(12, 12, 300, 380);
-            jmd8uOjKNS.Controls.Add(folderTree);
+            foldersGroup.Text = "Folders";
+            foldersGroup.SetBounds(12, 12, 300, 380);
+            foldersGroup.Controls.Add(folderTree);
             folderTree.Dock = DockStyle.Fill;
             folderTree.CheckBoxes = true;
             folderTree.AfterCheck += TreeView_AfterCheck;
 
             // Export options (one checked at a time).
-            RHd8ZdDITq.Text = "Export options";
-            RHd8ZdDITq.SetBounds(324, 12, 424, 150);
-            RHd8ZdDITq.Controls.Add(fileListView);
+            optionsGroup.Text = "Export options";
+            optionsGroup.SetBounds(324, 12, 424, 150);
+            optionsGroup.Controls.Add(fileListView);
             optionColumn.Text = "Option";
             optionColumn.AspectName = "ExportOption";
             optionColumn.Width = 160;
@@ -87,22 +86,22 @@ namespace WelraVia
             fileListView.ItemChecked += ObjListView1ItemChecked;
 
             // Format, PST split, folder filter and date filter; disabled while exporting.
-            k7Y8BM6RvT.SetBounds(324, 168, 424, 224);
-            k7Y8BM6RvT.Controls.AddRange(new Control[] { exportGroup, filterGroup, dateGroup });
+            settingsPanel.SetBounds(324, 168, 424, 224);
+            settingsPanel.Controls.AddRange(new Control[] { exportGroup, filterGroup, dateGroup });
             exportGroup.Text = "Format";
             exportGroup.SetBounds(0, 0, 424, 76);
-            exportGroup.Controls.AddRange(new Control[] { formatCombo, fv98n619f9, T1p8fdjO9N, UCk8RTLfWU });
+            exportGroup.Controls.AddRange(new Control[] { formatCombo, splitPstBox, splitSizeCombo, dottedAddressesBox });
             formatCombo.DropDownStyle = ComboBoxStyle.DropDownList;
             formatCombo.Items.AddRange(new object[] { "PST", "MSG", "EML", "EMLX", "HTML", "MBOX" });
             formatCombo.SelectedIndex = 0;
             formatCombo.SetBounds(10, 20, 100, 21);
-            fv98n619f9.Text = "Split PST at GB:";
-            fv98n619f9.SetBounds(130, 20, 120, 22);
-            T1p8fdjO9N.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50" });
-            T1p8fdjO9N.SetBounds(255, 20, 60, 21);
-            T1p8fdjO9N.Validating += CmbStatusValidating;
-            UCk8RTLfWU.Text = "Dotted addresses for quoted names";
-            UCk8RTLfWU.SetBounds(10, 48, 300, 22);
+            splitPstBox.Text = "Split PST at GB:";
+            splitPstBox.SetBounds(130, 20, 120, 22);
+            splitSizeCombo.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50" });
+            splitSizeCombo.SetBounds(255, 20, 60, 21);
+            splitSizeCombo.Validating += CmbStatusValidating;
+            dottedAddressesBox.Text = "Dotted addresses for quoted names";
+            dottedAddressesBox.SetBounds(10, 48, 300, 22);
             filterGroup.Text = "Show";
             filterGroup.SetBounds(0, 80, 424, 70);
             RadioButton[] radios = { pstOption, msgOption, emlOption, nsfOption, allDatesOption, rangeOption, attachmentsOption, bodyOption, selectedOption };
@@ -135,9 +134,9 @@ namespace WelraVia
             toPicker.SetBounds(272, 26, 140, 21);
 
             // Destination folder.
-            TIa81QBHVx.Text = "Destination";
-            TIa81QBHVx.SetBounds(12, 398, 736, 52);
-            TIa81QBHVx.Controls.AddRange(new Control[] { pathBox, browseButton });
+            destinationGroup.Text = "Destination";
+            destinationGroup.SetBounds(12, 398, 736, 52);
+            destinationGroup.Controls.AddRange(new Control[] { pathBox, browseButton });
             pathBox.ReadOnly = true;
             pathBox.SetBounds(10, 20, 620, 21);
             browseButton.Text = "Browse...";
@@ -145,12 +144,12 @@ namespace WelraVia
             browseButton.Click += button2_Click_1;
 
             // Progress, status and buttons.
-            dtk8HTDGqV.SetBounds(12, 456, 736, 18);
+            folderStatusLabel.SetBounds(12, 456, 736, 18);
             progressBar.SetBounds(12, 476, 736, 18);
             statusLabel.SetBounds(12, 504, 420, 20);
-            iet8Sa8OdX.SetBounds(440, 498, 32, 32);
-            iet8Sa8OdX.Visible = false;
-            iet8Sa8OdX.Controls.Add(loadingSpinner);
+            spinnerPanel.SetBounds(440, 498, 32, 32);
+            spinnerPanel.Visible = false;
+            spinnerPanel.Controls.Add(loadingSpinner);
             loadingSpinner.Dock = DockStyle.Fill;
             startButton.Text = "Export";
             startButton.SetBounds(484, 502, 80, 26);
@@ -164,7 +163,7 @@ namespace WelraVia
 
             // The form.
             ClientSize = new Size(760, 540);
-            Controls.AddRange(new Control[] { jmd8uOjKNS, RHd8ZdDITq, k7Y8BM6RvT, TIa81QBHVx, dtk8HTDGqV, progressBar, statusLabel, iet8Sa8OdX, startButton, abortButton, cancelButton });
+            Controls.AddRange(new Control[] { foldersGroup, optionsGroup, settingsPanel, destinationGroup, folderStatusLabel, progressBar, statusLabel, spinnerPanel, startButton, abortButton, cancelButton });
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;

@@ -107,7 +107,7 @@ namespace WelraVia
                                 // throws.
                                 if (strDisplayaddress.ToLower().Contains("\""))
                                 {
-                                    if (mrbWFcCAeL)
+                                    if (useDottedAddresses)
                                     {
                                         strDisplayaddress = checkEmailValidityConvertToDot(strDisplayaddress);
                                     }

@@ -29,21 +29,21 @@ namespace WelraVia
         /// </summary>
         public bool extactBodyByDXL
         {
-            get { return AFGW3dKC0l; }
-            set { AFGW3dKC0l = value; }
+            get { return bodyByDxl; }
+            set { bodyByDxl = value; }
         }
 
      public List<sourceFileList> sourceFileListData { get => sourceFiles; set => sourceFiles = value; }
-        public TreeView treeView { get => yJvWHX4H3i; set => yJvWHX4H3i = value; }
+        public TreeView treeView { get => assignedTreeView; set => assignedTreeView = value; }
         public string SoftwareAs { get => QmKWjL6flS; set => QmKWjL6flS = value; }
-        public string DestinationStoreName { get => JxDWKFpNrn; set => JxDWKFpNrn = value; }
-        public string SourceOSTPath { get => OdfWEsFKbR; set => OdfWEsFKbR = value; }
-        public List<FolderList> folderList { get => c9KW29Eruk; set => c9KW29Eruk = value; }
+        public string DestinationStoreName { get => destinationStoreName; set => destinationStoreName = value; }
+        public string SourceOSTPath { get => sourceOstPath; set => sourceOstPath = value; }
+        public List<FolderList> folderList { get => exportFolders; set => exportFolders = value; }
         public Product pd { get => productInfo; set => productInfo = value; }
-        public string tempPath { get => J6YWImxNHA; set => J6YWImxNHA = value; }
+        public string tempPath { get => tempDirectory; set => tempDirectory = value; }
         public NotesSession session1 { get => notesSession; set => notesSession = value; }
         public NotesDatabase database { get => notesDatabase; set => notesDatabase = value; }
-        public List<NSSMTPCN> nscnList { get => BaTWgYX08R; set => BaTWgYX08R = value; }
+        public List<NSSMTPCN> nscnList { get => cnSmtpList; set => cnSmtpList = value; }
         public SQLData sqldata { get { return sqlData; } set { sqlData = value; } }
         /// <summary>
         /// Fields are set before InitializeComponent, so the export target defaults to "PST" and
@@ -51,8 +51,8 @@ namespace WelraVia
         /// </summary>
         public SaveData()
         {
-          TNC8U7Vs4g = "PST";
-          utCWANaBFr = "";
+          exportFormat = "PST";
+          selectedPstFolder = "";
           dragStart = new Point(0, 0);
           treeNodes = new List<TreeNode>();
           exportOptions = new List<ExportDataOption>();
@@ -65,18 +65,18 @@ namespace WelraVia
         /// </summary>
         private void SaveData_MouseDown(object sender, MouseEventArgs e)
         {
-            wlaWDSUCmA = true;
+            isDragging = true;
             dragStart = new Point(e.X, e.Y);
         }
 
         private void SaveData_MouseUp(object sender, MouseEventArgs e)
         {
-            wlaWDSUCmA = false;
+            isDragging = false;
         }
 
         private void SaveData_MouseMove(object sender, MouseEventArgs e)
         {
-            if (wlaWDSUCmA)
+            if (isDragging)
             {
                 var mousePos = PointToScreen(e.Location);
                 // Subtracting the press offset keeps the window from jumping so its corner sits at
@@ -154,7 +154,7 @@ namespace WelraVia
         {
             try
             {
-                NfXWPmtVCT = 0;
+                abortFlag = 0;
                 // An empty or null destination stops here, before any worker is started.
                 if ((destinationDir == "") || (destinationDir == null))
                 {
@@ -164,7 +164,7 @@ namespace WelraVia
 
                 if (startButton.Text == "Export")
                 {
-                    TNC8U7Vs4g = formatCombo.Text;
+                    exportFormat = formatCombo.Text;
                     // The message is informational; the export below still starts after it.
                     if (SoftwareAs != "Full")
                     {
@@ -294,38 +294,38 @@ namespace WelraVia
                         startButton.Invoke((MethodInvoker)delegate ()
                         {
                             startButton.Enabled = false;
-                            FilteryearLimit = Convert.ToInt32(T1p8fdjO9N.Text);
-                            iet8Sa8OdX.Visible = true;
+                            FilteryearLimit = Convert.ToInt32(splitSizeCombo.Text);
+                            spinnerPanel.Visible = true;
                             loadingSpinner.Active = true;
-                            UCk8RTLfWU.Enabled = false;
-                            k7Y8BM6RvT.Enabled = false;
-                            TIa81QBHVx.Enabled = false;
-                            jmd8uOjKNS.Enabled = false;
+                            dottedAddressesBox.Enabled = false;
+                            settingsPanel.Enabled = false;
+                            destinationGroup.Enabled = false;
+                            foldersGroup.Enabled = false;
                             folderTree.Enabled = false;
-                            RHd8ZdDITq.Enabled = false;
-                            mrbWFcCAeL = UCk8RTLfWU.Checked;
+                            optionsGroup.Enabled = false;
+                            useDottedAddresses = dottedAddressesBox.Checked;
                         });
                     }
                     else
                     {
                         startButton.Enabled = false;
-                        TIa81QBHVx.Enabled = false;
-                        jmd8uOjKNS.Enabled = false;
+                        destinationGroup.Enabled = false;
+                        foldersGroup.Enabled = false;
                         folderTree.Enabled = false;
-                        RHd8ZdDITq.Enabled = false;
-                        FilteryearLimit = Convert.ToInt32(T1p8fdjO9N.Text);
-                        iet8Sa8OdX.Visible = true;
+                        optionsGroup.Enabled = false;
+                        FilteryearLimit = Convert.ToInt32(splitSizeCombo.Text);
+                        spinnerPanel.Visible = true;
                         loadingSpinner.Active = true;
-                        UCk8RTLfWU.Enabled = false;
-                        k7Y8BM6RvT.Enabled = false;
+                        dottedAddressesBox.Enabled = false;
+                        settingsPanel.Enabled = false;
                         // The checkbox state is saved so the error path can put it back.
-                        if (UCk8RTLfWU.Checked)
+                        if (dottedAddressesBox.Checked)
                         {
-                            mrbWFcCAeL = true;
+                            useDottedAddresses = true;
                         }
                         else
                         {
-                            mrbWFcCAeL = false;
+                            useDottedAddresses = false;
                         }
                     }
 
@@ -336,12 +336,12 @@ namespace WelraVia
                         dxlExporter = sfl.exporter;
                         folderList = sfl.ExportMessageFolderList;
                         DestinationStoreName = sfl.FileName;
-                        e4sW8EiKhP = "";
+                        pstFileName = "";
                         // Each source file gets its own PST, created before its folders are
                         // written.
-                        if (TNC8U7Vs4g == "PST")
+                        if (exportFormat == "PST")
                         {
-                            CreatePST(getPSTPath(utCWANaBFr), DestinationStoreName);
+                            CreatePST(getPSTPath(selectedPstFolder), DestinationStoreName);
                         }
 
                         foreach (var flist in folderList)
@@ -352,7 +352,7 @@ namespace WelraVia
                                 {
                                     progressBar.Invoke((MethodInvoker)delegate ()
                                     {
-                                        dtk8HTDGqV.Text = getProcessStatus + flist.folderpath;
+                                        folderStatusLabel.Text = getProcessStatus + flist.folderpath;
                                         if (!string.IsNullOrEmpty(flist.folderpath))
                                         {
                                             // The source file path is stripped so the folder path
@@ -364,7 +364,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    dtk8HTDGqV.Text = getProcessStatus + flist.folderpath;
+                                    folderStatusLabel.Text = getProcessStatus + flist.folderpath;
                                     if (!string.IsNullOrEmpty(flist.folderpath))
                                     {
                                         flist.folderpath = flist.folderpath.Replace(sfl.FilePath, "");
@@ -376,24 +376,24 @@ namespace WelraVia
                                 {
                                     try
                                     {
-                                        if (TNC8U7Vs4g == "PST")
+                                        if (exportFormat == "PST")
                         {
-                                            if ((fv98n619f9.Checked) && (FilteryearLimit != 0))
+                                            if ((splitPstBox.Checked) && (FilteryearLimit != 0))
                                             {
                                                 // The limit is a count of gigabytes turned into
                                                 // bytes, e.g. 1 gives 1073741824.
-                                                WDuWrXipuA = (long)FilteryearLimit * 1024 * 1024 * 1024;
-                                                if ((WDuWrXipuA > 0))
+                                                pstSplitBytes = (long)FilteryearLimit * 1024 * 1024 * 1024;
+                                                if ((pstSplitBytes > 0))
                                                 {
-                                                    FileInfo fInfo = new FileInfo(ctUWWx7pZr);
+                                                    FileInfo fInfo = new FileInfo(currentPstPath);
                                                     long length = fInfo.Length;
                                                     // The size is checked only before each folder, so a
                                                     // new PST starts between folders and a file can pass
                                                     // the limit by up to one folder's content.
-                                                    if ((length >= WDuWrXipuA))
+                                                    if ((length >= pstSplitBytes))
                                                     {
                                                         ReleaseStore();
-                                                        CreatePST(getPSTPath(utCWANaBFr), DestinationStoreName);
+                                                        CreatePST(getPSTPath(selectedPstFolder), DestinationStoreName);
                                                     }
                                                 }
                                             }
@@ -413,7 +413,7 @@ namespace WelraVia
                                                 completed = "Error: " + ex.Message;
                                             }
                                         }
-                                        else if ((TNC8U7Vs4g == "MSG" || (TNC8U7Vs4g == "EML")) || (TNC8U7Vs4g == "EMLX") || (TNC8U7Vs4g == "HTML"))
+                                        else if ((exportFormat == "MSG" || (exportFormat == "EML")) || (exportFormat == "EMLX") || (exportFormat == "HTML"))
                         {
                                             try
                                             {
@@ -429,7 +429,7 @@ namespace WelraVia
                                                 completed = "Error: " + ex.Message;
                                             }
                                         }
-                                        else if (TNC8U7Vs4g == "MBOX")
+                                        else if (exportFormat == "MBOX")
                         {
                                             try
                                             {
@@ -442,7 +442,7 @@ namespace WelraVia
                                                 completed = "Error: " + ex.Message;
                                             }
                                         }
-                                        else if (TNC8U7Vs4g == "CSV")
+                                        else if (exportFormat == "CSV")
                         {
                                             try
                                             {
@@ -462,7 +462,7 @@ namespace WelraVia
                                                 completed = "Error: " + ex.Message;
                                             }
                                         }
-                                        else if (TNC8U7Vs4g == "MHT")
+                                        else if (exportFormat == "MHT")
                         {
                                             try
                                             {
@@ -475,7 +475,7 @@ namespace WelraVia
                                                 completed = "Error: " + ex.Message;
                                             }
                                         }
-                                        else if (TNC8U7Vs4g == "PDF")
+                                        else if (exportFormat == "PDF")
                         {
                                             try
                                             {
@@ -504,7 +504,7 @@ namespace WelraVia
                         // CreatePST starts on a fresh store.
                         try
                         {
-                            if (TNC8U7Vs4g == "PST")
+                            if (exportFormat == "PST")
                         {
                                 ReleaseStore();
                             }
@@ -520,15 +520,15 @@ namespace WelraVia
                         {
                             startButton.Enabled = true;
                             folderTree.Enabled = true;
-                            TIa81QBHVx.Enabled = true;
-                            jmd8uOjKNS.Enabled = true;
+                            destinationGroup.Enabled = true;
+                            foldersGroup.Enabled = true;
                             progressBar.Value = 0;
-                            dtk8HTDGqV.Text = "";
-                            iet8Sa8OdX.Visible = false;
+                            folderStatusLabel.Text = "";
+                            spinnerPanel.Visible = false;
                             loadingSpinner.Active = false;
-                            RHd8ZdDITq.Enabled = true;
-                            UCk8RTLfWU.Enabled = true;
-                            k7Y8BM6RvT.Enabled = true;
+                            optionsGroup.Enabled = true;
+                            dottedAddressesBox.Enabled = true;
+                            settingsPanel.Enabled = true;
                             startButton.Text = "Close";
                             statusLabel.Text = completed;
                             MessageBox.Show(completed, pd.pd_title);
@@ -540,14 +540,14 @@ namespace WelraVia
                     {
                         startButton.Enabled = true;
                         folderTree.Enabled = true;
-                        TIa81QBHVx.Enabled = true;
-                        jmd8uOjKNS.Enabled = true;
-                        RHd8ZdDITq.Enabled = true;
+                        destinationGroup.Enabled = true;
+                        foldersGroup.Enabled = true;
+                        optionsGroup.Enabled = true;
                         progressBar.Value = 0;
-                        dtk8HTDGqV.Text = "";
-                        iet8Sa8OdX.Visible = false;
+                        folderStatusLabel.Text = "";
+                        spinnerPanel.Visible = false;
                         loadingSpinner.Active = false;
-                        k7Y8BM6RvT.Enabled = true;
+                        settingsPanel.Enabled = true;
                         startButton.Text = "Close";
                         statusLabel.Text = completed;
                         MessageBox.Show(completed, pd.pd_title);
@@ -562,24 +562,24 @@ namespace WelraVia
                         {
                             startButton.Enabled = true;
                             folderTree.Enabled = true;
-                            TIa81QBHVx.Enabled = true;
-                            jmd8uOjKNS.Enabled = true;
+                            destinationGroup.Enabled = true;
+                            foldersGroup.Enabled = true;
                             progressBar.Value = 0;
-                            dtk8HTDGqV.Text = "";
-                            iet8Sa8OdX.Visible = false;
+                            folderStatusLabel.Text = "";
+                            spinnerPanel.Visible = false;
                             loadingSpinner.Active = false;
                             statusLabel.Text = "Error: " + ex.Message;
-                            RHd8ZdDITq.Enabled = true;
-                            k7Y8BM6RvT.Enabled = true;
-                            UCk8RTLfWU.Enabled = true;
+                            optionsGroup.Enabled = true;
+                            settingsPanel.Enabled = true;
+                            dottedAddressesBox.Enabled = true;
                             // Restores the checkbox to the state saved at the start of the export.
-                            if (mrbWFcCAeL == true)
+                            if (useDottedAddresses == true)
                             {
-                                UCk8RTLfWU.Checked = true;
+                                dottedAddressesBox.Checked = true;
                             }
                             else
                             {
-                                UCk8RTLfWU.Checked = false;
+                                dottedAddressesBox.Checked = false;
                             }
 
                         });
@@ -588,15 +588,15 @@ namespace WelraVia
                     {
                         startButton.Enabled = true;
                         folderTree.Enabled = true;
-                        TIa81QBHVx.Enabled = true;
-                        jmd8uOjKNS.Enabled = true;
-                        RHd8ZdDITq.Enabled = true;
+                        destinationGroup.Enabled = true;
+                        foldersGroup.Enabled = true;
+                        optionsGroup.Enabled = true;
                         progressBar.Value = 0;
-                        dtk8HTDGqV.Text = "";
-                        iet8Sa8OdX.Visible = false;
+                        folderStatusLabel.Text = "";
+                        spinnerPanel.Visible = false;
                         loadingSpinner.Active = false;
                         statusLabel.Text = "Error: " + ex.Message;
-                        UCk8RTLfWU.Enabled = true;
+                        dottedAddressesBox.Enabled = true;
                     }
                 }
             }
@@ -606,7 +606,7 @@ namespace WelraVia
         {
             if (NSFFolder.IndexOf("Contacts") != -1)
             {
-                outputPath = TNC8U7Vs4g == "PST" ? ".pff" : ".vcf3.0";
+                outputPath = exportFormat == "PST" ? ".pff" : ".vcf3.0";
                 ExportViewEntries(NSFFolder, DestPath);
                 return;
             }

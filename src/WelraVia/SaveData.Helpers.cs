@@ -190,27 +190,27 @@ namespace WelraVia
 
         }
         /// <summary>
-        /// Builds the full output path and records it in ctUWWx7pZr. When fv98n619f9 is checked,
-        /// each call takes the next number. With DestinationStoreName "Mail.pst" and gUaWlgyCJW at
+        /// Builds the full output path and records it in currentPstPath. When splitPstBox is checked,
+        /// each call takes the next number. With DestinationStoreName "Mail.pst" and pstSplitNumber at
         /// 2, the name is "Mail_2.pst", and the counter moves to 3.
         /// </summary>
         public string getPSTPath(string SelectedFolder)
         {
-            if (fv98n619f9.Checked)
+            if (splitPstBox.Checked)
             {
-                e4sW8EiKhP = DestinationStoreName;
+                pstFileName = DestinationStoreName;
                 // Only the exact ".pst" and ".PST" spellings are stripped before the number is
                 // added. A mixed case such as ".Pst" stays in the name.
-                e4sW8EiKhP = e4sW8EiKhP.Replace(".pst", "");
-                e4sW8EiKhP = e4sW8EiKhP.Replace(".PST", "");
-                e4sW8EiKhP = e4sW8EiKhP + "_" + gUaWlgyCJW.ToString() + ".pst";
-                gUaWlgyCJW++;
+                pstFileName = pstFileName.Replace(".pst", "");
+                pstFileName = pstFileName.Replace(".PST", "");
+                pstFileName = pstFileName + "_" + pstSplitNumber.ToString() + ".pst";
+                pstSplitNumber++;
             }
             else
             {
-                e4sW8EiKhP = DestinationStoreName + ".pst";
+                pstFileName = DestinationStoreName + ".pst";
             }
-            string destinationPST = destinationDir + "\\" + e4sW8EiKhP + "";
+            string destinationPST = destinationDir + "\\" + pstFileName + "";
 
             // An existing file is never overwritten. Instead, a culture-formatted current time
             // with '/', '\', spaces and ':' removed is appended after the name, before ".pst".
@@ -223,9 +223,9 @@ namespace WelraVia
                 dt = dt.Replace("\\", "");
                 dt = dt.Replace(" ", "");
                 dt = dt.Replace(":", "");
-                destinationPST = destinationDir + "\\" + Path.GetFileNameWithoutExtension(e4sW8EiKhP) + dt + ".pst";
+                destinationPST = destinationDir + "\\" + Path.GetFileNameWithoutExtension(pstFileName) + dt + ".pst";
             }
-            ctUWWx7pZr = destinationPST;
+            currentPstPath = destinationPST;
             return destinationPST;
         }
 
@@ -236,7 +236,7 @@ namespace WelraVia
             {
                 // The flag is set before the worker is touched, so it is already raised even if
                 // the abort attempt below throws.
-                NfXWPmtVCT = 1; // it means Abort Button was pressed
+                abortFlag = 1; // it means Abort Button was pressed
                 try
                 {
                     // A live worker thread, in any state, is ended. Any exception is swallowed so
@@ -260,7 +260,7 @@ namespace WelraVia
         /// </summary>
         private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
         {
-            NfXWPmtVCT = 1;
+            abortFlag = 1;
             try
             {
                 if (this.worker != null && this.worker.IsAlive)

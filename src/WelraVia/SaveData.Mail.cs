@@ -12,7 +12,7 @@ namespace WelraVia
     {
         /// <summary>
         /// Walks every entry of the named view and writes each one to folderbackupPath in the
-        /// format held in TNC8U7Vs4g. Any failure for a single item is caught inside the loop, so
+        /// format held in exportFormat. Any failure for a single item is caught inside the loop, so
         /// that item is skipped and the rest still export; an error with the view or database is
         /// passed on to the caller.
         /// </summary>
@@ -69,7 +69,7 @@ namespace WelraVia
                     string ImportfilePath = "";
                     // One MBOX file per view is named after the view. Every item goes into this
                     // single writer, which is disposed only after the loop.
-                    if (TNC8U7Vs4g == "MBOX")
+                    if (exportFormat == "MBOX")
                     {
                         ImportfilePath = folderbackupPath + @"\" + CategoriesOrSubjectOrBodyOrFieldName.Split('\\').Last() + ".mbox";
                         writer = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(ImportfilePath, true);
@@ -82,7 +82,7 @@ namespace WelraVia
                         {
                             // This flag is checked before each item, so stopping takes effect
                             // between items, never partway through one.
-                            if (NfXWPmtVCT == 1)
+                            if (abortFlag == 1)
                             {
                                 break;
                             }
@@ -401,7 +401,7 @@ namespace WelraVia
                             if (checkdate == false)
                             {
                               
-                                if (TNC8U7Vs4g == "PST")
+                                if (exportFormat == "PST")
                                 {
                                     // The same temp EML path is reused for every item. AddMail
                                     // must consume it before the next iteration overwrites it.
@@ -409,7 +409,7 @@ namespace WelraVia
                                     EmlMessage(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
                                     AddMail(tempfilePath);
                                 }
-                                else if (TNC8U7Vs4g == "EML")
+                                else if (exportFormat == "EML")
                                 {
                                     string emlfileName = subject;
                                     emlfileName = RemoveSpecialCharacters(emlfileName);
@@ -426,7 +426,7 @@ namespace WelraVia
                                     EmlMessage(msgfilePath + @"" + index.ToString() + ".eml", "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
 
                                 }
-                                else if (TNC8U7Vs4g == "EMLX" || TNC8U7Vs4g == "HTML" || TNC8U7Vs4g == "MSG")
+                                else if (exportFormat == "EMLX" || exportFormat == "HTML" || exportFormat == "MSG")
                                 {
                                     // These three formats are first built as EML, then parsed back
                                     // and converted to a MAPI message, which is saved in the
@@ -438,7 +438,7 @@ namespace WelraVia
                                     emlfileName = RemoveSpecialCharacters(emlfileName);
                                     string filePath = folderbackupPath + @"\" + emlfileName + ".";
                                     #region
-                                    if ((filePath + @"" + index.ToString() + "." + TNC8U7Vs4g).Length > 250)
+                                    if ((filePath + @"" + index.ToString() + "." + exportFormat).Length > 250)
                                        filePath = folderbackupPath + @"\" + (emlfileName.Substring(0, Math.Min(50, emlfileName.Length))) + ".";
                                     #endregion
                                     try
@@ -536,20 +536,20 @@ namespace WelraVia
                                             }
                                         }
                                         // Conversion into Different files
-                                        if (TNC8U7Vs4g == "EMLX")
+                                        if (exportFormat == "EMLX")
                                         {
                                             // Save single item to EMLX
-                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + exportFormat, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                         }
-                                        else if (TNC8U7Vs4g == "HTML")
+                                        else if (exportFormat == "HTML")
                                         {
                                             // Save single item to HTML
-                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
+                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + exportFormat, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                         }
-                                        else if (TNC8U7Vs4g == "MSG")
+                                        else if (exportFormat == "MSG")
                                         {
                                             // Save single item to MSG
-                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + TNC8U7Vs4g, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormat));
+                                            mapiMessage.Save(filePath + @"" + index.ToString() + "." + exportFormat, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormat));
                                         }
                                     }
                                     catch
@@ -558,7 +558,7 @@ namespace WelraVia
 
 
                                 }
-                                else if (TNC8U7Vs4g == "MBOX")
+                                else if (exportFormat == "MBOX")
                                 {
 
                                     try
@@ -609,7 +609,7 @@ namespace WelraVia
                     }
                     // Disposing the writer finishes the MBOX file. A failure here is swallowed,
                     // and the messages already written stay as they are.
-                    if (TNC8U7Vs4g == "MBOX")
+                    if (exportFormat == "MBOX")
                     {
                         try
                         {

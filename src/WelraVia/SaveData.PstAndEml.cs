@@ -435,13 +435,13 @@ namespace WelraVia
         /// <param name="path"></param>
         public void CreatePST(string Path, string PSTStoreName)
         {
-            if (fv98n619f9.Checked)
+            if (splitPstBox.Checked)
             {
-                PSTStoreName = e4sW8EiKhP;
+                PSTStoreName = pstFileName;
             }
             else
             {
-                PSTStoreName = e4sW8EiKhP;
+                PSTStoreName = pstFileName;
             }
             // An existing file is opened writable and reused rather than replaced, so repeated
             // runs add to the same archive.

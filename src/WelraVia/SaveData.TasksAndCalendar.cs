@@ -66,7 +66,7 @@ namespace WelraVia
                     for (int j = 1; j <= newcount; j++)
                     {
                         // As in the mail export, a stop takes effect before the next entry.
-                        if (NfXWPmtVCT == 1)
+                        if (abortFlag == 1)
                         {
                             break;
                         }
@@ -124,7 +124,7 @@ namespace WelraVia
                                     NoteText = notesItem.Text;
                                 }
                             }
-                            if (TNC8U7Vs4g == "PST")
+                            if (exportFormat == "PST")
                             {
 
                                 Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
@@ -209,7 +209,7 @@ namespace WelraVia
                                     }
                                 }
                             }
-                            else if (TNC8U7Vs4g == "MBOX" || TNC8U7Vs4g == "MSG")
+                            else if (exportFormat == "MBOX" || exportFormat == "MSG")
                             {
                                 string name = Subject;
                                 if (name == "")
@@ -365,7 +365,7 @@ namespace WelraVia
                     for (int j = 1; j <= newcount; j++)
                     {
                         // As in the mail export, a stop takes effect before the next entry.
-                        if (NfXWPmtVCT == 1)
+                        if (abortFlag == 1)
                         {
                             break;
                         }
@@ -388,7 +388,7 @@ namespace WelraVia
                             EndTime = createString(notesDocument.GetItemValue("DocEndTime"));
                             createString(notesDocument.GetItemValue("CalendarType"));
                             createString(notesDocument.GetItemValue("TaskComplete"));
-                            if (TNC8U7Vs4g == "PST")
+                            if (exportFormat == "PST")
                             {
                                 Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
                                 try
@@ -453,7 +453,7 @@ namespace WelraVia
                                 {
                                 }
                             }
-                            else if (TNC8U7Vs4g == "MBOX" || TNC8U7Vs4g == "MSG" || TNC8U7Vs4g == "EML")
+                            else if (exportFormat == "MBOX" || exportFormat == "MSG" || exportFormat == "EML")
                             {
                                 string name = Subject;
                                 if (name == "")
@@ -461,11 +461,11 @@ namespace WelraVia
                                     name = Subject;
                                 }
                                 name = RemoveSpecialCharacters(name);
-                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + (TNC8U7Vs4g == "EML" ? ").ics" : ").msg");
+                                string paths = outfilepath + "\\" + name + "(" + j.ToString() + (exportFormat == "EML" ? ").ics" : ").msg");
                                 // The same 250-character shortening applies here.
                                 if (paths.Length > 250)
                                 {
-                                    paths = outfilepath + "\\" + name.Substring(0, Math.Min(50, name.Length)) + "(" + j.ToString() + (TNC8U7Vs4g == "EML" ? ").ics" : ").msg");
+                                    paths = outfilepath + "\\" + name.Substring(0, Math.Min(50, name.Length)) + "(" + j.ToString() + (exportFormat == "EML" ? ").ics" : ").msg");
                                 }
                                 Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
 
@@ -523,7 +523,7 @@ namespace WelraVia
                                         }
                                     }
                                     // EML output is written as iCalendar; MSG and MBOX output as MSG.
-                                    if (TNC8U7Vs4g == "EML")
+                                    if (exportFormat == "EML")
                                     {
                                         ap.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
                                     }

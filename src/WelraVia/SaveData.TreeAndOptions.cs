@@ -381,8 +381,8 @@ namespace WelraVia
             fileListView.AddObjects(exportOptions);
             fileListView.SelectedIndex = 0;
             // This starts in the same state as the handler that sets "EmailFormat" and shows
-            // jmd8uOjKNS.
-            TNC8U7Vs4g = "EmailFormat";
+            // foldersGroup.
+            exportFormat = "EmailFormat";
             // Each source file gets its own root node, keyed and labelled by its file path with
             // image 10. The folderList field is reassigned before PopulateTree because that method
             // reads the field rather than taking a parameter.
@@ -404,8 +404,8 @@ namespace WelraVia
             folderTree.ExpandAll();
             // FindString matches the first entry that begins with "1". If no entry matches, it
             // returns -1 and leaves nothing selected.
-            int Index = T1p8fdjO9N.FindString("1");
-            T1p8fdjO9N.SelectedIndex = Index;
+            int Index = splitSizeCombo.FindString("1");
+            splitSizeCombo.SelectedIndex = Index;
         }
 
         #endregion
@@ -416,39 +416,39 @@ namespace WelraVia
 
         void R1RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "EmailFormat";
-            jmd8uOjKNS.Visible = true;
+            exportFormat = "EmailFormat";
+            foldersGroup.Visible = true;
         }
 
         void R2RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "EmailExchange";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "EmailExchange";
+            foldersGroup.Visible = false;
         }
 
 
         void R3RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Task";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Task";
+            foldersGroup.Visible = false;
         }
 
         void R4RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Contact";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Contact";
+            foldersGroup.Visible = false;
         }
 
         void R5RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Note";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Note";
+            foldersGroup.Visible = false;
         }
 
         void R6RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option6";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option6";
+            foldersGroup.Visible = false;
         }
 
         void RdbOptionClick(object sender, EventArgs e)
@@ -457,14 +457,14 @@ namespace WelraVia
 
         void R7RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option7";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option7";
+            foldersGroup.Visible = false;
         }
 
         void R8RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option8";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option8";
+            foldersGroup.Visible = false;
         }
 
         void CmbStatusValidating(object sender, EventArgs e)
@@ -475,19 +475,19 @@ namespace WelraVia
                 // The empty case is allowed. Negative numbers and anything Convert.ToInt32
                 // rejects, such as text or values outside the Int32 range, reset the box to 4000
                 // and keep focus on it.
-                if (T1p8fdjO9N.Text != "" && Convert.ToInt32(T1p8fdjO9N.Text) < 0)
+                if (splitSizeCombo.Text != "" && Convert.ToInt32(splitSizeCombo.Text) < 0)
                 {
 
                     MessageBox.Show("Please Provide a valid Number Between 0 to 2147483647 ", "Error");
-                    T1p8fdjO9N.Text = "4000";
-                    T1p8fdjO9N.Focus();
+                    splitSizeCombo.Text = "4000";
+                    splitSizeCombo.Focus();
                 }
             }
             catch
             {
                 MessageBox.Show("Please Provide a valid Number Between 0 to 2147483647 ", "Error");
-                T1p8fdjO9N.Text = "4000";
-                T1p8fdjO9N.Focus();
+                splitSizeCombo.Text = "4000";
+                splitSizeCombo.Focus();
             }
         }
 
@@ -503,8 +503,8 @@ namespace WelraVia
 
         void R9RdbEnableCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option9";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option9";
+            foldersGroup.Visible = false;
         }
 
         void CmbTaskOptionsSelectedValueChanged(object sender, EventArgs e)
@@ -542,15 +542,15 @@ namespace WelraVia
             // lower-case text, including the "folderss" spelling, exactly as it is written in
             // SaveDataLoad.
             exportOption = tmpExportDataOption.ExportOption.ToLower();
-            // jmd8uOjKNS is enabled only for the folder option and disabled for every other
+            // foldersGroup is enabled only for the folder option and disabled for every other
             // option.
             if (exportOption == "specific folders(s)")
             {
-                jmd8uOjKNS.Enabled = true;
+                foldersGroup.Enabled = true;
             }
             else
             {
-                jmd8uOjKNS.Enabled = false;
+                foldersGroup.Enabled = false;
             }
 
         }
@@ -678,15 +678,15 @@ namespace WelraVia
         {
             startButton.Enabled = true;
             folderTree.Enabled = true;
-            TIa81QBHVx.Enabled = true;
-            jmd8uOjKNS.Enabled = true;
-            RHd8ZdDITq.Enabled = true;
+            destinationGroup.Enabled = true;
+            foldersGroup.Enabled = true;
+            optionsGroup.Enabled = true;
             progressBar.Value = 0;
-            dtk8HTDGqV.Text = "";
-            iet8Sa8OdX.Visible = false;
+            folderStatusLabel.Text = "";
+            spinnerPanel.Visible = false;
             loadingSpinner.Active = false;
 
-            k7Y8BM6RvT.Enabled = true;
+            settingsPanel.Enabled = true;
             startButton.Text = "Convert";
             statusLabel.Text = "Convert process completed";
 

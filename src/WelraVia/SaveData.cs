@@ -102,7 +102,7 @@ namespace WelraVia
         string databasePath;
         string dataFolder;
         string profileName;
-        List<FolderList> c9KW29Eruk = new List<FolderList>();
+        List<FolderList> exportFolders = new List<FolderList>();
         Product productInfo = null;
         string mailboxName;
         Domino.NotesSession notesSession;
@@ -113,13 +113,12 @@ namespace WelraVia
         /// </summary>
         List<SmtpContact> smtpConnections = null;
         SQLData sqlData = null;
-        // Fields of the other parts that have no twin above.
-        bool AFGW3dKC0l, wlaWDSUCmA, mrbWFcCAeL;
-        string QmKWjL6flS, JxDWKFpNrn, OdfWEsFKbR, J6YWImxNHA, TNC8U7Vs4g, utCWANaBFr, e4sW8EiKhP, ctUWWx7pZr, exportOption;
-        TreeView yJvWHX4H3i;
-        List<NSSMTPCN> BaTWgYX08R;
-        int NfXWPmtVCT, gUaWlgyCJW = 1;
-        long WDuWrXipuA;
+        bool bodyByDxl, isDragging, useDottedAddresses;
+        string QmKWjL6flS, destinationStoreName, sourceOstPath, tempDirectory, exportFormat, selectedPstFolder, pstFileName, currentPstPath, exportOption;
+        TreeView assignedTreeView;
+        List<NSSMTPCN> cnSmtpList;
+        int abortFlag, pstSplitNumber = 1;
+        long pstSplitBytes;
         string getDirPath = "Please choose a destination folder.", getProcessStatus = "Exporting folder: ";
         /// <summary>
         /// Managed components are released only on explicit disposal, when disposing is true. On

@@ -192,8 +192,8 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
     {
         string dir = Export("PST", d =>
         {
-            Get<CheckBox>(d, "fv98n619f9").Checked = true;
-            Get<ComboBox>(d, "T1p8fdjO9N").Text = "2";
+            Get<CheckBox>(d, "splitPstBox").Checked = true;
+            Get<ComboBox>(d, "splitSizeCombo").Text = "2";
             var status = Get<Label>(d, "statusLabel");
             bool grown = false;
             status.TextChanged += (s, e) =>
@@ -298,7 +298,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         bool lockedByAllEmails = true, openBySpecific = false;
         string dir = Export("EML", d =>
         {
-            var folders = Get<GroupBox>(d, "jmd8uOjKNS");
+            var folders = Get<GroupBox>(d, "foldersGroup");
             lockedByAllEmails = folders.Enabled;
             Option(d, "Specific Folders(s)");
             openBySpecific = folders.Enabled;
@@ -344,7 +344,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
                 if (statuses.Count != 2) return;
                 progress = Get<ProgressBar>(d, "progressBar").Value;
                 treeLocked = !Get<TreeView>(d, "folderTree").Enabled;
-                optionsLocked = !Get<GroupBox>(d, "RHd8ZdDITq").Enabled;
+                optionsLocked = !Get<GroupBox>(d, "optionsGroup").Enabled;
                 Get<Button>(d, button).PerformClick();
             };
             Get<Button>(d, "startButton").PerformClick();
