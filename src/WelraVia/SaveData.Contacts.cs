@@ -16,10 +16,10 @@ namespace WelraVia
     public partial class SaveData : System.Windows.Forms.Form
     {
         /// <summary>
-        /// Exports every entry of the named view in the format selected by outputPath. ".vcf"
+        /// Exports every entry of the named view in the format selected by contactFormat. ".vcf"
         /// appends one quoted line per entry to batText + ".txt". ".pff" adds a contact to
         /// selectedFolder. ".vcf2.1" and ".vcf3.0" save one contact file per entry under the folder
-        /// batText. Any other outputPath value only advances the progress display. When database is
+        /// batText. Any other contactFormat value only advances the progress display. When database is
         /// null nothing is written and the progress bar is left untouched.
         /// </summary>
         private void ExportViewEntries(string ViewName, string batText)
@@ -45,7 +45,7 @@ namespace WelraVia
                     // The text file is opened once for the whole view, and the header line is
                     // written before any entry. With an empty view the file holds only this
                     // header.
-                    if (outputPath == ".vcf")
+                    if (contactFormat == ".vcf")
                     {
                         // logWriter is a field of the form, so it is shared by every call that
                         // writes this format. It is closed only after the loop.
@@ -239,7 +239,7 @@ namespace WelraVia
                             // These four branches keep their own copies of the field mapping. A
                             // field added or renamed in one branch has to be changed in the others
                             // as well.
-                            if (outputPath == ".vcf")
+                            if (contactFormat == ".vcf")
                             {
                                 // The columns follow the declaration order of the fields above, 53
                                 // quoted values separated by commas. Moving or inserting a column
@@ -264,7 +264,7 @@ namespace WelraVia
 
                                 logWriter.Write(GetData);
                             }
-                            else if (outputPath == ".pff")
+                            else if (contactFormat == ".pff")
                             {
                                 // Each property is set only when its text is non-empty, so empty
                                 // fields keep whatever the new contact starts with. Later
@@ -537,7 +537,7 @@ namespace WelraVia
                                 // the contact after this point do not reach the folder.
                                 selectedFolder.AddMapiMessageItem(contact);
                             }
-                            else if (outputPath == ".vcf2.1")
+                            else if (contactFormat == ".vcf2.1")
                             {
                                 // The file name comes from first, or from givenName when first is
                                 // empty. It is stripped by RemoveSpecialCharacters before use.
@@ -804,7 +804,7 @@ namespace WelraVia
                                 // above. The folder batText has to exist already.
                                 contact.Save(_FileName, ContactSaveFormat.MHtml);
                             }
-                            else if (outputPath == ".vcf3.0")
+                            else if (contactFormat == ".vcf3.0")
                             {
                                 // This builds the file name the same way as the ".vcf2.1" branch.
                                 string subjname = first;
@@ -1087,7 +1087,7 @@ namespace WelraVia
 
                     // The text file is closed only on this path. An exception before this point
                     // skips the Close.
-                    if (outputPath == ".vcf")
+                    if (contactFormat == ".vcf")
                     {
                         logWriter.Close();
                     }

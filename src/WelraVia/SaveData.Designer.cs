@@ -20,7 +20,7 @@ namespace WelraVia
             foldersGroup = new GroupBox();
             folderTree = new TreeView();
             optionsGroup = new GroupBox();
-            fileListView = new FastObjectListView();
+            optionListView = new FastObjectListView();
             optionColumn = new OLVColumn();
             descriptionColumn = new OLVColumn();
             settingsPanel = new Panel();
@@ -30,15 +30,15 @@ namespace WelraVia
             splitSizeCombo = new ComboBox();
             dottedAddressesBox = new CheckBox();
             filterGroup = new GroupBox();
-            pstOption = new RadioButton();
-            msgOption = new RadioButton();
-            emlOption = new RadioButton();
-            nsfOption = new RadioButton();
-            allDatesOption = new RadioButton();
-            rangeOption = new RadioButton();
-            attachmentsOption = new RadioButton();
-            bodyOption = new RadioButton();
-            selectedOption = new RadioButton();
+            allOption = new RadioButton();
+            mailOption = new RadioButton();
+            tasksOption = new RadioButton();
+            contactsOption = new RadioButton();
+            notesOption = new RadioButton();
+            option6 = new RadioButton();
+            option7 = new RadioButton();
+            option8 = new RadioButton();
+            option9 = new RadioButton();
             dateGroup = new GroupBox();
             useDateFilter = new CheckBox();
             fromPicker = new DateTimePicker();
@@ -68,22 +68,22 @@ namespace WelraVia
             // Export options (one checked at a time).
             optionsGroup.Text = "Export options";
             optionsGroup.SetBounds(324, 12, 424, 150);
-            optionsGroup.Controls.Add(fileListView);
+            optionsGroup.Controls.Add(optionListView);
             optionColumn.Text = "Option";
             optionColumn.AspectName = "ExportOption";
             optionColumn.Width = 160;
             descriptionColumn.Text = "Description";
             descriptionColumn.AspectName = "ExportDesc";
             descriptionColumn.Width = 230;
-            fileListView.Columns.AddRange(new ColumnHeader[] { optionColumn, descriptionColumn });
-            fileListView.Dock = DockStyle.Fill;
-            fileListView.View = View.Details;
-            fileListView.CheckBoxes = true;
-            fileListView.FullRowSelect = true;
-            fileListView.HideSelection = false;
-            fileListView.MultiSelect = false;
-            fileListView.SelectedIndexChanged += ObjListView1SelectedIndexChanged;
-            fileListView.ItemChecked += ObjListView1ItemChecked;
+            optionListView.Columns.AddRange(new ColumnHeader[] { optionColumn, descriptionColumn });
+            optionListView.Dock = DockStyle.Fill;
+            optionListView.View = View.Details;
+            optionListView.CheckBoxes = true;
+            optionListView.FullRowSelect = true;
+            optionListView.HideSelection = false;
+            optionListView.MultiSelect = false;
+            optionListView.SelectedIndexChanged += OptionListViewSelectedIndexChanged;
+            optionListView.ItemChecked += OptionListViewItemChecked;
 
             // Format, PST split, folder filter and date filter; disabled while exporting.
             settingsPanel.SetBounds(324, 168, 424, 224);
@@ -99,12 +99,12 @@ namespace WelraVia
             splitPstBox.SetBounds(130, 20, 120, 22);
             splitSizeCombo.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50" });
             splitSizeCombo.SetBounds(255, 20, 60, 21);
-            splitSizeCombo.Validating += CmbStatusValidating;
+            splitSizeCombo.Validating += SplitSizeComboValidating;
             dottedAddressesBox.Text = "Dotted addresses for quoted names";
             dottedAddressesBox.SetBounds(10, 48, 300, 22);
             filterGroup.Text = "Show";
             filterGroup.SetBounds(0, 80, 424, 70);
-            RadioButton[] radios = { pstOption, msgOption, emlOption, nsfOption, allDatesOption, rangeOption, attachmentsOption, bodyOption, selectedOption };
+            RadioButton[] radios = { allOption, mailOption, tasksOption, contactsOption, notesOption, option6, option7, option8, option9 };
             string[] texts = { "All", "Mail", "Tasks", "Contacts", "Notes", "Option 6", "Option 7", "Option 8", "Option 9" };
             for (int i = 0; i < radios.Length; i++)
             {
@@ -112,16 +112,16 @@ namespace WelraVia
                 radios[i].SetBounds(10 + (i % 5) * 82, 18 + (i / 5) * 24, 80, 22);
                 filterGroup.Controls.Add(radios[i]);
             }
-            pstOption.Checked = true;
-            pstOption.CheckedChanged += R1RdbEnableCheckedChanged;
-            msgOption.CheckedChanged += R2RdbEnableCheckedChanged;
-            emlOption.CheckedChanged += R3RdbEnableCheckedChanged;
-            nsfOption.CheckedChanged += R4RdbEnableCheckedChanged;
-            allDatesOption.CheckedChanged += R5RdbEnableCheckedChanged;
-            rangeOption.CheckedChanged += R6RdbEnableCheckedChanged;
-            attachmentsOption.CheckedChanged += R7RdbEnableCheckedChanged;
-            bodyOption.CheckedChanged += R8RdbEnableCheckedChanged;
-            selectedOption.CheckedChanged += R9RdbEnableCheckedChanged;
+            allOption.Checked = true;
+            allOption.CheckedChanged += AllOptionCheckedChanged;
+            mailOption.CheckedChanged += MailOptionCheckedChanged;
+            tasksOption.CheckedChanged += TasksOptionCheckedChanged;
+            contactsOption.CheckedChanged += ContactsOptionCheckedChanged;
+            notesOption.CheckedChanged += NotesOptionCheckedChanged;
+            option6.CheckedChanged += Option6CheckedChanged;
+            option7.CheckedChanged += Option7CheckedChanged;
+            option8.CheckedChanged += Option8CheckedChanged;
+            option9.CheckedChanged += Option9CheckedChanged;
             dateGroup.Text = "Date filter (mail)";
             dateGroup.SetBounds(0, 154, 424, 68);
             dateGroup.Controls.AddRange(new Control[] { useDateFilter, fromPicker, toLabel, toPicker });
@@ -141,7 +141,7 @@ namespace WelraVia
             pathBox.SetBounds(10, 20, 620, 21);
             browseButton.Text = "Browse...";
             browseButton.SetBounds(640, 18, 86, 25);
-            browseButton.Click += button2_Click_1;
+            browseButton.Click += browseButton_Click;
 
             // Progress, status and buttons.
             folderStatusLabel.SetBounds(12, 456, 736, 18);
@@ -153,7 +153,7 @@ namespace WelraVia
             loadingSpinner.Dock = DockStyle.Fill;
             startButton.Text = "Export";
             startButton.SetBounds(484, 502, 80, 26);
-            startButton.Click += btnOK_Click;
+            startButton.Click += startButton_Click;
             abortButton.Text = "Abort";
             abortButton.SetBounds(572, 502, 80, 26);
             abortButton.Click += btnAbort_Click;

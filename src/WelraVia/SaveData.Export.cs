@@ -150,7 +150,7 @@ namespace WelraVia
             }
         }
 
-        private void btnOK_Click(object sender, EventArgs e)
+        private void startButton_Click(object sender, EventArgs e)
         {
             try
             {
@@ -606,7 +606,7 @@ namespace WelraVia
         {
             if (NSFFolder.IndexOf("Contacts") != -1)
             {
-                outputPath = exportFormat == "PST" ? ".pff" : ".vcf3.0";
+                contactFormat = exportFormat == "PST" ? ".pff" : ".vcf3.0";
                 ExportViewEntries(NSFFolder, DestPath);
                 return;
             }
@@ -625,13 +625,13 @@ namespace WelraVia
 
             if (NSFFolder.IndexOf("Tasks") != -1)
             {
-                SaveStickyNotes(NSFFolder, DestPath);
+                SaveTasks(NSFFolder, DestPath);
                 return;
             }
 
             if (NSFFolder.IndexOf("ToDo") != -1)
             {
-                SaveStickyNotes(NSFFolder, DestPath);
+                SaveTasks(NSFFolder, DestPath);
                 return;
             }
 

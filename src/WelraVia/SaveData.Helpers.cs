@@ -169,7 +169,7 @@ namespace WelraVia
         /// folder. The stored path ends with a backslash. The timestamp comes from the current
         /// culture's format with separators removed.
         /// </summary>
-        private void button2_Click_1(object sender, EventArgs e)
+        private void browseButton_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog fbDialog = new FolderBrowserDialog();
             System.Windows.Forms.DialogResult result = fbDialog.ShowDialog();

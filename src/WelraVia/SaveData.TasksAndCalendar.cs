@@ -17,7 +17,7 @@ namespace WelraVia
         /// or as one .msg file per entry. A bad entry is skipped; an error with the view or
         /// database is passed on to the caller.
         /// </summary>
-        private void SaveStickyNotes(string db_path, string outfilepath)
+        private void SaveTasks(string db_path, string outfilepath)
         {
             try
             {
@@ -320,7 +320,7 @@ namespace WelraVia
         /// <summary>
         /// Exports the entries of the named view as appointments, either into the open Outlook data
         /// file or as one .ics (EML) or .msg file per entry. Like the
-        /// sticky-note export, errors are swallowed per entry and passed on per call.
+        /// task export, errors are swallowed per entry and passed on per call.
         /// </summary>
         private void SaveCalendar(string db_path, string outfilepath)
         {
@@ -340,7 +340,7 @@ namespace WelraVia
                     string Location = "";
                     string NoteBody = "";
                     string Body = "";
-                    // Same 30-entry cap as the sticky-note export; only "Outlook for Mac" exports
+                    // Same 30-entry cap as the task export; only "Outlook for Mac" exports
                     // every entry.
                     if (SoftwareAs != "Outlook for Mac")
                     {

@@ -378,8 +378,8 @@ namespace WelraVia
 
             // Objects are added in the order they were created, so the list shows them in that
             // order. Index 0 selected below is "All Emails".
-            fileListView.AddObjects(exportOptions);
-            fileListView.SelectedIndex = 0;
+            optionListView.AddObjects(exportOptions);
+            optionListView.SelectedIndex = 0;
             // This starts in the same state as the handler that sets "EmailFormat" and shows
             // foldersGroup.
             exportFormat = "EmailFormat";
@@ -414,38 +414,38 @@ namespace WelraVia
 
         #region private fuction
 
-        void R1RdbEnableCheckedChanged(object sender, EventArgs e)
+        void AllOptionCheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "EmailFormat";
             foldersGroup.Visible = true;
         }
 
-        void R2RdbEnableCheckedChanged(object sender, EventArgs e)
+        void MailOptionCheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "EmailExchange";
             foldersGroup.Visible = false;
         }
 
 
-        void R3RdbEnableCheckedChanged(object sender, EventArgs e)
+        void TasksOptionCheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "Task";
             foldersGroup.Visible = false;
         }
 
-        void R4RdbEnableCheckedChanged(object sender, EventArgs e)
+        void ContactsOptionCheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "Contact";
             foldersGroup.Visible = false;
         }
 
-        void R5RdbEnableCheckedChanged(object sender, EventArgs e)
+        void NotesOptionCheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "Note";
             foldersGroup.Visible = false;
         }
 
-        void R6RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option6CheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "Option6";
             foldersGroup.Visible = false;
@@ -455,19 +455,19 @@ namespace WelraVia
         {
         }
 
-        void R7RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option7CheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "Option7";
             foldersGroup.Visible = false;
         }
 
-        void R8RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option8CheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "Option8";
             foldersGroup.Visible = false;
         }
 
-        void CmbStatusValidating(object sender, EventArgs e)
+        void SplitSizeComboValidating(object sender, EventArgs e)
         {
             try
             {
@@ -501,7 +501,7 @@ namespace WelraVia
         {
         }
 
-        void R9RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option9CheckedChanged(object sender, EventArgs e)
         {
             exportFormat = "Option9";
             foldersGroup.Visible = false;
@@ -519,19 +519,19 @@ namespace WelraVia
         /// Keeps single-choice behaviour. The selected row becomes checked, and every other row is
         /// unchecked.
         /// </summary>
-        void ObjListView1SelectedIndexChanged(object sender, EventArgs e)
+        void OptionListViewSelectedIndexChanged(object sender, EventArgs e)
         {
-            OLVListItem item = fileListView.SelectedItem;
+            OLVListItem item = optionListView.SelectedItem;
             if (item != null)
             {
                 item.Checked = true;
                 // The array is built from the current objects. The selected row object is removed
                 // from it so that UncheckObjects leaves that row alone.
-                var unSelectable = ObjectListView.EnumerableToArray(fileListView.Objects, true);
+                var unSelectable = ObjectListView.EnumerableToArray(optionListView.Objects, true);
                 unSelectable.Remove(item.RowObject);
-                fileListView.UncheckObjects(unSelectable);
+                optionListView.UncheckObjects(unSelectable);
             }
-            object selobj = fileListView.SelectedObject;
+            object selobj = optionListView.SelectedObject;
 
             if (selobj == null)
             {
@@ -559,15 +559,15 @@ namespace WelraVia
         /// This mirrors the selection handler. Checking a row selects it and unchecks the rest.
         /// Unchecking a row does nothing, so it is possible to have no row checked.
         /// </summary>
-        void ObjListView1ItemChecked(object sender, ItemCheckedEventArgs e)
+        void OptionListViewItemChecked(object sender, ItemCheckedEventArgs e)
         {
             OLVListItem item = e.Item as OLVListItem;
             if (item != null && e.Item.Checked)
             {
-                fileListView.SelectedItem = item;
-                var unSelectable = ObjectListView.EnumerableToArray(fileListView.Objects, true);
+                optionListView.SelectedItem = item;
+                var unSelectable = ObjectListView.EnumerableToArray(optionListView.Objects, true);
                 unSelectable.Remove(item.RowObject);
-                fileListView.UncheckObjects(unSelectable);
+                optionListView.UncheckObjects(unSelectable);
             }
         }
 
@@ -638,35 +638,35 @@ namespace WelraVia
         {
             // The dialog receives the same source list and data objects that this form holds, not
             // copies of them. ShowDialog blocks this form until the dialog is closed.
-            SMTPConfigration mf = new SMTPConfigration();
-            mf.sourceFileListData = sourceFileListData;
-            mf.sqldata = sqldata;
+            SMTPConfigration smtpDialog = new SMTPConfigration();
+            smtpDialog.sourceFileListData = sourceFileListData;
+            smtpDialog.sqldata = sqldata;
 
-            mf.StartPosition = FormStartPosition.CenterParent;
-            mf.FormClosed += new FormClosedEventHandler(mf_FormClosed);
-            mf.ShowDialog();
-            mf.Dispose();
+            smtpDialog.StartPosition = FormStartPosition.CenterParent;
+            smtpDialog.FormClosed += new FormClosedEventHandler(smtpDialog_FormClosed);
+            smtpDialog.ShowDialog();
+            smtpDialog.Dispose();
         }
 
-        void mf_FormClosed(object sender, FormClosedEventArgs e)
+        void smtpDialog_FormClosed(object sender, FormClosedEventArgs e)
         {
 
         }
 
-        void LinkLabel1LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        void SmtpSettingsLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Passes null for sender and args. BtnSaveMTAclick does not read either of them.
             BtnSaveMTAclick(null, null);
         }
         #endregion
 
-        void SaveTreeNodeData()
+        void BeginTreeUpdate()
         {
-            // BeginUpdate must be paired with EndUpdate through RefreshTreeNodeData, otherwise the
+            // BeginUpdate must be paired with EndUpdate through EndTreeUpdate, otherwise the
             // tree stops repainting.
             folderTree.BeginUpdate();
         }
-        void RefreshTreeNodeData()
+        void EndTreeUpdate()
         {
             folderTree.EndUpdate();
         }

@@ -52,7 +52,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 
     static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
-    static void Option(SaveData d, string option) => Get<Paravit.FastObjectListView>(d, "fileListView").Items.Cast<ListViewItem>().Single(i => i.Text == option).Selected = true;
+    static void Option(SaveData d, string option) => Get<Paravit.FastObjectListView>(d, "optionListView").Items.Cast<ListViewItem>().Single(i => i.Text == option).Selected = true;
 
     // Opens the dialog, runs setup in it, and closes it once the export has ended (or setup closed
     // it), at the latest after a minute.
@@ -131,7 +131,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Show(d =>
         {
             all = Nodes(Get<TreeView>(d, "folderTree").Nodes).ToList();
-            options = Get<Paravit.FastObjectListView>(d, "fileListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+            options = Get<Paravit.FastObjectListView>(d, "optionListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
             Option(d, "Specific Folders(s)");
             Node(d, "Projects").Checked = false;
             alphaAfterUntick = Node(d, "Alpha").Checked;
