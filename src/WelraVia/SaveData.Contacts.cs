@@ -17,21 +17,21 @@ namespace WelraVia
     {
         /// <summary>
         /// Exports every entry of the named view in the format selected by contactFormat. ".vcf"
-        /// appends one quoted line per entry to batText + ".txt". ".pff" adds a contact to
+        /// appends one quoted line per entry to destPath + ".txt". ".pff" adds a contact to
         /// selectedFolder. ".vcf2.1" and ".vcf3.0" save one contact file per entry under the folder
-        /// batText. Any other contactFormat value only advances the progress display. When database is
+        /// destPath. Any other contactFormat value only advances the progress display. When database is
         /// null nothing is written and the progress bar is left untouched.
         /// </summary>
-        private void ExportViewEntries(string ViewName, string batText)
+        private void ExportViewEntries(string ViewName, string destPath)
         {
             // An exception at this level, including one from opening the view or the text file,
             // is passed on to the caller, which reports it when the export ends.
             try
             {
-                string GetData = "";
-                // The text file goes to the working directory unless batText already carries a
-                // path. For example, batText "C:\Out\names" gives "C:\Out\names.txt".
-                string FName = batText + ".txt";
+                string line = "";
+                // The text file goes to the working directory unless destPath already carries a
+                // path. For example, destPath "C:\Out\names" gives "C:\Out\names.txt".
+                string textFile = destPath + ".txt";
                 // Stays 0 for an empty view, so the loop below never runs.
                 int nMatches = 0;
 
@@ -49,10 +49,10 @@ namespace WelraVia
                     {
                         // logWriter is a field of the form, so it is shared by every call that
                         // writes this format. It is closed only after the loop.
-                        logWriter = new StreamWriter(FName);
-                        GetData = @"BEGIN:VCARD";
-                        GetData += Environment.NewLine;
-                        logWriter.Write(GetData);
+                        logWriter = new StreamWriter(textFile);
+                        line = @"BEGIN:VCARD";
+                        line += Environment.NewLine;
+                        logWriter.Write(line);
                     }
 
                     // Only when SoftwareAs equals "Premium" is the count capped at 30. A view with
@@ -96,7 +96,7 @@ namespace WelraVia
                         {
                             break;
                         }
-                        string bb = "";
+                        string body = "";
 
                         // A failure anywhere in one entry drops the rest of that entry and moves
                         // on to the next. It can come from reading the document or from
@@ -161,7 +161,7 @@ namespace WelraVia
                             string otherAdrs = "";
                             string workAdrs = "";
                             string extra4 = "";
-                            string mime = "";
+                            string attachmentNames = "";
 
                             NotesDocument Doc = Entry.Document;
 
@@ -172,7 +172,7 @@ namespace WelraVia
                                     // Every field starts as an empty string. An exception partway
                                     // through this block leaves all later fields empty but still
                                     // lets the entry be written with what was read so far.
-                                    bb = createString(Doc.GetItemValue("Body"));
+                                    body = createString(Doc.GetItemValue("Body"));
                                     fullname = createString(Doc.GetItemValue("ZFullName"));
                                     companyname = createString(Doc.GetItemValue("ZCompanyName"));
                                     jobtitle = createString(Doc.GetItemValue("ZJobTitle"));
@@ -227,8 +227,8 @@ namespace WelraVia
                                     workAdrs = createString(Doc.GetItemValue("ZWorkAddress"));
                                     extra4 = createString(Doc.GetItemValue("ZExtra4"));
                                     // The attachment loops below append each attachment name to
-                                    // mime, followed by ";".
-                                    mime = "";
+                                    // attachmentNames, followed by ";".
+                                    attachmentNames = "";
                                 }
                                 catch (Exception ex)
                                 {
@@ -245,7 +245,7 @@ namespace WelraVia
                                 // quoted values separated by commas. Moving or inserting a column
                                 // shifts every later column for whatever reads the file. An entry
                                 // whose fields are all empty gives 53 pairs of empty quotes.
-                                GetData = "\"" + fullname + "\",\"" + companyname + "\",\"" +
+                                line = "\"" + fullname + "\",\"" + companyname + "\",\"" +
                                 jobtitle + "\",\"" + depname + "\",\"" + homeaddress + "\",\"" +
                                 messageText + "\",\"" + child1 + "\",\"" + child2 + "\",\"" + spousename + "\",\"" + children + "\",\"" +
                                 workphone + "\",\"" + fax + "\",\"" + car + "\",\"" + workphone2 + "\",\"" +
@@ -260,9 +260,9 @@ namespace WelraVia
                                 workAdrs + "\",\"" + extra4 + "\"";
                                 // Environment.NewLine is CR LF on Windows, so each entry ends in
                                 // CR LF.
-                                GetData += Environment.NewLine;
+                                line += Environment.NewLine;
 
-                                logWriter.Write(GetData);
+                                logWriter.Write(line);
                             }
                             else if (contactFormat == ".pff")
                             {
@@ -270,7 +270,7 @@ namespace WelraVia
                                 // fields keep whatever the new contact starts with. Later
                                 // assignments to the same property win. homeAddress2 replaces
                                 // homeaddress, givenName replaces first, middleInitial replaces
-                                // initial, surname replaces last, and bb replaces messageText as
+                                // initial, surname replaces last, and body replaces messageText as
                                 // the body.
                                 MapiContact contact = new MapiContact();
 
@@ -483,10 +483,10 @@ namespace WelraVia
                                     contact.PhysicalAddresses.WorkAddress.Address = workAdrs;
                                 }
 
-                                if (bb != "")
+                                if (body != "")
                                 {
-                                    // Runs after messageText, so a non-empty bb becomes the body.
-                                    contact.Body = bb;
+                                    // Runs after messageText, so a non-empty body becomes the body.
+                                    contact.Body = body;
                                 }
 
                                 // Only documents that report embedded objects are scanned for
@@ -503,26 +503,26 @@ namespace WelraVia
                                         if (item.Name.Equals(StaticStrings.mimePart))
                                         {
                                             Array varValues = (Array)item.Values;
-                                            mime = mime + varValues.GetValue(0) + ";";
+                                            attachmentNames = attachmentNames + varValues.GetValue(0) + ";";
                                             // Each entry gets its own folder, tempPath followed by
                                             // eCnt, so attachments with the same name in different
                                             // entries do not overwrite each other. For example,
                                             // eCnt 7 gives tempPath + "7". CreateDirectory does
                                             // nothing if the folder already exists.
-                                            string mimetempPath = tempPath + eCnt.ToString();
-                                            System.IO.Directory.CreateDirectory(mimetempPath);
+                                            string attachmentFolder = tempPath + eCnt.ToString();
+                                            System.IO.Directory.CreateDirectory(attachmentFolder);
                                             // GetFileName keeps only the last path part of the
                                             // stored name, so the extracted file always lands
                                             // directly inside the entry's folder.
-                                            string addFile = mimetempPath + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
+                                            string attachmentFile = attachmentFolder + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
                                             {
                                                 try
                                                 {
                                                     // If extracting, reading or adding the file fails,
                                                     // only this attachment is left out and the contact
                                                     // is still exported.
-                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
-                                                    contact.Attachments.Add(addFile, File.ReadAllBytes(addFile));
+                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(attachmentFile);
+                                                    contact.Attachments.Add(attachmentFile, File.ReadAllBytes(attachmentFile));
                                                 }
                                                 catch
                                                 {
@@ -551,17 +551,17 @@ namespace WelraVia
                                 // a name or have none. For example, two "Ann" entries at positions
                                 // 3 and 9 give "Ann_3.msg" and "Ann_9.msg". An empty name gives
                                 // "_3.msg".
-                                string _FileName = batText + "\\" + subjname + "_" + eCnt.ToString() + ".msg";
+                                string fileName = destPath + "\\" + subjname + "_" + eCnt.ToString() + ".msg";
 
                                 // A path over 250 characters is rebuilt with the name cut to its
                                 // first 50 characters.
-                                if (_FileName.Length > 250)
+                                if (fileName.Length > 250)
                                 {
-                                    // Worked example: batText "C:\Out" and a 300-character name at
+                                    // Worked example: destPath "C:\Out" and a 300-character name at
                                     // eCnt 7. The result is 7 characters of folder and separator,
                                     // then 50 of name, then "_7.msg", 63 characters in all. Names
                                     // of 50 characters or fewer are left whole by Math.Min.
-                                    _FileName = batText + "\\" + subjname.Substring(0, Math.Min(50, subjname.Length)) + "_" + eCnt.ToString() + ".msg";
+                                    fileName = destPath + "\\" + subjname.Substring(0, Math.Min(50, subjname.Length)) + "_" + eCnt.ToString() + ".msg";
                                 }
 
                                 // This uses the same field mapping and override order as the
@@ -768,9 +768,9 @@ namespace WelraVia
                                     contact.PhysicalAddresses.WorkAddress.Address = workAdrs;
                                 }
 
-                                if (bb != "")
+                                if (body != "")
                                 {
-                                    contact.Body = bb;
+                                    contact.Body = body;
                                 }
 
                                 if (Doc.HasEmbedded)
@@ -781,15 +781,15 @@ namespace WelraVia
                                         if (item.Name.Equals(StaticStrings.mimePart))
                                         {
                                             Array varValues = (Array)item.Values;
-                                            mime = mime + varValues.GetValue(0) + ";";
-                                            string mimetempPath = tempPath + eCnt.ToString();
-                                            System.IO.Directory.CreateDirectory(mimetempPath);
-                                            string addFile = mimetempPath + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
+                                            attachmentNames = attachmentNames + varValues.GetValue(0) + ";";
+                                            string attachmentFolder = tempPath + eCnt.ToString();
+                                            System.IO.Directory.CreateDirectory(attachmentFolder);
+                                            string attachmentFile = attachmentFolder + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
                                             {
                                                 try
                                                 {
-                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
-                                                    contact.Attachments.Add(addFile, File.ReadAllBytes(addFile));
+                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(attachmentFile);
+                                                    contact.Attachments.Add(attachmentFile, File.ReadAllBytes(attachmentFile));
                                                 }
                                                 catch
                                                 {
@@ -801,8 +801,8 @@ namespace WelraVia
                                 }
 
                                 // The file is written in MHtml form under the ".msg" name built
-                                // above. The folder batText has to exist already.
-                                contact.Save(_FileName, ContactSaveFormat.MHtml);
+                                // above. The folder destPath has to exist already.
+                                contact.Save(fileName, ContactSaveFormat.MHtml);
                             }
                             else if (contactFormat == ".vcf3.0")
                             {
@@ -813,11 +813,11 @@ namespace WelraVia
                                     subjname = givenName;
                                 }
                                 subjname = RemoveSpecialCharacters(subjname);
-                                string _FileName = batText + "\\" + subjname + "_" + eCnt.ToString() + ".vcf";
+                                string fileName = destPath + "\\" + subjname + "_" + eCnt.ToString() + ".vcf";
 
-                                if (_FileName.Length > 250)
+                                if (fileName.Length > 250)
                                 {
-                                    _FileName = batText + "\\" + subjname.Substring(0, Math.Min(50, subjname.Length)) + "_" + eCnt.ToString() + ".vcf";
+                                    fileName = destPath + "\\" + subjname.Substring(0, Math.Min(50, subjname.Length)) + "_" + eCnt.ToString() + ".vcf";
                                 }
 
                                 MapiContact contact = new MapiContact();
@@ -1022,9 +1022,9 @@ namespace WelraVia
                                     contact.PhysicalAddresses.WorkAddress.Address = workAdrs;
                                 }
 
-                                if (bb != "")
+                                if (body != "")
                                 {
-                                    contact.Body = bb;
+                                    contact.Body = body;
                                 }
 
                                 if (Doc.HasEmbedded)
@@ -1035,15 +1035,15 @@ namespace WelraVia
                                         if (item.Name.Equals(StaticStrings.mimePart))
                                         {
                                             Array varValues = (Array)item.Values;
-                                            mime = mime + varValues.GetValue(0) + ";";
-                                            string mimetempPath = tempPath + eCnt.ToString();
-                                            System.IO.Directory.CreateDirectory(mimetempPath);
-                                            string addFile = mimetempPath + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
+                                            attachmentNames = attachmentNames + varValues.GetValue(0) + ";";
+                                            string attachmentFolder = tempPath + eCnt.ToString();
+                                            System.IO.Directory.CreateDirectory(attachmentFolder);
+                                            string attachmentFile = attachmentFolder + "\\" + Path.GetFileName(varValues.GetValue(0).ToString());
                                             {
                                                 try
                                                 {
-                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(addFile);
-                                                    contact.Attachments.Add(addFile, File.ReadAllBytes(addFile));
+                                                    Doc.GetAttachment(varValues.GetValue(0).ToString()).ExtractFile(attachmentFile);
+                                                    contact.Attachments.Add(attachmentFile, File.ReadAllBytes(attachmentFile));
                                                 }
                                                 catch
                                                 {
@@ -1055,8 +1055,8 @@ namespace WelraVia
                                 }
 
                                 // The file is written as a vCard under the ".vcf" name built
-                                // above. The folder batText has to exist already.
-                                contact.Save(_FileName, ContactSaveFormat.VCard);
+                                // above. The folder destPath has to exist already.
+                                contact.Save(fileName, ContactSaveFormat.VCard);
                             }
                         }
                         catch (System.Exception)

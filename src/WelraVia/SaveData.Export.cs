@@ -173,11 +173,11 @@ namespace WelraVia
 
                     try
                     {
-                        BackgroundWorker w = new BackgroundWorker();
+                        BackgroundWorker exportWorker = new BackgroundWorker();
                         // Export runs on a worker thread, so LoadData must reach controls through
                         // Invoke.
-                        w.DoWork += new DoWorkEventHandler(LoadData);
-                        w.RunWorkerAsync();
+                        exportWorker.DoWork += new DoWorkEventHandler(LoadData);
+                        exportWorker.RunWorkerAsync();
                     }
                     catch (Exception ex)
                     {
@@ -208,41 +208,41 @@ namespace WelraVia
         /// </summary>
         private bool getcheckedtreenode(string path)
         {
-            bool f = false;
-            foreach (var ls in treeNodes)
+            bool isChecked = false;
+            foreach (var node in treeNodes)
             {
-                if (ls.FullPath == path)
+                if (node.FullPath == path)
                 {
-                    if (ls.Checked == false)
+                    if (node.Checked == false)
                     {
-                        f = false;
+                        isChecked = false;
                         break;
                     }
                     else
                     {
-                        f = true;
+                        isChecked = true;
                         break;
                     }
                 }
             }
-            return f;
+            return isChecked;
         }
         /// <summary>
         /// Every branch ends in return false, so the loop always visits every child and the whole
         /// subtree takes the same checked state.
         /// </summary>
-        private bool SelectChildNodes(TreeNode fsSource, bool val)
+        private bool SelectChildNodes(TreeNode parent, bool check)
         {
-            if (fsSource.Nodes.Count == 0)
+            if (parent.Nodes.Count == 0)
             {
                 return false;
             }
 
-            foreach (TreeNode child in fsSource.Nodes)
+            foreach (TreeNode child in parent.Nodes)
             {
-                child.Checked = val;
+                child.Checked = check;
 
-                if (SelectChildNodes(child, val))
+                if (SelectChildNodes(child, check))
                 {
                     return true;
                 }
@@ -283,7 +283,7 @@ namespace WelraVia
             {
                 try
                 {
-                    int FilteryearLimit = 1;
+                    int splitSizeGb = 1;
                     // Replaced by the error of a folder that fails, so the end of the run does not
                     // report success while that folder's data is missing.
                     string completed = "Conversion completed successfully.";
@@ -294,7 +294,7 @@ namespace WelraVia
                         startButton.Invoke((MethodInvoker)delegate ()
                         {
                             startButton.Enabled = false;
-                            FilteryearLimit = Convert.ToInt32(splitSizeCombo.Text);
+                            splitSizeGb = Convert.ToInt32(splitSizeCombo.Text);
                             spinnerPanel.Visible = true;
                             loadingSpinner.Active = true;
                             dottedAddressesBox.Enabled = false;
@@ -313,7 +313,7 @@ namespace WelraVia
                         foldersGroup.Enabled = false;
                         folderTree.Enabled = false;
                         optionsGroup.Enabled = false;
-                        FilteryearLimit = Convert.ToInt32(splitSizeCombo.Text);
+                        splitSizeGb = Convert.ToInt32(splitSizeCombo.Text);
                         spinnerPanel.Visible = true;
                         loadingSpinner.Active = true;
                         dottedAddressesBox.Enabled = false;
@@ -378,11 +378,11 @@ namespace WelraVia
                                     {
                                         if (exportFormat == "PST")
                         {
-                                            if ((splitPstBox.Checked) && (FilteryearLimit != 0))
+                                            if ((splitPstBox.Checked) && (splitSizeGb != 0))
                                             {
                                                 // The limit is a count of gigabytes turned into
                                                 // bytes, e.g. 1 gives 1073741824.
-                                                pstSplitBytes = (long)FilteryearLimit * 1024 * 1024 * 1024;
+                                                pstSplitBytes = (long)splitSizeGb * 1024 * 1024 * 1024;
                                                 if ((pstSplitBytes > 0))
                                                 {
                                                     FileInfo fInfo = new FileInfo(currentPstPath);

@@ -17,23 +17,23 @@ namespace WelraVia
         /// or as one .msg file per entry. A bad entry is skipped; an error with the view or
         /// database is passed on to the caller.
         /// </summary>
-        private void SaveTasks(string db_path, string outfilepath)
+        private void SaveTasks(string viewName, string outfilepath)
         {
             try
             {
                 if (database != null)
                 {
-                    Domino.NotesView view = database.GetView(db_path);
+                    Domino.NotesView view = database.GetView(viewName);
                     int newcount = 0;
                     int count = view.EntryCount;
                     count.ToString();
                     Domino.NotesViewEntryCollection collection = view.AllEntries;
                     collection.Count.ToString();
-                    string Category = "";
-                    string MailBox = "";
+                    string StartDate = "";
+                    string DueDate = "";
                     string Subject = "";
-                    string Note_Body = "";
-                    string Body = "";
+                    string AttachmentNames = "";
+                    string StartDateTime = "";
                     string NoteText = "";
                     // Only the "Outlook for Mac" edition exports the whole view; every other value
                     // of SoftwareAs caps the run at 30 entries, e.g. a view of 120 entries yields
@@ -74,18 +74,18 @@ namespace WelraVia
                         {
                             // Reset per entry so attachment names, subject, dates and text from
                             // the previous note do not carry over to a note that lacks those items.
-                            Note_Body = "";
+                            AttachmentNames = "";
                             NoteText = "";
                             Subject = "";
-                            Category = "";
-                            MailBox = "";
+                            StartDate = "";
+                            DueDate = "";
                             Domino.NotesViewEntry viewEntry = collection.GetNthEntry(j);
                             Domino.NotesDocument notesDocument = viewEntry.Document;
                             object items = notesDocument.Items;
-                            Array itema = (Array)items;
-                            for (int i = 0; i < itema.Length; i++)
+                            Array itemArray = (Array)items;
+                            for (int i = 0; i < itemArray.Length; i++)
                             {
-                                Domino.NotesItem notesItem = (Domino.NotesItem)itema.GetValue(i);
+                                Domino.NotesItem notesItem = (Domino.NotesItem)itemArray.GetValue(i);
                                 if (notesItem.Name == "$NoteColor")
                                 {
                                     string Color = notesItem.Text;
@@ -98,18 +98,18 @@ namespace WelraVia
                                 {
                                     Subject = notesItem.Text;
                                 }
-                                // The start date text is kept in Category, which is what the parse
+                                // The start date text is kept in StartDate, which is what the parse
                                 // below reads.
                                 if (notesItem.Name == "StartDateTime")
                                 {
-                                    Body = notesItem.Text;
-                                    Category = Body;
+                                    StartDateTime = notesItem.Text;
+                                    StartDate = StartDateTime;
                                 }
                                 // When the due date text is not a date the due date is simply left
                                 // unset.
                                 if (notesItem.Name == "DueDateTime")
                                 {
-                                    MailBox = notesItem.Text;
+                                    DueDate = notesItem.Text;
                                 }
                                 if (notesItem.Name == "DBFileName")
                                 {
@@ -127,22 +127,22 @@ namespace WelraVia
                             if (exportFormat == "PST")
                             {
 
-                                Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
-                                if (ap != null)
+                                Aspose.Email.Mapi.MapiTask task = new Aspose.Email.Mapi.MapiTask();
+                                if (task != null)
                                 {
                                     try
                                     {
-                                        ap.Subject = Subject;
-                                        ap.Body = NoteText;
+                                        task.Subject = Subject;
+                                        task.Body = NoteText;
                                         try
                                         {
                                             // Empty or unparseable dates are ignored so one bad
                                             // field does not drop the whole task. DateTime.Parse
                                             // follows the current culture, so the same text can
                                             // parse differently on another machine.
-                                            if (Category != "")
+                                            if (StartDate != "")
                                             {
-                                                ap.StartDate = DateTime.Parse(Category);
+                                                task.StartDate = DateTime.Parse(StartDate);
                                             }
                                         }
                                         catch
@@ -151,9 +151,9 @@ namespace WelraVia
                                         }
                                         try
                                         {
-                                            if (MailBox != "")
+                                            if (DueDate != "")
                                             {
-                                                ap.DueDate = DateTime.Parse(MailBox);
+                                                task.DueDate = DateTime.Parse(DueDate);
                                             }
                                         }
                                         catch
@@ -165,31 +165,31 @@ namespace WelraVia
                                         // named after j, then read back into the item.
                                         if (notesDocument.HasEmbedded)
                                         {
-                                            object[] objj = (object[])notesDocument.Items;
-                                            foreach (Domino.NotesItem itemm in objj)
+                                            object[] docItems = (object[])notesDocument.Items;
+                                            foreach (Domino.NotesItem docItem in docItems)
                                             {
-                                                if (itemm.Name.Equals("$FILE"))
+                                                if (docItem.Name.Equals("$FILE"))
                                                 {
-                                                    object[] attchMentName8 = (object[])itemm.Values;
-                                                    Note_Body = Note_Body + attchMentName8[0].ToString() + "\n";
-                                                    string attchMentName = attchMentName8[0].ToString();
+                                                    object[] fileValues = (object[])docItem.Values;
+                                                    AttachmentNames = AttachmentNames + fileValues[0].ToString() + "\n";
+                                                    string fileName = fileValues[0].ToString();
                                                     // tempPath is joined without a separator, so it must
                                                     // already end with one for the folder to sit inside
                                                     // it, e.g. "C:\\tmp\\" and j = 7 give "C:\\tmp\\7".
-                                                    string attchfiles = tempPath + j.ToString();
-                                                    Directory.CreateDirectory(attchfiles);
+                                                    string attachmentFolder = tempPath + j.ToString();
+                                                    Directory.CreateDirectory(attachmentFolder);
                                                     // Path.GetFileName strips any directory part stored
                                                     // in the attachment name so the file lands inside
                                                     // the per-entry folder.
-                                                    string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
-                                                    Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
-                                                    emb1.ExtractFile(dessss3);
+                                                    string attachmentFile = attachmentFolder + "\\" + Path.GetFileName(fileName);
+                                                    Domino.NotesEmbeddedObject embedded = notesDocument.GetAttachment(fileValues[0].ToString());
+                                                    embedded.ExtractFile(attachmentFile);
                                                     try
                                                     {
                                                         // A failure to attach one file is ignored and the
                                                         // task is still written with the remaining
                                                         // attachments.
-                                                        ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                        task.Attachments.Add(attachmentFile, File.ReadAllBytes(attachmentFile));
                                                     }
                                                     catch
                                                     {
@@ -202,7 +202,7 @@ namespace WelraVia
                                         // Adds the task to the folder held by selectedFolder; when
                                         // this throws, the entry is skipped but progress still
                                         // advances.
-                                        selectedFolder.AddMapiMessageItem(ap);
+                                        selectedFolder.AddMapiMessageItem(task);
                                     }
                                     catch
                                     {
@@ -226,19 +226,19 @@ namespace WelraVia
                                 {
                                     paths = outfilepath + "\\" + name.Substring(0, Math.Min(50, name.Length)) + "(" + j.ToString() + ").msg";
                                 }
-                                Aspose.Email.Mapi.MapiTask ap = new Aspose.Email.Mapi.MapiTask();
+                                Aspose.Email.Mapi.MapiTask task = new Aspose.Email.Mapi.MapiTask();
 
-                                if (ap != null)
+                                if (task != null)
                                 {
                                     try
                                     {
-                                        ap.Subject = Subject;
-                                        ap.Body = NoteText;
+                                        task.Subject = Subject;
+                                        task.Body = NoteText;
                                         try
                                         {
-                                            if (Category != "")
+                                            if (StartDate != "")
                                             {
-                                                ap.StartDate = DateTime.Parse(Category);
+                                                task.StartDate = DateTime.Parse(StartDate);
                                             }
                                         }
                                         catch
@@ -247,9 +247,9 @@ namespace WelraVia
                                         }
                                         try
                                         {
-                                            if (MailBox != "")
+                                            if (DueDate != "")
                                             {
-                                                ap.DueDate = DateTime.Parse(MailBox);
+                                                task.DueDate = DateTime.Parse(DueDate);
                                             }
                                         }
                                         catch
@@ -258,22 +258,22 @@ namespace WelraVia
                                         }
                                         if (notesDocument.HasEmbedded)
                                         {
-                                            object[] objj = (object[])notesDocument.Items;
-                                            foreach (Domino.NotesItem itemm in objj)
+                                            object[] docItems = (object[])notesDocument.Items;
+                                            foreach (Domino.NotesItem docItem in docItems)
                                             {
-                                                if (itemm.Name.Equals("$FILE"))
+                                                if (docItem.Name.Equals("$FILE"))
                                                 {
-                                                    object[] attchMentName8 = (object[])itemm.Values;
-                                                    Note_Body = Note_Body + attchMentName8[0].ToString() + "\n";
-                                                    string attchMentName = attchMentName8[0].ToString();
-                                                    string attchfiles = tempPath + j.ToString();
-                                                    Directory.CreateDirectory(attchfiles);
-                                                    string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
-                                                    Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
-                                                    emb1.ExtractFile(dessss3);
+                                                    object[] fileValues = (object[])docItem.Values;
+                                                    AttachmentNames = AttachmentNames + fileValues[0].ToString() + "\n";
+                                                    string fileName = fileValues[0].ToString();
+                                                    string attachmentFolder = tempPath + j.ToString();
+                                                    Directory.CreateDirectory(attachmentFolder);
+                                                    string attachmentFile = attachmentFolder + "\\" + Path.GetFileName(fileName);
+                                                    Domino.NotesEmbeddedObject embedded = notesDocument.GetAttachment(fileValues[0].ToString());
+                                                    embedded.ExtractFile(attachmentFile);
                                                     try
                                                     {
-                                                        ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                        task.Attachments.Add(attachmentFile, File.ReadAllBytes(attachmentFile));
                                                     }
                                                     catch
                                                     {
@@ -283,7 +283,7 @@ namespace WelraVia
                                             }
                                            
                                         }
-                                        ap.Save(paths, Aspose.Email.Mapi.TaskSaveFormat.Msg);
+                                        task.Save(paths, Aspose.Email.Mapi.TaskSaveFormat.Msg);
                                     }
                                     catch
                                     {
@@ -322,13 +322,13 @@ namespace WelraVia
         /// file or as one .ics (EML) or .msg file per entry. Like the
         /// task export, errors are swallowed per entry and passed on per call.
         /// </summary>
-        private void SaveCalendar(string db_path, string outfilepath)
+        private void SaveCalendar(string viewName, string outfilepath)
         {
             try
             {
                 if (database != null)
                 {
-                    Domino.NotesView view = database.GetView(db_path);
+                    Domino.NotesView view = database.GetView(viewName);
                     int newcount = 0;
                     int count = view.EntryCount;
                     count.ToString();
@@ -339,7 +339,7 @@ namespace WelraVia
                     string Subject = "";
                     string Location = "";
                     string NoteBody = "";
-                    string Body = "";
+                    string AttachmentNames = "";
                     // Same 30-entry cap as the task export; only "Outlook for Mac" exports
                     // every entry.
                     if (SoftwareAs != "Outlook for Mac")
@@ -371,9 +371,9 @@ namespace WelraVia
                         }
                         try
                         {
-                            // Body only collects attachment names and is reset here for each
+                            // AttachmentNames only collects attachment names and is reset here for each
                             // entry; the appointment body itself comes from NoteBody.
-                            Body = "";
+                            AttachmentNames = "";
                             Domino.NotesViewEntry viewEntry = collection.GetNthEntry(j);
                             Domino.NotesDocument notesDocument = viewEntry.Document;
                             // Items are read by name on every entry, so a missing item yields
@@ -390,19 +390,19 @@ namespace WelraVia
                             createString(notesDocument.GetItemValue("TaskComplete"));
                             if (exportFormat == "PST")
                             {
-                                Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
+                                Aspose.Email.Mapi.MapiCalendar appointment = new Aspose.Email.Mapi.MapiCalendar();
                                 try
                                 {
-                                    ap.Subject = Subject;
-                                    ap.Location = Location;
-                                    ap.Body = NoteBody;
+                                    appointment.Subject = Subject;
+                                    appointment.Location = Location;
+                                    appointment.Body = NoteBody;
                                     try
                                     {
                                         // An empty or unparseable start or end time leaves that
                                         // date unset instead of failing the appointment.
                                         if (StartTime != "")
                                         {
-                                            ap.StartDate = DateTime.Parse(StartTime);
+                                            appointment.StartDate = DateTime.Parse(StartTime);
                                         }
                                     }
                                     catch
@@ -413,7 +413,7 @@ namespace WelraVia
                                     {
                                         if (EndTime != "")
                                         {
-                                            ap.EndDate = DateTime.Parse(EndTime);
+                                            appointment.EndDate = DateTime.Parse(EndTime);
                                         }
                                     }
                                     catch
@@ -422,22 +422,22 @@ namespace WelraVia
                                     }
                                     if (notesDocument.HasEmbedded)
                                     {
-                                        object[] objj = (object[])notesDocument.Items;
-                                        foreach (Domino.NotesItem itemm in objj)
+                                        object[] docItems = (object[])notesDocument.Items;
+                                        foreach (Domino.NotesItem docItem in docItems)
                                         {
-                                            if (itemm.Name.Equals("$FILE"))
+                                            if (docItem.Name.Equals("$FILE"))
                                             {
-                                                object[] attchMentName8 = (object[])itemm.Values;
-                                                Body = Body + attchMentName8[0].ToString() + "\n";
-                                                string attchMentName = attchMentName8[0].ToString();
-                                                string attchfiles = tempPath + j.ToString();
-                                                Directory.CreateDirectory(attchfiles);
-                                                string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
-                                                Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
-                                                emb1.ExtractFile(dessss3);
+                                                object[] fileValues = (object[])docItem.Values;
+                                                AttachmentNames = AttachmentNames + fileValues[0].ToString() + "\n";
+                                                string fileName = fileValues[0].ToString();
+                                                string attachmentFolder = tempPath + j.ToString();
+                                                Directory.CreateDirectory(attachmentFolder);
+                                                string attachmentFile = attachmentFolder + "\\" + Path.GetFileName(fileName);
+                                                Domino.NotesEmbeddedObject embedded = notesDocument.GetAttachment(fileValues[0].ToString());
+                                                embedded.ExtractFile(attachmentFile);
                                                 try
                                                 {
-                                                    ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                    appointment.Attachments.Add(attachmentFile, File.ReadAllBytes(attachmentFile));
                                                 }
                                                 catch
                                                 {
@@ -447,7 +447,7 @@ namespace WelraVia
                                         }
                                       
                                     }
-                                    selectedFolder.AddMapiMessageItem(ap);
+                                    selectedFolder.AddMapiMessageItem(appointment);
                                 }
                                 catch
                                 {
@@ -467,18 +467,18 @@ namespace WelraVia
                                 {
                                     paths = outfilepath + "\\" + name.Substring(0, Math.Min(50, name.Length)) + "(" + j.ToString() + (exportFormat == "EML" ? ").ics" : ").msg");
                                 }
-                                Aspose.Email.Mapi.MapiCalendar ap = new Aspose.Email.Mapi.MapiCalendar();
+                                Aspose.Email.Mapi.MapiCalendar appointment = new Aspose.Email.Mapi.MapiCalendar();
 
                                 try
                                 {
-                                    ap.Subject = Subject;
-                                    ap.Location = Location;
-                                    ap.Body = NoteBody;
+                                    appointment.Subject = Subject;
+                                    appointment.Location = Location;
+                                    appointment.Body = NoteBody;
                                     try
                                     {
                                         if (StartTime != "")
                                         {
-                                            ap.StartDate = DateTime.Parse(StartTime);
+                                            appointment.StartDate = DateTime.Parse(StartTime);
                                         }
                                     }
                                     catch
@@ -489,7 +489,7 @@ namespace WelraVia
                                     {
                                         if (EndTime != "")
                                         {
-                                            ap.EndDate = DateTime.Parse(EndTime);
+                                            appointment.EndDate = DateTime.Parse(EndTime);
                                         }
                                     }
                                     catch
@@ -498,22 +498,22 @@ namespace WelraVia
                                     }
                                     if (notesDocument.HasEmbedded)
                                     {
-                                        object[] objj = (object[])notesDocument.Items;
-                                        foreach (Domino.NotesItem itemm in objj)
+                                        object[] docItems = (object[])notesDocument.Items;
+                                        foreach (Domino.NotesItem docItem in docItems)
                                         {
-                                            if (itemm.Name.Equals("$FILE"))
+                                            if (docItem.Name.Equals("$FILE"))
                                             {
-                                                object[] attchMentName8 = (object[])itemm.Values;
-                                                Body = Body + attchMentName8[0].ToString() + "\n";
-                                                string attchMentName = attchMentName8[0].ToString();
-                                                string attchfiles = tempPath + j.ToString();
-                                                Directory.CreateDirectory(attchfiles);
-                                                string dessss3 = attchfiles + "\\" + Path.GetFileName(attchMentName);
-                                                Domino.NotesEmbeddedObject emb1 = notesDocument.GetAttachment(attchMentName8[0].ToString());
-                                                emb1.ExtractFile(dessss3);
+                                                object[] fileValues = (object[])docItem.Values;
+                                                AttachmentNames = AttachmentNames + fileValues[0].ToString() + "\n";
+                                                string fileName = fileValues[0].ToString();
+                                                string attachmentFolder = tempPath + j.ToString();
+                                                Directory.CreateDirectory(attachmentFolder);
+                                                string attachmentFile = attachmentFolder + "\\" + Path.GetFileName(fileName);
+                                                Domino.NotesEmbeddedObject embedded = notesDocument.GetAttachment(fileValues[0].ToString());
+                                                embedded.ExtractFile(attachmentFile);
                                                 try
                                                 {
-                                                    ap.Attachments.Add(dessss3, File.ReadAllBytes(dessss3));
+                                                    appointment.Attachments.Add(attachmentFile, File.ReadAllBytes(attachmentFile));
                                                 }
                                                 catch
                                                 {
@@ -525,11 +525,11 @@ namespace WelraVia
                                     // EML output is written as iCalendar; MSG and MBOX output as MSG.
                                     if (exportFormat == "EML")
                                     {
-                                        ap.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+                                        appointment.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
                                     }
                                     else
                                     {
-                                        ap.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+                                        appointment.Save(paths, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
                                     }
                                 }
                                 catch
