@@ -89,13 +89,13 @@ namespace WelraVia
             try
             {
                 vntemailarray.GetType();
-                object[] o = (object[])vntemailarray;
+                object[] values = (object[])vntemailarray;
 
-                if (o.Count() > 0)
+                if (values.Count() > 0)
                 {
-                    foreach (object ob in o)
+                    foreach (object value in values)
                     {
-                        strDisplayaddress = ob.ToString();
+                        strDisplayaddress = value.ToString();
                         if (!string.IsNullOrEmpty(strDisplayaddress))
                         {
                             var objEmails = new NSFEmailAddress();

@@ -14,7 +14,7 @@ namespace WelraVia
     {
         /// <summary>
         /// Each pattern strips a whole element with its content before the lone-tag patterns below
-        /// run. Lone-tag patterns such as the ones at 32, 41 and 43 must stay after their paired
+        /// run. Lone-tag patterns such as the object and blockquote ones must stay after their paired
         /// versions, or the opening tag would go first and its content would be left behind. A null
         /// source throws here.
         /// </summary>
@@ -54,16 +54,16 @@ namespace WelraVia
             // and "&nbsp;" both vanish, along with the text between a stray '&' and a nearby ';'.
             result = System.Text.RegularExpressions.Regex.Replace(result, @"&.{1,6};", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
-            string testt = "&nbsp;";
-            string testt2 = "&#160;";
+            string nbspRun = "&nbsp;";
+            string nbspCodeRun = "&#160;";
             // Each pass widens the searched run by one more entity. Pass i looks for i+1 repeated
             // "&nbsp;" or "&#160;" entities.
             for (int i = 0; i < result.Length; i++)
             {
-                result = result.Replace(testt, " ");
-                result = result.Replace(testt2, "");
-                testt += "&nbsp;";
-                testt2 += "&#160;";
+                result = result.Replace(nbspRun, " ");
+                result = result.Replace(nbspCodeRun, "");
+                nbspRun += "&nbsp;";
+                nbspCodeRun += "&#160;";
             }
             return result;
 
@@ -90,32 +90,32 @@ namespace WelraVia
         /// a single element gives its ToString(), and an empty array gives "", as does a null value
         /// (a missing item).
         /// </summary>
-        private string createString(object lis)
+        private string createString(object value)
         {
             string myTempBuffer = "";
-            if (lis == null)
+            if (value == null)
             {
                 return "";
             }
             try
             {
-                Type t = lis.GetType();
+                Type t = value.GetType();
 
                 // If the value is not an object[], the cast throws and the catch below returns "".
                 // Elements that are not strings, such as numbers or dates, are joined as text.
-                object[] arrayLis = (object[])lis;
+                object[] values = (object[])value;
 
-                if (arrayLis.Count() != 0)
+                if (values.Count() != 0)
                 {
-                    if (arrayLis.Count() == 1)
+                    if (values.Count() == 1)
                     {
-                        myTempBuffer = arrayLis[0].ToString();
+                        myTempBuffer = values[0].ToString();
                     }
                     else
                     {
-                        foreach (object li in arrayLis)
+                        foreach (object element in values)
                         {
-                            myTempBuffer = myTempBuffer + li + ",";
+                            myTempBuffer = myTempBuffer + element + ",";
                         }
                         if (myTempBuffer.Length > 0)
                         {

@@ -17,10 +17,10 @@ namespace WelraVia
         /// passed on to the caller.
         /// </summary>
         private void ExportViewItems(
-              string CategoriesOrSubjectOrBodyOrFieldName,
+              string viewName,
               string folderbackupPath)
         {
-            string strPathName = "Text";
+            string bodyFormat = "Text";
             Aspose.Email.Storage.Mbox.MboxrdStorageWriter writer = null;
             try
             {
@@ -28,7 +28,7 @@ namespace WelraVia
                 int i = 1;
                 if (database != null)
                 {
-                    Domino.NotesView view = database.GetView(CategoriesOrSubjectOrBodyOrFieldName);
+                    Domino.NotesView view = database.GetView(viewName);
                     List<AttachmentList> attachmentList = new List<AttachmentList>();
                     Domino.NotesViewEntryCollection docCollection = view.AllEntries;
                     // Form controls may only be changed on the thread that created them. When this
@@ -66,13 +66,13 @@ namespace WelraVia
                     else
                         i = docCollection.Count;
 
-                    string ImportfilePath = "";
+                    string mboxPath = "";
                     // One MBOX file per view is named after the view. Every item goes into this
                     // single writer, which is disposed only after the loop.
                     if (exportFormat == "MBOX")
                     {
-                        ImportfilePath = folderbackupPath + @"\" + CategoriesOrSubjectOrBodyOrFieldName.Split('\\').Last() + ".mbox";
-                        writer = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(ImportfilePath, true);
+                        mboxPath = folderbackupPath + @"\" + viewName.Split('\\').Last() + ".mbox";
+                        writer = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(mboxPath, true);
                     }
                     // Domino view entry positions start at 1, so the loop runs from 1 to i
                     // inclusive. The same index also names temp folders and output files.
@@ -86,14 +86,14 @@ namespace WelraVia
                             {
                                 break;
                             }
-                            #region ADODBValue
-                            #region DXLReader
+                            #region ItemExport
+                            #region BodyReading
 
-                            // body gets the plain-text parts and Receiveddaytime gets the HTML
+                            // body gets the plain-text parts and htmlBody gets the HTML
                             // parts. When no plain text is found, the HTML is used as the message
                             // body.
-                            string body = "", bodycontent = "", RawContent = "",
-                                Receiveddaytime = "";
+                            string body = "", bodycontent = "", htmlContent = "",
+                                htmlBody = "";
                             try
                             {
                                 Domino.NotesViewEntry ventry = docCollection.GetNthEntry(index);
@@ -135,7 +135,7 @@ namespace WelraVia
                                                             bodycontent = e.ContentAsText;
                                                             // html body content    
 
-                                                            RawContent += SolidBody(bodycontent);
+                                                            htmlContent += SolidBody(bodycontent);
                                                         }
                                                     }
                                                     else
@@ -153,7 +153,7 @@ namespace WelraVia
                                                             bodycontent = e.ContentAsText;
                                                             // html body content    
 
-                                                            RawContent += bodycontent;
+                                                            htmlContent += bodycontent;
                                                         }
                                                     }
 
@@ -197,7 +197,7 @@ namespace WelraVia
                                                         else if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
                                                         {
                                                             bodycontent = MIMEEntity.ContentAsText;
-                                                            RawContent += SolidBody(bodycontent);
+                                                            htmlContent += SolidBody(bodycontent);
                                                         }
                                                     }
                                                     catch (Exception Ex)
@@ -216,7 +216,7 @@ namespace WelraVia
                                                         }
                                                         else if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
                                                         {
-                                                            RawContent += MIMEEntity.ContentAsText;
+                                                            htmlContent += MIMEEntity.ContentAsText;
                                                         }
                                                     }
                                                     catch (Exception Ex)
@@ -225,7 +225,7 @@ namespace WelraVia
                                                 }
                                                 // If the entity yields no text, the item's own text
                                                 // rendering is used instead.
-                                                if (string.IsNullOrEmpty(toBody) && string.IsNullOrEmpty(RawContent))
+                                                if (string.IsNullOrEmpty(toBody) && string.IsNullOrEmpty(htmlContent))
                                                 {
                                                     toBody = item.Text;
                                                 }
@@ -253,7 +253,7 @@ namespace WelraVia
                                             }
                                         }
                                         body = toBody;
-                                        Receiveddaytime = RawContent;
+                                        htmlBody = htmlContent;
                                     }
                                 }
                                 ventry = null;
@@ -357,7 +357,7 @@ namespace WelraVia
                             // before "3D".
                             if (!string.IsNullOrEmpty(body))
                             {
-                                strPathName = "Text";
+                                bodyFormat = "Text";
                                 body = body.Replace("[IG]", "");
                                 body = body.Replace("[EMAIL", "");
                                 body = body.Replace("=\r\n", "");
@@ -377,28 +377,28 @@ namespace WelraVia
                             }
                             else
                             {
-                                // "HTML" in strPathName tells EmlMessage that the body is
+                                // "HTML" in bodyFormat tells EmlMessage that the body is
                                 // the HTML content rather than plain text.
-                                strPathName = "HTML";
-                                body = Receiveddaytime;
+                                bodyFormat = "HTML";
+                                body = htmlBody;
                             }
-                            // checkdate true means the item is outside the chosen range and is not
-                            // written. If the date cannot be parsed, checkdate stays false and the
+                            // outsideDateRange true means the item is outside the chosen range and is not
+                            // written. If the date cannot be parsed, outsideDateRange stays false and the
                             // item is exported anyway.
-                            bool checkdate = false;
+                            bool outsideDateRange = false;
                             if (useDateFilter.Checked == true)
                             {
                                 try
                                 {
-                                    DateTime dtaas = DateTime.Parse(stringSendon);
-                                    if (IsBetween(dtaas, fromPicker.Value, toPicker.Value) == true)
-                                        checkdate = false;
+                                    DateTime sentDate = DateTime.Parse(stringSendon);
+                                    if (IsBetween(sentDate, fromPicker.Value, toPicker.Value) == true)
+                                        outsideDateRange = false;
                                     else
-                                        checkdate = true;
+                                        outsideDateRange = true;
                                 }
                                 catch { }
                             }
-                            if (checkdate == false)
+                            if (outsideDateRange == false)
                             {
                               
                                 if (exportFormat == "PST")
@@ -406,7 +406,7 @@ namespace WelraVia
                                     // The same temp EML path is reused for every item. AddMail
                                     // must consume it before the next iteration overwrites it.
                                     string tempfilePath = tempPath + @"Eml_.eml";
-                                    EmlMessage(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    EmlMessage(tempfilePath, "", body, bodyFormat, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
                                     AddMail(tempfilePath);
                                 }
                                 else if (exportFormat == "EML")
@@ -423,7 +423,7 @@ namespace WelraVia
                                     // The index is added to the file name, so messages with
                                     // identical subjects get distinct files. For example,
                                     // "Report.7.eml" and "Report.8.eml".
-                                    EmlMessage(msgfilePath + @"" + index.ToString() + ".eml", "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    EmlMessage(msgfilePath + @"" + index.ToString() + ".eml", "", body, bodyFormat, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
 
                                 }
                                 else if (exportFormat == "EMLX" || exportFormat == "HTML" || exportFormat == "MSG")
@@ -432,7 +432,7 @@ namespace WelraVia
                                     // and converted to a MAPI message, which is saved in the
                                     // target format.
                                     string tempfilePath = tempPath + @"Eml_.eml";
-                                    EmlMessage(tempfilePath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                    EmlMessage(tempfilePath, "", body, bodyFormat, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
 
                                     string emlfileName = subject;
                                     emlfileName = RemoveSpecialCharacters(emlfileName);
@@ -443,11 +443,11 @@ namespace WelraVia
                                     #endregion
                                     try
                                     {
-                                        Mime v = Mime.Parse(tempfilePath);
-                                        MimeEntity[] n = v.MimeEntities;
+                                        Mime mime = Mime.Parse(tempfilePath);
+                                        MimeEntity[] entities = mime.MimeEntities;
                                         Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tempfilePath);
                                         MapiMessage mapiMessage = MapiMessage.FromMailMessage(message, MapiConversionOptions.UnicodeFormat);
-                                        if (n != null)
+                                        if (entities != null)
                                         {
                                             #region Attachment
                                             try
@@ -459,8 +459,8 @@ namespace WelraVia
                                                 // again from the MIME parse, so each appears once.
                                                 mapiMessage.Recipients.Clear();
                                                 mapiMessage.Attachments.Clear();
-                                                GetMessageHeader(v, mapiMessage);
-                                                subject = v.MainEntity.Subject;
+                                                GetMessageHeader(mime, mapiMessage);
+                                                subject = mime.MainEntity.Subject;
                                                 mapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
                                             }
                                             catch
@@ -471,19 +471,19 @@ namespace WelraVia
                                             // file name are copied. If adding the decoded data
                                             // fails, the encoded data is tried as a second
                                             // attempt.
-                                            for (int preffilecount = v.Attachments.Length, preffiletempcount = 0; preffiletempcount < preffilecount; preffiletempcount++)
+                                            for (int attachmentCount = mime.Attachments.Length, attachmentIndex = 0; attachmentIndex < attachmentCount; attachmentIndex++)
                                             {
-                                                if (v.Attachments[preffiletempcount].ContentDisposition_FileName != null)
+                                                if (mime.Attachments[attachmentIndex].ContentDisposition_FileName != null)
                                                 {
                                                     try
                                                     {
-                                                        mapiMessage.Attachments.Add(v.Attachments[preffiletempcount].ContentDisposition_FileName, v.Attachments[preffiletempcount].Data);
+                                                        mapiMessage.Attachments.Add(mime.Attachments[attachmentIndex].ContentDisposition_FileName, mime.Attachments[attachmentIndex].Data);
                                                     }
                                                     catch
                                                     {
                                                         try
                                                         {
-                                                            mapiMessage.Attachments.Add(v.Attachments[preffiletempcount].ContentDisposition_FileName, v.Attachments[preffiletempcount].DataEncoded);
+                                                            mapiMessage.Attachments.Add(mime.Attachments[attachmentIndex].ContentDisposition_FileName, mime.Attachments[attachmentIndex].DataEncoded);
                                                         }
                                                         catch
                                                         {
@@ -498,29 +498,29 @@ namespace WelraVia
                                                 // that contains "<html" treated as HTML, then plain
                                                 // text. Only when neither HTML nor text exists are
                                                 // raw part bytes used.
-                                                if (v.BodyHtml != null)
-                                                    mapiMessage.SetBodyContent(v.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
-                                                else if (v.BodyText != null)
+                                                if (mime.BodyHtml != null)
+                                                    mapiMessage.SetBodyContent(mime.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
+                                                else if (mime.BodyText != null)
                                                 {
-                                                    if (v.BodyText.Contains("<html"))
+                                                    if (mime.BodyText.Contains("<html"))
                                                     {
-                                                        mapiMessage.SetBodyContent(v.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
+                                                        mapiMessage.SetBodyContent(mime.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
                                                     }
                                                     else
                                                     {
-                                                        mapiMessage.SetBodyContent(v.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                                        mapiMessage.SetBodyContent(mime.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    int partsCount = v.MimeEntities.Length;
+                                                    int partsCount = mime.MimeEntities.Length;
                                                     if (partsCount > 0)
                                                     {
                                                         // Each part with data overwrites the body, so the
                                                         // last such part is the one kept.
                                                         for (int partcounter = 0; partcounter < partsCount; partcounter++)
                                                         {
-                                                            MimeEntity mimePart = v.MimeEntities[partcounter];
+                                                            MimeEntity mimePart = mime.MimeEntities[partcounter];
                                                             if (mimePart.Data != null)
                                                             {
                                                                 byte[] tempByte = mimePart.Data;
@@ -575,12 +575,12 @@ namespace WelraVia
                                             temporaryEMLpath = tempPath + @"\" + (emlfileName.Substring(0, Math.Min(50, emlfileName.Length))) + "." + index.ToString() + ".eml";
                                         #endregion
 
-                                        EmlMessage(temporaryEMLpath, "", body, strPathName, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
+                                        EmlMessage(temporaryEMLpath, "", body, bodyFormat, attachmentList, from, TO, CC, BCC, stringSendon, subject, objectSentOn);
                                         // The EML is reloaded as a MailMessage because the MBOX
                                         // writer takes a message object, not a file path. The temp
                                         // file is deleted only after the write succeeds.
-                                        Aspose.Email.MailMessage import_Message = Aspose.Email.MailMessage.Load(temporaryEMLpath);
-                                        writer.WriteMessage(import_Message);
+                                        Aspose.Email.MailMessage mboxMessage = Aspose.Email.MailMessage.Load(temporaryEMLpath);
+                                        writer.WriteMessage(mboxMessage);
                                         File.Delete(temporaryEMLpath);
                                     }
                                     catch { }

@@ -13,43 +13,43 @@ namespace WelraVia
         /// Recipients are appended, never replaced, so calling this twice on the same msg
         /// duplicates them. It does nothing when the MIME has no entities.
         /// </summary>
-        public void GetMessageHeader(Mime tempmime, Aspose.Email.Mapi.MapiMessage msg)
+        public void GetMessageHeader(Mime mime, Aspose.Email.Mapi.MapiMessage msg)
         {
-            MimeEntity[] entities = tempmime.MimeEntities;
+            MimeEntity[] entities = mime.MimeEntities;
             if (entities != null)
             {
                 // Each entity's From, Cc, Bcc, To and Subject are copied in this order. A later
                 // entity overwrites SenderName, SenderEmailAddress and Subject set by an earlier
                 // one, but its recipients are added to those already present.
-                for (int i = 0, initemsLen = entities.Length; i < initemsLen; i++)
+                for (int i = 0, count = entities.Length; i < count; i++)
                 {
                     if (entities[i].From != null)
                     {
                         try
                         {
-                            AddressList outitems = entities[i].From;
-                            for (int e = 0; e < outitems.Count; e++)
+                            AddressList addresses = entities[i].From;
+                            for (int e = 0; e < addresses.Count; e++)
                             {
-                                if (outitems[e] != null)
+                                if (addresses[e] != null)
                                 {
                                     try
                                     {
                                         // The cast throws for address list items that are not
                                         // MailboxAddress. The inner catch confines that to the
                                         // current item, so the rest of the list is still read.
-                                        MailboxAddress x = (MailboxAddress)outitems[e];
-                                        if (x != null)
+                                        MailboxAddress mailbox = (MailboxAddress)addresses[e];
+                                        if (mailbox != null)
                                         {
 
-                                            if (string.IsNullOrEmpty(x.DisplayName))
+                                            if (string.IsNullOrEmpty(mailbox.DisplayName))
                                             {
-                                                System.Net.Mail.MailAddress r = new System.Net.Mail.MailAddress(x.EmailAddress);
-                                                string t = r.User;
-                                                x.DisplayName = t;
+                                                System.Net.Mail.MailAddress address = new System.Net.Mail.MailAddress(mailbox.EmailAddress);
+                                                string user = address.User;
+                                                mailbox.DisplayName = user;
                                             }
 
-                                            msg.SenderName = x.DisplayName;
-                                            msg.SenderEmailAddress = x.EmailAddress;
+                                            msg.SenderName = mailbox.DisplayName;
+                                            msg.SenderEmailAddress = mailbox.EmailAddress;
                                         }
                                     }
                                     catch (Exception ex)
@@ -66,26 +66,26 @@ namespace WelraVia
                     {
                         try
                         {
-                            AddressList outitems = entities[i].Cc;
-                            for (int m = 0; m < outitems.Count; m++)
+                            AddressList addresses = entities[i].Cc;
+                            for (int m = 0; m < addresses.Count; m++)
                             {
-                                if (outitems[m] != null)
+                                if (addresses[m] != null)
                                 {
                                     try
                                     {
-                                        MailboxAddress u = (MailboxAddress)outitems[m];
-                                        if (u != null)
+                                        MailboxAddress mailbox = (MailboxAddress)addresses[m];
+                                        if (mailbox != null)
                                         {
 
-                                            if (string.IsNullOrEmpty(u.DisplayName))
+                                            if (string.IsNullOrEmpty(mailbox.DisplayName))
                                             {
-                                                System.Net.Mail.MailAddress d = new System.Net.Mail.MailAddress(u.EmailAddress);
-                                                string f = d.User;
-                                                u.DisplayName = f;
+                                                System.Net.Mail.MailAddress address = new System.Net.Mail.MailAddress(mailbox.EmailAddress);
+                                                string user = address.User;
+                                                mailbox.DisplayName = user;
                                             }
 
 
-                                            msg.Recipients.Add(u.EmailAddress, u.DisplayName, Aspose.Email.Mapi.MapiRecipientType.MAPI_CC);
+                                            msg.Recipients.Add(mailbox.EmailAddress, mailbox.DisplayName, Aspose.Email.Mapi.MapiRecipientType.MAPI_CC);
                                         }
                                     }
                                     catch (Exception ex)
@@ -102,25 +102,25 @@ namespace WelraVia
                     {
                         try
                         {
-                            AddressList outitems = entities[i].Bcc;
-                            for (int v = 0; v < outitems.Count; v++)
+                            AddressList addresses = entities[i].Bcc;
+                            for (int v = 0; v < addresses.Count; v++)
                             {
-                                if (outitems[v] != null)
+                                if (addresses[v] != null)
                                 {
                                     try
                                     {
-                                        MailboxAddress y = (MailboxAddress)outitems[v];
-                                        if (y != null)
+                                        MailboxAddress mailbox = (MailboxAddress)addresses[v];
+                                        if (mailbox != null)
                                         {
 
-                                            if (string.IsNullOrEmpty(y.DisplayName))
+                                            if (string.IsNullOrEmpty(mailbox.DisplayName))
                                             {
-                                                System.Net.Mail.MailAddress c = new System.Net.Mail.MailAddress(y.EmailAddress);
-                                                string g = c.User;
-                                                y.DisplayName = g;
+                                                System.Net.Mail.MailAddress address = new System.Net.Mail.MailAddress(mailbox.EmailAddress);
+                                                string user = address.User;
+                                                mailbox.DisplayName = user;
                                             }
 
-                                            msg.Recipients.Add(y.EmailAddress, y.DisplayName, Aspose.Email.Mapi.MapiRecipientType.MAPI_BCC);
+                                            msg.Recipients.Add(mailbox.EmailAddress, mailbox.DisplayName, Aspose.Email.Mapi.MapiRecipientType.MAPI_BCC);
                                         }
                                     }
                                     catch (Exception ex)
@@ -137,25 +137,25 @@ namespace WelraVia
                     {
                         try
                         {
-                            AddressList outitems = entities[i].To;
-                            for (int e = 0; e < outitems.Count; e++)
+                            AddressList addresses = entities[i].To;
+                            for (int e = 0; e < addresses.Count; e++)
                             {
-                                if (outitems[e] != null)
+                                if (addresses[e] != null)
                                 {
                                     try
                                     {
-                                        MailboxAddress w = (MailboxAddress)outitems[e];
-                                        if (w != null)
+                                        MailboxAddress mailbox = (MailboxAddress)addresses[e];
+                                        if (mailbox != null)
                                         {
 
-                                            if (string.IsNullOrEmpty(w.DisplayName))
+                                            if (string.IsNullOrEmpty(mailbox.DisplayName))
                                             {
-                                                System.Net.Mail.MailAddress d = new System.Net.Mail.MailAddress(w.EmailAddress);
-                                                string f = d.User;
-                                                w.DisplayName = f;
+                                                System.Net.Mail.MailAddress address = new System.Net.Mail.MailAddress(mailbox.EmailAddress);
+                                                string user = address.User;
+                                                mailbox.DisplayName = user;
                                             }
 
-                                            msg.Recipients.Add(w.EmailAddress, w.DisplayName, Aspose.Email.Mapi.MapiRecipientType.MAPI_TO);
+                                            msg.Recipients.Add(mailbox.EmailAddress, mailbox.DisplayName, Aspose.Email.Mapi.MapiRecipientType.MAPI_TO);
 
                                         }
                                     }
@@ -179,12 +179,11 @@ namespace WelraVia
 
 
                 }
-                // The dates come from the main entity rather than the loop, so all three
-                // properties get the same value. If no date was set, they get whatever the main
+                // The dates come from the main entity rather than the loop, so both properties
+                // get the same value. If no date was set, they get whatever the main
                 // entity's Date holds by default.
-                DateTime data = tempmime.MainEntity.Date;
-                msg.DeliveryTime = tempmime.MainEntity.Date;
-                msg.ClientSubmitTime = tempmime.MainEntity.Date;
+                msg.DeliveryTime = mime.MainEntity.Date;
+                msg.ClientSubmitTime = mime.MainEntity.Date;
             }
         }
 
@@ -195,11 +194,11 @@ namespace WelraVia
                 // The same file is parsed twice. Mime supplies the entities, attachments and
                 // bodies, and the Aspose load gives the MapiMessage that is actually stored.
                 Mime tempEml = Mime.Parse(emlPath);
-                MimeEntity[] initems = tempEml.MimeEntities;
+                MimeEntity[] entities = tempEml.MimeEntities;
                 Aspose.Email.MailMessage tempMessage = Aspose.Email.MailMessage.Load(emlPath);
                 Aspose.Email.Mapi.MapiMessage msg = Aspose.Email.Mapi.MapiMessage.FromMailMessage(tempMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
-                if (initems != null)
+                if (entities != null)
                 {
                     try
                     {
@@ -290,11 +289,11 @@ namespace WelraVia
                 selectedFolder.AddMessage(msg);
             }
         }
-        private static string ConvertBytesFromStream(byte[] attach)
+        private static string ConvertBytesFromStream(byte[] bytes)
         {
             // StreamReader with no encoding given detects a byte order mark and otherwise reads
             // the bytes as UTF-8.
-            using (var ms = new System.IO.MemoryStream(attach))
+            using (var ms = new System.IO.MemoryStream(bytes))
             {
                 using (var reader = new System.IO.StreamReader(ms))
                 {
@@ -616,8 +615,8 @@ namespace WelraVia
 
             // The cast requires an object array. Any other type throws, and the caller's catch
             // then adds no Received headers. A null input returns null rather than an empty list.
-            object[] itmes = (object[])objItem;
-            foreach (object item in itmes)
+            object[] items = (object[])objItem;
+            foreach (object item in items)
             {
                 list.Add(item.ToString());
             }
@@ -662,13 +661,13 @@ namespace WelraVia
                                 // well, so the mailbox still has a non-empty address.
                                 if (string.IsNullOrEmpty(item.Address))
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Name);
-                                    tempEntity.To.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Name);
+                                    tempEntity.To.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Address);
-                                    tempEntity.To.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Address);
+                                    tempEntity.To.Add(mailbox);
                                 }
 
                             }
@@ -687,13 +686,13 @@ namespace WelraVia
                             {
                                 if (string.IsNullOrEmpty(item.Address))
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Name);
-                                    tempEntity.Cc.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Name);
+                                    tempEntity.Cc.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Address);
-                                    tempEntity.Cc.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Address);
+                                    tempEntity.Cc.Add(mailbox);
                                 }
                             }
                         }
@@ -711,13 +710,13 @@ namespace WelraVia
                             {
                                 if (string.IsNullOrEmpty(item.Address))
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Name);
-                                    tempEntity.Bcc.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Name);
+                                    tempEntity.Bcc.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Address);
-                                    tempEntity.Bcc.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Address);
+                                    tempEntity.Bcc.Add(mailbox);
                                 }
                             }
                         }
@@ -738,13 +737,13 @@ namespace WelraVia
                             {
                                 if (string.IsNullOrEmpty(item.Address))
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Name);
-                                    tempEntity.From.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Name);
+                                    tempEntity.From.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress wang = new MailboxAddress(item.Name, item.Address);
-                                    tempEntity.From.Add(wang);
+                                    MailboxAddress mailbox = new MailboxAddress(item.Name, item.Address);
+                                    tempEntity.From.Add(mailbox);
                                 }
                             }
                         }
@@ -791,18 +790,18 @@ namespace WelraVia
                             {
                                 AttachFileName = System.IO.Path.GetFileName(item.filepath);
 
-                                MimeEntity tempEntity2 = tempEntity.ChildEntities.Add();
-                                tempEntity2.ContentType = MediaType_enum.Application_octet_stream;
-                                tempEntity2.ContentDisposition = ContentDisposition_enum.Attachment;
-                                tempEntity2.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
-                                tempEntity2.ContentDisposition_FileName = AttachFileName;
+                                MimeEntity attachmentPart = tempEntity.ChildEntities.Add();
+                                attachmentPart.ContentType = MediaType_enum.Application_octet_stream;
+                                attachmentPart.ContentDisposition = ContentDisposition_enum.Attachment;
+                                attachmentPart.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+                                attachmentPart.ContentDisposition_FileName = AttachFileName;
                                 // The part takes its data from the file at filepath and is
                                 // Base64-encoded. Its file name is the last segment of that path.
                                 // A file that cannot be read leaves its part empty, and the
                                 // attachments after it are still added.
                                 try
                                 {
-                                    tempEntity2.DataFromFile(item.filepath);
+                                    attachmentPart.DataFromFile(item.filepath);
                                 }
                                 catch { }
                             }
@@ -812,23 +811,23 @@ namespace WelraVia
                 catch { }
                 try
                 {
-                    MimeEntity tempEntity1 = tempEntity.ChildEntities.Add();
+                    MimeEntity bodyPart = tempEntity.ChildEntities.Add();
 
                     // Only "Text" and "HTML" produce body content. Any other format leaves an
                     // empty child part.
                     if (format == "Text")
                     {
-                        tempEntity1.ContentType = MediaType_enum.Text_plain;
-                        tempEntity1.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        tempEntity1.ContentDisposition = ContentDisposition_enum.Inline;
-                        tempEntity1.DataText = body;
+                        bodyPart.ContentType = MediaType_enum.Text_plain;
+                        bodyPart.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyPart.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyPart.DataText = body;
                     }
                     else if (format == "HTML")
                     {
-                        tempEntity1.ContentType = MediaType_enum.Text_html;
-                        tempEntity1.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        tempEntity1.ContentDisposition = ContentDisposition_enum.Inline;
-                        tempEntity1.DataText = body;
+                        bodyPart.ContentType = MediaType_enum.Text_html;
+                        bodyPart.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyPart.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyPart.DataText = body;
                     }
                 }
                 catch { }

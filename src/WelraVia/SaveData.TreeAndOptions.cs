@@ -14,35 +14,35 @@ namespace WelraVia
     public partial class SaveData : System.Windows.Forms.Form
     {
         /// <summary>
-        /// Builds nested nodes under nd from the backslash-separated folderpath of each entry in
-        /// folderList. rtvalue selects which entries are added. Only "EmailFormat" adds every
+        /// Builds nested nodes under rootNode from the backslash-separated folderpath of each entry in
+        /// folderList. filter selects which entries are added. Only "EmailFormat" adds every
         /// entry. The other values add only entries whose type contains the matching word, compared
         /// in lower case. Any other value adds nothing. Entries with a null folderpath are skipped.
         /// </summary>
-        private void PopulateTree(string rtvalue, TreeNode nd)
+        private void PopulateTree(string filter, TreeNode rootNode)
         {
-            char ch = '\\';
-            foreach (FolderList list in folderList)
+            char separator = '\\';
+            foreach (FolderList folder in folderList)
             {
-                if (rtvalue == "EmailFormat")
+                if (filter == "EmailFormat")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
+                    TreeNode node = null;
+                    string path = folder.folderpath;
                     if (path != null)
                     {
                         // Removing the root node's text leaves a path relative to this source
                         // file, so the tree does not repeat the file path that is already shown as
                         // the parent node. Every occurrence of that text is removed, not only the
                         // leading one.
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
                             // Empty segments are skipped. They come from leading, trailing or
                             // doubled backslashes, and from a path that was the root text itself.
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 // These markers are removed from the segment before the key is
                                 // built. Two paths that differ only by a marker therefore map to
                                 // the same node.
@@ -52,248 +52,248 @@ namespace WelraVia
                                 // The key gets a trailing backslash after each segment. For
                                 // "Inbox\Work" this gives "Inbox\" and then "Inbox\Work\", so each
                                 // level has its own key for Find.
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
                                 // The accumulated key, e.g. "Inbox\Work\", is searched across the
                                 // whole subtree. If a node with that key already exists, it is
                                 // reused, so folders shared by several entries appear once.
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
                                 // When the key is not found, the segment is created under the node
                                 // from the previous level. For the first segment it is created
                                 // directly under the root.
-                                if (tr.Length == 0)
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
                                         // The entry records only the nodes it creates. If the
                                         // deepest segment was already present, the entry keeps
                                         // whatever TreeNode it had before.
-                                        list.TreeNode = treeNd;
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
                                     // When the node exists, the walk moves onto it so later
                                     // segments nest under it instead of under the root.
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
-                else if (rtvalue == "EmailExchange")
+                else if (filter == "EmailExchange")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
+                    TreeNode node = null;
+                    string path = folder.folderpath;
                     // A type containing "mail" in any case passes this check, so every type
                     // holding that word is included here.
-                    if (path != null && list.type.ToLower().Contains("mail"))
+                    if (path != null && folder.type.ToLower().Contains("mail"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
 
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
-                            }
-                        }
-                    }
-                }
-
-                else if (rtvalue == "Task")
-                {
-                    string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("task"))
-                    {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
-                        {
-                            if (fl != "")
-                            {
-                                string text = fl;
-                                text = text.Replace("$RApplicationValues$", "");
-                                text = text.Replace("$RARuleHideContent$", "");
-                                text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
-                                {
-                                    if (treeNd == null)
-                                    {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
-                                    }
-                                    else
-                                    {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
-                                    }
-                                }
-                                else
-                                {
-                                    treeNd = tr[0];
-                                }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
 
-                else if (rtvalue == "Contact")
+                else if (filter == "Task")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("contact"))
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("task"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
-                else if (rtvalue == "Note")
+
+                else if (filter == "Contact")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("note"))
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("contact"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
-                else if (rtvalue == "other")
+                else if (filter == "Note")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("other"))
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("note"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
+                            }
+                        }
+                    }
+                }
+                else if (filter == "other")
+                {
+                    string root = "";
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("other"))
+                    {
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
+                        {
+                            if (segment != "")
+                            {
+                                string text = segment;
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
+                                {
+                                    if (node == null)
+                                    {
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
+                                    }
+                                    else
+                                    {
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
+                                    }
+                                }
+                                else
+                                {
+                                    node = found[0];
+                                }
+                                node.Expand();
                             }
                         }
                     }
@@ -388,15 +388,15 @@ namespace WelraVia
             // reads the field rather than taking a parameter.
             foreach (sourceFileList slist in sourceFileListData)
             {
-                List<FolderList> fll = new List<FolderList>();
-                fll = slist.FolderList;
-                folderList = fll;
+                List<FolderList> folders = new List<FolderList>();
+                folders = slist.FolderList;
+                folderList = folders;
                 TreeNode parentNode = folderTree.Nodes.Add(slist.FilePath, slist.FilePath, 10, 10);
                 PopulateTree("EmailFormat", parentNode);
                 // The same list instance that was just used to fill the tree is stored as the
                 // export folder list. TreeNode values set during PopulateTree are therefore
                 // visible through it.
-                slist.ExportMessageFolderList = fll;
+                slist.ExportMessageFolderList = folders;
                 // Every source file root starts out checked.
                 parentNode.Checked = true;
             }
