@@ -158,7 +158,7 @@ namespace WelraVia
                 // An empty or null destination stops here, before any worker is started.
                 if ((destinationDir == "") || (destinationDir == null))
                 {
-                    MessageBox.Show(getDirPath,  pd.pd_title);
+                    MessageBox.Show(chooseFolderMessage,  pd.pd_title);
                     return;
                 }
 
@@ -352,7 +352,7 @@ namespace WelraVia
                                 {
                                     progressBar.Invoke((MethodInvoker)delegate ()
                                     {
-                                        folderStatusLabel.Text = getProcessStatus + flist.folderpath;
+                                        folderStatusLabel.Text = folderStatusPrefix + flist.folderpath;
                                         if (!string.IsNullOrEmpty(flist.folderpath))
                                         {
                                             // The source file path is stripped so the folder path
@@ -364,7 +364,7 @@ namespace WelraVia
                                 }
                                 else
                                 {
-                                    folderStatusLabel.Text = getProcessStatus + flist.folderpath;
+                                    folderStatusLabel.Text = folderStatusPrefix + flist.folderpath;
                                     if (!string.IsNullOrEmpty(flist.folderpath))
                                     {
                                         flist.folderpath = flist.folderpath.Replace(sfl.FilePath, "");

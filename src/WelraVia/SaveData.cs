@@ -119,7 +119,7 @@ namespace WelraVia
         List<NSSMTPCN> cnSmtpList;
         int abortFlag, pstSplitNumber = 1;
         long pstSplitBytes;
-        string getDirPath = "Please choose a destination folder.", getProcessStatus = "Exporting folder: ";
+        string chooseFolderMessage = "Please choose a destination folder.", folderStatusPrefix = "Exporting folder: ";
         /// <summary>
         /// Managed components are released only on explicit disposal, when disposing is true. On
         /// the finalizer path they may already have been finalized, so they are left alone.
