@@ -88,7 +88,6 @@ namespace WelraVia
             }
             try
             {
-                vntemailarray.GetType();
                 object[] values = (object[])vntemailarray;
 
                 if (values.Count() > 0)

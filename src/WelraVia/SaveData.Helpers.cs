@@ -99,8 +99,6 @@ namespace WelraVia
             }
             try
             {
-                Type t = value.GetType();
-
                 // If the value is not an object[], the cast throws and the catch below returns "".
                 // Elements that are not strings, such as numbers or dates, are joined as text.
                 object[] values = (object[])value;

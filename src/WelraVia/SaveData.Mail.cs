@@ -110,14 +110,14 @@ namespace WelraVia
                                             // A multipart body is searched part by part. A
                                             // single-part body is read directly from the top
                                             // entity.
-                                            if (MIMEEntity.ContentType.ToLower().ToString() == "multipart")
+                                            if (MIMEEntity.ContentType.ToLower() == "multipart")
                                             {
                                                 Domino.NotesMIMEEntity e = MIMEEntity.GetFirstChildEntity();
                                                 while (e != null)
                                                 {
                                                     if (e.Encoding.ToString() == "QuotedPrintable")
                                                     {
-                                                        if (e.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (e.ContentSubType.ToLower() == "plain")
                                                         {
                                                             // For a quoted-printable plain part, soft line
                                                             // breaks ("=" followed by CRLF) are reduced to "=".
@@ -130,7 +130,7 @@ namespace WelraVia
                                                             toBody += bodycontent;
 
                                                         }
-                                                        else if (e.ContentSubType.ToLower().ToString() == "html")
+                                                        else if (e.ContentSubType.ToLower() == "html")
                                                         {
                                                             bodycontent = e.ContentAsText;
                                                             // html body content    
@@ -140,7 +140,7 @@ namespace WelraVia
                                                     }
                                                     else
                                                     {
-                                                        if (e.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (e.ContentSubType.ToLower() == "plain")
                                                         {
                                                             bodycontent = e.ContentAsText;
                                                             bodycontent = bodycontent.Replace("=\r\n", "=");
@@ -148,7 +148,7 @@ namespace WelraVia
                                                             toBody += bodycontent;
 
                                                         }
-                                                        else if (e.ContentSubType.ToLower().ToString() == "html")
+                                                        else if (e.ContentSubType.ToLower() == "html")
                                                         {
                                                             bodycontent = e.ContentAsText;
                                                             // html body content    
@@ -186,7 +186,7 @@ namespace WelraVia
                                                 {
                                                     try
                                                     {
-                                                        if (MIMEEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (MIMEEntity.ContentSubType.ToLower() == "plain")
                                                         {
                                                             bodycontent = MIMEEntity.ContentAsText;
                                                             bodycontent = SolidBody(bodycontent);
@@ -194,7 +194,7 @@ namespace WelraVia
                                                             bodycontent = bodycontent.Replace("=", "");
                                                             toBody += bodycontent;
                                                         }
-                                                        else if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
+                                                        else if (MIMEEntity.ContentSubType.ToLower() == "html")
                                                         {
                                                             bodycontent = MIMEEntity.ContentAsText;
                                                             htmlContent += SolidBody(bodycontent);
@@ -208,13 +208,13 @@ namespace WelraVia
                                                 {
                                                     try
                                                     {
-                                                        if (MIMEEntity.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (MIMEEntity.ContentSubType.ToLower() == "plain")
                                                         {
                                                             // A non-quoted-printable plain body replaces toBody
                                                             // outright instead of being appended.
                                                             toBody = MIMEEntity.ContentAsText;
                                                         }
-                                                        else if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
+                                                        else if (MIMEEntity.ContentSubType.ToLower() == "html")
                                                         {
                                                             htmlContent += MIMEEntity.ContentAsText;
                                                         }

@@ -611,8 +611,6 @@ namespace WelraVia
                 return null;
             }
 
-            Type objItemType = objItem.GetType();
-
             // The cast requires an object array. Any other type throws, and the caller's catch
             // then adds no Received headers. A null input returns null rather than an empty list.
             object[] items = (object[])objItem;

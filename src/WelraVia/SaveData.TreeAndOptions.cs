@@ -388,8 +388,7 @@ namespace WelraVia
             // reads the field rather than taking a parameter.
             foreach (sourceFileList slist in sourceFileListData)
             {
-                List<FolderList> folders = new List<FolderList>();
-                folders = slist.FolderList;
+                List<FolderList> folders = slist.FolderList;
                 folderList = folders;
                 TreeNode parentNode = folderTree.Nodes.Add(slist.FilePath, slist.FilePath, 10, 10);
                 PopulateTree("EmailFormat", parentNode);

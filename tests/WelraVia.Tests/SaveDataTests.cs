@@ -119,7 +119,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 
     static string[] Attachments(MsgReader.Outlook.Storage.Message m) => m.Attachments.Cast<MsgReader.Outlook.Storage.Attachment>().Select(a => a.FileName).ToArray();
 
-    // Job 1: the tree holds the database's folders, all ticked, beside the export options; ticking
+    // The tree holds the database's folders, all ticked, beside the export options; ticking
     // a folder ticks its subfolders; Export without a destination is refused; Browse sets one.
     [Fact]
     public void DialogShowsTickedFoldersRefusesNoDestinationAndBrowseSetsOne()
@@ -158,7 +158,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Equal(root + "\\" + Path.GetFileName(made) + "\\", path);
     }
 
-    // Job 2: one PST per database holding the folder tree with its mail, calendar entries, tasks
+    // One PST per database holding the folder tree with its mail, calendar entries, tasks
     // and contacts; the end is reported.
     [Fact]
     public void ExportsMailCalendarTasksAndContactsToAPstInTheFolderTree()
@@ -185,7 +185,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Contains("Conversion completed successfully.", messages);
     }
 
-    // Job 2, split rule: with "Split PST at GB" 2, a PST grown past 2 GB is closed and the next
+    // Split rule: with "Split PST at GB" 2, a PST grown past 2 GB is closed and the next
     // folders go into a new numbered PST.
     [Fact]
     public void SplitStartsANewPstOnceTheCurrentOnePassesTheChosenSize()
@@ -211,7 +211,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.DoesNotContain("Root/($Inbox)/1.msg", second.Keys);
     }
 
-    // Job 3 and the format dispatch: a folder per Notes folder under the destination, each mail in
+    // The format dispatch: a folder per Notes folder under the destination, each mail in
     // the format chosen with its attachments; calendar entries, tasks and contacts beside them.
     [Theory]
     [InlineData("MSG")]
@@ -290,7 +290,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Contains("TEL;TYPE=HOME,FAX:+49 30 5550 7789", File.ReadAllText(Directory.GetFiles(Folder("($Contacts)"), "Jonas*.vcf").Single()));
     }
 
-    // Job 4: with "Specific Folders(s)" the tree can be changed (other options lock it); only the
+    // With "Specific Folders(s)" the tree can be changed (other options lock it); only the
     // ticked folders are exported, and with the date filter only mail strictly between the dates.
     [Fact]
     public void DateFilterAndSpecificFoldersExportOnlyTheChosenMail()
@@ -317,7 +317,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Empty(Directory.GetFiles(Path.Combine(dir, "Root", "Projects", "Alpha")));
     }
 
-    // Job 5: while the export runs its status and progress show and the dialog's choices are
+    // While the export runs its status and progress show and the dialog's choices are
     // locked; Abort, confirmed at the second mail, or closing the dialog by Cancel there, stops it
     // after that one; so does closing it at the second calendar entry, with tasks and contacts after it.
     [Theory]
@@ -366,7 +366,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" }, files.Select(Path.GetFileName).OrderBy(n => n));
     }
 
-    // Job 3: an attachment that cannot be written to the temporary folder (a folder in its place)
+    // An attachment that cannot be written to the temporary folder (a folder in its place)
     // does not drop the attachments after it from the mail.
     [Fact]
     public void AnUnwritableAttachmentKeepsTheOthersInTheMail()
