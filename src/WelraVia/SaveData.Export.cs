@@ -25,7 +25,7 @@ namespace WelraVia
     public partial class SaveData : Form
     {
         /// <summary>
-        /// Chooses whether item bodies are taken via DXL; the value is only stored here.
+        /// Chooses whether rich-text item bodies are taken via DXL in the mail export.
         /// </summary>
         public bool extactBodyByDXL
         {
