@@ -6,52 +6,51 @@ namespace WelraVia
 {
     partial class SaveData
     {
-        // Controls the other parts use under these names; SaveData.cs declares the rest.
-        private GroupBox jmd8uOjKNS, RHd8ZdDITq, TIa81QBHVx;
-        private Panel k7Y8BM6RvT, iet8Sa8OdX;
-        private ComboBox T1p8fdjO9N;
-        private CheckBox fv98n619f9, UCk8RTLfWU;
-        private Label dtk8HTDGqV;
+        private GroupBox foldersGroup, optionsGroup, destinationGroup;
+        private Panel settingsPanel, spinnerPanel;
+        private ComboBox splitSizeCombo;
+        private CheckBox splitPstBox, dottedAddressesBox;
+        private Label folderStatusLabel;
         private Button abortButton;
         private OLVColumn optionColumn, descriptionColumn;
 
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            jmd8uOjKNS = new GroupBox();
+            foldersGroup = new GroupBox();
             folderTree = new TreeView();
-            RHd8ZdDITq = new GroupBox();
-            fileListView = new FastObjectListView();
+            optionsGroup = new GroupBox();
+            optionListView = new FastObjectListView();
             optionColumn = new OLVColumn();
             descriptionColumn = new OLVColumn();
-            k7Y8BM6RvT = new Panel();
+            settingsPanel = new Panel();
             exportGroup = new GroupBox();
             formatCombo = new ComboBox();
-            fv98n619f9 = new CheckBox();
-            T1p8fdjO9N = new ComboBox();
-            UCk8RTLfWU = new CheckBox();
+            splitPstBox = new CheckBox();
+            splitSizeCombo = new ComboBox();
+            dottedAddressesBox = new CheckBox();
             filterGroup = new GroupBox();
-            pstOption = new RadioButton();
-            msgOption = new RadioButton();
-            emlOption = new RadioButton();
-            nsfOption = new RadioButton();
-            allDatesOption = new RadioButton();
-            rangeOption = new RadioButton();
-            attachmentsOption = new RadioButton();
-            bodyOption = new RadioButton();
-            selectedOption = new RadioButton();
+            allOption = new RadioButton();
+            mailOption = new RadioButton();
+            tasksOption = new RadioButton();
+            contactsOption = new RadioButton();
+            notesOption = new RadioButton();
+            option6 = new RadioButton();
+            option7 = new RadioButton();
+            option8 = new RadioButton();
+            option9 = new RadioButton();
             dateGroup = new GroupBox();
             useDateFilter = new CheckBox();
             fromPicker = new DateTimePicker();
             toLabel = new Label();
             toPicker = new DateTimePicker();
-            TIa81QBHVx = new GroupBox();
+            destinationGroup = new GroupBox();
             pathBox = new TextBox();
             browseButton = new Button();
-            dtk8HTDGqV = new Label();
+            folderStatusLabel = new Label();
             progressBar = new ProgressBar();
             statusLabel = new Label();
-            iet8Sa8OdX = new Panel();
+            spinnerPanel = new Panel();
             loadingSpinner = new MRG.Controls.UI.LoadingCircle();
             startButton = new Button();
             abortButton = new Button();
@@ -59,53 +58,53 @@ namespace WelraVia
             SuspendLayout();
 
             // Folders of the source files, checked for export.
-            jmd8uOjKNS.Text = "Folders";
-            jmd8uOjKNS.SetBounds(12, 12, 300, 380);
-            jmd8uOjKNS.Controls.Add(folderTree);
+            foldersGroup.Text = "Folders";
+            foldersGroup.SetBounds(12, 12, 300, 380);
+            foldersGroup.Controls.Add(folderTree);
             folderTree.Dock = DockStyle.Fill;
             folderTree.CheckBoxes = true;
             folderTree.AfterCheck += TreeView_AfterCheck;
 
             // Export options (one checked at a time).
-            RHd8ZdDITq.Text = "Export options";
-            RHd8ZdDITq.SetBounds(324, 12, 424, 150);
-            RHd8ZdDITq.Controls.Add(fileListView);
+            optionsGroup.Text = "Export options";
+            optionsGroup.SetBounds(324, 12, 424, 150);
+            optionsGroup.Controls.Add(optionListView);
             optionColumn.Text = "Option";
             optionColumn.AspectName = "ExportOption";
             optionColumn.Width = 160;
             descriptionColumn.Text = "Description";
             descriptionColumn.AspectName = "ExportDesc";
             descriptionColumn.Width = 230;
-            fileListView.Columns.AddRange(new ColumnHeader[] { optionColumn, descriptionColumn });
-            fileListView.Dock = DockStyle.Fill;
-            fileListView.View = View.Details;
-            fileListView.CheckBoxes = true;
-            fileListView.FullRowSelect = true;
-            fileListView.HideSelection = false;
-            fileListView.MultiSelect = false;
-            fileListView.SelectedIndexChanged += ObjListView1SelectedIndexChanged;
-            fileListView.ItemChecked += ObjListView1ItemChecked;
+            optionListView.Columns.AddRange(new ColumnHeader[] { optionColumn, descriptionColumn });
+            optionListView.Dock = DockStyle.Fill;
+            optionListView.View = View.Details;
+            optionListView.CheckBoxes = true;
+            optionListView.FullRowSelect = true;
+            optionListView.HideSelection = false;
+            optionListView.MultiSelect = false;
+            optionListView.SelectedIndexChanged += OptionListViewSelectedIndexChanged;
+            optionListView.ItemChecked += OptionListViewItemChecked;
 
             // Format, PST split, folder filter and date filter; disabled while exporting.
-            k7Y8BM6RvT.SetBounds(324, 168, 424, 224);
-            k7Y8BM6RvT.Controls.AddRange(new Control[] { exportGroup, filterGroup, dateGroup });
+            settingsPanel.SetBounds(324, 168, 424, 224);
+            settingsPanel.Controls.AddRange(new Control[] { exportGroup, filterGroup, dateGroup });
             exportGroup.Text = "Format";
             exportGroup.SetBounds(0, 0, 424, 76);
-            exportGroup.Controls.AddRange(new Control[] { formatCombo, fv98n619f9, T1p8fdjO9N, UCk8RTLfWU });
+            exportGroup.Controls.AddRange(new Control[] { formatCombo, splitPstBox, splitSizeCombo, dottedAddressesBox });
             formatCombo.DropDownStyle = ComboBoxStyle.DropDownList;
             formatCombo.Items.AddRange(new object[] { "PST", "MSG", "EML", "EMLX", "HTML", "MBOX" });
             formatCombo.SelectedIndex = 0;
             formatCombo.SetBounds(10, 20, 100, 21);
-            fv98n619f9.Text = "Split PST at GB:";
-            fv98n619f9.SetBounds(130, 20, 120, 22);
-            T1p8fdjO9N.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50" });
-            T1p8fdjO9N.SetBounds(255, 20, 60, 21);
-            T1p8fdjO9N.Validating += CmbStatusValidating;
-            UCk8RTLfWU.Text = "Dotted addresses for quoted names";
-            UCk8RTLfWU.SetBounds(10, 48, 300, 22);
+            splitPstBox.Text = "Split PST at GB:";
+            splitPstBox.SetBounds(130, 20, 120, 22);
+            splitSizeCombo.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50" });
+            splitSizeCombo.SetBounds(255, 20, 60, 21);
+            splitSizeCombo.Validating += SplitSizeComboValidating;
+            dottedAddressesBox.Text = "Dotted addresses for quoted names";
+            dottedAddressesBox.SetBounds(10, 48, 300, 22);
             filterGroup.Text = "Show";
             filterGroup.SetBounds(0, 80, 424, 70);
-            RadioButton[] radios = { pstOption, msgOption, emlOption, nsfOption, allDatesOption, rangeOption, attachmentsOption, bodyOption, selectedOption };
+            RadioButton[] radios = { allOption, mailOption, tasksOption, contactsOption, notesOption, option6, option7, option8, option9 };
             string[] texts = { "All", "Mail", "Tasks", "Contacts", "Notes", "Option 6", "Option 7", "Option 8", "Option 9" };
             for (int i = 0; i < radios.Length; i++)
             {
@@ -113,16 +112,16 @@ namespace WelraVia
                 radios[i].SetBounds(10 + (i % 5) * 82, 18 + (i / 5) * 24, 80, 22);
                 filterGroup.Controls.Add(radios[i]);
             }
-            pstOption.Checked = true;
-            pstOption.CheckedChanged += R1RdbEnableCheckedChanged;
-            msgOption.CheckedChanged += R2RdbEnableCheckedChanged;
-            emlOption.CheckedChanged += R3RdbEnableCheckedChanged;
-            nsfOption.CheckedChanged += R4RdbEnableCheckedChanged;
-            allDatesOption.CheckedChanged += R5RdbEnableCheckedChanged;
-            rangeOption.CheckedChanged += R6RdbEnableCheckedChanged;
-            attachmentsOption.CheckedChanged += R7RdbEnableCheckedChanged;
-            bodyOption.CheckedChanged += R8RdbEnableCheckedChanged;
-            selectedOption.CheckedChanged += R9RdbEnableCheckedChanged;
+            allOption.Checked = true;
+            allOption.CheckedChanged += AllOptionCheckedChanged;
+            mailOption.CheckedChanged += MailOptionCheckedChanged;
+            tasksOption.CheckedChanged += TasksOptionCheckedChanged;
+            contactsOption.CheckedChanged += ContactsOptionCheckedChanged;
+            notesOption.CheckedChanged += NotesOptionCheckedChanged;
+            option6.CheckedChanged += Option6CheckedChanged;
+            option7.CheckedChanged += Option7CheckedChanged;
+            option8.CheckedChanged += Option8CheckedChanged;
+            option9.CheckedChanged += Option9CheckedChanged;
             dateGroup.Text = "Date filter (mail)";
             dateGroup.SetBounds(0, 154, 424, 68);
             dateGroup.Controls.AddRange(new Control[] { useDateFilter, fromPicker, toLabel, toPicker });
@@ -135,26 +134,26 @@ namespace WelraVia
             toPicker.SetBounds(272, 26, 140, 21);
 
             // Destination folder.
-            TIa81QBHVx.Text = "Destination";
-            TIa81QBHVx.SetBounds(12, 398, 736, 52);
-            TIa81QBHVx.Controls.AddRange(new Control[] { pathBox, browseButton });
+            destinationGroup.Text = "Destination";
+            destinationGroup.SetBounds(12, 398, 736, 52);
+            destinationGroup.Controls.AddRange(new Control[] { pathBox, browseButton });
             pathBox.ReadOnly = true;
             pathBox.SetBounds(10, 20, 620, 21);
             browseButton.Text = "Browse...";
             browseButton.SetBounds(640, 18, 86, 25);
-            browseButton.Click += button2_Click_1;
+            browseButton.Click += browseButton_Click;
 
             // Progress, status and buttons.
-            dtk8HTDGqV.SetBounds(12, 456, 736, 18);
+            folderStatusLabel.SetBounds(12, 456, 736, 18);
             progressBar.SetBounds(12, 476, 736, 18);
             statusLabel.SetBounds(12, 504, 420, 20);
-            iet8Sa8OdX.SetBounds(440, 498, 32, 32);
-            iet8Sa8OdX.Visible = false;
-            iet8Sa8OdX.Controls.Add(loadingSpinner);
+            spinnerPanel.SetBounds(440, 498, 32, 32);
+            spinnerPanel.Visible = false;
+            spinnerPanel.Controls.Add(loadingSpinner);
             loadingSpinner.Dock = DockStyle.Fill;
             startButton.Text = "Export";
             startButton.SetBounds(484, 502, 80, 26);
-            startButton.Click += btnOK_Click;
+            startButton.Click += startButton_Click;
             abortButton.Text = "Abort";
             abortButton.SetBounds(572, 502, 80, 26);
             abortButton.Click += btnAbort_Click;
@@ -164,7 +163,7 @@ namespace WelraVia
 
             // The form.
             ClientSize = new Size(760, 540);
-            Controls.AddRange(new Control[] { jmd8uOjKNS, RHd8ZdDITq, k7Y8BM6RvT, TIa81QBHVx, dtk8HTDGqV, progressBar, statusLabel, iet8Sa8OdX, startButton, abortButton, cancelButton });
+            Controls.AddRange(new Control[] { foldersGroup, optionsGroup, settingsPanel, destinationGroup, folderStatusLabel, progressBar, statusLabel, spinnerPanel, startButton, abortButton, cancelButton });
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;

@@ -33,22 +33,22 @@ namespace WelraVia
         private Label statusLabel;
         private FolderBrowserDialog folderDialog;
         private LinkLabel selectAllLink;
-        private string outputPath;
+        private string contactFormat;
         private string inputPath;
         private TreeView folderTree;
         private StatusStrip statusBar;
         private Panel optionsPanel;
         private ImageList iconList;
         private Mime currentMime;
-        private RadioButton pstOption;
-        private RadioButton msgOption;
-        private RadioButton emlOption;
-        private RadioButton nsfOption;
-        private RadioButton allDatesOption;
-        private RadioButton rangeOption;
+        private RadioButton allOption;
+        private RadioButton mailOption;
+        private RadioButton tasksOption;
+        private RadioButton contactsOption;
+        private RadioButton notesOption;
+        private RadioButton option6;
         private LinkLabel clearDatesLink;
-        private RadioButton attachmentsOption;
-        private RadioButton bodyOption;
+        private RadioButton option7;
+        private RadioButton option8;
         private CheckBox keepFolderStructure;
         private Label dateLabel;
         private GroupBox dateGroup;
@@ -61,11 +61,11 @@ namespace WelraVia
         private DateTimePicker toPicker;
         private CheckBox useDateFilter;
         private GroupBox filterGroup;
-        private RadioButton selectedOption;
+        private RadioButton option9;
         private Panel previewPanel;
         private MRG.Controls.UI.LoadingCircle loadingSpinner;
         private Label messageLabel;
-        private FastObjectListView fileListView;
+        private FastObjectListView optionListView;
         private OLVColumn subjectColumn;
         private OLVColumn dateColumn;
         private GroupBox listGroup;
@@ -102,7 +102,7 @@ namespace WelraVia
         string databasePath;
         string dataFolder;
         string profileName;
-        List<FolderList> c9KW29Eruk = new List<FolderList>();
+        List<FolderList> exportFolders = new List<FolderList>();
         Product productInfo = null;
         string mailboxName;
         Domino.NotesSession notesSession;
@@ -113,14 +113,13 @@ namespace WelraVia
         /// </summary>
         List<SmtpContact> smtpConnections = null;
         SQLData sqlData = null;
-        // Fields of the other parts that have no twin above.
-        bool AFGW3dKC0l, wlaWDSUCmA, mrbWFcCAeL;
-        string QmKWjL6flS, JxDWKFpNrn, OdfWEsFKbR, J6YWImxNHA, TNC8U7Vs4g, utCWANaBFr, e4sW8EiKhP, ctUWWx7pZr, exportOption;
-        TreeView yJvWHX4H3i;
-        List<NSSMTPCN> BaTWgYX08R;
-        int NfXWPmtVCT, gUaWlgyCJW = 1;
-        long WDuWrXipuA;
-        string getDirPath = "Please choose a destination folder.", getProcessStatus = "Exporting folder: ";
+        bool bodyByDxl, isDragging, useDottedAddresses;
+        string QmKWjL6flS, destinationStoreName, sourceOstPath, tempDirectory, exportFormat, selectedPstFolder, pstFileName, currentPstPath, exportOption;
+        TreeView assignedTreeView;
+        List<NSSMTPCN> cnSmtpList;
+        int abortFlag, pstSplitNumber = 1;
+        long pstSplitBytes;
+        string chooseFolderMessage = "Please choose a destination folder.", folderStatusPrefix = "Exporting folder: ";
         /// <summary>
         /// Managed components are released only on explicit disposal, when disposing is true. On
         /// the finalizer path they may already have been finalized, so they are left alone.

@@ -52,7 +52,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 
     static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
-    static void Option(SaveData d, string option) => Get<Paravit.FastObjectListView>(d, "fileListView").Items.Cast<ListViewItem>().Single(i => i.Text == option).Selected = true;
+    static void Option(SaveData d, string option) => Get<Paravit.FastObjectListView>(d, "optionListView").Items.Cast<ListViewItem>().Single(i => i.Text == option).Selected = true;
 
     // Opens the dialog, runs setup in it, and closes it once the export has ended (or setup closed
     // it), at the latest after a minute.
@@ -119,7 +119,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
 
     static string[] Attachments(MsgReader.Outlook.Storage.Message m) => m.Attachments.Cast<MsgReader.Outlook.Storage.Attachment>().Select(a => a.FileName).ToArray();
 
-    // Job 1: the tree holds the database's folders, all ticked, beside the export options; ticking
+    // The tree holds the database's folders, all ticked, beside the export options; ticking
     // a folder ticks its subfolders; Export without a destination is refused; Browse sets one.
     [Fact]
     public void DialogShowsTickedFoldersRefusesNoDestinationAndBrowseSetsOne()
@@ -131,7 +131,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Show(d =>
         {
             all = Nodes(Get<TreeView>(d, "folderTree").Nodes).ToList();
-            options = Get<Paravit.FastObjectListView>(d, "fileListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+            options = Get<Paravit.FastObjectListView>(d, "optionListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
             Option(d, "Specific Folders(s)");
             Node(d, "Projects").Checked = false;
             alphaAfterUntick = Node(d, "Alpha").Checked;
@@ -158,7 +158,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Equal(root + "\\" + Path.GetFileName(made) + "\\", path);
     }
 
-    // Job 2: one PST per database holding the folder tree with its mail, calendar entries, tasks
+    // One PST per database holding the folder tree with its mail, calendar entries, tasks
     // and contacts; the end is reported.
     [Fact]
     public void ExportsMailCalendarTasksAndContactsToAPstInTheFolderTree()
@@ -185,15 +185,15 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Contains("Conversion completed successfully.", messages);
     }
 
-    // Job 2, split rule: with "Split PST at GB" 2, a PST grown past 2 GB is closed and the next
+    // Split rule: with "Split PST at GB" 2, a PST grown past 2 GB is closed and the next
     // folders go into a new numbered PST.
     [Fact]
     public void SplitStartsANewPstOnceTheCurrentOnePassesTheChosenSize()
     {
         string dir = Export("PST", d =>
         {
-            Get<CheckBox>(d, "fv98n619f9").Checked = true;
-            Get<ComboBox>(d, "T1p8fdjO9N").Text = "2";
+            Get<CheckBox>(d, "splitPstBox").Checked = true;
+            Get<ComboBox>(d, "splitSizeCombo").Text = "2";
             var status = Get<Label>(d, "statusLabel");
             bool grown = false;
             status.TextChanged += (s, e) =>
@@ -211,7 +211,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.DoesNotContain("Root/($Inbox)/1.msg", second.Keys);
     }
 
-    // Job 3 and the format dispatch: a folder per Notes folder under the destination, each mail in
+    // The format dispatch: a folder per Notes folder under the destination, each mail in
     // the format chosen with its attachments; calendar entries, tasks and contacts beside them.
     [Theory]
     [InlineData("MSG")]
@@ -290,7 +290,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Contains("TEL;TYPE=HOME,FAX:+49 30 5550 7789", File.ReadAllText(Directory.GetFiles(Folder("($Contacts)"), "Jonas*.vcf").Single()));
     }
 
-    // Job 4: with "Specific Folders(s)" the tree can be changed (other options lock it); only the
+    // With "Specific Folders(s)" the tree can be changed (other options lock it); only the
     // ticked folders are exported, and with the date filter only mail strictly between the dates.
     [Fact]
     public void DateFilterAndSpecificFoldersExportOnlyTheChosenMail()
@@ -298,7 +298,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         bool lockedByAllEmails = true, openBySpecific = false;
         string dir = Export("EML", d =>
         {
-            var folders = Get<GroupBox>(d, "jmd8uOjKNS");
+            var folders = Get<GroupBox>(d, "foldersGroup");
             lockedByAllEmails = folders.Enabled;
             Option(d, "Specific Folders(s)");
             openBySpecific = folders.Enabled;
@@ -317,7 +317,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Empty(Directory.GetFiles(Path.Combine(dir, "Root", "Projects", "Alpha")));
     }
 
-    // Job 5: while the export runs its status and progress show and the dialog's choices are
+    // While the export runs its status and progress show and the dialog's choices are
     // locked; Abort, confirmed at the second mail, or closing the dialog by Cancel there, stops it
     // after that one; so does closing it at the second calendar entry, with tasks and contacts after it.
     [Theory]
@@ -344,7 +344,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
                 if (statuses.Count != 2) return;
                 progress = Get<ProgressBar>(d, "progressBar").Value;
                 treeLocked = !Get<TreeView>(d, "folderTree").Enabled;
-                optionsLocked = !Get<GroupBox>(d, "RHd8ZdDITq").Enabled;
+                optionsLocked = !Get<GroupBox>(d, "optionsGroup").Enabled;
                 Get<Button>(d, button).PerformClick();
             };
             Get<Button>(d, "startButton").PerformClick();
@@ -366,7 +366,7 @@ public class SaveDataTests : IClassFixture<SaveDataFixture>, IDisposable
         Assert.Equal(new[] { "Budget2024figures.2.MSG", "Springreviewagendaandvenue.1.MSG" }, files.Select(Path.GetFileName).OrderBy(n => n));
     }
 
-    // Job 3: an attachment that cannot be written to the temporary folder (a folder in its place)
+    // An attachment that cannot be written to the temporary folder (a folder in its place)
     // does not drop the attachments after it from the mail.
     [Fact]
     public void AnUnwritableAttachmentKeepsTheOthersInTheMail()

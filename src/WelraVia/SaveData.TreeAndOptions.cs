@@ -14,35 +14,35 @@ namespace WelraVia
     public partial class SaveData : System.Windows.Forms.Form
     {
         /// <summary>
-        /// Builds nested nodes under nd from the backslash-separated folderpath of each entry in
-        /// folderList. rtvalue selects which entries are added. Only "EmailFormat" adds every
+        /// Builds nested nodes under rootNode from the backslash-separated folderpath of each entry in
+        /// folderList. filter selects which entries are added. Only "EmailFormat" adds every
         /// entry. The other values add only entries whose type contains the matching word, compared
         /// in lower case. Any other value adds nothing. Entries with a null folderpath are skipped.
         /// </summary>
-        private void PopulateTree(string rtvalue, TreeNode nd)
+        private void PopulateTree(string filter, TreeNode rootNode)
         {
-            char ch = '\\';
-            foreach (FolderList list in folderList)
+            char separator = '\\';
+            foreach (FolderList folder in folderList)
             {
-                if (rtvalue == "EmailFormat")
+                if (filter == "EmailFormat")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
+                    TreeNode node = null;
+                    string path = folder.folderpath;
                     if (path != null)
                     {
                         // Removing the root node's text leaves a path relative to this source
                         // file, so the tree does not repeat the file path that is already shown as
                         // the parent node. Every occurrence of that text is removed, not only the
                         // leading one.
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
                             // Empty segments are skipped. They come from leading, trailing or
                             // doubled backslashes, and from a path that was the root text itself.
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 // These markers are removed from the segment before the key is
                                 // built. Two paths that differ only by a marker therefore map to
                                 // the same node.
@@ -52,248 +52,248 @@ namespace WelraVia
                                 // The key gets a trailing backslash after each segment. For
                                 // "Inbox\Work" this gives "Inbox\" and then "Inbox\Work\", so each
                                 // level has its own key for Find.
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
                                 // The accumulated key, e.g. "Inbox\Work\", is searched across the
                                 // whole subtree. If a node with that key already exists, it is
                                 // reused, so folders shared by several entries appear once.
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
                                 // When the key is not found, the segment is created under the node
                                 // from the previous level. For the first segment it is created
                                 // directly under the root.
-                                if (tr.Length == 0)
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
                                         // The entry records only the nodes it creates. If the
                                         // deepest segment was already present, the entry keeps
                                         // whatever TreeNode it had before.
-                                        list.TreeNode = treeNd;
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
                                     // When the node exists, the walk moves onto it so later
                                     // segments nest under it instead of under the root.
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
-                else if (rtvalue == "EmailExchange")
+                else if (filter == "EmailExchange")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
+                    TreeNode node = null;
+                    string path = folder.folderpath;
                     // A type containing "mail" in any case passes this check, so every type
                     // holding that word is included here.
-                    if (path != null && list.type.ToLower().Contains("mail"))
+                    if (path != null && folder.type.ToLower().Contains("mail"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
 
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
-                            }
-                        }
-                    }
-                }
-
-                else if (rtvalue == "Task")
-                {
-                    string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("task"))
-                    {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
-                        {
-                            if (fl != "")
-                            {
-                                string text = fl;
-                                text = text.Replace("$RApplicationValues$", "");
-                                text = text.Replace("$RARuleHideContent$", "");
-                                text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
-                                {
-                                    if (treeNd == null)
-                                    {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
-                                    }
-                                    else
-                                    {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
-                                    }
-                                }
-                                else
-                                {
-                                    treeNd = tr[0];
-                                }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
 
-                else if (rtvalue == "Contact")
+                else if (filter == "Task")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("contact"))
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("task"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
-                else if (rtvalue == "Note")
+
+                else if (filter == "Contact")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("note"))
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("contact"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
                             }
                         }
                     }
                 }
-                else if (rtvalue == "other")
+                else if (filter == "Note")
                 {
                     string root = "";
-                    TreeNode treeNd = null;
-                    string path = list.folderpath;
-                    if (path != null && list.type.ToLower().Contains("other"))
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("note"))
                     {
-                        path = path.Replace(nd.Text, "");
-                        foreach (string fl in path.Split(ch))
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
                         {
-                            if (fl != "")
+                            if (segment != "")
                             {
-                                string text = fl;
+                                string text = segment;
                                 text = text.Replace("$RApplicationValues$", "");
                                 text = text.Replace("$RARuleHideContent$", "");
                                 text = text.Replace("$RARuleRedirect$", "");
-                                root = root + text + ch;
-                                int imageIndex = Getimageindex(text, list.type);
-                                TreeNode[] tr = nd.Nodes.Find(root, true);
-                                if (tr.Length == 0)
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
                                 {
-                                    if (treeNd == null)
+                                    if (node == null)
                                     {
-                                        treeNd = nd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                     else
                                     {
-                                        treeNd = treeNd.Nodes.Add(root, text, imageIndex, imageIndex);
-                                        list.TreeNode = treeNd;
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
                                     }
                                 }
                                 else
                                 {
-                                    treeNd = tr[0];
+                                    node = found[0];
                                 }
-                                treeNd.Expand();
+                                node.Expand();
+                            }
+                        }
+                    }
+                }
+                else if (filter == "other")
+                {
+                    string root = "";
+                    TreeNode node = null;
+                    string path = folder.folderpath;
+                    if (path != null && folder.type.ToLower().Contains("other"))
+                    {
+                        path = path.Replace(rootNode.Text, "");
+                        foreach (string segment in path.Split(separator))
+                        {
+                            if (segment != "")
+                            {
+                                string text = segment;
+                                text = text.Replace("$RApplicationValues$", "");
+                                text = text.Replace("$RARuleHideContent$", "");
+                                text = text.Replace("$RARuleRedirect$", "");
+                                root = root + text + separator;
+                                int imageIndex = Getimageindex(text, folder.type);
+                                TreeNode[] found = rootNode.Nodes.Find(root, true);
+                                if (found.Length == 0)
+                                {
+                                    if (node == null)
+                                    {
+                                        node = rootNode.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
+                                    }
+                                    else
+                                    {
+                                        node = node.Nodes.Add(root, text, imageIndex, imageIndex);
+                                        folder.TreeNode = node;
+                                    }
+                                }
+                                else
+                                {
+                                    node = found[0];
+                                }
+                                node.Expand();
                             }
                         }
                     }
@@ -378,25 +378,24 @@ namespace WelraVia
 
             // Objects are added in the order they were created, so the list shows them in that
             // order. Index 0 selected below is "All Emails".
-            fileListView.AddObjects(exportOptions);
-            fileListView.SelectedIndex = 0;
+            optionListView.AddObjects(exportOptions);
+            optionListView.SelectedIndex = 0;
             // This starts in the same state as the handler that sets "EmailFormat" and shows
-            // jmd8uOjKNS.
-            TNC8U7Vs4g = "EmailFormat";
+            // foldersGroup.
+            exportFormat = "EmailFormat";
             // Each source file gets its own root node, keyed and labelled by its file path with
             // image 10. The folderList field is reassigned before PopulateTree because that method
             // reads the field rather than taking a parameter.
             foreach (sourceFileList slist in sourceFileListData)
             {
-                List<FolderList> fll = new List<FolderList>();
-                fll = slist.FolderList;
-                folderList = fll;
+                List<FolderList> folders = slist.FolderList;
+                folderList = folders;
                 TreeNode parentNode = folderTree.Nodes.Add(slist.FilePath, slist.FilePath, 10, 10);
                 PopulateTree("EmailFormat", parentNode);
                 // The same list instance that was just used to fill the tree is stored as the
                 // export folder list. TreeNode values set during PopulateTree are therefore
                 // visible through it.
-                slist.ExportMessageFolderList = fll;
+                slist.ExportMessageFolderList = folders;
                 // Every source file root starts out checked.
                 parentNode.Checked = true;
             }
@@ -404,8 +403,8 @@ namespace WelraVia
             folderTree.ExpandAll();
             // FindString matches the first entry that begins with "1". If no entry matches, it
             // returns -1 and leaves nothing selected.
-            int Index = T1p8fdjO9N.FindString("1");
-            T1p8fdjO9N.SelectedIndex = Index;
+            int Index = splitSizeCombo.FindString("1");
+            splitSizeCombo.SelectedIndex = Index;
         }
 
         #endregion
@@ -414,60 +413,60 @@ namespace WelraVia
 
         #region private fuction
 
-        void R1RdbEnableCheckedChanged(object sender, EventArgs e)
+        void AllOptionCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "EmailFormat";
-            jmd8uOjKNS.Visible = true;
+            exportFormat = "EmailFormat";
+            foldersGroup.Visible = true;
         }
 
-        void R2RdbEnableCheckedChanged(object sender, EventArgs e)
+        void MailOptionCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "EmailExchange";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "EmailExchange";
+            foldersGroup.Visible = false;
         }
 
 
-        void R3RdbEnableCheckedChanged(object sender, EventArgs e)
+        void TasksOptionCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Task";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Task";
+            foldersGroup.Visible = false;
         }
 
-        void R4RdbEnableCheckedChanged(object sender, EventArgs e)
+        void ContactsOptionCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Contact";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Contact";
+            foldersGroup.Visible = false;
         }
 
-        void R5RdbEnableCheckedChanged(object sender, EventArgs e)
+        void NotesOptionCheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Note";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Note";
+            foldersGroup.Visible = false;
         }
 
-        void R6RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option6CheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option6";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option6";
+            foldersGroup.Visible = false;
         }
 
         void RdbOptionClick(object sender, EventArgs e)
         {
         }
 
-        void R7RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option7CheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option7";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option7";
+            foldersGroup.Visible = false;
         }
 
-        void R8RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option8CheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option8";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option8";
+            foldersGroup.Visible = false;
         }
 
-        void CmbStatusValidating(object sender, EventArgs e)
+        void SplitSizeComboValidating(object sender, EventArgs e)
         {
             try
             {
@@ -475,19 +474,19 @@ namespace WelraVia
                 // The empty case is allowed. Negative numbers and anything Convert.ToInt32
                 // rejects, such as text or values outside the Int32 range, reset the box to 4000
                 // and keep focus on it.
-                if (T1p8fdjO9N.Text != "" && Convert.ToInt32(T1p8fdjO9N.Text) < 0)
+                if (splitSizeCombo.Text != "" && Convert.ToInt32(splitSizeCombo.Text) < 0)
                 {
 
                     MessageBox.Show("Please Provide a valid Number Between 0 to 2147483647 ", "Error");
-                    T1p8fdjO9N.Text = "4000";
-                    T1p8fdjO9N.Focus();
+                    splitSizeCombo.Text = "4000";
+                    splitSizeCombo.Focus();
                 }
             }
             catch
             {
                 MessageBox.Show("Please Provide a valid Number Between 0 to 2147483647 ", "Error");
-                T1p8fdjO9N.Text = "4000";
-                T1p8fdjO9N.Focus();
+                splitSizeCombo.Text = "4000";
+                splitSizeCombo.Focus();
             }
         }
 
@@ -501,10 +500,10 @@ namespace WelraVia
         {
         }
 
-        void R9RdbEnableCheckedChanged(object sender, EventArgs e)
+        void Option9CheckedChanged(object sender, EventArgs e)
         {
-            TNC8U7Vs4g = "Option9";
-            jmd8uOjKNS.Visible = false;
+            exportFormat = "Option9";
+            foldersGroup.Visible = false;
         }
 
         void CmbTaskOptionsSelectedValueChanged(object sender, EventArgs e)
@@ -519,19 +518,19 @@ namespace WelraVia
         /// Keeps single-choice behaviour. The selected row becomes checked, and every other row is
         /// unchecked.
         /// </summary>
-        void ObjListView1SelectedIndexChanged(object sender, EventArgs e)
+        void OptionListViewSelectedIndexChanged(object sender, EventArgs e)
         {
-            OLVListItem item = fileListView.SelectedItem;
+            OLVListItem item = optionListView.SelectedItem;
             if (item != null)
             {
                 item.Checked = true;
                 // The array is built from the current objects. The selected row object is removed
                 // from it so that UncheckObjects leaves that row alone.
-                var unSelectable = ObjectListView.EnumerableToArray(fileListView.Objects, true);
+                var unSelectable = ObjectListView.EnumerableToArray(optionListView.Objects, true);
                 unSelectable.Remove(item.RowObject);
-                fileListView.UncheckObjects(unSelectable);
+                optionListView.UncheckObjects(unSelectable);
             }
-            object selobj = fileListView.SelectedObject;
+            object selobj = optionListView.SelectedObject;
 
             if (selobj == null)
             {
@@ -542,15 +541,15 @@ namespace WelraVia
             // lower-case text, including the "folderss" spelling, exactly as it is written in
             // SaveDataLoad.
             exportOption = tmpExportDataOption.ExportOption.ToLower();
-            // jmd8uOjKNS is enabled only for the folder option and disabled for every other
+            // foldersGroup is enabled only for the folder option and disabled for every other
             // option.
             if (exportOption == "specific folders(s)")
             {
-                jmd8uOjKNS.Enabled = true;
+                foldersGroup.Enabled = true;
             }
             else
             {
-                jmd8uOjKNS.Enabled = false;
+                foldersGroup.Enabled = false;
             }
 
         }
@@ -559,15 +558,15 @@ namespace WelraVia
         /// This mirrors the selection handler. Checking a row selects it and unchecks the rest.
         /// Unchecking a row does nothing, so it is possible to have no row checked.
         /// </summary>
-        void ObjListView1ItemChecked(object sender, ItemCheckedEventArgs e)
+        void OptionListViewItemChecked(object sender, ItemCheckedEventArgs e)
         {
             OLVListItem item = e.Item as OLVListItem;
             if (item != null && e.Item.Checked)
             {
-                fileListView.SelectedItem = item;
-                var unSelectable = ObjectListView.EnumerableToArray(fileListView.Objects, true);
+                optionListView.SelectedItem = item;
+                var unSelectable = ObjectListView.EnumerableToArray(optionListView.Objects, true);
                 unSelectable.Remove(item.RowObject);
-                fileListView.UncheckObjects(unSelectable);
+                optionListView.UncheckObjects(unSelectable);
             }
         }
 
@@ -638,35 +637,35 @@ namespace WelraVia
         {
             // The dialog receives the same source list and data objects that this form holds, not
             // copies of them. ShowDialog blocks this form until the dialog is closed.
-            SMTPConfigration mf = new SMTPConfigration();
-            mf.sourceFileListData = sourceFileListData;
-            mf.sqldata = sqldata;
+            SMTPConfigration smtpDialog = new SMTPConfigration();
+            smtpDialog.sourceFileListData = sourceFileListData;
+            smtpDialog.sqldata = sqldata;
 
-            mf.StartPosition = FormStartPosition.CenterParent;
-            mf.FormClosed += new FormClosedEventHandler(mf_FormClosed);
-            mf.ShowDialog();
-            mf.Dispose();
+            smtpDialog.StartPosition = FormStartPosition.CenterParent;
+            smtpDialog.FormClosed += new FormClosedEventHandler(smtpDialog_FormClosed);
+            smtpDialog.ShowDialog();
+            smtpDialog.Dispose();
         }
 
-        void mf_FormClosed(object sender, FormClosedEventArgs e)
+        void smtpDialog_FormClosed(object sender, FormClosedEventArgs e)
         {
 
         }
 
-        void LinkLabel1LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        void SmtpSettingsLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Passes null for sender and args. BtnSaveMTAclick does not read either of them.
             BtnSaveMTAclick(null, null);
         }
         #endregion
 
-        void SaveTreeNodeData()
+        void BeginTreeUpdate()
         {
-            // BeginUpdate must be paired with EndUpdate through RefreshTreeNodeData, otherwise the
+            // BeginUpdate must be paired with EndUpdate through EndTreeUpdate, otherwise the
             // tree stops repainting.
             folderTree.BeginUpdate();
         }
-        void RefreshTreeNodeData()
+        void EndTreeUpdate()
         {
             folderTree.EndUpdate();
         }
@@ -678,15 +677,15 @@ namespace WelraVia
         {
             startButton.Enabled = true;
             folderTree.Enabled = true;
-            TIa81QBHVx.Enabled = true;
-            jmd8uOjKNS.Enabled = true;
-            RHd8ZdDITq.Enabled = true;
+            destinationGroup.Enabled = true;
+            foldersGroup.Enabled = true;
+            optionsGroup.Enabled = true;
             progressBar.Value = 0;
-            dtk8HTDGqV.Text = "";
-            iet8Sa8OdX.Visible = false;
+            folderStatusLabel.Text = "";
+            spinnerPanel.Visible = false;
             loadingSpinner.Active = false;
 
-            k7Y8BM6RvT.Enabled = true;
+            settingsPanel.Enabled = true;
             startButton.Text = "Convert";
             statusLabel.Text = "Convert process completed";
 

@@ -14,7 +14,7 @@ namespace WelraVia
     {
         /// <summary>
         /// Each pattern strips a whole element with its content before the lone-tag patterns below
-        /// run. Lone-tag patterns such as the ones at 32, 41 and 43 must stay after their paired
+        /// run. Lone-tag patterns such as the object and blockquote ones must stay after their paired
         /// versions, or the opening tag would go first and its content would be left behind. A null
         /// source throws here.
         /// </summary>
@@ -54,16 +54,16 @@ namespace WelraVia
             // and "&nbsp;" both vanish, along with the text between a stray '&' and a nearby ';'.
             result = System.Text.RegularExpressions.Regex.Replace(result, @"&.{1,6};", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
-            string testt = "&nbsp;";
-            string testt2 = "&#160;";
+            string nbspRun = "&nbsp;";
+            string nbspCodeRun = "&#160;";
             // Each pass widens the searched run by one more entity. Pass i looks for i+1 repeated
             // "&nbsp;" or "&#160;" entities.
             for (int i = 0; i < result.Length; i++)
             {
-                result = result.Replace(testt, " ");
-                result = result.Replace(testt2, "");
-                testt += "&nbsp;";
-                testt2 += "&#160;";
+                result = result.Replace(nbspRun, " ");
+                result = result.Replace(nbspCodeRun, "");
+                nbspRun += "&nbsp;";
+                nbspCodeRun += "&#160;";
             }
             return result;
 
@@ -90,32 +90,30 @@ namespace WelraVia
         /// a single element gives its ToString(), and an empty array gives "", as does a null value
         /// (a missing item).
         /// </summary>
-        private string createString(object lis)
+        private string createString(object value)
         {
             string myTempBuffer = "";
-            if (lis == null)
+            if (value == null)
             {
                 return "";
             }
             try
             {
-                Type t = lis.GetType();
-
                 // If the value is not an object[], the cast throws and the catch below returns "".
                 // Elements that are not strings, such as numbers or dates, are joined as text.
-                object[] arrayLis = (object[])lis;
+                object[] values = (object[])value;
 
-                if (arrayLis.Count() != 0)
+                if (values.Count() != 0)
                 {
-                    if (arrayLis.Count() == 1)
+                    if (values.Count() == 1)
                     {
-                        myTempBuffer = arrayLis[0].ToString();
+                        myTempBuffer = values[0].ToString();
                     }
                     else
                     {
-                        foreach (object li in arrayLis)
+                        foreach (object element in values)
                         {
-                            myTempBuffer = myTempBuffer + li + ",";
+                            myTempBuffer = myTempBuffer + element + ",";
                         }
                         if (myTempBuffer.Length > 0)
                         {
@@ -169,7 +167,7 @@ namespace WelraVia
         /// folder. The stored path ends with a backslash. The timestamp comes from the current
         /// culture's format with separators removed.
         /// </summary>
-        private void button2_Click_1(object sender, EventArgs e)
+        private void browseButton_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog fbDialog = new FolderBrowserDialog();
             System.Windows.Forms.DialogResult result = fbDialog.ShowDialog();
@@ -190,27 +188,27 @@ namespace WelraVia
 
         }
         /// <summary>
-        /// Builds the full output path and records it in ctUWWx7pZr. When fv98n619f9 is checked,
-        /// each call takes the next number. With DestinationStoreName "Mail.pst" and gUaWlgyCJW at
+        /// Builds the full output path and records it in currentPstPath. When splitPstBox is checked,
+        /// each call takes the next number. With DestinationStoreName "Mail.pst" and pstSplitNumber at
         /// 2, the name is "Mail_2.pst", and the counter moves to 3.
         /// </summary>
         public string getPSTPath(string SelectedFolder)
         {
-            if (fv98n619f9.Checked)
+            if (splitPstBox.Checked)
             {
-                e4sW8EiKhP = DestinationStoreName;
+                pstFileName = DestinationStoreName;
                 // Only the exact ".pst" and ".PST" spellings are stripped before the number is
                 // added. A mixed case such as ".Pst" stays in the name.
-                e4sW8EiKhP = e4sW8EiKhP.Replace(".pst", "");
-                e4sW8EiKhP = e4sW8EiKhP.Replace(".PST", "");
-                e4sW8EiKhP = e4sW8EiKhP + "_" + gUaWlgyCJW.ToString() + ".pst";
-                gUaWlgyCJW++;
+                pstFileName = pstFileName.Replace(".pst", "");
+                pstFileName = pstFileName.Replace(".PST", "");
+                pstFileName = pstFileName + "_" + pstSplitNumber.ToString() + ".pst";
+                pstSplitNumber++;
             }
             else
             {
-                e4sW8EiKhP = DestinationStoreName + ".pst";
+                pstFileName = DestinationStoreName + ".pst";
             }
-            string destinationPST = destinationDir + "\\" + e4sW8EiKhP + "";
+            string destinationPST = destinationDir + "\\" + pstFileName + "";
 
             // An existing file is never overwritten. Instead, a culture-formatted current time
             // with '/', '\', spaces and ':' removed is appended after the name, before ".pst".
@@ -223,9 +221,9 @@ namespace WelraVia
                 dt = dt.Replace("\\", "");
                 dt = dt.Replace(" ", "");
                 dt = dt.Replace(":", "");
-                destinationPST = destinationDir + "\\" + Path.GetFileNameWithoutExtension(e4sW8EiKhP) + dt + ".pst";
+                destinationPST = destinationDir + "\\" + Path.GetFileNameWithoutExtension(pstFileName) + dt + ".pst";
             }
-            ctUWWx7pZr = destinationPST;
+            currentPstPath = destinationPST;
             return destinationPST;
         }
 
@@ -236,7 +234,7 @@ namespace WelraVia
             {
                 // The flag is set before the worker is touched, so it is already raised even if
                 // the abort attempt below throws.
-                NfXWPmtVCT = 1; // it means Abort Button was pressed
+                abortFlag = 1; // it means Abort Button was pressed
                 try
                 {
                     // A live worker thread, in any state, is ended. Any exception is swallowed so
@@ -260,7 +258,7 @@ namespace WelraVia
         /// </summary>
         private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
         {
-            NfXWPmtVCT = 1;
+            abortFlag = 1;
             try
             {
                 if (this.worker != null && this.worker.IsAlive)
