@@ -12,11 +12,11 @@ namespace WelraVia
     {
         string TempPath;
         string SoftwareAs;
-        string oLkr6n6XIh;
-        bool tgAbkvsleo;
-        string tjIrTk1gY4;
-        string EWOrBlokeL;
-        string kuprRlwaKj;
+        string currentViewName;
+        bool showPredefinedFolders;
+        string currentFolderClass;
+        string currentFolderPath;
+        string currentSourceFileName;
         bool IsSaving;
         FormClosedEventHandler SaveFormClosedHandler;
 

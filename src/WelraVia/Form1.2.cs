@@ -138,7 +138,7 @@ namespace WelraVia
             // expected to exist.
             MessageTree.Invoke(new MethodInvoker(delegate ()
             {
-                fkWrec4eZ2();
+                SetFolderImages();
             }));
             try
             {
@@ -157,7 +157,7 @@ namespace WelraVia
             TempPath = System.IO.Path.GetTempPath();
             // Initialize our listview and associated objects
             SetupImageGetters();
-            diors94cbJ();
+            LoadProductInfo();
 
             sqlData = new SQLData();
             // Init runs before any query on the SQLData object.
@@ -168,7 +168,7 @@ namespace WelraVia
             pak.Owner = this;
             pak.pd = pd;
             pak.StartPosition = FormStartPosition.CenterParent;
-            pak.FormClosed += m1wrhxeRSM;
+            pak.FormClosed += OnEvaluationClosed;
             // The evaluation dialog is modal, so Load does not finish until the dialog closes.
             pak.ShowDialog();
         }
@@ -272,7 +272,7 @@ namespace WelraVia
 
                                         if (view != null)
                                         {
-                                            oLkr6n6XIh = view.Name;
+                                            currentViewName = view.Name;
                                             FolderList cFolderList = new FolderList();
 
 
@@ -296,17 +296,17 @@ namespace WelraVia
                                             // Names with a backslash are nested Notes folders.
                                             // Standard folder names keep their own path;
                                             // everything else is placed under "Root".
-                                            if (!VnFPwWRANC(oLkr6n6XIh))
+                                            if (!VnFPwWRANC(currentViewName))
                                             {
-                                                if ((oLkr6n6XIh.Contains("\\")))
+                                                if ((currentViewName.Contains("\\")))
                                                 {
-                                                    if (oLkr6n6XIh == "Contacts" || oLkr6n6XIh == "Inbox" || oLkr6n6XIh == "Calendar" || oLkr6n6XIh == "Sent" || oLkr6n6XIh == "Trash"
-                                                     || oLkr6n6XIh == "Outbox" || oLkr6n6XIh == "Notes" || oLkr6n6XIh == "Deleted Items" || oLkr6n6XIh == "Drafts" || oLkr6n6XIh == "Journal" || oLkr6n6XIh == "Tasks" || oLkr6n6XIh == "I_Wma_35c_3_Al")
+                                                    if (currentViewName == "Contacts" || currentViewName == "Inbox" || currentViewName == "Calendar" || currentViewName == "Sent" || currentViewName == "Trash"
+                                                     || currentViewName == "Outbox" || currentViewName == "Notes" || currentViewName == "Deleted Items" || currentViewName == "Drafts" || currentViewName == "Journal" || currentViewName == "Tasks" || currentViewName == "I_Wma_35c_3_Al")
                                                     {
                                                         try
                                                         {
-                                                            cFolderList.folderpath = oLkr6n6XIh;
-                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                            cFolderList.folderpath = currentViewName;
+                                                            cFolderList.type = getFolderClass(currentViewName);
                                                             objFolderlistInfo.Add(cFolderList);
 
                                                             string subPath = cFolderList.folderpath;
@@ -326,14 +326,14 @@ namespace WelraVia
                                                             // Nested non-standard folders are only added when
                                                             // this flag is set; otherwise they are silently
                                                             // skipped.
-                                                            if (tgAbkvsleo)
+                                                            if (showPredefinedFolders)
                                                             {
                                                                 // The class is computed from the name before "Root\"
                                                                 // is prefixed, so the prefix never affects
                                                                 // classification.
-                                                                cFolderList.type = getFolderClass(oLkr6n6XIh);
-                                                                oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
-                                                                cFolderList.folderpath = oLkr6n6XIh;
+                                                                cFolderList.type = getFolderClass(currentViewName);
+                                                                currentViewName = "Root\\" + currentViewName;
+                                                                cFolderList.folderpath = currentViewName;
                                                                 objFolderlistInfo.Add(cFolderList);
                                                                 string subPath = cFolderList.folderpath;
                                                                 subPath = subPath.Replace("'", "");
@@ -347,13 +347,13 @@ namespace WelraVia
                                                 }
                                                 else
                                                 {
-                                                    if (oLkr6n6XIh == "Contacts" || oLkr6n6XIh == "Inbox" || oLkr6n6XIh == "Calendar" || oLkr6n6XIh == "Sent" || oLkr6n6XIh == "Trash"
-                                                     || oLkr6n6XIh == "Outbox" || oLkr6n6XIh == "Notes" || oLkr6n6XIh == "Deleted Items" || oLkr6n6XIh == "Drafts" || oLkr6n6XIh == "Journal" || oLkr6n6XIh == "Tasks" || oLkr6n6XIh == "I_Wma_35c_3_Al")
+                                                    if (currentViewName == "Contacts" || currentViewName == "Inbox" || currentViewName == "Calendar" || currentViewName == "Sent" || currentViewName == "Trash"
+                                                     || currentViewName == "Outbox" || currentViewName == "Notes" || currentViewName == "Deleted Items" || currentViewName == "Drafts" || currentViewName == "Journal" || currentViewName == "Tasks" || currentViewName == "I_Wma_35c_3_Al")
                                                     {
                                                         try
                                                         {
-                                                            cFolderList.folderpath = oLkr6n6XIh;
-                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                            cFolderList.folderpath = currentViewName;
+                                                            cFolderList.type = getFolderClass(currentViewName);
                                                             objFolderlistInfo.Add(cFolderList);
 
                                                             string subPath = cFolderList.folderpath;
@@ -368,9 +368,9 @@ namespace WelraVia
                                                     {
                                                         try
                                                         {
-                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
-                                                            oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
-                                                            cFolderList.folderpath = oLkr6n6XIh;
+                                                            cFolderList.type = getFolderClass(currentViewName);
+                                                            currentViewName = "Root\\" + currentViewName;
+                                                            cFolderList.folderpath = currentViewName;
                                                             objFolderlistInfo.Add(cFolderList);
                                                             string subPath = cFolderList.folderpath;
                                                             subPath = subPath.Replace("'", "");

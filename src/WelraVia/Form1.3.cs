@@ -89,38 +89,38 @@ namespace WelraVia
                     return;
                 }
 
-                oLkr6n6XIh = e.foldername;
-                if (oLkr6n6XIh.IndexOf("Contacts") != -1)
+                currentViewName = e.foldername;
+                if (currentViewName.IndexOf("Contacts") != -1)
                 {
-                    ImportMailSubject(oLkr6n6XIh);
+                    ImportMailSubject(currentViewName);
                     return;
                 }
-                if (oLkr6n6XIh.IndexOf("admin") != -1)
+                if (currentViewName.IndexOf("admin") != -1)
                 {
-                    load_mail(oLkr6n6XIh);
+                    load_mail(currentViewName);
                     return;
                 }
-                if (oLkr6n6XIh.IndexOf("mail") != -1)
+                if (currentViewName.IndexOf("mail") != -1)
                 {
-                    load_mail(oLkr6n6XIh);
+                    load_mail(currentViewName);
                     return;
                 }
-                if (oLkr6n6XIh == "names")
+                if (currentViewName == "names")
                 {
-                    load_mail(oLkr6n6XIh);
+                    load_mail(currentViewName);
                     return;
                 }
-                if (oLkr6n6XIh.IndexOf("team_de") != -1)
+                if (currentViewName.IndexOf("team_de") != -1)
                 {
-                    Load_teamDoc(oLkr6n6XIh);
+                    Load_teamDoc(currentViewName);
                     return;
                 }
-                if (oLkr6n6XIh.IndexOf("diar") != -1)
+                if (currentViewName.IndexOf("diar") != -1)
                 {
-                    Load_teamDoc(oLkr6n6XIh);
+                    Load_teamDoc(currentViewName);
                     return;
                 }  
-                FormLoader(oLkr6n6XIh);
+                FormLoader(currentViewName);
             }
             catch (Exception exception1)
             {

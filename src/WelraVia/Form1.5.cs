@@ -519,7 +519,7 @@ namespace WelraVia {
                 // stop request.
                 bl_On_stop = false;
                 TreeNode node = MessageTree.SelectedNode;
-                oLkr6n6XIh = "";
+                currentViewName = "";
                 currentFolder = null;
                 if (sourceFiles != null)
                 {
@@ -546,7 +546,7 @@ namespace WelraVia {
                                 if (node.FullPath == item.FullPath)
                                 {
                                     currentFolder = item;
-                                    kuprRlwaKj = _sourceFileList.FileName;
+                                    currentSourceFileName = _sourceFileList.FileName;
                                     break;
                                 }
                             }
@@ -565,8 +565,8 @@ namespace WelraVia {
                     // so that rows from the worker are not mixed with those of the previous
                     // folder.
                     itemList.ClearObjects();
-                    tjIrTk1gY4 = currentFolder.type;
-                    EWOrBlokeL = currentFolder.folderpath;
+                    currentFolderClass = currentFolder.type;
+                    currentFolderPath = currentFolder.folderpath;
                     _clsMessageHeader = new List<clsMessageHeader>();
                     objMapiMessage = new List<MapiMessage>();
                     //노츠 폴더에서 제목과 본문 데이터만 읽어온다...

@@ -23,7 +23,7 @@ namespace WelraVia
             String PlainBody = "";
 
             if (this.MessageTree.InvokeRequired)
-                this.MessageTree.Invoke(new MethodInvoker(XvsrZqc4hI));
+                this.MessageTree.Invoke(new MethodInvoker(ClearAttachments));
             else
                 this.AttachmentsView.Items.Clear();
 
@@ -485,13 +485,13 @@ namespace WelraVia
             o.pd = pd;
             o.sqldata = sqlData;
             o.nscnList = smtpConnections;
-            o.DestinationStoreName = kuprRlwaKj;
+            o.DestinationStoreName = currentSourceFileName;
 
             //Form properties
             o.StartPosition = FormStartPosition.CenterParent;
             if (SaveFormClosedHandler == null)
             {
-                SaveFormClosedHandler = new FormClosedEventHandler(PrOroh6AvZ);
+                SaveFormClosedHandler = new FormClosedEventHandler(OnSaveDataClosed);
             }
             o.FormClosed += SaveFormClosedHandler;
 

@@ -41,16 +41,16 @@ namespace WelraVia
             RightExportItems ri = new RightExportItems();
             ri.Owner = this;
             ri.tempPath = TempPath;
-            ri.folderClass = tjIrTk1gY4;
+            ri.folderClass = currentFolderClass;
             ri.SoftwareAs = SoftwareAs;
             ri.SourceOSTPath = szDominoPath;
             ri.objectListView1 = itemList;
             ri.tempMessageList = objMapiMessage;
             ri.pd = pd;
-            ri.SelectedFolder = EWOrBlokeL;
-            ri.DestinationStoreName = kuprRlwaKj;
+            ri.SelectedFolder = currentFolderPath;
+            ri.DestinationStoreName = currentSourceFileName;
             ri.StartPosition = FormStartPosition.CenterScreen;
-            ri.FormClosed += new FormClosedEventHandler(dpKrCsrBDv);
+            ri.FormClosed += new FormClosedEventHandler(OnRightExportClosed);
             // ShowDialog blocks until the dialog closes; the FormClosed handler attached above
             // runs before control returns here.
             ri.ShowDialog();
@@ -107,9 +107,9 @@ namespace WelraVia
             frmOffice365.Plan = lc.Plan;
             frmOffice365.sqldata = sqlData;
             frmOffice365.nscnList = smtpConnections;
-            frmOffice365.DestinationStoreName = kuprRlwaKj;
+            frmOffice365.DestinationStoreName = currentSourceFileName;
             frmOffice365.StartPosition = FormStartPosition.CenterParent;
-            frmOffice365.FormClosed += new FormClosedEventHandler(ewJr05UF17);
+            frmOffice365.FormClosed += new FormClosedEventHandler(OnOffice365Closed);
             frmOffice365.ShowDialog();
         }
 
@@ -183,9 +183,9 @@ namespace WelraVia
             frmGMigration.Plan = lc.Plan;
             frmGMigration.sqldata = sqlData;
             frmGMigration.nscnList = smtpConnections;
-            frmGMigration.DestinationStoreName = kuprRlwaKj;
+            frmGMigration.DestinationStoreName = currentSourceFileName;
             frmGMigration.StartPosition = FormStartPosition.CenterParent;
-            frmGMigration.FormClosed += new FormClosedEventHandler(UAwrNyCgBO);
+            frmGMigration.FormClosed += new FormClosedEventHandler(OnGMailMigrationClosed);
             frmGMigration.ShowDialog();
         }
         #endregion
@@ -204,7 +204,7 @@ namespace WelraVia
             frmSMTP.sourceFileListData = sourceFiles;
             frmSMTP.sqldata = sqlData;
             frmSMTP.StartPosition = FormStartPosition.CenterParent;
-            frmSMTP.FormClosed += new FormClosedEventHandler(zt3r7A6IWy);
+            frmSMTP.FormClosed += new FormClosedEventHandler(OnSmtpSettingsClosed);
             frmSMTP.ShowDialog();
         }
 

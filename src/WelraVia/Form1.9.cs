@@ -18,7 +18,7 @@ namespace WelraVia
 		/// software_activation returns, and any failure is shown in a message box rather than
 		/// thrown.
 		/// </summary>
-		private void diors94cbJ()
+		private void LoadProductInfo()
 		{
 			bool flag = software_activation();
 			if (flag)
@@ -49,12 +49,12 @@ namespace WelraVia
 			}
 		}
 
-		private void fkWrec4eZ2()
+		private void SetFolderImages()
 		{
 			MessageTree.ImageList = folderImages;
 		}
 
-		private static void m1wrhxeRSM(object sender, FormClosedEventArgs e)
+		private static void OnEvaluationClosed(object sender, FormClosedEventArgs e)
 		{
 		}
 
@@ -62,7 +62,7 @@ namespace WelraVia
 		/// Puts the window back to idle after a load. It selects the first root folder if there is
 		/// one and expands the whole tree.
 		/// </summary>
-		private void bJOrnG6I7c()
+		private void ShowOpenDone()
 		{
 			progressBar.Value = 0;
 			bool flag = MessageTree.Nodes != null && MessageTree.Nodes.Count > 0;
@@ -78,22 +78,22 @@ namespace WelraVia
 			loadingCircle.Active = false;
 		}
 
-		private void pOdrMYopfq()
+		private void BeginTreeUpdate()
 		{
-			// Must be paired with jxEruCtGaT, or the tree stops repainting.
+			// Must be paired with EndTreeUpdate, or the tree stops repainting.
 			MessageTree.BeginUpdate();
 		}
 
-		private void jxEruCtGaT()
+		private void EndTreeUpdate()
 		{
 			MessageTree.EndUpdate();
 		}
 
 		/// <summary>
 		/// Busy state: locks the folder tree and shows the status text and the busy indicator.
-		/// klNrfD8Kwm undoes it.
+		/// ShowIdle undoes it.
 		/// </summary>
-		private void AKsrxmlElO()
+		private void ShowBusy()
 		{
 			MessageTree.Enabled = false;
 			statusLabel.Visible = true;
@@ -105,7 +105,7 @@ namespace WelraVia
 		/// <summary>
 		/// Idle state: unlocks the tree, hides the indicators and resets the progress bar to 0.
 		/// </summary>
-		private void klNrfD8Kwm()
+		private void ShowIdle()
 		{
 			MessageTree.Enabled = true;
 			statusLabel.Visible = false;
@@ -118,28 +118,28 @@ namespace WelraVia
 			loadingPanelButton.Visible = false;
 		}
 
-		private void XvsrZqc4hI()
+		private void ClearAttachments()
 		{
 			AttachmentsView.Items.Clear();
 		}
 
-		private static void PrOroh6AvZ(object sender, FormClosedEventArgs e)
+		private static void OnSaveDataClosed(object sender, FormClosedEventArgs e)
 		{
 		}
 
-		private static void dpKrCsrBDv(object sender, FormClosedEventArgs e)
+		private static void OnRightExportClosed(object sender, FormClosedEventArgs e)
 		{
 		}
 
-		private static void ewJr05UF17(object sender, FormClosedEventArgs e)
+		private static void OnOffice365Closed(object sender, FormClosedEventArgs e)
 		{
 		}
 
-		private static void UAwrNyCgBO(object sender, FormClosedEventArgs e)
+		private static void OnGMailMigrationClosed(object sender, FormClosedEventArgs e)
 		{
 		}
 
-		private void zt3r7A6IWy(object sender, FormClosedEventArgs e)
+		private void OnSmtpSettingsClosed(object sender, FormClosedEventArgs e)
 		{
 			smtpConnections = sqlData.GetSTMPCNList();
 		}
@@ -264,7 +264,7 @@ namespace WelraVia
 					this.vCmOAbuuA2.TempPath = this.XX1OdJvlUx.tempPath;
 					this.vCmOAbuuA2.extactBodyByDXL = this.XX1OdJvlUx.extactBodyByDXL;
 					this.vCmOAbuuA2.sourceFiles = this.XX1OdJvlUx.sourceFileListData;
-					this.vCmOAbuuA2.tgAbkvsleo = this.XX1OdJvlUx.showpredefinefolder;
+					this.vCmOAbuuA2.showPredefinedFolders = this.XX1OdJvlUx.showpredefinefolder;
 					try
 					{
 						// An empty source list starts no load. The dialog reference is dropped

@@ -308,14 +308,14 @@ namespace WelraVia
 
         /// <summary>
         /// DoWork runs off the UI thread, so InvokeRequired is normally true and the work is
-        /// marshalled to diors94cbJ. The else branch only runs if this handler is called directly
+        /// marshalled to LoadProductInfo. The else branch only runs if this handler is called directly
         /// on the UI thread.
         /// </summary>
         private void ActivationCheck_DoWork(object sender, DoWorkEventArgs e)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new MethodInvoker(diors94cbJ));
+                this.Invoke(new MethodInvoker(LoadProductInfo));
             }
             else
             {
