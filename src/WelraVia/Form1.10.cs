@@ -25,12 +25,12 @@ namespace WelraVia
         /// </summary>
         private void OnOpenClicked(object sender, EventArgs e)
         {
-            ba closure = new ba();
-            closure.vCmOAbuuA2 = this;
-            closure.XX1OdJvlUx = new BrowseLoadDialog();
-            closure.XX1OdJvlUx.tempPath = TempPath;
-            closure.XX1OdJvlUx.FormClosed += closure.WFWOJscBi3;
-            closure.XX1OdJvlUx.ShowDialog(this);
+            BrowseDialogHandler closure = new BrowseDialogHandler();
+            closure.form = this;
+            closure.dialog = new BrowseLoadDialog();
+            closure.dialog.tempPath = TempPath;
+            closure.dialog.FormClosed += closure.OnDialogClosed;
+            closure.dialog.ShowDialog(this);
         }
 
         private void OnTreeAfterCheck(object sender, TreeViewEventArgs e)

@@ -65,8 +65,7 @@ namespace WelraVia
 		private void ShowOpenDone()
 		{
 			progressBar.Value = 0;
-			bool flag = MessageTree.Nodes != null && MessageTree.Nodes.Count > 0;
-			if (flag)
+			if (MessageTree.Nodes != null && MessageTree.Nodes.Count > 0)
 			{
 				MessageTree.SelectedNode = MessageTree.Nodes[0];
 			}
@@ -144,140 +143,137 @@ namespace WelraVia
 			smtpConnections = sqlData.GetSTMPCNList();
 		}
 
-		private sealed class av
+		private sealed class FileNodeScope
 		{
-			public TreeNode IR6XVae8Ko;
+			public TreeNode fileNode;
 
-			public av()
+			public FileNodeScope()
 			{
 			}
 		}
 
-		private sealed class aw
+		private sealed class FileNodeAdder
 		{
-			public av Xs5XSXc9CI;
+			public FileNodeScope scope;
 
-			public int E25XQZWETo;
+			public int imageIndex;
 
-			public Form1 bCRXtai1LF;
+			public Form1 form;
 
-			public aw()
+			public FileNodeAdder()
 			{
 			}
 
 			/// <summary>
 			/// Adds the root node with szDominoPath as both key and text. It uses one image index for
-			/// the normal and selected image. The node is stored in the shared av so later steps
+			/// the normal and selected image. The node is stored in the shared FileNodeScope so later steps
 			/// can hang folders under it.
 			/// </summary>
-			public void bW2X62sA5y()
+			public void AddFileNode()
 			{
-				bCRXtai1LF.loadingPanel.Visible = true;
-				bCRXtai1LF.loadingLabel.Text = StringTable.Get(37618);
-				bCRXtai1LF.loadingCircle.Active = true;
-				Xs5XSXc9CI.IR6XVae8Ko = bCRXtai1LF.MessageTree.Nodes.Add(bCRXtai1LF.szDominoPath, bCRXtai1LF.szDominoPath, E25XQZWETo, E25XQZWETo);
+				form.loadingPanel.Visible = true;
+				form.loadingLabel.Text = StringTable.Get(37618);
+				form.loadingCircle.Active = true;
+				scope.fileNode = form.MessageTree.Nodes.Add(form.szDominoPath, form.szDominoPath, imageIndex, imageIndex);
 			}
 		}
 
-		private sealed class ax
+		private sealed class FolderStatusUpdater
 		{
-			public aw DgDXGkhkaR;
+			public FileNodeAdder adder;
 
-			public av FBrXw1mwB7;
+			public FileNodeScope scope;
 
-			public FolderList ai0XBsZKop;
+			public FolderList folder;
 
-			public ax()
+			public FolderStatusUpdater()
 			{
 			}
 
-			public void NUPXm83vXS()
+			public void ShowComposing()
 			{
-				DgDXGkhkaR.bCRXtai1LF.statusLabel.Text = StringTable.Get(37680) + ai0XBsZKop.foldername.ToString() + StringTable.Get(6898);
-			}
-		}
-
-		private sealed class ay
-		{
-			public TreeNode OHpXTgbbhn;
-
-			public string LjyXRLq32F;
-
-			public int If8XUmokXT;
-
-			public TreeNode riIXLcJKu5;
-
-			public FolderList TUkXvYan6M;
-
-			public ay()
-			{
+				adder.form.statusLabel.Text = StringTable.Get(37680) + folder.foldername.ToString() + StringTable.Get(6898);
 			}
 		}
 
-		private sealed class az
+		private sealed class SubfolderScope
 		{
-			public ay vqROYfPlQu;
+			public TreeNode currentNode;
 
-			public string BKIO4WD06W;
+			public string path;
+
+			public int imageIndex;
+
+			public TreeNode rootNode;
+
+			public FolderList folder;
+
+			public SubfolderScope()
+			{
+			}
+		}
+
+		private sealed class SubfolderAdder
+		{
+			public SubfolderScope scope;
+
+			public string nodeName;
 
 			/// <summary>
-			/// The first call adds the node under riIXLcJKu5. Each later call adds under the node
+			/// The first call adds the node under rootNode. Each later call adds under the node
 			/// made by the call before, so repeated calls build a chain one level deeper each time.
 			/// </summary>
-			public void LZ1XzAjInV()
+			public void AddNode()
 			{
-				bool flag = vqROYfPlQu.OHpXTgbbhn == null;
-				if (flag)
+				if (scope.currentNode == null)
 				{
-					vqROYfPlQu.OHpXTgbbhn = vqROYfPlQu.riIXLcJKu5.Nodes.Add(vqROYfPlQu.LjyXRLq32F, BKIO4WD06W, vqROYfPlQu.If8XUmokXT, vqROYfPlQu.If8XUmokXT);
-					vqROYfPlQu.TUkXvYan6M.TreeNode = vqROYfPlQu.OHpXTgbbhn;
+					scope.currentNode = scope.rootNode.Nodes.Add(scope.path, nodeName, scope.imageIndex, scope.imageIndex);
+					scope.folder.TreeNode = scope.currentNode;
 					// folderpath and FullPath both get the node's tree path, which uses the
 					// TreeView's PathSeparator.
-					vqROYfPlQu.TUkXvYan6M.FullPath = vqROYfPlQu.TUkXvYan6M.folderpath = vqROYfPlQu.OHpXTgbbhn.FullPath;
+					scope.folder.FullPath = scope.folder.folderpath = scope.currentNode.FullPath;
 				}
 				else
 				{
-					vqROYfPlQu.OHpXTgbbhn = vqROYfPlQu.OHpXTgbbhn.Nodes.Add(vqROYfPlQu.LjyXRLq32F, BKIO4WD06W, vqROYfPlQu.If8XUmokXT, vqROYfPlQu.If8XUmokXT);
-					vqROYfPlQu.TUkXvYan6M.TreeNode = vqROYfPlQu.OHpXTgbbhn;
-					vqROYfPlQu.TUkXvYan6M.FullPath = vqROYfPlQu.TUkXvYan6M.folderpath = vqROYfPlQu.OHpXTgbbhn.FullPath;
+					scope.currentNode = scope.currentNode.Nodes.Add(scope.path, nodeName, scope.imageIndex, scope.imageIndex);
+					scope.folder.TreeNode = scope.currentNode;
+					scope.folder.FullPath = scope.folder.folderpath = scope.currentNode.FullPath;
 				}
 			}
 		}
 
-		private sealed class ba
+		private sealed class BrowseDialogHandler
 		{
-			public BrowseLoadDialog XX1OdJvlUx;
+			public BrowseLoadDialog dialog;
 
-			public Form1 vCmOAbuuA2;
+			public Form1 form;
 
-			public ba()
+			public BrowseDialogHandler()
 			{
 			}
 
-			public void WFWOJscBi3(object e, FormClosedEventArgs arg)
+			public void OnDialogClosed(object e, FormClosedEventArgs arg)
 			{
 				// Acts only if the dialog still exists and was not cancelled. It copies the
 				// dialog's choices onto the form before starting the load.
-				bool flag = this.XX1OdJvlUx != null && !this.XX1OdJvlUx.CancelProcess;
-				if (flag)
+				if (this.dialog != null && !this.dialog.CancelProcess)
 				{
-					this.vCmOAbuuA2.TempPath = this.XX1OdJvlUx.tempPath;
-					this.vCmOAbuuA2.extactBodyByDXL = this.XX1OdJvlUx.extactBodyByDXL;
-					this.vCmOAbuuA2.sourceFiles = this.XX1OdJvlUx.sourceFileListData;
-					this.vCmOAbuuA2.showPredefinedFolders = this.XX1OdJvlUx.showpredefinefolder;
+					this.form.TempPath = this.dialog.tempPath;
+					this.form.extactBodyByDXL = this.dialog.extactBodyByDXL;
+					this.form.sourceFiles = this.dialog.sourceFileListData;
+					this.form.showPredefinedFolders = this.dialog.showpredefinefolder;
 					try
 					{
 						// An empty source list starts no load. The dialog reference is dropped
 						// either way, so a second close event does nothing.
-						bool flag2 = this.vCmOAbuuA2.sourceFiles.Count > 0;
-						if (flag2)
+						if (this.form.sourceFiles.Count > 0)
 						{
 							BackgroundWorker backgroundWorker = new BackgroundWorker();
 							// The load runs on a worker thread so the window stays responsive.
-							backgroundWorker.DoWork += this.vCmOAbuuA2.backgroundWorker_DoWork1;
+							backgroundWorker.DoWork += this.form.backgroundWorker_DoWork1;
 							backgroundWorker.RunWorkerAsync();
 						}
-						this.XX1OdJvlUx = null;
+						this.dialog = null;
 					}
 					catch
 					{
@@ -286,153 +282,148 @@ namespace WelraVia
 			}
 		}
 
-		private sealed class bb
+		private sealed class MailLoadSetup
 		{
-			public NotesViewEntryCollection VoSO8cv3vq;
+			public NotesViewEntryCollection entries;
 
-			public Form1 zIpOWmtRlW;
+			public Form1 form;
 
-			public void JvwOlbIM4F()
+			public void SetProgressMaximum()
 			{
 				// The progress maximum and the counter are set only when there are more than 100
 				// entries. With 100 or fewer, the maximum stays as it was, so later Value updates
 				// must not go past it.
-				bool flag = this.VoSO8cv3vq.Count > 100;
-				if (flag)
+				if (this.entries.Count > 100)
 				{
-					this.zIpOWmtRlW.progressBar.Maximum = this.VoSO8cv3vq.Count;
-					this.zIpOWmtRlW.loadingPanelButton.Visible = true;
+					this.form.progressBar.Maximum = this.entries.Count;
+					this.form.loadingPanelButton.Visible = true;
 				}
 			}
 		}
 
-		private sealed class bc
+		private sealed class MailRowAdder
 		{
-			public bb TXLOrLhMO1;
+			public MailLoadSetup setup;
 
-			public int ETnOb4ABCv;
+			public int index;
 
-			public void ygpOPinLA7()
+			public void AddRow()
 			{
 				// Adds the form's current header object to the list and moves the progress bar to
 				// the index held by this closure.
-				this.TXLOrLhMO1.zIpOWmtRlW.itemList.AddObject(this.TXLOrLhMO1.zIpOWmtRlW.currentMessageHeader);
-				this.TXLOrLhMO1.zIpOWmtRlW.progressBar.Value = this.ETnOb4ABCv;
+				this.setup.form.itemList.AddObject(this.setup.form.currentMessageHeader);
+				this.setup.form.progressBar.Value = this.index;
 			}
 		}
 
-		private sealed class bd
+		private sealed class TeamDocLoadSetup
 		{
-			public NotesViewEntryCollection Fs0ODuqMWo;
+			public NotesViewEntryCollection entries;
 
-			public Form1 nggO1vQFdu;
+			public Form1 form;
 
-			public void ikuOcnsgfE()
+			public void SetProgressMaximum()
 			{
-				bool flag = this.Fs0ODuqMWo.Count > 100;
-				if (flag)
+				if (this.entries.Count > 100)
 				{
-					this.nggO1vQFdu.progressBar.Maximum = this.Fs0ODuqMWo.Count;
-					this.nggO1vQFdu.loadingPanelButton.Visible = true;
+					this.form.progressBar.Maximum = this.entries.Count;
+					this.form.loadingPanelButton.Visible = true;
 				}
 			}
 		}
 
-		private sealed class be
+		private sealed class TeamDocRowAdder
 		{
-			public bd ypQOaQjJGx;
+			public TeamDocLoadSetup setup;
 
-			public int afLOkBh8mJ;
+			public int index;
 
-			public void LYhO5AjRE6()
+			public void AddRow()
 			{
-				this.ypQOaQjJGx.nggO1vQFdu.itemList.AddObject(this.ypQOaQjJGx.nggO1vQFdu.currentMessageHeader);
-				this.ypQOaQjJGx.nggO1vQFdu.progressBar.Value = this.afLOkBh8mJ;
+				this.setup.form.itemList.AddObject(this.setup.form.currentMessageHeader);
+				this.setup.form.progressBar.Value = this.index;
 			}
 		}
 
-		private sealed class bf
+		private sealed class ContactLoadSetup
 		{
-			public NotesViewEntryCollection KduOO5C4Jq;
+			public NotesViewEntryCollection entries;
 
-			public Form1 J0fOF7Tldt;
+			public Form1 form;
 
-			public void yTcOX3EDnU()
+			public void SetProgressMaximum()
 			{
-				bool flag = this.KduOO5C4Jq.Count > 100;
-				if (flag)
+				if (this.entries.Count > 100)
 				{
-					this.J0fOF7Tldt.progressBar.Maximum = this.KduOO5C4Jq.Count;
-					this.J0fOF7Tldt.loadingPanelButton.Visible = true;
+					this.form.progressBar.Maximum = this.entries.Count;
+					this.form.loadingPanelButton.Visible = true;
 				}
 			}
 		}
 
-		private sealed class bg
+		private sealed class ContactRowAdder
 		{
-			public bf zFSOyNyaJE;
+			public ContactLoadSetup setup;
 
-			public int Ya9OHFt6wh;
+			public int index;
 
-			public void cnUO3SmXL8()
+			public void AddRow()
 			{
-				this.zFSOyNyaJE.J0fOF7Tldt.itemList.AddObject(this.zFSOyNyaJE.J0fOF7Tldt.currentMessageHeader);
-				this.zFSOyNyaJE.J0fOF7Tldt.progressBar.Value = this.Ya9OHFt6wh;
+				this.setup.form.itemList.AddObject(this.setup.form.currentMessageHeader);
+				this.setup.form.progressBar.Value = this.index;
 			}
 		}
 
-		private sealed class bh
+		private sealed class MessageLoadSetup
 		{
-			public NotesViewEntryCollection DhBOKvfIEQ;
+			public NotesViewEntryCollection entries;
 
-			public Form1 U4fOE2MNUK;
+			public Form1 form;
 
-			public void QY7OjORpZg()
+			public void SetProgressMaximum()
 			{
-				bool flag = this.DhBOKvfIEQ.Count > 100;
-				if (flag)
+				if (this.entries.Count > 100)
 				{
-					this.U4fOE2MNUK.progressBar.Maximum = this.DhBOKvfIEQ.Count;
-					this.U4fOE2MNUK.loadingPanelButton.Visible = true;
+					this.form.progressBar.Maximum = this.entries.Count;
+					this.form.loadingPanelButton.Visible = true;
 				}
 			}
 		}
 
-		private sealed class bi
+		private sealed class MessageCounter
 		{
-			public int Jy7O2vpYdn;
+			public int index;
 		}
 
-		private sealed class bj
+		private sealed class MessageRowAdder
 		{
-			public bi LMEOIeQM1E;
+			public MessageCounter counter;
 
-			public bh t6LOiphRsH;
+			public MessageLoadSetup setup;
 
-			public string skSO9pKUP7;
+			public string subject;
 
-			public clsMessageHeader BiHOgWdBUF;
+			public clsMessageHeader header;
 
-			public void ve1Opjukg7()
+			public void AddRow()
 			{
-				this.t6LOiphRsH.U4fOE2MNUK.itemList.AddObject(this.BiHOgWdBUF);
-				// Shows the status prefix followed by skSO9pKUP7.
-				this.t6LOiphRsH.U4fOE2MNUK.statusLabel.Text = StringTable.Get(45710) + this.skSO9pKUP7;
-				this.t6LOiphRsH.U4fOE2MNUK.progressBar.Value = this.LMEOIeQM1E.Jy7O2vpYdn;
+				this.setup.form.itemList.AddObject(this.header);
+				this.setup.form.statusLabel.Text = StringTable.Get(45710) + this.subject;
+				this.setup.form.progressBar.Value = this.counter.index;
 			}
 		}
 
-		private sealed class bk
+		private sealed class AttachmentTileAdder
 		{
-			public AttachmentList p45Osj7EIS;
+			public AttachmentList attachment;
 
-			public Form1 fjVOedWhwW;
+			public Form1 form;
 
-			public void FMhOqryBFr()
+			public void AddTile()
 			{
 				// Lists the attachment by file name. Its icon index comes from the icon for its
 				// path on disk.
-				this.fjVOedWhwW.AttachmentsView.Items.Add(this.p45Osj7EIS.fileName, this.fjVOedWhwW.iconListManager.AddFileIcon(this.p45Osj7EIS.filepath));
+				this.form.AttachmentsView.Items.Add(this.attachment.fileName, this.form.iconListManager.AddFileIcon(this.attachment.filepath));
 			}
 		}
 	}
