@@ -37,7 +37,7 @@ namespace WelraVia
         {
             if (e.Action != TreeViewAction.Unknown)
             {
-                isTreeCheck(e.Node, e.Node.Checked);
+                SetDescendantsChecked(e.Node, e.Node.Checked);
             }
         }
 
@@ -83,7 +83,7 @@ namespace WelraVia
         /// True for a hidden view, whose name is in parentheses; Notes' own folders, "($Inbox)" and
         /// the like, are shown.
         /// </summary>
-        private bool VnFPwWRANC(string viewName)
+        private bool IsHiddenView(string viewName)
         {
             return viewName.StartsWith("(") && !viewName.StartsWith("($");
         }
@@ -92,7 +92,7 @@ namespace WelraVia
         /// Decodes the =XX escapes of a quoted-printable part as UTF-8; soft line breaks are left
         /// to the caller.
         /// </summary>
-        private string fnBody(string body)
+        private string DecodeQuotedPrintable(string body)
         {
             return Regex.Replace(body, "(=[0-9A-Fa-f]{2})+", m =>
             {

@@ -25,7 +25,7 @@ namespace WelraVia
         /// true only when one of its children did; a true result stops the walk through the
         /// remaining siblings.
         /// </summary>
-        private bool isTreeCheck(TreeNode treeNode, bool checkedValue)
+        private bool SetDescendantsChecked(TreeNode treeNode, bool checkedValue)
         {
             if (treeNode.Nodes.Count == 0)
             {
@@ -36,7 +36,7 @@ namespace WelraVia
                 foreach (TreeNode child in treeNode.Nodes)
                 {
                     child.Checked = checkedValue;
-                    bool lastNodeChild = isTreeCheck(child, checkedValue);
+                    bool lastNodeChild = SetDescendantsChecked(child, checkedValue);
                     if (lastNodeChild)
                     {
                         return true;
@@ -173,7 +173,7 @@ namespace WelraVia
             pak.ShowDialog();
         }
 
-        private void marchaSouReiCatlho(object sender, EventArgs e)
+        private void OnExitButtonClicked(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -182,7 +182,7 @@ namespace WelraVia
         /// Runs on the background worker. Each selected database gets its own Notes session and
         /// folder list, and paths that no longer exist on disk are skipped.
         /// </summary>
-        private void backgroundWorker_DoWork1(object sender, DoWorkEventArgs e)
+        private void OpenDatabases_DoWork(object sender, DoWorkEventArgs e)
         {
             // Nuke our .pst
             CleanPSTs();
@@ -296,7 +296,7 @@ namespace WelraVia
                                             // Names with a backslash are nested Notes folders.
                                             // Standard folder names keep their own path;
                                             // everything else is placed under "Root".
-                                            if (!VnFPwWRANC(currentViewName))
+                                            if (!IsHiddenView(currentViewName))
                                             {
                                                 if ((currentViewName.Contains("\\")))
                                                 {

@@ -19,7 +19,7 @@ namespace WelraVia
         /// the GUI thread has applied it, and the else branch covers a direct call from the GUI
         /// thread.
         /// </summary>
-        private void BackgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        private void LoadFolder_DoWork(object sender, DoWorkEventArgs e)
         {
             if (MessageTree.InvokeRequired)
             {
@@ -92,7 +92,7 @@ namespace WelraVia
                 currentViewName = e.foldername;
                 if (currentViewName.IndexOf("Contacts") != -1)
                 {
-                    ImportMailSubject(currentViewName);
+                    ImportContacts(currentViewName);
                     return;
                 }
                 if (currentViewName.IndexOf("admin") != -1)

@@ -16,7 +16,7 @@ namespace WelraVia
         /// shows a message box and the loop moves on to the next entry. A failure outside the loop,
         /// such as a missing view, ends the whole import with a single message box.
         /// </summary>
-        private void ImportMailSubject(string szViewName)
+        private void ImportContacts(string szViewName)
         {
             
             try

@@ -103,14 +103,14 @@ namespace WelraVia {
                                                 // The string comparison is exact and case-sensitive
                                                 // against "Quoted-printable". Parts whose encoding
                                                 // does not match this spelling go to the branch
-                                                // below and skip fnBody.
+                                                // below and skip DecodeQuotedPrintable.
                                                 if (mimeChild.Encoding.ToString() == "Quoted-printable")//Quoted printable :인코딩 방식 표현 가능
                                                 {
                                                     if (mimeChild.ContentSubType.ToLower().ToString() == "plain")
                                                     {
                                                         Body_ = mimeChild.ContentAsText;
 
-                                                        Body_ = fnBody(Body_);
+                                                        Body_ = DecodeQuotedPrintable(Body_);
                                                         // Soft line breaks ("=" followed by a newline) are
                                                         // first marked with "&shy". The next line then
                                                         // removes each marker.
@@ -121,7 +121,7 @@ namespace WelraVia {
                                                     else if (mimeChild.ContentSubType.ToLower().ToString() == "html")
                                                     {
                                                         Body_ = mimeChild.ContentAsText;
-                                                        html += fnBody(Body_);
+                                                        html += DecodeQuotedPrintable(Body_);
                                                     }
                                                 }
                                                 else
@@ -169,7 +169,7 @@ namespace WelraVia {
                                                     if (mymime.ContentSubType.ToLower().ToString() == "plain")
                                                     {
                                                         Body_ = mymime.ContentAsText;
-                                                        Body_ = fnBody(Body_);
+                                                        Body_ = DecodeQuotedPrintable(Body_);
                                                         Body_ = Body_.Replace("=" + Environment.NewLine, "&shy");
                                                         // As in the multipart branch, the marker is removed.
                                                         Body_ = Body_.Replace("&shy", "");
@@ -178,7 +178,7 @@ namespace WelraVia {
                                                     else if (mymime.ContentSubType.ToLower().ToString() == "html")
                                                     {
                                                         Body_ = mymime.ContentAsText;
-                                                        html += fnBody(Body_);   //본문 HTML 데이터값
+                                                        html += DecodeQuotedPrintable(Body_);   //본문 HTML 데이터값
                                                     }
                                                 }
                                                 catch (System.Exception ex)
@@ -572,7 +572,7 @@ namespace WelraVia {
                     //노츠 폴더에서 제목과 본문 데이터만 읽어온다...
                     folderLoading = true;
                     BackgroundWorker worker = new BackgroundWorker();
-                    worker.DoWork += BackgroundWorker1_DoWork;
+                    worker.DoWork += LoadFolder_DoWork;
                     worker.RunWorkerAsync();
                 }
                 #endregion

@@ -19,7 +19,7 @@ namespace WelraVia
             System.Diagnostics.Process.Start(pd.pd_buyurl);
         }
 
-        private void globalDirectoryExportMigratorToolStripMenuItem_Click(object sender, EventArgs e)
+        private void OnHelpPageClicked(object sender, EventArgs e)
         {
            
             System.Diagnostics.Process.Start(pd.pd_helpurl);
@@ -31,7 +31,7 @@ namespace WelraVia
         /// is shown. The dialog receives the same list view instance, so its changes reach this
         /// form.
         /// </summary>
-        void Form1_Shown(object sender, EventArgs e)
+        void OnExportSelectedClicked(object sender, EventArgs e)
         {
             if (itemList.Items.Count == 0)
             {
@@ -63,7 +63,7 @@ namespace WelraVia
         /// adds nothing itself. Null or empty collections give 0. Example: a root with two leaves,
         /// one checked, and a sub-node holding one checked leaf returns 2.
         /// </summary>
-        int countChecresEssaySet(TreeNodeCollection e)
+        int CountCheckedLeaves(TreeNodeCollection e)
         {
             int count = 0;
             if (e != null)
@@ -80,13 +80,13 @@ namespace WelraVia
                     }
                     else if (tn.Nodes.Count > 0)
                     {
-                        count += countChecresEssaySet(tn.Nodes);
+                        count += CountCheckedLeaves(tn.Nodes);
                     }
                 }
             }
             return count;
         }
-        private void diretotyUploadToolStripMenuItem_Click(object sender, EventArgs e)
+        private void OnOffice365Clicked(object sender, EventArgs e)
         {
             // Without any tree nodes there is nothing to migrate, so the menu click does nothing.
             if (MessageTree.Nodes.Count == 0)
@@ -113,7 +113,7 @@ namespace WelraVia
             frmOffice365.ShowDialog();
         }
 
-        void Form1_Shown_DestinationSet_FormClosed(object sender, EventArgs e)
+        void OnStopLoadingClicked(object sender, EventArgs e)
         {
             bl_On_stop = true;
         }

@@ -74,17 +74,17 @@ namespace WelraVia
             separator1 = new System.Windows.Forms.ToolStripSeparator();
             exportButton = new System.Windows.Forms.ToolStripButton();
             separator2 = new System.Windows.Forms.ToolStripSeparator();
-            toolButton3 = new System.Windows.Forms.ToolStripButton();
+            office365Button = new System.Windows.Forms.ToolStripButton();
             separator3 = new System.Windows.Forms.ToolStripSeparator();
-            toolButton4 = new System.Windows.Forms.ToolStripButton();
+            gmailButton = new System.Windows.Forms.ToolStripButton();
             separator4 = new System.Windows.Forms.ToolStripSeparator();
             supportButton = new System.Windows.Forms.ToolStripButton();
             separator6 = new System.Windows.Forms.ToolStripSeparator();
-            toolButton7 = new System.Windows.Forms.ToolStripButton();
+            buyButton = new System.Windows.Forms.ToolStripButton();
             separator7 = new System.Windows.Forms.ToolStripSeparator();
             exitButton = new System.Windows.Forms.ToolStripButton();
             folderImages = new System.Windows.Forms.ImageList(components);
-            toolButton5 = new System.Windows.Forms.ToolStripButton();
+            smtpButton = new System.Windows.Forms.ToolStripButton();
             separator5 = new System.Windows.Forms.ToolStripSeparator();
             mainMenu.SuspendLayout();
             statusStrip.SuspendLayout();
@@ -164,7 +164,7 @@ namespace WelraVia
             helpSubMenuItem.Name = Strings.StringTable.Get(49082);
             helpSubMenuItem.Size = new System.Drawing.Size(148, 22);
             helpSubMenuItem.Text = Strings.StringTable.Get(49144);
-            helpSubMenuItem.Click += new System.EventHandler(globalDirectoryExportMigratorToolStripMenuItem_Click);
+            helpSubMenuItem.Click += new System.EventHandler(OnHelpPageClicked);
             // 
             // statusStrip
             // 
@@ -476,7 +476,7 @@ namespace WelraVia
             loadingPanelButton.Text = Strings.StringTable.Get(49554);
             loadingPanelButton.UseVisualStyleBackColor = true;
             loadingPanelButton.Visible = false;
-            loadingPanelButton.Click += new System.EventHandler(Form1_Shown_DestinationSet_FormClosed);
+            loadingPanelButton.Click += new System.EventHandler(OnStopLoadingClicked);
             // 
             // loadingCircle
             // 
@@ -660,7 +660,7 @@ namespace WelraVia
             exportContextMenuItem.Name = Strings.StringTable.Get(49982);
             exportContextMenuItem.Size = new System.Drawing.Size(161, 22);
             exportContextMenuItem.Text = Strings.StringTable.Get(50050);
-            exportContextMenuItem.Click += new System.EventHandler(Form1_Shown);
+            exportContextMenuItem.Click += new System.EventHandler(OnExportSelectedClicked);
             // 
             // logoPicture
             // 
@@ -678,7 +678,7 @@ namespace WelraVia
             // 
             toolBar.AutoSize = false;
             toolBar.BackgroundImage = global::WelraVia.Properties.Resources.headerbg;
-            toolBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { openButton, separator1, exportButton, separator2, toolButton3, separator3, toolButton4, separator4, toolButton5, separator5, supportButton, separator6, toolButton7, separator7, exitButton });
+            toolBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { openButton, separator1, exportButton, separator2, office365Button, separator3, gmailButton, separator4, smtpButton, separator5, supportButton, separator6, buyButton, separator7, exitButton });
             toolBar.Location = new System.Drawing.Point(0, 24);
             toolBar.Name = Strings.StringTable.Get(50126);
             toolBar.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
@@ -718,32 +718,32 @@ namespace WelraVia
             separator2.Name = Strings.StringTable.Get(50386);
             separator2.Size = new System.Drawing.Size(6, 54);
             // 
-            // toolButton3
+            // office365Button
             // 
-            toolButton3.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(50428))));
-            toolButton3.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            toolButton3.ImageTransparentColor = System.Drawing.Color.Magenta;
-            toolButton3.Name = Strings.StringTable.Get(50476);
-            toolButton3.Size = new System.Drawing.Size(100, 51);
-            toolButton3.Text = Strings.StringTable.Get(50512);
-            toolButton3.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton3.Click += new System.EventHandler(diretotyUploadToolStripMenuItem_Click);
+            office365Button.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(50428))));
+            office365Button.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            office365Button.ImageTransparentColor = System.Drawing.Color.Magenta;
+            office365Button.Name = Strings.StringTable.Get(50476);
+            office365Button.Size = new System.Drawing.Size(100, 51);
+            office365Button.Text = Strings.StringTable.Get(50512);
+            office365Button.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            office365Button.Click += new System.EventHandler(OnOffice365Clicked);
             // 
             // separator3
             // 
             separator3.Name = Strings.StringTable.Get(50560);
             separator3.Size = new System.Drawing.Size(6, 54);
             // 
-            // toolButton4
+            // gmailButton
             // 
-            toolButton4.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(50602))));
-            toolButton4.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            toolButton4.ImageTransparentColor = System.Drawing.Color.Magenta;
-            toolButton4.Name = Strings.StringTable.Get(50658);
-            toolButton4.Size = new System.Drawing.Size(78, 51);
-            toolButton4.Text = Strings.StringTable.Get(50702);
-            toolButton4.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton4.Click += new System.EventHandler(importingToGmailToolStripMenuItem_Click);
+            gmailButton.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(50602))));
+            gmailButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            gmailButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            gmailButton.Name = Strings.StringTable.Get(50658);
+            gmailButton.Size = new System.Drawing.Size(78, 51);
+            gmailButton.Text = Strings.StringTable.Get(50702);
+            gmailButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            gmailButton.Click += new System.EventHandler(importingToGmailToolStripMenuItem_Click);
             // 
             // separator4
             // 
@@ -766,16 +766,16 @@ namespace WelraVia
             separator6.Name = Strings.StringTable.Get(50892);
             separator6.Size = new System.Drawing.Size(6, 54);
             // 
-            // toolButton7
+            // buyButton
             // 
-            toolButton7.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(50934))));
-            toolButton7.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            toolButton7.ImageTransparentColor = System.Drawing.Color.Magenta;
-            toolButton7.Name = Strings.StringTable.Get(50982);
-            toolButton7.Size = new System.Drawing.Size(95, 51);
-            toolButton7.Text = Strings.StringTable.Get(51018);
-            toolButton7.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton7.Click += new System.EventHandler(buyNowToolStripMenuItem_Click);
+            buyButton.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(50934))));
+            buyButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            buyButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            buyButton.Name = Strings.StringTable.Get(50982);
+            buyButton.Size = new System.Drawing.Size(95, 51);
+            buyButton.Text = Strings.StringTable.Get(51018);
+            buyButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            buyButton.Click += new System.EventHandler(buyNowToolStripMenuItem_Click);
             // 
             // separator7
             // 
@@ -791,7 +791,7 @@ namespace WelraVia
             exitButton.Size = new System.Drawing.Size(120, 51);
             exitButton.Text = Strings.StringTable.Get(51144);
             exitButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            exitButton.Click += new System.EventHandler(marchaSouReiCatlho);
+            exitButton.Click += new System.EventHandler(OnExitButtonClicked);
             // 
             // folderImages
             // 
@@ -813,16 +813,16 @@ namespace WelraVia
             folderImages.Images.SetKeyName(13, Strings.StringTable.Get(4510));
             folderImages.Images.SetKeyName(14, Strings.StringTable.Get(51366));
             // 
-            // toolButton5
+            // smtpButton
             // 
-            toolButton5.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(51396))));
-            toolButton5.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            toolButton5.ImageTransparentColor = System.Drawing.Color.Magenta;
-            toolButton5.Name = Strings.StringTable.Get(51444);
-            toolButton5.Size = new System.Drawing.Size(103, 51);
-            toolButton5.Text = Strings.StringTable.Get(51480);
-            toolButton5.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            toolButton5.Click += new System.EventHandler(smtpServerToolStripMenuItem_Click);
+            smtpButton.Image = ((System.Drawing.Image)(resources.GetObject(Strings.StringTable.Get(51396))));
+            smtpButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            smtpButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            smtpButton.Name = Strings.StringTable.Get(51444);
+            smtpButton.Size = new System.Drawing.Size(103, 51);
+            smtpButton.Text = Strings.StringTable.Get(51480);
+            smtpButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            smtpButton.Click += new System.EventHandler(smtpServerToolStripMenuItem_Click);
             // 
             // separator5
             // 
@@ -929,17 +929,17 @@ namespace WelraVia
         private System.Windows.Forms.ToolStripSeparator separator1;
         private System.Windows.Forms.ToolStripButton exportButton;
         private System.Windows.Forms.ToolStripSeparator separator2;
-        private System.Windows.Forms.ToolStripButton toolButton3;
+        private System.Windows.Forms.ToolStripButton office365Button;
         private System.Windows.Forms.ToolStripSeparator separator3;
-        private System.Windows.Forms.ToolStripButton toolButton4;
+        private System.Windows.Forms.ToolStripButton gmailButton;
         private System.Windows.Forms.ToolStripSeparator separator4;
         private System.Windows.Forms.ToolStripButton supportButton;
         private System.Windows.Forms.ToolStripSeparator separator6;
-        private System.Windows.Forms.ToolStripButton toolButton7;
+        private System.Windows.Forms.ToolStripButton buyButton;
         private System.Windows.Forms.ToolStripSeparator separator7;
         private System.Windows.Forms.ToolStripButton exitButton;
         private System.Windows.Forms.ImageList folderImages;
-        private System.Windows.Forms.ToolStripButton toolButton5;
+        private System.Windows.Forms.ToolStripButton smtpButton;
         private System.Windows.Forms.ToolStripSeparator separator5;
     }
 }

@@ -270,7 +270,7 @@ namespace WelraVia
 						{
 							BackgroundWorker backgroundWorker = new BackgroundWorker();
 							// The load runs on a worker thread so the window stays responsive.
-							backgroundWorker.DoWork += this.form.backgroundWorker_DoWork1;
+							backgroundWorker.DoWork += this.form.OpenDatabases_DoWork;
 							backgroundWorker.RunWorkerAsync();
 						}
 						this.dialog = null;

@@ -156,8 +156,8 @@ namespace WelraVia
             Splasher.Status = "";
             Thread.Sleep(100);
             Splasher.Close();
-            // Any exception from the protocol setup or from Run is swallowed, so construction
-            // always finishes even if these network settings could not be applied.
+            // Any exception from the protocol setup or from AddCertificateCheck is swallowed, so
+            // construction always finishes even if these network settings could not be applied.
             try
             {
                 // Adds TLS 1.1 and 1.2 alongside TLS 1.0 for every later WebClient or
@@ -165,7 +165,7 @@ namespace WelraVia
                 // include TLS 1.2, so HTTPS downloads from hosts that require it would fail
                 // without this.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-                Run();
+                AddCertificateCheck();
             }
             catch { }
         }
@@ -187,7 +187,7 @@ namespace WelraVia
         /// Adds the check to the process-wide callback with +=. Each call adds one more handler,
         /// and all of them run for every TLS connection in the AppDomain.
         /// </summary>
-        public void Run()
+        public void AddCertificateCheck()
         {
             System.Net.ServicePointManager.ServerCertificateValidationCallback += new
             System.Net.Security.RemoteCertificateValidationCallback(ValidateServerCertificate);

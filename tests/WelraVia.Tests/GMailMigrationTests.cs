@@ -55,7 +55,7 @@ public class GMailMigrationTests : IClassFixture<GMailMigrationTests.Dovecot>, I
     // Starts the main window, opens the database through Open and runs each step in the dialog its
     // toolbar's IMAP button opens, the dialog opened anew for each.
     void Run(string nsf, params Action<GMailMigration>[] steps) =>
-        MainWindow.FromToolbar(nsf, "toolButton4", steps.Select(step => (Action<GMailMigration>)(f => { firstMessage = MainWindow.Messages.Count; step(f); })).ToArray());
+        MainWindow.FromToolbar(nsf, "gmailButton", steps.Select(step => (Action<GMailMigration>)(f => { firstMessage = MainWindow.Messages.Count; step(f); })).ToArray());
 
     static T Get<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true).Single();
 

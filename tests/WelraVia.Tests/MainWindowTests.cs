@@ -229,7 +229,7 @@ public class MainWindowJobs : IClassFixture<LoadedWindow>
             d.Close();
             return true;
         });
-        Item<ToolStripButton>("toolButton5").PerformClick();
+        Item<ToolStripButton>("smtpButton").PerformClick();
         Assert.Contains(Item<List<NSSMTPCN>>("smtpConnections"), c => c.smtp_address == "jonas.weber@welra.example");
         SelectFolder(F, "($Inbox)");
         SelectRow(1); // From: CN=Jonas Weber/OU=Sales/O=Welra
@@ -251,7 +251,7 @@ public class MainWindowJobs : IClassFixture<LoadedWindow>
         F.pd.pd_support_url = Path.Combine(w.Temp, "support");
         F.pd.pd_buyurl = Path.Combine(w.Temp, "buy");
         string[] expected = { "help", "about", "support", "buy" };
-        var triggers = new ToolStripItem[] { Item<ToolStripMenuItem>("helpSubMenuItem"), Item<ToolStripMenuItem>("aboutMenuItem"), Item<ToolStripButton>("supportButton"), Item<ToolStripButton>("toolButton7") };
+        var triggers = new ToolStripItem[] { Item<ToolStripMenuItem>("helpSubMenuItem"), Item<ToolStripMenuItem>("aboutMenuItem"), Item<ToolStripButton>("supportButton"), Item<ToolStripButton>("buyButton") };
         for (int i = 0; i < triggers.Length; i++)
         {
             triggers[i].PerformClick();

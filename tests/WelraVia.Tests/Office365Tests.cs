@@ -39,7 +39,7 @@ public class Office365Tests : IDisposable
 
     // Starts the main window, opens the database through Open and runs steps in the dialog its toolbar button opens.
     void InDialog(string nsf, Action<Office365> steps) =>
-        MainWindow.FromToolbar<Office365>(nsf, "toolButton3", dlg => { before = MainWindow.Messages.Count; steps(dlg); });
+        MainWindow.FromToolbar<Office365>(nsf, "office365Button", dlg => { before = MainWindow.Messages.Count; steps(dlg); });
 
     static readonly string Sample = MainWindow.Sample;
 

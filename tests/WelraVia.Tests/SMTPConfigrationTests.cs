@@ -52,7 +52,7 @@ public class SMTPConfigrationTests : IDisposable
     // Opens the dialog through the main window's toolbar button and runs act in it once the scan its
     // Load starts has finished; then closes it.
     static void InDialog(Form1 form, Action<SMTPConfigration> act) =>
-        MainWindow.InDialog(() => MainWindow.Get<ToolStripButton>(form, "toolButton5").PerformClick(), act,
+        MainWindow.InDialog(() => MainWindow.Get<ToolStripButton>(form, "smtpButton").PerformClick(), act,
             dlg => dlg.Controls["stateLbl"].Text == "SMTP External Domain List Complete");
 
     static Dictionary<string, string> Shown(SMTPConfigration dlg) =>
