@@ -164,13 +164,13 @@ namespace WelraVia
             sqlData.Init();
 
             smtpConnections = sqlData.GetSTMPCNList();
-            EvaluationsDlg pak = new EvaluationsDlg();
-            pak.Owner = this;
-            pak.pd = pd;
-            pak.StartPosition = FormStartPosition.CenterParent;
-            pak.FormClosed += OnEvaluationClosed;
+            EvaluationsDlg evaluationNotice = new EvaluationsDlg();
+            evaluationNotice.Owner = this;
+            evaluationNotice.pd = pd;
+            evaluationNotice.StartPosition = FormStartPosition.CenterParent;
+            evaluationNotice.FormClosed += OnEvaluationClosed;
             // The evaluation dialog is modal, so Load does not finish until the dialog closes.
-            pak.ShowDialog();
+            evaluationNotice.ShowDialog();
         }
 
         private void OnExitButtonClicked(object sender, EventArgs e)
@@ -617,13 +617,13 @@ namespace WelraVia
         /// "Root\Inbox\". Existing nodes are reused, so folders that share a prefix hang off one
         /// parent.
         /// </summary>
-        private void CreateSubfolders(TreeNode rootNode, string _str, char separator, FolderList foldLis)
+        private void CreateSubfolders(TreeNode rootNode, string folderPath, char separator, FolderList folder)
         {
             TreeNode[] nodes;
             TreeNode currentNode = null;
             int imageIndex = 0;
             string path = string.Empty;
-            string[] nodeList = _str.Split(separator);
+            string[] nodeList = folderPath.Split(separator);
 
             for (int i = 0; i < nodeList.Length; i++)
             {
@@ -653,18 +653,18 @@ namespace WelraVia
                             if (currentNode == null)
                             {
                                 currentNode = rootNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
-                                foldLis.TreeNode = currentNode;
-                                // foldLis ends up pointing at the deepest node created, and
+                                folder.TreeNode = currentNode;
+                                // folder ends up pointing at the deepest node created, and
                                 // folderpath is replaced by the tree's FullPath, which includes
-                                // the file node's text. If every segment already exists, foldLis
+                                // the file node's text. If every segment already exists, folder
                                 // is left unchanged.
-                                foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                                folder.FullPath = folder.folderpath = currentNode.FullPath;
                             }
                             else
                             {
                                 currentNode = currentNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
-                                foldLis.TreeNode = currentNode;
-                                foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                                folder.TreeNode = currentNode;
+                                folder.FullPath = folder.folderpath = currentNode.FullPath;
                             }
                         }));
                     }
@@ -675,15 +675,15 @@ namespace WelraVia
                         {
                             currentNode = rootNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
 
-                            foldLis.TreeNode = currentNode;
-                            foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                            folder.TreeNode = currentNode;
+                            folder.FullPath = folder.folderpath = currentNode.FullPath;
                         }
                         else
                         {
 
                             currentNode = currentNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
-                            foldLis.TreeNode = currentNode;
-                            foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                            folder.TreeNode = currentNode;
+                            folder.FullPath = folder.folderpath = currentNode.FullPath;
                         }
 
                     }

@@ -187,7 +187,7 @@ namespace WelraVia
                            startdate_timezone="",
                            enddate_timezone="";
                     int no=0;
-                    List<AttachmentList> L_at = new List<AttachmentList>();
+                    List<AttachmentList> attachments = new List<AttachmentList>();
                     // The progress bar is shown, and its Maximum set, only for views with more
                     // than 100 entries.
                     if (MessageTree.InvokeRequired)
@@ -235,41 +235,41 @@ namespace WelraVia
                         startdate_timezone = CStr(document.GetItemValue("StartTimeZone"));
                         enddate_timezone = CStr(document.GetItemValue("EndTimeZone"));
                         htmlbody = CStr(document.GetItemValue("Body"));
-                        L_at = new List<AttachmentList>();
+                        attachments = new List<AttachmentList>();
                         if (document.HasEmbedded)
                         {
                             object[] items = (object[])document.Items;
                             foreach (NotesItem item in items)
                             {
-                                if (item.Name.Equals("$FILE"))
+                                if (item.Name.Equals(StaticStrings.fileItemName))
                                 {
-                                    object[] Values1 = (object[])item.Values;
+                                    object[] values = (object[])item.Values;
                                     // The name is added to body before the path check, so a
                                     // rejected name is still listed there.
-                                    body = body + Values1[0].ToString() + "||";
-                                    string filename1 = Values1[0].ToString();
+                                    body = body + values[0].ToString() + "||";
+                                    string fileName = values[0].ToString();
 
                                     // Each entry gets its own folder, named prefix plus entry
                                     // index, for example prefix + "7" for the seventh entry. Equal
                                     // file names in different entries therefore do not collide.
-                                    string txt_UNC_Path = TempPath + i.ToString();
-                                    System.IO.Directory.CreateDirectory(txt_UNC_Path);
-                                    string headerLocDir1 = GetAttachmentPath(txt_UNC_Path, filename1);
-                                    if (headerLocDir1 == null)
+                                    string attachmentFolder = TempPath + i.ToString();
+                                    System.IO.Directory.CreateDirectory(attachmentFolder);
+                                    string attachmentPath = GetAttachmentPath(attachmentFolder, fileName);
+                                    if (attachmentPath == null)
                                     {
                                         // An unusable name is skipped silently. The entry is still
                                         // added, and shows "No Attachments" if nothing else was
                                         // kept.
                                         continue;
                                     }
-                                    AttachmentList x = new AttachmentList();
-                                    x.fileName = filename1;
-                                    x.filepath = headerLocDir1;
-                                    L_at.Add(x);
-                                    // Extraction happens after the entry is recorded in L_at. If
+                                    AttachmentList attachment = new AttachmentList();
+                                    attachment.fileName = fileName;
+                                    attachment.filepath = attachmentPath;
+                                    attachments.Add(attachment);
+                                    // Extraction happens after the entry is recorded in attachments. If
                                     // it throws, the catch below ends the whole load, not just
                                     // this entry.
-                                    document.GetAttachment(Values1[0].ToString()).ExtractFile(headerLocDir1);
+                                    document.GetAttachment(values[0].ToString()).ExtractFile(attachmentPath);
                                 }
                             }
                         }
@@ -286,12 +286,12 @@ namespace WelraVia
 
                         currentMessageHeader.szTYPE = "MAIL";
 
-                        if (L_at.Count > 0)
+                        if (attachments.Count > 0)
                         {
                             currentMessageHeader.szATTSTAT = "Has Attachments";
                             // List_Attachment is set only when something was kept, so a header
                             // without attachments keeps whatever default the class gives it.
-                            currentMessageHeader.List_Attachment = L_at;
+                            currentMessageHeader.List_Attachment = attachments;
                         }
                         else
                         {
@@ -365,7 +365,7 @@ namespace WelraVia
                     // The field variables are declared outside the loop and cleared for each
                     // document, so a document lacking an item shows that field empty.
                     int no = 0;
-                    List<AttachmentList> L_at = new List<AttachmentList>();
+                    List<AttachmentList> attachments = new List<AttachmentList>();
                     if (MessageTree.InvokeRequired)
                     {
                         MessageTree.Invoke((MethodInvoker)delegate
@@ -435,33 +435,33 @@ namespace WelraVia
                             {
                                 enddate_timezone = item.Text;
                             }
-                            L_at = new List<AttachmentList>();
+                            attachments = new List<AttachmentList>();
                             if ((document.HasEmbedded))
                             {
                                 object items1 = document.Items;
                                 foreach (NotesItem item1 in (Array)items1)
                                 {
-                                    if (item1.Name.Equals("$FILE"))
+                                    if (item1.Name.Equals(StaticStrings.fileItemName))
                                     {
-                                        object[] Values1 = (object[])item1.Values;
-                                        body = body + Values1[0].ToString() + "||";
-                                        string filename1 = Values1[0].ToString();
+                                        object[] values = (object[])item1.Values;
+                                        body = body + values[0].ToString() + "||";
+                                        string fileName = values[0].ToString();
 
                                         // Same per-entry folder scheme as load_mail: prefix
                                         // followed by the 1-based entry index.
-                                        string txt_UNC_Path = TempPath + i.ToString();
-                                        System.IO.Directory.CreateDirectory(txt_UNC_Path);
-                                        string headerLocDir1 = GetAttachmentPath(txt_UNC_Path, filename1);
-                                        if (headerLocDir1 == null)
+                                        string attachmentFolder = TempPath + i.ToString();
+                                        System.IO.Directory.CreateDirectory(attachmentFolder);
+                                        string attachmentPath = GetAttachmentPath(attachmentFolder, fileName);
+                                        if (attachmentPath == null)
                                         {
                                             continue;
                                         }
 
-                                        AttachmentList x = new AttachmentList();
-                                        x.fileName = filename1;
-                                        x.filepath = headerLocDir1;
-                                        L_at.Add(x);
-                                        document.GetAttachment(Values1[0].ToString()).ExtractFile(headerLocDir1);
+                                        AttachmentList attachment = new AttachmentList();
+                                        attachment.fileName = fileName;
+                                        attachment.filepath = attachmentPath;
+                                        attachments.Add(attachment);
+                                        document.GetAttachment(values[0].ToString()).ExtractFile(attachmentPath);
                                     }
                                 }
                             }
@@ -479,10 +479,10 @@ namespace WelraVia
                         currentMessageHeader.enddate = enddate;
 
                         currentMessageHeader.szTYPE = "DOCUMENT";
-                        if (L_at.Count > 0)
+                        if (attachments.Count > 0)
                         {
                             currentMessageHeader.szATTSTAT = "Has Attachments";
-                            currentMessageHeader.List_Attachment = L_at;
+                            currentMessageHeader.List_Attachment = attachments;
 
                         }
                         else

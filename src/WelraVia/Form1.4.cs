@@ -32,7 +32,7 @@ namespace WelraVia
                     // GetView is called only when a database is open. Without one the method does
                     // nothing.
                     NotesView mview = db.GetView(szViewName);
-                    NotesViewEntryCollection objViewEntryCollection = (NotesViewEntryCollection)mview.AllEntries;
+                    NotesViewEntryCollection objViewEntryCollection = mview.AllEntries;
                     // Off the UI thread the controls are reached through Invoke. The progress bar
                     // maximum and the stop button are set when the view has more than 100 entries.
                     if (this.MessageTree.InvokeRequired)
@@ -195,10 +195,10 @@ namespace WelraVia
                                         {
                                             // The comparison is case-sensitive and ordinal, so the
                                             // item name has to be exactly "$FILE".
-                                            if (objItem1.Name.Equals("$FILE"))
+                                            if (objItem1.Name.Equals(StaticStrings.fileItemName))
                                             {
-                                                object[] str11 = (object[])objItem1.Values;
-                                                plainbody = plainbody + str11[0].ToString() + ";";
+                                                object[] fileValues = (object[])objItem1.Values;
+                                                plainbody = plainbody + fileValues[0].ToString() + ";";
                                             }
                                         }
                                     }
@@ -348,8 +348,8 @@ namespace WelraVia
                     stDXL = stDXL.Replace("<xdxl>", "");
                     // The text is split on '\n' only, so lines that end in "\r\n" keep their '\r'.
                     string[] sArryDXLData = stDXL.Split('\n');
-                    TextProcessing.TextCleaner cls1 = new TextProcessing.TextCleaner();
-                    dxlfiledataobject dxllinedata= cls1.ParseDxl(sArryDXLData);
+                    TextProcessing.TextCleaner cleaner = new TextProcessing.TextCleaner();
+                    dxlfiledataobject dxllinedata= cleaner.ParseDxl(sArryDXLData);
                     try
                     {
                         // The temporary document is removed once the markup is in hand. A failure

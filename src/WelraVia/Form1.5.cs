@@ -310,7 +310,7 @@ namespace WelraVia {
                                     Array itemArray = (Array)doc.Items;
                                     foreach (Domino.NotesItem item in itemArray)
                                     {
-                                        if (item.Name.Equals("$FILE"))
+                                        if (item.Name.Equals(StaticStrings.fileItemName))
                                         {
                                             Array itemValueArray = (Array)item.Values;
                                             FilePath += itemValueArray.GetValue(0).ToString() + ";";
@@ -639,10 +639,10 @@ namespace WelraVia {
             {
                 return;
             }
-            clsMessageHeader hearder = (clsMessageHeader)currentObject;
-            if (hearder != null)
+            clsMessageHeader header = (clsMessageHeader)currentObject;
+            if (header != null)
             {
-                DisplayMessage(hearder);
+                DisplayMessage(header);
             }
         }
         #endregion

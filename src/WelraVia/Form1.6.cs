@@ -29,7 +29,7 @@ namespace WelraVia
 
             if (m != null)
             {
-                MessageNumber = Convert.ToInt32(m.no);
+                MessageNumber = m.no;
 
                 if (MessageNumber > 0)
                 {
@@ -473,29 +473,29 @@ namespace WelraVia
                 return;
             }
             IsSaving = true;
-            SaveData o = new SaveData();
-            o.Owner = this;
+            SaveData saveDialog = new SaveData();
+            saveDialog.Owner = this;
 
             //Required data to pass to Savedata
-            o.tempPath = TempPath;
-            o.SoftwareAs = SoftwareAs;
-            o.SourceOSTPath = szDominoPath;
-            o.extactBodyByDXL = this.extactBodyByDXL;
-            o.sourceFileListData = sourceFiles;
-            o.pd = pd;
-            o.sqldata = sqlData;
-            o.nscnList = smtpConnections;
-            o.DestinationStoreName = currentSourceFileName;
+            saveDialog.tempPath = TempPath;
+            saveDialog.SoftwareAs = SoftwareAs;
+            saveDialog.SourceOSTPath = szDominoPath;
+            saveDialog.extactBodyByDXL = this.extactBodyByDXL;
+            saveDialog.sourceFileListData = sourceFiles;
+            saveDialog.pd = pd;
+            saveDialog.sqldata = sqlData;
+            saveDialog.nscnList = smtpConnections;
+            saveDialog.DestinationStoreName = currentSourceFileName;
 
             //Form properties
-            o.StartPosition = FormStartPosition.CenterParent;
+            saveDialog.StartPosition = FormStartPosition.CenterParent;
             if (SaveFormClosedHandler == null)
             {
                 SaveFormClosedHandler = new FormClosedEventHandler(OnSaveDataClosed);
             }
-            o.FormClosed += SaveFormClosedHandler;
+            saveDialog.FormClosed += SaveFormClosedHandler;
 
-            o.ShowDialog();
+            saveDialog.ShowDialog();
         }       
 
         /// <summary>

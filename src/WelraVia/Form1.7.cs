@@ -38,22 +38,22 @@ namespace WelraVia
                 return;
             }
             FillListedMessages();
-            RightExportItems ri = new RightExportItems();
-            ri.Owner = this;
-            ri.tempPath = TempPath;
-            ri.folderClass = currentFolderClass;
-            ri.SoftwareAs = SoftwareAs;
-            ri.SourceOSTPath = szDominoPath;
-            ri.objectListView1 = itemList;
-            ri.tempMessageList = objMapiMessage;
-            ri.pd = pd;
-            ri.SelectedFolder = currentFolderPath;
-            ri.DestinationStoreName = currentSourceFileName;
-            ri.StartPosition = FormStartPosition.CenterScreen;
-            ri.FormClosed += new FormClosedEventHandler(OnRightExportClosed);
+            RightExportItems exportDialog = new RightExportItems();
+            exportDialog.Owner = this;
+            exportDialog.tempPath = TempPath;
+            exportDialog.folderClass = currentFolderClass;
+            exportDialog.SoftwareAs = SoftwareAs;
+            exportDialog.SourceOSTPath = szDominoPath;
+            exportDialog.objectListView1 = itemList;
+            exportDialog.tempMessageList = objMapiMessage;
+            exportDialog.pd = pd;
+            exportDialog.SelectedFolder = currentFolderPath;
+            exportDialog.DestinationStoreName = currentSourceFileName;
+            exportDialog.StartPosition = FormStartPosition.CenterScreen;
+            exportDialog.FormClosed += new FormClosedEventHandler(OnRightExportClosed);
             // ShowDialog blocks until the dialog closes; the FormClosed handler attached above
             // runs before control returns here.
-            ri.ShowDialog();
+            exportDialog.ShowDialog();
         }
 
 

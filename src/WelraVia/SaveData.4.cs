@@ -497,10 +497,10 @@ namespace WelraVia
                                     Array items = (Array)Doc.Items;
                                     foreach (NotesItem item in items)
                                     {
-                                        // Only items named StaticStrings.mimePart are treated as
+                                        // Only items named StaticStrings.fileItemName are treated as
                                         // attachments. From each one, only its first value is
                                         // used, as the attachment name.
-                                        if (item.Name.Equals(StaticStrings.mimePart))
+                                        if (item.Name.Equals(StaticStrings.fileItemName))
                                         {
                                             Array varValues = (Array)item.Values;
                                             mime = mime + varValues.GetValue(0) + ";";
@@ -778,7 +778,7 @@ namespace WelraVia
                                     Array items = (Array)Doc.Items;
                                     foreach (NotesItem item in items)
                                     {
-                                        if (item.Name.Equals(StaticStrings.mimePart))
+                                        if (item.Name.Equals(StaticStrings.fileItemName))
                                         {
                                             Array varValues = (Array)item.Values;
                                             mime = mime + varValues.GetValue(0) + ";";
@@ -1032,7 +1032,7 @@ namespace WelraVia
                                     Array items = (Array)Doc.Items;
                                     foreach (NotesItem item in items)
                                     {
-                                        if (item.Name.Equals(StaticStrings.mimePart))
+                                        if (item.Name.Equals(StaticStrings.fileItemName))
                                         {
                                             Array varValues = (Array)item.Values;
                                             mime = mime + varValues.GetValue(0) + ";";

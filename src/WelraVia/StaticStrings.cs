@@ -9,6 +9,6 @@ namespace WelraVia
 		/// Name of the item that holds a file attachment of a Notes document; its first value is the
 		/// attachment's file name.
 		/// </summary>
-		public static readonly string mimePart = "$FILE";
+		public static readonly string fileItemName = "$FILE";
 	}
 }
