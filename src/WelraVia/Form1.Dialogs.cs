@@ -63,12 +63,12 @@ namespace WelraVia
         /// adds nothing itself. Null or empty collections give 0. Example: a root with two leaves,
         /// one checked, and a sub-node holding one checked leaf returns 2.
         /// </summary>
-        int CountCheckedLeaves(TreeNodeCollection e)
+        int CountCheckedLeaves(TreeNodeCollection nodes)
         {
             int count = 0;
-            if (e != null)
+            if (nodes != null)
             {
-                foreach (TreeNode tn in e)
+                foreach (TreeNode tn in nodes)
                 {
                     if (tn.Nodes.Count == 0)
                     {

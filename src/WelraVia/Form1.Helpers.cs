@@ -252,7 +252,7 @@ namespace WelraVia
 			{
 			}
 
-			public void OnDialogClosed(object e, FormClosedEventArgs arg)
+			public void OnDialogClosed(object sender, FormClosedEventArgs e)
 			{
 				// Acts only if the dialog still exists and was not cancelled. It copies the
 				// dialog's choices onto the form before starting the load.

@@ -80,16 +80,16 @@ namespace WelraVia
         /// match exactly. Anything unmatched falls through to FormLoader. A null folder does
         /// nothing.
         /// </summary>
-        private void Prepare_Details(FolderList e)
+        private void Prepare_Details(FolderList folder)
         {
             try
             {
-                if (e==null)
+                if (folder==null)
                 {
                     return;
                 }
 
-                currentViewName = e.foldername;
+                currentViewName = folder.foldername;
                 if (currentViewName.IndexOf("Contacts") != -1)
                 {
                     ImportContacts(currentViewName);

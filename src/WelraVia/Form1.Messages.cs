@@ -401,17 +401,17 @@ namespace WelraVia {
         /// {"a","b"} gives "a;b"). Values containing "cn=" are converted to mail addresses.
         /// Anything that is not an object[] is caught, and "" is returned.
         /// </summary>
-        private string CStr(object e)
+        private string CStr(object itemValue)
         {
             string Value = "";
-            if (e == null)
+            if (itemValue == null)
             {
                 return "";
             }
             try
             {
-                e.GetType();
-                object[] obj = (object[])e;
+                itemValue.GetType();
+                object[] obj = (object[])itemValue;
                 if (obj.Count() != 0)
                 {
                     if (obj.Count() == 1)

@@ -465,67 +465,67 @@ namespace WelraVia
             subPath = subPath.Replace("/", "");
             subPath = subPath.Replace("|", "");
 
-            string c = StringTable.Get(838);
+            string folderClass = StringTable.Get(838);
 
             // The test is case-insensitive and uses substrings, so any folder whose name contains
             // "sent" gets this class.
             if (subPath.ToLower().Contains("sent"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("inbox"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("trash"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("drafts"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("outbox"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("deleted"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("work in progress section"))
             {
-                c = StringTable.Get(116);
+                folderClass = StringTable.Get(116);
             }
             else if (subPath.ToLower().Contains("completed assignments section"))
             {
-                c = StringTable.Get(414);
+                folderClass = StringTable.Get(414);
             }
             else if (subPath.ToLower().Contains("tasks"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("journal"))
             {
-                c = StringTable.Get(414);
+                folderClass = StringTable.Get(414);
             }
             else if (subPath.ToLower().Contains("notes"))
             {
-                c = StringTable.Get(116);
+                folderClass = StringTable.Get(116);
             }
             else if (subPath.ToLower().Contains("contacts"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("calendar"))
             {
-                c = StringTable.Get(86);
+                folderClass = StringTable.Get(86);
             }
             else
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
-            return c;
+            return folderClass;
         }
 
         /// <summary>
