@@ -36,8 +36,7 @@ namespace WelraVia
                 foreach (TreeNode child in treeNode.Nodes)
                 {
                     child.Checked = checkedValue;
-                    bool lastNodeChild = SetDescendantsChecked(child, checkedValue);
-                    if (lastNodeChild)
+                    if (SetDescendantsChecked(child, checkedValue))
                     {
                         return true;
                     }
