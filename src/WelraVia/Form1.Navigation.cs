@@ -25,12 +25,12 @@ namespace WelraVia
         /// </summary>
         private void OnOpenClicked(object sender, EventArgs e)
         {
-            BrowseDialogHandler closure = new BrowseDialogHandler();
-            closure.form = this;
-            closure.dialog = new BrowseLoadDialog();
-            closure.dialog.tempPath = TempPath;
-            closure.dialog.FormClosed += closure.OnDialogClosed;
-            closure.dialog.ShowDialog(this);
+            BrowseDialogHandler handler = new BrowseDialogHandler();
+            handler.form = this;
+            handler.dialog = new BrowseLoadDialog();
+            handler.dialog.tempPath = TempPath;
+            handler.dialog.FormClosed += handler.OnDialogClosed;
+            handler.dialog.ShowDialog(this);
         }
 
         private void OnTreeAfterCheck(object sender, TreeViewEventArgs e)
