@@ -156,8 +156,8 @@ namespace WelraVia
             Splasher.Status = "";
             Thread.Sleep(100);
             Splasher.Close();
-            // Any exception from the protocol setup or from Run is swallowed, so construction
-            // always finishes even if these network settings could not be applied.
+            // Any exception from the protocol setup or from AddCertificateCheck is swallowed, so
+            // construction always finishes even if these network settings could not be applied.
             try
             {
                 // Adds TLS 1.1 and 1.2 alongside TLS 1.0 for every later WebClient or
@@ -165,7 +165,7 @@ namespace WelraVia
                 // include TLS 1.2, so HTTPS downloads from hosts that require it would fail
                 // without this.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-                Run();
+                AddCertificateCheck();
             }
             catch { }
         }
@@ -187,7 +187,7 @@ namespace WelraVia
         /// Adds the check to the process-wide callback with +=. Each call adds one more handler,
         /// and all of them run for every TLS connection in the AppDomain.
         /// </summary>
-        public void Run()
+        public void AddCertificateCheck()
         {
             System.Net.ServicePointManager.ServerCertificateValidationCallback += new
             System.Net.Security.RemoteCertificateValidationCallback(ValidateServerCertificate);
@@ -308,14 +308,14 @@ namespace WelraVia
 
         /// <summary>
         /// DoWork runs off the UI thread, so InvokeRequired is normally true and the work is
-        /// marshalled to diors94cbJ. The else branch only runs if this handler is called directly
+        /// marshalled to LoadProductInfo. The else branch only runs if this handler is called directly
         /// on the UI thread.
         /// </summary>
         private void ActivationCheck_DoWork(object sender, DoWorkEventArgs e)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new MethodInvoker(diors94cbJ));
+                this.Invoke(new MethodInvoker(LoadProductInfo));
             }
             else
             {

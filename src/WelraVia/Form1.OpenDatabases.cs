@@ -25,7 +25,7 @@ namespace WelraVia
         /// true only when one of its children did; a true result stops the walk through the
         /// remaining siblings.
         /// </summary>
-        private bool isTreeCheck(TreeNode treeNode, bool checkedValue)
+        private bool SetDescendantsChecked(TreeNode treeNode, bool checkedValue)
         {
             if (treeNode.Nodes.Count == 0)
             {
@@ -36,8 +36,7 @@ namespace WelraVia
                 foreach (TreeNode child in treeNode.Nodes)
                 {
                     child.Checked = checkedValue;
-                    bool lastNodeChild = isTreeCheck(child, checkedValue);
-                    if (lastNodeChild)
+                    if (SetDescendantsChecked(child, checkedValue))
                     {
                         return true;
                     }
@@ -138,7 +137,7 @@ namespace WelraVia
             // expected to exist.
             MessageTree.Invoke(new MethodInvoker(delegate ()
             {
-                fkWrec4eZ2();
+                SetFolderImages();
             }));
             try
             {
@@ -157,23 +156,23 @@ namespace WelraVia
             TempPath = System.IO.Path.GetTempPath();
             // Initialize our listview and associated objects
             SetupImageGetters();
-            diors94cbJ();
+            LoadProductInfo();
 
             sqlData = new SQLData();
             // Init runs before any query on the SQLData object.
             sqlData.Init();
 
             smtpConnections = sqlData.GetSTMPCNList();
-            EvaluationsDlg pak = new EvaluationsDlg();
-            pak.Owner = this;
-            pak.pd = pd;
-            pak.StartPosition = FormStartPosition.CenterParent;
-            pak.FormClosed += m1wrhxeRSM;
+            EvaluationsDlg evaluationNotice = new EvaluationsDlg();
+            evaluationNotice.Owner = this;
+            evaluationNotice.pd = pd;
+            evaluationNotice.StartPosition = FormStartPosition.CenterParent;
+            evaluationNotice.FormClosed += OnEvaluationClosed;
             // The evaluation dialog is modal, so Load does not finish until the dialog closes.
-            pak.ShowDialog();
+            evaluationNotice.ShowDialog();
         }
 
-        private void marchaSouReiCatlho(object sender, EventArgs e)
+        private void OnExitButtonClicked(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -182,7 +181,7 @@ namespace WelraVia
         /// Runs on the background worker. Each selected database gets its own Notes session and
         /// folder list, and paths that no longer exist on disk are skipped.
         /// </summary>
-        private void backgroundWorker_DoWork1(object sender, DoWorkEventArgs e)
+        private void OpenDatabases_DoWork(object sender, DoWorkEventArgs e)
         {
             // Nuke our .pst
             CleanPSTs();
@@ -272,7 +271,7 @@ namespace WelraVia
 
                                         if (view != null)
                                         {
-                                            oLkr6n6XIh = view.Name;
+                                            currentViewName = view.Name;
                                             FolderList cFolderList = new FolderList();
 
 
@@ -296,17 +295,17 @@ namespace WelraVia
                                             // Names with a backslash are nested Notes folders.
                                             // Standard folder names keep their own path;
                                             // everything else is placed under "Root".
-                                            if (!VnFPwWRANC(oLkr6n6XIh))
+                                            if (!IsHiddenView(currentViewName))
                                             {
-                                                if ((oLkr6n6XIh.Contains("\\")))
+                                                if ((currentViewName.Contains("\\")))
                                                 {
-                                                    if (oLkr6n6XIh == "Contacts" || oLkr6n6XIh == "Inbox" || oLkr6n6XIh == "Calendar" || oLkr6n6XIh == "Sent" || oLkr6n6XIh == "Trash"
-                                                     || oLkr6n6XIh == "Outbox" || oLkr6n6XIh == "Notes" || oLkr6n6XIh == "Deleted Items" || oLkr6n6XIh == "Drafts" || oLkr6n6XIh == "Journal" || oLkr6n6XIh == "Tasks" || oLkr6n6XIh == "I_Wma_35c_3_Al")
+                                                    if (currentViewName == "Contacts" || currentViewName == "Inbox" || currentViewName == "Calendar" || currentViewName == "Sent" || currentViewName == "Trash"
+                                                     || currentViewName == "Outbox" || currentViewName == "Notes" || currentViewName == "Deleted Items" || currentViewName == "Drafts" || currentViewName == "Journal" || currentViewName == "Tasks" || currentViewName == "I_Wma_35c_3_Al")
                                                     {
                                                         try
                                                         {
-                                                            cFolderList.folderpath = oLkr6n6XIh;
-                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                            cFolderList.folderpath = currentViewName;
+                                                            cFolderList.type = getFolderClass(currentViewName);
                                                             objFolderlistInfo.Add(cFolderList);
 
                                                             string subPath = cFolderList.folderpath;
@@ -326,14 +325,14 @@ namespace WelraVia
                                                             // Nested non-standard folders are only added when
                                                             // this flag is set; otherwise they are silently
                                                             // skipped.
-                                                            if (tgAbkvsleo)
+                                                            if (showPredefinedFolders)
                                                             {
                                                                 // The class is computed from the name before "Root\"
                                                                 // is prefixed, so the prefix never affects
                                                                 // classification.
-                                                                cFolderList.type = getFolderClass(oLkr6n6XIh);
-                                                                oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
-                                                                cFolderList.folderpath = oLkr6n6XIh;
+                                                                cFolderList.type = getFolderClass(currentViewName);
+                                                                currentViewName = "Root\\" + currentViewName;
+                                                                cFolderList.folderpath = currentViewName;
                                                                 objFolderlistInfo.Add(cFolderList);
                                                                 string subPath = cFolderList.folderpath;
                                                                 subPath = subPath.Replace("'", "");
@@ -347,13 +346,13 @@ namespace WelraVia
                                                 }
                                                 else
                                                 {
-                                                    if (oLkr6n6XIh == "Contacts" || oLkr6n6XIh == "Inbox" || oLkr6n6XIh == "Calendar" || oLkr6n6XIh == "Sent" || oLkr6n6XIh == "Trash"
-                                                     || oLkr6n6XIh == "Outbox" || oLkr6n6XIh == "Notes" || oLkr6n6XIh == "Deleted Items" || oLkr6n6XIh == "Drafts" || oLkr6n6XIh == "Journal" || oLkr6n6XIh == "Tasks" || oLkr6n6XIh == "I_Wma_35c_3_Al")
+                                                    if (currentViewName == "Contacts" || currentViewName == "Inbox" || currentViewName == "Calendar" || currentViewName == "Sent" || currentViewName == "Trash"
+                                                     || currentViewName == "Outbox" || currentViewName == "Notes" || currentViewName == "Deleted Items" || currentViewName == "Drafts" || currentViewName == "Journal" || currentViewName == "Tasks" || currentViewName == "I_Wma_35c_3_Al")
                                                     {
                                                         try
                                                         {
-                                                            cFolderList.folderpath = oLkr6n6XIh;
-                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
+                                                            cFolderList.folderpath = currentViewName;
+                                                            cFolderList.type = getFolderClass(currentViewName);
                                                             objFolderlistInfo.Add(cFolderList);
 
                                                             string subPath = cFolderList.folderpath;
@@ -368,9 +367,9 @@ namespace WelraVia
                                                     {
                                                         try
                                                         {
-                                                            cFolderList.type = getFolderClass(oLkr6n6XIh);
-                                                            oLkr6n6XIh = "Root\\" + oLkr6n6XIh;
-                                                            cFolderList.folderpath = oLkr6n6XIh;
+                                                            cFolderList.type = getFolderClass(currentViewName);
+                                                            currentViewName = "Root\\" + currentViewName;
+                                                            cFolderList.folderpath = currentViewName;
                                                             objFolderlistInfo.Add(cFolderList);
                                                             string subPath = cFolderList.folderpath;
                                                             subPath = subPath.Replace("'", "");
@@ -465,67 +464,67 @@ namespace WelraVia
             subPath = subPath.Replace("/", "");
             subPath = subPath.Replace("|", "");
 
-            string c = StringTable.Get(838);
+            string folderClass = StringTable.Get(838);
 
             // The test is case-insensitive and uses substrings, so any folder whose name contains
             // "sent" gets this class.
             if (subPath.ToLower().Contains("sent"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("inbox"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("trash"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("drafts"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("outbox"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("deleted"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("work in progress section"))
             {
-                c = StringTable.Get(116);
+                folderClass = StringTable.Get(116);
             }
             else if (subPath.ToLower().Contains("completed assignments section"))
             {
-                c = StringTable.Get(414);
+                folderClass = StringTable.Get(414);
             }
             else if (subPath.ToLower().Contains("tasks"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("journal"))
             {
-                c = StringTable.Get(414);
+                folderClass = StringTable.Get(414);
             }
             else if (subPath.ToLower().Contains("notes"))
             {
-                c = StringTable.Get(116);
+                folderClass = StringTable.Get(116);
             }
             else if (subPath.ToLower().Contains("contacts"))
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
             else if (subPath.ToLower().Contains("calendar"))
             {
-                c = StringTable.Get(86);
+                folderClass = StringTable.Get(86);
             }
             else
             {
-                c = StringTable.Get(838);
+                folderClass = StringTable.Get(838);
             }
-            return c;
+            return folderClass;
         }
 
         /// <summary>
@@ -617,13 +616,13 @@ namespace WelraVia
         /// "Root\Inbox\". Existing nodes are reused, so folders that share a prefix hang off one
         /// parent.
         /// </summary>
-        private void CreateSubfolders(TreeNode rootNode, string _str, char separator, FolderList foldLis)
+        private void CreateSubfolders(TreeNode rootNode, string folderPath, char separator, FolderList folder)
         {
             TreeNode[] nodes;
             TreeNode currentNode = null;
             int imageIndex = 0;
             string path = string.Empty;
-            string[] nodeList = _str.Split(separator);
+            string[] nodeList = folderPath.Split(separator);
 
             for (int i = 0; i < nodeList.Length; i++)
             {
@@ -653,18 +652,18 @@ namespace WelraVia
                             if (currentNode == null)
                             {
                                 currentNode = rootNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
-                                foldLis.TreeNode = currentNode;
-                                // foldLis ends up pointing at the deepest node created, and
+                                folder.TreeNode = currentNode;
+                                // folder ends up pointing at the deepest node created, and
                                 // folderpath is replaced by the tree's FullPath, which includes
-                                // the file node's text. If every segment already exists, foldLis
+                                // the file node's text. If every segment already exists, folder
                                 // is left unchanged.
-                                foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                                folder.FullPath = folder.folderpath = currentNode.FullPath;
                             }
                             else
                             {
                                 currentNode = currentNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
-                                foldLis.TreeNode = currentNode;
-                                foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                                folder.TreeNode = currentNode;
+                                folder.FullPath = folder.folderpath = currentNode.FullPath;
                             }
                         }));
                     }
@@ -675,15 +674,15 @@ namespace WelraVia
                         {
                             currentNode = rootNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
 
-                            foldLis.TreeNode = currentNode;
-                            foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                            folder.TreeNode = currentNode;
+                            folder.FullPath = folder.folderpath = currentNode.FullPath;
                         }
                         else
                         {
 
                             currentNode = currentNode.Nodes.Add(path, nodeName, imageIndex, imageIndex);
-                            foldLis.TreeNode = currentNode;
-                            foldLis.FullPath = foldLis.folderpath = currentNode.FullPath;
+                            folder.TreeNode = currentNode;
+                            folder.FullPath = folder.folderpath = currentNode.FullPath;
                         }
 
                     }

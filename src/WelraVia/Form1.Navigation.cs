@@ -12,11 +12,11 @@ namespace WelraVia
     {
         string TempPath;
         string SoftwareAs;
-        string oLkr6n6XIh;
-        bool tgAbkvsleo;
-        string tjIrTk1gY4;
-        string EWOrBlokeL;
-        string kuprRlwaKj;
+        string currentViewName;
+        bool showPredefinedFolders;
+        string currentFolderClass;
+        string currentFolderPath;
+        string currentSourceFileName;
         bool IsSaving;
         FormClosedEventHandler SaveFormClosedHandler;
 
@@ -25,19 +25,19 @@ namespace WelraVia
         /// </summary>
         private void OnOpenClicked(object sender, EventArgs e)
         {
-            ba closure = new ba();
-            closure.vCmOAbuuA2 = this;
-            closure.XX1OdJvlUx = new BrowseLoadDialog();
-            closure.XX1OdJvlUx.tempPath = TempPath;
-            closure.XX1OdJvlUx.FormClosed += closure.WFWOJscBi3;
-            closure.XX1OdJvlUx.ShowDialog(this);
+            BrowseDialogHandler handler = new BrowseDialogHandler();
+            handler.form = this;
+            handler.dialog = new BrowseLoadDialog();
+            handler.dialog.tempPath = TempPath;
+            handler.dialog.FormClosed += handler.OnDialogClosed;
+            handler.dialog.ShowDialog(this);
         }
 
         private void OnTreeAfterCheck(object sender, TreeViewEventArgs e)
         {
             if (e.Action != TreeViewAction.Unknown)
             {
-                isTreeCheck(e.Node, e.Node.Checked);
+                SetDescendantsChecked(e.Node, e.Node.Checked);
             }
         }
 
@@ -83,7 +83,7 @@ namespace WelraVia
         /// True for a hidden view, whose name is in parentheses; Notes' own folders, "($Inbox)" and
         /// the like, are shown.
         /// </summary>
-        private bool VnFPwWRANC(string viewName)
+        private bool IsHiddenView(string viewName)
         {
             return viewName.StartsWith("(") && !viewName.StartsWith("($");
         }
@@ -92,7 +92,7 @@ namespace WelraVia
         /// Decodes the =XX escapes of a quoted-printable part as UTF-8; soft line breaks are left
         /// to the caller.
         /// </summary>
-        private string fnBody(string body)
+        private string DecodeQuotedPrintable(string body)
         {
             return Regex.Replace(body, "(=[0-9A-Fa-f]{2})+", m =>
             {

@@ -103,14 +103,14 @@ namespace WelraVia {
                                                 // The string comparison is exact and case-sensitive
                                                 // against "Quoted-printable". Parts whose encoding
                                                 // does not match this spelling go to the branch
-                                                // below and skip fnBody.
+                                                // below and skip DecodeQuotedPrintable.
                                                 if (mimeChild.Encoding.ToString() == "Quoted-printable")//Quoted printable :인코딩 방식 표현 가능
                                                 {
                                                     if (mimeChild.ContentSubType.ToLower().ToString() == "plain")
                                                     {
                                                         Body_ = mimeChild.ContentAsText;
 
-                                                        Body_ = fnBody(Body_);
+                                                        Body_ = DecodeQuotedPrintable(Body_);
                                                         // Soft line breaks ("=" followed by a newline) are
                                                         // first marked with "&shy". The next line then
                                                         // removes each marker.
@@ -121,7 +121,7 @@ namespace WelraVia {
                                                     else if (mimeChild.ContentSubType.ToLower().ToString() == "html")
                                                     {
                                                         Body_ = mimeChild.ContentAsText;
-                                                        html += fnBody(Body_);
+                                                        html += DecodeQuotedPrintable(Body_);
                                                     }
                                                 }
                                                 else
@@ -169,7 +169,7 @@ namespace WelraVia {
                                                     if (mymime.ContentSubType.ToLower().ToString() == "plain")
                                                     {
                                                         Body_ = mymime.ContentAsText;
-                                                        Body_ = fnBody(Body_);
+                                                        Body_ = DecodeQuotedPrintable(Body_);
                                                         Body_ = Body_.Replace("=" + Environment.NewLine, "&shy");
                                                         // As in the multipart branch, the marker is removed.
                                                         Body_ = Body_.Replace("&shy", "");
@@ -178,7 +178,7 @@ namespace WelraVia {
                                                     else if (mymime.ContentSubType.ToLower().ToString() == "html")
                                                     {
                                                         Body_ = mymime.ContentAsText;
-                                                        html += fnBody(Body_);   //본문 HTML 데이터값
+                                                        html += DecodeQuotedPrintable(Body_);   //본문 HTML 데이터값
                                                     }
                                                 }
                                                 catch (System.Exception ex)
@@ -310,7 +310,7 @@ namespace WelraVia {
                                     Array itemArray = (Array)doc.Items;
                                     foreach (Domino.NotesItem item in itemArray)
                                     {
-                                        if (item.Name.Equals("$FILE"))
+                                        if (item.Name.Equals(StaticStrings.fileItemName))
                                         {
                                             Array itemValueArray = (Array)item.Values;
                                             FilePath += itemValueArray.GetValue(0).ToString() + ";";
@@ -401,17 +401,17 @@ namespace WelraVia {
         /// {"a","b"} gives "a;b"). Values containing "cn=" are converted to mail addresses.
         /// Anything that is not an object[] is caught, and "" is returned.
         /// </summary>
-        private string CStr(object e)
+        private string CStr(object itemValue)
         {
             string Value = "";
-            if (e == null)
+            if (itemValue == null)
             {
                 return "";
             }
             try
             {
-                e.GetType();
-                object[] obj = (object[])e;
+                itemValue.GetType();
+                object[] obj = (object[])itemValue;
                 if (obj.Count() != 0)
                 {
                     if (obj.Count() == 1)
@@ -519,7 +519,7 @@ namespace WelraVia {
                 // stop request.
                 bl_On_stop = false;
                 TreeNode node = MessageTree.SelectedNode;
-                oLkr6n6XIh = "";
+                currentViewName = "";
                 currentFolder = null;
                 if (sourceFiles != null)
                 {
@@ -546,7 +546,7 @@ namespace WelraVia {
                                 if (node.FullPath == item.FullPath)
                                 {
                                     currentFolder = item;
-                                    kuprRlwaKj = _sourceFileList.FileName;
+                                    currentSourceFileName = _sourceFileList.FileName;
                                     break;
                                 }
                             }
@@ -565,14 +565,14 @@ namespace WelraVia {
                     // so that rows from the worker are not mixed with those of the previous
                     // folder.
                     itemList.ClearObjects();
-                    tjIrTk1gY4 = currentFolder.type;
-                    EWOrBlokeL = currentFolder.folderpath;
+                    currentFolderClass = currentFolder.type;
+                    currentFolderPath = currentFolder.folderpath;
                     _clsMessageHeader = new List<clsMessageHeader>();
                     objMapiMessage = new List<MapiMessage>();
                     //노츠 폴더에서 제목과 본문 데이터만 읽어온다...
                     folderLoading = true;
                     BackgroundWorker worker = new BackgroundWorker();
-                    worker.DoWork += BackgroundWorker1_DoWork;
+                    worker.DoWork += LoadFolder_DoWork;
                     worker.RunWorkerAsync();
                 }
                 #endregion
@@ -639,10 +639,10 @@ namespace WelraVia {
             {
                 return;
             }
-            clsMessageHeader hearder = (clsMessageHeader)currentObject;
-            if (hearder != null)
+            clsMessageHeader header = (clsMessageHeader)currentObject;
+            if (header != null)
             {
-                DisplayMessage(hearder);
+                DisplayMessage(header);
             }
         }
         #endregion

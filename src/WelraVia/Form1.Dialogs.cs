@@ -19,7 +19,7 @@ namespace WelraVia
             System.Diagnostics.Process.Start(pd.pd_buyurl);
         }
 
-        private void globalDirectoryExportMigratorToolStripMenuItem_Click(object sender, EventArgs e)
+        private void OnHelpPageClicked(object sender, EventArgs e)
         {
            
             System.Diagnostics.Process.Start(pd.pd_helpurl);
@@ -31,29 +31,29 @@ namespace WelraVia
         /// is shown. The dialog receives the same list view instance, so its changes reach this
         /// form.
         /// </summary>
-        void Form1_Shown(object sender, EventArgs e)
+        void OnExportSelectedClicked(object sender, EventArgs e)
         {
             if (itemList.Items.Count == 0)
             {
                 return;
             }
             FillListedMessages();
-            RightExportItems ri = new RightExportItems();
-            ri.Owner = this;
-            ri.tempPath = TempPath;
-            ri.folderClass = tjIrTk1gY4;
-            ri.SoftwareAs = SoftwareAs;
-            ri.SourceOSTPath = szDominoPath;
-            ri.objectListView1 = itemList;
-            ri.tempMessageList = objMapiMessage;
-            ri.pd = pd;
-            ri.SelectedFolder = EWOrBlokeL;
-            ri.DestinationStoreName = kuprRlwaKj;
-            ri.StartPosition = FormStartPosition.CenterScreen;
-            ri.FormClosed += new FormClosedEventHandler(dpKrCsrBDv);
+            RightExportItems exportDialog = new RightExportItems();
+            exportDialog.Owner = this;
+            exportDialog.tempPath = TempPath;
+            exportDialog.folderClass = currentFolderClass;
+            exportDialog.SoftwareAs = SoftwareAs;
+            exportDialog.SourceOSTPath = szDominoPath;
+            exportDialog.objectListView1 = itemList;
+            exportDialog.tempMessageList = objMapiMessage;
+            exportDialog.pd = pd;
+            exportDialog.SelectedFolder = currentFolderPath;
+            exportDialog.DestinationStoreName = currentSourceFileName;
+            exportDialog.StartPosition = FormStartPosition.CenterScreen;
+            exportDialog.FormClosed += new FormClosedEventHandler(OnRightExportClosed);
             // ShowDialog blocks until the dialog closes; the FormClosed handler attached above
             // runs before control returns here.
-            ri.ShowDialog();
+            exportDialog.ShowDialog();
         }
 
 
@@ -63,12 +63,12 @@ namespace WelraVia
         /// adds nothing itself. Null or empty collections give 0. Example: a root with two leaves,
         /// one checked, and a sub-node holding one checked leaf returns 2.
         /// </summary>
-        int countChecresEssaySet(TreeNodeCollection e)
+        int CountCheckedLeaves(TreeNodeCollection nodes)
         {
             int count = 0;
-            if (e != null)
+            if (nodes != null)
             {
-                foreach (TreeNode tn in e)
+                foreach (TreeNode tn in nodes)
                 {
                     if (tn.Nodes.Count == 0)
                     {
@@ -80,13 +80,13 @@ namespace WelraVia
                     }
                     else if (tn.Nodes.Count > 0)
                     {
-                        count += countChecresEssaySet(tn.Nodes);
+                        count += CountCheckedLeaves(tn.Nodes);
                     }
                 }
             }
             return count;
         }
-        private void diretotyUploadToolStripMenuItem_Click(object sender, EventArgs e)
+        private void OnOffice365Clicked(object sender, EventArgs e)
         {
             // Without any tree nodes there is nothing to migrate, so the menu click does nothing.
             if (MessageTree.Nodes.Count == 0)
@@ -107,13 +107,13 @@ namespace WelraVia
             frmOffice365.Plan = lc.Plan;
             frmOffice365.sqldata = sqlData;
             frmOffice365.nscnList = smtpConnections;
-            frmOffice365.DestinationStoreName = kuprRlwaKj;
+            frmOffice365.DestinationStoreName = currentSourceFileName;
             frmOffice365.StartPosition = FormStartPosition.CenterParent;
-            frmOffice365.FormClosed += new FormClosedEventHandler(ewJr05UF17);
+            frmOffice365.FormClosed += new FormClosedEventHandler(OnOffice365Closed);
             frmOffice365.ShowDialog();
         }
 
-        void Form1_Shown_DestinationSet_FormClosed(object sender, EventArgs e)
+        void OnStopLoadingClicked(object sender, EventArgs e)
         {
             bl_On_stop = true;
         }
@@ -183,9 +183,9 @@ namespace WelraVia
             frmGMigration.Plan = lc.Plan;
             frmGMigration.sqldata = sqlData;
             frmGMigration.nscnList = smtpConnections;
-            frmGMigration.DestinationStoreName = kuprRlwaKj;
+            frmGMigration.DestinationStoreName = currentSourceFileName;
             frmGMigration.StartPosition = FormStartPosition.CenterParent;
-            frmGMigration.FormClosed += new FormClosedEventHandler(UAwrNyCgBO);
+            frmGMigration.FormClosed += new FormClosedEventHandler(OnGMailMigrationClosed);
             frmGMigration.ShowDialog();
         }
         #endregion
@@ -204,7 +204,7 @@ namespace WelraVia
             frmSMTP.sourceFileListData = sourceFiles;
             frmSMTP.sqldata = sqlData;
             frmSMTP.StartPosition = FormStartPosition.CenterParent;
-            frmSMTP.FormClosed += new FormClosedEventHandler(zt3r7A6IWy);
+            frmSMTP.FormClosed += new FormClosedEventHandler(OnSmtpSettingsClosed);
             frmSMTP.ShowDialog();
         }
 
