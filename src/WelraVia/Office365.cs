@@ -39,7 +39,7 @@ namespace WelraVia
         private ProgressBar ExportMessageProgressBar;
         private ImageList imageList1;
         private Button buttonGetMasterDB;
-        private TextBox tbodydays;
+        private TextBox textBoxHost;
         private Label label2;
         private ComboBox cbVersion;
         private PictureBox pictureBox2;
@@ -55,7 +55,7 @@ namespace WelraVia
         private string exchangeServer;
         private string _userName;
         private string _password;
-        private string _URL;
+        private string _version;
         private string _host;
         private bool _isLoggedIn;
         private PersonalStorage PstI;
@@ -74,8 +74,8 @@ namespace WelraVia
         private TreeView _treeView;
         private string InstallType;
         private string SourcePath;
-        private string DocType;
-        private List<FolderList> _folderPath;
+        private string _destinationStoreName;
+        private List<FolderList> _folderList;
         private NotesSession session;
         private NotesDatabase _database;
         private Product _pd;
@@ -102,7 +102,7 @@ namespace WelraVia
             this.groupBoxForLogin = new System.Windows.Forms.GroupBox();
             this.label2 = new System.Windows.Forms.Label();
             this.cbVersion = new System.Windows.Forms.ComboBox();
-            this.tbodydays = new System.Windows.Forms.TextBox();
+            this.textBoxHost = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.RadioNormalLogin = new System.Windows.Forms.RadioButton();
             this.radioButtonDomain = new System.Windows.Forms.RadioButton();
@@ -141,7 +141,7 @@ namespace WelraVia
             // 
             this.groupBoxForLogin.Controls.Add(this.label2);
             this.groupBoxForLogin.Controls.Add(this.cbVersion);
-            this.groupBoxForLogin.Controls.Add(this.tbodydays);
+            this.groupBoxForLogin.Controls.Add(this.textBoxHost);
             this.groupBoxForLogin.Controls.Add(this.label1);
             this.groupBoxForLogin.Controls.Add(this.RadioNormalLogin);
             this.groupBoxForLogin.Controls.Add(this.radioButtonDomain);
@@ -185,13 +185,13 @@ namespace WelraVia
             this.cbVersion.Size = new System.Drawing.Size(314, 21);
             this.cbVersion.TabIndex = 11;
             // 
-            // tbodydays
+            // textBoxHost
             // 
-            this.tbodydays.Enabled = false;
-            this.tbodydays.Location = new System.Drawing.Point(151, 62);
-            this.tbodydays.Name = "tbodydays";
-            this.tbodydays.Size = new System.Drawing.Size(314, 20);
-            this.tbodydays.TabIndex = 10;
+            this.textBoxHost.Enabled = false;
+            this.textBoxHost.Location = new System.Drawing.Point(151, 62);
+            this.textBoxHost.Name = "textBoxHost";
+            this.textBoxHost.Size = new System.Drawing.Size(314, 20);
+            this.textBoxHost.TabIndex = 10;
             // 
             // label1
             // 
@@ -543,8 +543,8 @@ namespace WelraVia
 
         public string DestinationStoreName
         {
-            get { return DocType; }
-            set { DocType = value; }
+            get { return _destinationStoreName; }
+            set { _destinationStoreName = value; }
         }
 
         public string SourceOSTPath
@@ -555,8 +555,8 @@ namespace WelraVia
 
         public List<FolderList> folderList
         {
-            get { return _folderPath; }
-            set { _folderPath = value; }
+            get { return _folderList; }
+            set { _folderList = value; }
         }
 
         public NotesSession session1
@@ -606,7 +606,7 @@ namespace WelraVia
             exchangeServer = "";
             _userName = "";
             _password = "";
-            _URL = "";
+            _version = "";
             _host = "";
             InitializeComponent();
         }
@@ -1143,10 +1143,10 @@ namespace WelraVia
             }
             else
             {
-                if (string.IsNullOrEmpty(tbodydays.Text))
+                if (string.IsNullOrEmpty(textBoxHost.Text))
                 {
                     MessageBox.Show(this, "Please enter online Email address.", "Login Failed :(", MessageBoxButtons.OK);
-                    tbodydays.Focus();
+                    textBoxHost.Focus();
                     return;
                 }
 
@@ -1179,7 +1179,7 @@ namespace WelraVia
 
                 exchangeStatusLabel.Text = "Logging in..";
 
-                CheckLogin(UserTextBox.Text, PasswordTextBox.Text, cbVersion.Text, tbodydays.Text);
+                CheckLogin(UserTextBox.Text, PasswordTextBox.Text, cbVersion.Text, textBoxHost.Text);
 
                 Cursor = Cursors.Default;
 
@@ -1216,14 +1216,13 @@ namespace WelraVia
             }
         }
 
-        private void CheckLogin(string user, string password, string version, string tbodays)
+        private void CheckLogin(string user, string password, string version, string host)
         {
             _userName = user;
             _password = password;
-            // _URL holds the Exchange version name, not a URL. Connect passes it to
-            // GetExchangeVersion.
-            _URL = version;
-            _host = tbodays;
+            // Connect passes the version name to GetExchangeVersion.
+            _version = version;
+            _host = host;
             _isLoggedIn = false;
             exchangeServer = "";
             // The login runs on its own thread while the UI thread pumps messages every 100 ms.
@@ -1289,7 +1288,7 @@ namespace WelraVia
 
                 if (_loginType == "Normal")
                 {
-                    ExchangeVersion exchangeVersion = GetExchangeVersion(_URL);
+                    ExchangeVersion exchangeVersion = GetExchangeVersion(_version);
 
                     exservices = new ExchangeService(exchangeVersion);
                     exservices.UseDefaultCredentials = false;
@@ -1366,7 +1365,7 @@ namespace WelraVia
             if (radioButtonDomain.Checked)
             {
                 label2.Enabled = false;
-                tbodydays.Enabled = false;
+                textBoxHost.Enabled = false;
                 label1.Enabled = false;
                 cbVersion.Enabled = false;
                 // The Office365 radio button sets _loginType to "Office365" and its unchecked
@@ -1376,7 +1375,7 @@ namespace WelraVia
             else
             {
                 label2.Enabled = true;
-                tbodydays.Enabled = true;
+                textBoxHost.Enabled = true;
                 label1.Enabled = true;
                 cbVersion.Enabled = true;
                 _loginType = "Normal";
@@ -4104,14 +4103,14 @@ namespace WelraVia
             if (RadioNormalLogin.Checked)
             {
                 label2.Enabled = true;
-                tbodydays.Enabled = true;
+                textBoxHost.Enabled = true;
                 label1.Enabled = true;
                 cbVersion.Enabled = true;
             }
             else
             {
                 label2.Enabled = false;
-                tbodydays.Enabled = true;
+                textBoxHost.Enabled = true;
                 label1.Enabled = true;
                 cbVersion.Enabled = false;
             }

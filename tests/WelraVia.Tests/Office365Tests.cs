@@ -53,7 +53,7 @@ public class Office365Tests : IDisposable
         if (onPremises)
         {
             Find<RadioButton>(dlg, "radioNormalLogin").Checked = true;
-            Find<TextBox>(dlg, "tbodydays").Text = "mail.example.com";
+            Find<TextBox>(dlg, "textBoxHost").Text = "mail.example.com";
             Find<ComboBox>(dlg, "cbVersion").SelectedItem = "Exchange2010_SP2";
         }
         Find<TextBox>(dlg, "UserTextBox").Text = user;
