@@ -38,7 +38,7 @@ namespace WelraVia
         private Label ExportMessageLabel;
         private ProgressBar ExportMessageProgressBar;
         private ImageList imageList1;
-        private Button buttonGetMasterDB;
+        private Button buttonMigrate;
         private TextBox textBoxHost;
         private Label label2;
         private ComboBox cbVersion;
@@ -122,7 +122,7 @@ namespace WelraVia
             this.panel1 = new System.Windows.Forms.Panel();
             this.loadingCircle1 = new MRG.Controls.UI.LoadingCircle();
             this.labelText = new System.Windows.Forms.Label();
-            this.buttonGetMasterDB = new System.Windows.Forms.Button();
+            this.buttonMigrate = new System.Windows.Forms.Button();
             this.ExportMessageLabel = new System.Windows.Forms.Label();
             this.ExportMessageProgressBar = new System.Windows.Forms.ProgressBar();
             this.pictureBox2 = new System.Windows.Forms.PictureBox();
@@ -303,7 +303,7 @@ namespace WelraVia
             this.TreeViewNotesDB.SelectedImageIndex = 0;
             this.TreeViewNotesDB.Size = new System.Drawing.Size(221, 529);
             this.TreeViewNotesDB.TabIndex = 21;
-            this.TreeViewNotesDB.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterCheck);
+            this.TreeViewNotesDB.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TreeViewNotesDB_AfterCheck);
             // 
             // imageList1
             // 
@@ -347,7 +347,7 @@ namespace WelraVia
             // 
             this.groupBoxForExchange.Controls.Add(this.label4);
             this.groupBoxForExchange.Controls.Add(this.panel1);
-            this.groupBoxForExchange.Controls.Add(this.buttonGetMasterDB);
+            this.groupBoxForExchange.Controls.Add(this.buttonMigrate);
             this.groupBoxForExchange.Controls.Add(this.ExportMessageLabel);
             this.groupBoxForExchange.Controls.Add(this.ExportMessageProgressBar);
             this.groupBoxForExchange.Location = new System.Drawing.Point(232, 409);
@@ -405,15 +405,15 @@ namespace WelraVia
             this.labelText.TabIndex = 0;
             this.labelText.Text = "File exported successfully !!";
             // 
-            // buttonGetMasterDB
+            // buttonMigrate
             // 
-            this.buttonGetMasterDB.Location = new System.Drawing.Point(152, 112);
-            this.buttonGetMasterDB.Name = "buttonGetMasterDB";
-            this.buttonGetMasterDB.Size = new System.Drawing.Size(101, 29);
-            this.buttonGetMasterDB.TabIndex = 2;
-            this.buttonGetMasterDB.Text = "Migrate";
-            this.buttonGetMasterDB.UseVisualStyleBackColor = true;
-            this.buttonGetMasterDB.Click += new System.EventHandler(this.buttonGetMasterDB_Click);
+            this.buttonMigrate.Location = new System.Drawing.Point(152, 112);
+            this.buttonMigrate.Name = "buttonMigrate";
+            this.buttonMigrate.Size = new System.Drawing.Size(101, 29);
+            this.buttonMigrate.TabIndex = 2;
+            this.buttonMigrate.Text = "Migrate";
+            this.buttonMigrate.UseVisualStyleBackColor = true;
+            this.buttonMigrate.Click += new System.EventHandler(this.buttonMigrate_Click);
             // 
             // ExportMessageLabel
             // 
@@ -2763,7 +2763,7 @@ namespace WelraVia
                             groupBox1.Enabled = true;
                             groupBoxPlan.Enabled = true;
                             ExportMessageProgressBar.Value = 0;
-                            buttonGetMasterDB.Text = "Migrate";
+                            buttonMigrate.Text = "Migrate";
 
                             panel1.Visible = false;
                             loadingCircle1.Active = false;
@@ -2782,7 +2782,7 @@ namespace WelraVia
                         groupBox1.Enabled = true;
                         groupBoxPlan.Enabled = true;
                         ExportMessageProgressBar.Value = 0;
-                        buttonGetMasterDB.Text = "Migrate";
+                        buttonMigrate.Text = "Migrate";
 
                         panel1.Visible = false;
                         loadingCircle1.Active = false;
@@ -4073,7 +4073,7 @@ namespace WelraVia
         /// Changing Checked on a child raises AfterCheck again, so each descendant is reprocessed
         /// by its own event. The result is the same, but the work repeats for deep trees.
         /// </summary>
-        private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)
+        private void TreeViewNotesDB_AfterCheck(object sender, TreeViewEventArgs e)
         {
             if (e.Node.Checked)
             {
@@ -4088,7 +4088,7 @@ namespace WelraVia
         /// <summary>
         /// Migrate does the same as the Test button: it sets the cancel flag and closes the form.
         /// </summary>
-        private void buttonGetMasterDB_Click(object sender, EventArgs e)
+        private void buttonMigrate_Click(object sender, EventArgs e)
         {
             _isCancelled = true;
             Close();
