@@ -828,7 +828,7 @@ namespace WelraVia
                                 // getFolderImage gets the display name as iconType and the item
                                 // type as mailFileName. The arguments are passed in that order on
                                 // purpose to match how the icon rules test them.
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 // The search is by key and recursive under headNode, so two
                                 // branches ending in the same relative path resolve to one node.
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
@@ -837,14 +837,14 @@ namespace WelraVia
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         // The item's TreeNode ends on its deepest segment, a new
                                         // node or one that already exists.
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -869,29 +869,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -916,29 +916,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -963,29 +963,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -1010,29 +1010,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -1056,29 +1056,29 @@ namespace WelraVia
                     {
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -1392,16 +1392,16 @@ namespace WelraVia
         }
 
         /// <summary>
-        /// Returns the Checked state of the first tracked node whose FullPath equals Val, or false
+        /// Returns the Checked state of the first tracked node whose FullPath equals fullPath, or false
         /// if none matches or the list is empty.
         /// </summary>
-        private bool GetSelectedNodes(string Val)
+        private bool IsNodeChecked(string fullPath)
         {
             bool isChecked = false;
 
             foreach (System.Windows.Forms.TreeNode n in _checkedNode)
             {
-                if (n.FullPath == Val)
+                if (n.FullPath == fullPath)
                 {
                     if (n.Checked)
                     {
