@@ -1975,10 +1975,10 @@ namespace WelraVia
                         contact.AssistantName = assistant;
                     }
 
-                    string business = src.PersonalInfo.BusinessHomePage;
-                    if (!string.IsNullOrEmpty(business))
+                    string businessHomePage = src.PersonalInfo.BusinessHomePage;
+                    if (!string.IsNullOrEmpty(businessHomePage))
                     {
-                        contact.BusinessHomePage = business;
+                        contact.BusinessHomePage = businessHomePage;
                     }
                     string spouse = src.PersonalInfo.SpouseName;
                     if (!string.IsNullOrEmpty(spouse))
@@ -2024,10 +2024,10 @@ namespace WelraVia
                     {
                         homeaddress.Street = homestreet;
                     }
-                    string WorkStreetAddress = src.PhysicalAddresses.WorkAddress.Address;
-                    if (!string.IsNullOrEmpty(WorkStreetAddress))
+                    string workStreetAddress = src.PhysicalAddresses.WorkAddress.Address;
+                    if (!string.IsNullOrEmpty(workStreetAddress))
                     {
-                        workaddress.Street = WorkStreetAddress;
+                        workaddress.Street = workStreetAddress;
                     }
                     string workcity = src.PhysicalAddresses.WorkAddress.City;
                     if (!string.IsNullOrEmpty(workcity))
@@ -2097,42 +2097,42 @@ namespace WelraVia
                 try
                 {
                     bool email1Status = false;
-                    string e1 = src.ElectronicAddresses.Email1.DisplayName;
-                    if (!string.IsNullOrEmpty(e1))
+                    string email1Name = src.ElectronicAddresses.Email1.DisplayName;
+                    if (!string.IsNullOrEmpty(email1Name))
                     {
-                        email1.Name = e1;
+                        email1.Name = email1Name;
                         email1Status = true;
                     }
-                    string e2 = src.ElectronicAddresses.Email1.EmailAddress;
-                    if (!string.IsNullOrEmpty(e2))
+                    string email1Address = src.ElectronicAddresses.Email1.EmailAddress;
+                    if (!string.IsNullOrEmpty(email1Address))
                     {
-                        email1.Address = e2;
+                        email1.Address = email1Address;
                         email1Status = true;
                     }
                     bool email2Status = false;
-                    string e3 = src.ElectronicAddresses.Email2.DisplayName;
-                    if (!string.IsNullOrEmpty(e3))
+                    string email2Name = src.ElectronicAddresses.Email2.DisplayName;
+                    if (!string.IsNullOrEmpty(email2Name))
                     {
-                        email2.Name = e3;
+                        email2.Name = email2Name;
                         email2Status = true;
                     }
-                    string e4 = src.ElectronicAddresses.Email2.EmailAddress;
-                    if (!string.IsNullOrEmpty(e4))
+                    string email2Address = src.ElectronicAddresses.Email2.EmailAddress;
+                    if (!string.IsNullOrEmpty(email2Address))
                     {
-                        email2.Address = e4;
+                        email2.Address = email2Address;
                         email2Status = true;
                     }
                     bool email3Status = false;
-                    string e5 = src.ElectronicAddresses.Email3.DisplayName;
-                    if (!string.IsNullOrEmpty(e5))
+                    string email3Name = src.ElectronicAddresses.Email3.DisplayName;
+                    if (!string.IsNullOrEmpty(email3Name))
                     {
-                        email3.Name = e5;
+                        email3.Name = email3Name;
                         email3Status = true;
                     }
-                    string e6 = src.ElectronicAddresses.Email3.EmailAddress;
-                    if (!string.IsNullOrEmpty(e6))
+                    string email3Address = src.ElectronicAddresses.Email3.EmailAddress;
+                    if (!string.IsNullOrEmpty(email3Address))
                     {
-                        email3.Address = e6;
+                        email3.Address = email3Address;
                         email3Status = true;
                     }
 
@@ -2156,10 +2156,10 @@ namespace WelraVia
 
                 try
                 {
-                    string assis = src.Telephones.AssistantTelephoneNumber;
-                    if (!string.IsNullOrEmpty(assis))
+                    string assistantNumber = src.Telephones.AssistantTelephoneNumber;
+                    if (!string.IsNullOrEmpty(assistantNumber))
                     {
-                        contact.PhoneNumbers[PhoneNumberKey.AssistantPhone] = assis;
+                        contact.PhoneNumbers[PhoneNumberKey.AssistantPhone] = assistantNumber;
                     }
                     string businessPhone2Number = src.Telephones.Business2TelephoneNumber;
                     if (!string.IsNullOrEmpty(businessPhone2Number))
@@ -2216,10 +2216,10 @@ namespace WelraVia
                     {
                         contact.PhoneNumbers[PhoneNumberKey.MobilePhone] = mobilePhoneNumber;
                     }
-                    string otherPhoneNUmber = src.Telephones.OtherTelephoneNumber;
-                    if (!string.IsNullOrEmpty(otherPhoneNUmber))
+                    string otherPhoneNumber = src.Telephones.OtherTelephoneNumber;
+                    if (!string.IsNullOrEmpty(otherPhoneNumber))
                     {
-                        contact.PhoneNumbers[PhoneNumberKey.OtherTelephone] = otherPhoneNUmber;
+                        contact.PhoneNumbers[PhoneNumberKey.OtherTelephone] = otherPhoneNumber;
                     }
                     string pagerNumber = src.Telephones.PagerTelephoneNumber;
                     if (!string.IsNullOrEmpty(pagerNumber))
@@ -2231,10 +2231,10 @@ namespace WelraVia
                     {
                         contact.PhoneNumbers[PhoneNumberKey.PrimaryPhone] = primaryNumber;
                     }
-                    string radioNYumber = src.Telephones.RadioTelephoneNumber;
-                    if (!string.IsNullOrEmpty(radioNYumber))
+                    string radioNumber = src.Telephones.RadioTelephoneNumber;
+                    if (!string.IsNullOrEmpty(radioNumber))
                     {
-                        contact.PhoneNumbers[PhoneNumberKey.RadioPhone] = radioNYumber;
+                        contact.PhoneNumbers[PhoneNumberKey.RadioPhone] = radioNumber;
                     }
                     string telexNumber = src.Telephones.TelexNumber;
                     if (!string.IsNullOrEmpty(telexNumber))
