@@ -1508,7 +1508,7 @@ namespace WelraVia
         /// contact, adds $FILE attachments, then hands it to the EWS overload. An item that fails
         /// is skipped and the progress bar still moves on.
         /// </summary>
-        private void Contact2Exchange(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void Contact2Exchange(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
             try
             {
@@ -1841,20 +1841,20 @@ namespace WelraVia
                                         // Attachments are extracted into a per-item folder named
                                         // tempPath plus the 1-based entry index, so tempPath must
                                         // end with a separator to form "...\3" rather than "...3".
-                                        string strEmlFilePath = tempPath + i.ToString();
-                                        System.IO.Directory.CreateDirectory(strEmlFilePath);
+                                        string attachmentFolder = tempPath + i.ToString();
+                                        System.IO.Directory.CreateDirectory(attachmentFolder);
 
-                                        string emlFileName = GetAttachmentFilePath(strEmlFilePath, fileNames[0].ToString());
-                                        if (emlFileName == null)
+                                        string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                        if (attachmentFile == null)
                                         {
                                             continue;
                                         }
 
-                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
 
                                         try
                                         {
-                                            contact.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
+                                            contact.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(attachmentFile));
                                         }
                                         catch
                                         {
@@ -1863,7 +1863,7 @@ namespace WelraVia
                                 }
                             }
 
-                            Contact2Exchange(folderPath.Id, contact);
+                            Contact2Exchange(targetFolder.Id, contact);
                         }
                         catch (Exception)
                         {
@@ -2598,7 +2598,7 @@ namespace WelraVia
 
         /// <summary>
         /// The Inbox fallback applies only if CreateFolder throws. A null return from CreateFolder
-        /// is passed through, and callers then fail on folderPath.Id.
+        /// is passed through, and callers then fail on targetFolder.Id.
         /// </summary>
         private Microsoft.Exchange.WebServices.Data.Folder GetExchangeFolder(string path, string FolderType)
         {
@@ -2866,7 +2866,7 @@ namespace WelraVia
         /// Exports one Notes view as tasks, taking Subject, StartDateTime and DueDateTime from the
         /// document items.
         /// </summary>
-        private void Task2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void Task2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
             try
             {
@@ -2981,20 +2981,20 @@ namespace WelraVia
                                         object[] fileNames = (object[])attachItem.Values;
                                         attachmentNames = attachmentNames + fileNames[0].ToString() + ";";
 
-                                        string emlPath = tempPath + i.ToString();
-                                        System.IO.Directory.CreateDirectory(emlPath);
+                                        string attachmentFolder = tempPath + i.ToString();
+                                        System.IO.Directory.CreateDirectory(attachmentFolder);
 
-                                        string emlFileName = GetAttachmentFilePath(emlPath, fileNames[0].ToString());
-                                        if (emlFileName == null)
+                                        string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                        if (attachmentFile == null)
                                         {
                                             continue;
                                         }
 
-                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
 
                                         try
                                         {
-                                            task.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
+                                            task.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(attachmentFile));
                                         }
                                         catch
                                         {
@@ -3003,7 +3003,7 @@ namespace WelraVia
                                 }
                             }
 
-                            Task2Exchange(folderPath.Id, task);
+                            Task2Exchange(targetFolder.Id, task);
                         }
                         catch
                         {
@@ -3034,7 +3034,7 @@ namespace WelraVia
         /// Exports one Notes view as appointments using the Body, Location, Subject, StartDateTime
         /// and EndDateTime items, plus $FILE attachments.
         /// </summary>
-        private void Calendar2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void Calendar2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
             try
             {
@@ -3134,20 +3134,20 @@ namespace WelraVia
                                         object[] fileNames = (object[])item.Values;
                                         attachmentNames = attachmentNames + fileNames[0].ToString() + ";";
 
-                                        string emlPath = tempPath + i.ToString();
-                                        System.IO.Directory.CreateDirectory(emlPath);
+                                        string attachmentFolder = tempPath + i.ToString();
+                                        System.IO.Directory.CreateDirectory(attachmentFolder);
 
-                                        string emlFileName = GetAttachmentFilePath(emlPath, fileNames[0].ToString());
-                                        if (emlFileName == null)
+                                        string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                        if (attachmentFile == null)
                                         {
                                             continue;
                                         }
 
-                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
 
                                         try
                                         {
-                                            calendar.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
+                                            calendar.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(attachmentFile));
                                         }
                                         catch
                                         {
@@ -3156,7 +3156,7 @@ namespace WelraVia
                                 }
                             }
 
-                            Calendar2Exchange(folderPath.Id, calendar);
+                            Calendar2Exchange(targetFolder.Id, calendar);
                         }
                         catch
                         {
@@ -3342,7 +3342,7 @@ namespace WelraVia
             return EmailL;
         }
 
-        private void MessageString2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void MessageString2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
             string strbodytype = "html";
 
@@ -3645,24 +3645,24 @@ namespace WelraVia
                                             Recepiantlist = Recepiantlist + fileNames[0].ToString() + ";";
                                             string orgFileName = fileNames[0].ToString();
 
-                                            string emlPath = tempPath + i.ToString();
-                                            System.IO.Directory.CreateDirectory(emlPath);
+                                            string attachmentFolder = tempPath + i.ToString();
+                                            System.IO.Directory.CreateDirectory(attachmentFolder);
 
                                             // GetAttachmentFilePath rejects names that reduce to
                                             // nothing, "." or "..". Such attachments are skipped,
                                             // not extracted.
-                                            string emlFileName = GetAttachmentFilePath(emlPath, fileNames[0].ToString());
-                                            if (emlFileName == null)
+                                            string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                            if (attachmentFile == null)
                                             {
                                                 continue;
                                             }
 
                                             AttachmentList atFilePath = new AttachmentList();
                                             atFilePath.fileName = orgFileName;
-                                            atFilePath.filepath = emlFileName;
+                                            atFilePath.filepath = attachmentFile;
                                             Attachmentfilepath.Add(atFilePath);
 
-                                            doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                            doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
                                         }
                                     }
                                 }
@@ -3710,12 +3710,12 @@ namespace WelraVia
                             // Every message is written to one fixed temp file name and deleted
                             // after upload. Two exports running at once would overwrite each
                             // other's file.
-                            string eMLPath = tempPath + "5353534534.eml";
+                            string emlPath = tempPath + "5353534534.eml";
 
-                            CreateIMailMessage(eMLPath, "", Text, strbodytype, Attachmentfilepath, fromAddress, toAddress, ccAddress, bccAddress, ReceivedDate, strSubject, strCreationTime);
-                            Email2Exchange(folderPath.Id, eMLPath);
+                            CreateIMailMessage(emlPath, "", Text, strbodytype, Attachmentfilepath, fromAddress, toAddress, ccAddress, bccAddress, ReceivedDate, strSubject, strCreationTime);
+                            Email2Exchange(targetFolder.Id, emlPath);
 
-                            System.IO.File.Delete(eMLPath);
+                            System.IO.File.Delete(emlPath);
                         }
                         catch
                         {
