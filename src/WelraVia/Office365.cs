@@ -3344,7 +3344,7 @@ namespace WelraVia
 
         private void MessageString2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
-            string strbodytype = "html";
+            string bodyType = "html";
 
             int iCnt = 0;
 
@@ -3353,7 +3353,7 @@ namespace WelraVia
                 if (database != null)
                 {
                     NotesView view = database.GetView(strNotesViewName);
-                    List<AttachmentList> Attachmentfilepath = new List<AttachmentList>();
+                    List<AttachmentList> attachmentFiles = new List<AttachmentList>();
                     NotesViewEntryCollection NC = view.AllEntries;
 
                     if (TreeViewNotesDB.InvokeRequired)
@@ -3410,7 +3410,7 @@ namespace WelraVia
                             break;
                         }
 
-                        string Text = "";
+                        string bodyText = "";
                         string htmlBody = "";
                         string plainText = "";
                         string strPlainBody = "";
@@ -3578,7 +3578,7 @@ namespace WelraVia
                                         }
                                     }
 
-                                    Text = strHtmlBody;
+                                    bodyText = strHtmlBody;
                                     strPlainBody = plainText;
                                 }
                             }
@@ -3594,13 +3594,13 @@ namespace WelraVia
                         NotesViewEntry NE = NC.GetNthEntry(i);
 
                         string strSubject = "";
-                        string Recepiantlist = "";
+                        string attachmentNames = "";
                         List<NSFEmailAddress> fromAddress = null;
                         List<NSFEmailAddress> toAddress = null;
                         List<NSFEmailAddress> ccAddress = null;
                         List<NSFEmailAddress> bccAddress = null;
 
-                        object strCreationTime = null;
+                        object receivedItemText = null;
                         string ReceivedDate = "";
 
                         if (NE != null)
@@ -3619,7 +3619,7 @@ namespace WelraVia
 
                                 // The Received item text is passed on as ExtraHeaderTags and
                                 // becomes one custom header per value in CreateIMailMessage.
-                                strCreationTime = doc.GetReceivedItemText();
+                                receivedItemText = doc.GetReceivedItemText();
 
                                 // Falls back to $MessageDate when PostedDate is missing, for
                                 // example on drafts or memos that were never sent.
@@ -3628,9 +3628,9 @@ namespace WelraVia
                                     ReceivedDate = GetAspItemValues(doc.GetItemValue("$MessageDate"));
                                 }
 
-                                Recepiantlist = "";
+                                attachmentNames = "";
 
-                                Attachmentfilepath = new List<AttachmentList>();
+                                attachmentFiles = new List<AttachmentList>();
                                 if (doc.HasEmbedded)
                                 {
                                     object[] attachments = (object[])doc.Items;
@@ -3640,9 +3640,9 @@ namespace WelraVia
                                         {
                                             object[] fileNames = (object[])item.Values;
 
-                                            // Despite its name, Recepiantlist gathers attachment
-                                            // names separated by ";". It is not read afterwards.
-                                            Recepiantlist = Recepiantlist + fileNames[0].ToString() + ";";
+                                            // attachmentNames gathers the names separated by ";".
+                                            // It is not read afterwards.
+                                            attachmentNames = attachmentNames + fileNames[0].ToString() + ";";
                                             string orgFileName = fileNames[0].ToString();
 
                                             string attachmentFolder = tempPath + i.ToString();
@@ -3657,10 +3657,10 @@ namespace WelraVia
                                                 continue;
                                             }
 
-                                            AttachmentList atFilePath = new AttachmentList();
-                                            atFilePath.fileName = orgFileName;
-                                            atFilePath.filepath = attachmentFile;
-                                            Attachmentfilepath.Add(atFilePath);
+                                            AttachmentList attachment = new AttachmentList();
+                                            attachment.fileName = orgFileName;
+                                            attachment.filepath = attachmentFile;
+                                            attachmentFiles.Add(attachment);
 
                                             doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
                                         }
@@ -3676,33 +3676,33 @@ namespace WelraVia
 
                         // Any HTML body wins over plain text. The replacements drop empty font
                         // tags and stray charset declarations and normalise <br> to <br />.
-                        if (!string.IsNullOrEmpty(Text))
+                        if (!string.IsNullOrEmpty(bodyText))
                         {
-                            strbodytype = "html";
-                            Text = Text.Replace("</font>\r\n&#8203;", "");
-                            Text = Text.Replace("content=\"text-html; charset=us-ascii\">", "");
-                            Text = Text.Replace("charset=us-ascii", "");
-                            Text = Text.Replace("</img>", "");
-                            Text = Text.Replace("<font size=\"1\"></font>", "");
-                            Text = Text.Replace("<br>", "<br />");
-                            Text = Text.Replace("<font size=1></font>", "");
+                            bodyType = "html";
+                            bodyText = bodyText.Replace("</font>\r\n&#8203;", "");
+                            bodyText = bodyText.Replace("content=\"text-html; charset=us-ascii\">", "");
+                            bodyText = bodyText.Replace("charset=us-ascii", "");
+                            bodyText = bodyText.Replace("</img>", "");
+                            bodyText = bodyText.Replace("<font size=\"1\"></font>", "");
+                            bodyText = bodyText.Replace("<br>", "<br />");
+                            bodyText = bodyText.Replace("<font size=1></font>", "");
 
-                            Text = Text.Replace("<font size=\"2\"></font>", "");
-                            Text = Text.Replace("<font size=2></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"2\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=2></font>", "");
 
-                            Text = Text.Replace("<font size=\"3\"></font>", "");
-                            Text = Text.Replace("<font size=3></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"3\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=3></font>", "");
 
-                            Text = Text.Replace("<font size=\"4\"></font>", "");
-                            Text = Text.Replace("<font size=4></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"4\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=4></font>", "");
 
-                            Text = Text.Replace("<font size=\"5\"></font>", "");
-                            Text = Text.Replace("<font size=5></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"5\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=5></font>", "");
                         }
                         else
                         {
-                            strbodytype = "text";
-                            Text = strPlainBody;
+                            bodyType = "text";
+                            bodyText = strPlainBody;
                         }
 
                         try
@@ -3712,7 +3712,7 @@ namespace WelraVia
                             // other's file.
                             string emlPath = tempPath + "5353534534.eml";
 
-                            CreateIMailMessage(emlPath, "", Text, strbodytype, Attachmentfilepath, fromAddress, toAddress, ccAddress, bccAddress, ReceivedDate, strSubject, strCreationTime);
+                            CreateIMailMessage(emlPath, "", bodyText, bodyType, attachmentFiles, fromAddress, toAddress, ccAddress, bccAddress, ReceivedDate, strSubject, receivedItemText);
                             Email2Exchange(targetFolder.Id, emlPath);
 
                             System.IO.File.Delete(emlPath);
