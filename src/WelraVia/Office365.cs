@@ -3203,10 +3203,10 @@ namespace WelraVia
                     // no blank item values.
                     dxlExport = dxlExport.Replace("<item></item>", "");
                     string[] stringSeparators = new string[] { "\n" };
-                    string[] strResulttokens = dxlExport.Split(stringSeparators, StringSplitOptions.None);
+                    string[] lines = dxlExport.Split(stringSeparators, StringSplitOptions.None);
 
                     TextProcessing.TextCleaner reader = new TextProcessing.TextCleaner();
-                    dxlfiledataobject ss = reader.ParseDxl(strResulttokens);
+                    dxlfiledataobject dxlData = reader.ParseDxl(lines);
 
                     try
                     {
@@ -3216,9 +3216,9 @@ namespace WelraVia
                     {
                     }
 
-                    if (ss != null && ss.dxldata != null)
+                    if (dxlData != null && dxlData.dxldata != null)
                     {
-                        foreach (NodeDataValue nd in ss.dxldata)
+                        foreach (NodeDataValue nd in dxlData.dxldata)
                         {
                             if (nd.Key == "Body")
                             {
@@ -3243,7 +3243,7 @@ namespace WelraVia
         /// </summary>
         private List<NSFEmailAddress> nsfEmail(object obj)
         {
-            List<NSFEmailAddress> EmailL = new List<NSFEmailAddress>();
+            List<NSFEmailAddress> addresses = new List<NSFEmailAddress>();
 
             string email1 = "";
 
@@ -3253,18 +3253,17 @@ namespace WelraVia
             }
             try
             {
-                Type tt = obj.GetType();
-                object[] senderVales = (object[])obj;
-                if (senderVales.Count() > 0)
+                object[] values = (object[])obj;
+                if (values.Count() > 0)
                 {
-                    foreach (object ss in senderVales)
+                    foreach (object value in values)
                     {
-                        email1 = ss.ToString();
+                        email1 = value.ToString();
 
                         if (!string.IsNullOrEmpty(email1))
                         {
-                            NSFEmailAddress SingleEmail = new NSFEmailAddress();
-                            SingleEmail.DisplayString = email1;
+                            NSFEmailAddress address = new NSFEmailAddress();
+                            address.DisplayString = email1;
 
                             try
                             {
@@ -3293,16 +3292,16 @@ namespace WelraVia
                                     }
                                 }
 
-                                MailAddress mm = new MailAddress(email1);
+                                MailAddress mailAddress = new MailAddress(email1);
 
-                                SingleEmail.Address = mm.Address;
-                                SingleEmail.Name = mm.DisplayName;
+                                address.Address = mailAddress.Address;
+                                address.Name = mailAddress.DisplayName;
 
                                 // MailAddress gives an empty DisplayName for bare addresses, so
                                 // the address doubles as the name.
-                                if (String.IsNullOrEmpty(mm.DisplayName))
+                                if (String.IsNullOrEmpty(mailAddress.DisplayName))
                                 {
-                                    SingleEmail.Name = mm.Address;
+                                    address.Name = mailAddress.Address;
                                 }
                             }
                             catch
@@ -3323,14 +3322,14 @@ namespace WelraVia
                                 // Address and Name are set together only after a successful parse,
                                 // so both empty means the parse failed. The cleaned text becomes
                                 // the visible name.
-                                if (string.IsNullOrEmpty(SingleEmail.Address) && string.IsNullOrEmpty(SingleEmail.Name))
+                                if (string.IsNullOrEmpty(address.Address) && string.IsNullOrEmpty(address.Name))
                                 {
-                                    SingleEmail.Name = email1;
-                                    SingleEmail.DisplayString = email1;
+                                    address.Name = email1;
+                                    address.DisplayString = email1;
                                 }
                             }
 
-                            EmailL.Add(SingleEmail);
+                            addresses.Add(address);
                         }
                     }
                 }
@@ -3339,7 +3338,7 @@ namespace WelraVia
             {
             }
 
-            return EmailL;
+            return addresses;
         }
 
         private void MessageString2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
@@ -3763,8 +3762,8 @@ namespace WelraVia
         /// </summary>
         private string base64Decode(string input)
         {
-            byte[] intypetoByte = System.Convert.FromBase64String(input);
-            return System.Text.Encoding.UTF8.GetString(intypetoByte);
+            byte[] bytes = System.Convert.FromBase64String(input);
+            return System.Text.Encoding.UTF8.GetString(bytes);
         }
 
         /// <summary>
@@ -3782,21 +3781,19 @@ namespace WelraVia
             }
             try
             {
-                Type tt = obj.GetType();
+                object[] values = (object[])obj;
 
-                object[] senderVales = (object[])obj;
-
-                if (senderVales.Count() != 0)
+                if (values.Count() != 0)
                 {
-                    if (senderVales.Count() == 1)
+                    if (values.Count() == 1)
                     {
-                        output = senderVales[0].ToString();
+                        output = values[0].ToString();
                     }
                     else
                     {
                         // Elements are cast to string, so a multi-value item of numbers or dates
                         // throws and the whole result falls back to "".
-                        foreach (string item in senderVales)
+                        foreach (string item in values)
                         {
                             output = output + item + ";";
                         }
@@ -3836,10 +3833,8 @@ namespace WelraVia
                 return null;
             }
 
-            Type tt = obj.GetType();
-
-            object[] headerVales = (object[])obj;
-            foreach (object item in headerVales)
+            object[] values = (object[])obj;
+            foreach (object item in values)
             {
                 headerlist.Add(item.ToString());
             }
@@ -3853,9 +3848,9 @@ namespace WelraVia
         /// HTML body part. Each block fails alone. savepath is always returned, even if the file
         /// was never written.
         /// </summary>
-        private string CreateIMailMessage(string savepath, string FileName, string BodyText, string type, List<AttachmentList> attachmentFilePath, List<NSFEmailAddress> frmList, List<NSFEmailAddress> toAddress, List<NSFEmailAddress> ccAddress, List<NSFEmailAddress> bccAddress, string date, string subject, object ExtraHeaderTags)
+        private string CreateIMailMessage(string savepath, string FileName, string BodyText, string type, List<AttachmentList> attachments, List<NSFEmailAddress> fromAddress, List<NSFEmailAddress> toAddress, List<NSFEmailAddress> ccAddress, List<NSFEmailAddress> bccAddress, string date, string subject, object ExtraHeaderTags)
         {
-            string fName = "";
+            string attachmentFileName = "";
 
             try
             {
@@ -3876,13 +3871,13 @@ namespace WelraVia
                                 // too, so unparseable Notes names still appear in the header.
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.To.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.To.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.To.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.To.Add(mailbox);
                                 }
                             }
                         }
@@ -3903,13 +3898,13 @@ namespace WelraVia
                             {
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.Cc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.Cc.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.Cc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.Cc.Add(mailbox);
                                 }
                             }
                         }
@@ -3930,13 +3925,13 @@ namespace WelraVia
                             {
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.Bcc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.Bcc.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.Bcc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.Bcc.Add(mailbox);
                                 }
                             }
                         }
@@ -3946,24 +3941,24 @@ namespace WelraVia
                     }
                 }
 
-                if (frmList != null)
+                if (fromAddress != null)
                 {
                     try
                     {
                         entity.From = new AddressList();
-                        foreach (NSFEmailAddress Address in frmList)
+                        foreach (NSFEmailAddress Address in fromAddress)
                         {
                             if (Address != null)
                             {
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.From.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.From.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.From.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.From.Add(mailbox);
                                 }
                             }
                         }
@@ -3990,8 +3985,7 @@ namespace WelraVia
 
                 try
                 {
-                    List<string> CustomHeaders = null;
-                    CustomHeaders = XCustomHeaders(ExtraHeaderTags);
+                    List<string> CustomHeaders = XCustomHeaders(ExtraHeaderTags);
                     // A null list from XCustomHeaders throws here and the catch skips all custom
                     // headers.
                     foreach (string Header in CustomHeaders)
@@ -4011,20 +4005,20 @@ namespace WelraVia
                     // attachments, so it is the last part.
                     entity.ContentType = MediaType_enum.Multipart_mixed;
 
-                    if (attachmentFilePath.Count != 0)
+                    if (attachments.Count != 0)
                     {
-                        foreach (AttachmentList att in attachmentFilePath)
+                        foreach (AttachmentList att in attachments)
                         {
                             if (att != null)
                             {
-                                fName = Path.GetFileName(att.filepath);
+                                attachmentFileName = Path.GetFileName(att.filepath);
 
-                                MimeEntity alternative = entity.ChildEntities.Add();
-                                alternative.ContentType = MediaType_enum.Application_octet_stream;
-                                alternative.ContentDisposition = ContentDisposition_enum.Attachment;
-                                alternative.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
-                                alternative.ContentDisposition_FileName = fName;
-                                alternative.DataFromFile(att.filepath);
+                                MimeEntity attachmentPart = entity.ChildEntities.Add();
+                                attachmentPart.ContentType = MediaType_enum.Application_octet_stream;
+                                attachmentPart.ContentDisposition = ContentDisposition_enum.Attachment;
+                                attachmentPart.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+                                attachmentPart.ContentDisposition_FileName = attachmentFileName;
+                                attachmentPart.DataFromFile(att.filepath);
                             }
                         }
                     }
@@ -4034,25 +4028,25 @@ namespace WelraVia
                 }
                 try
                 {
-                    MimeEntity alternative1 = entity.ChildEntities.Add();
+                    MimeEntity bodyPart = entity.ChildEntities.Add();
                     // Only "text" and "html" fill the body part. Any other type leaves an empty
                     // child entity.
                     if (type == "text")
                     {
-                        alternative1.ContentType = MediaType_enum.Text_plain;
-                        alternative1.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        alternative1.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyPart.ContentType = MediaType_enum.Text_plain;
+                        bodyPart.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyPart.ContentDisposition = ContentDisposition_enum.Inline;
 
-                        alternative1.DataText = BodyText;
+                        bodyPart.DataText = BodyText;
                     }
                     else
                     {
                         if (type == "html")
                         {
-                            alternative1.ContentType = MediaType_enum.Text_html;
-                            alternative1.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                            alternative1.ContentDisposition = ContentDisposition_enum.Inline;
-                            alternative1.DataText = BodyText;
+                            bodyPart.ContentType = MediaType_enum.Text_html;
+                            bodyPart.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                            bodyPart.ContentDisposition = ContentDisposition_enum.Inline;
+                            bodyPart.DataText = BodyText;
                         }
                     }
                 }
@@ -4122,20 +4116,20 @@ namespace WelraVia
         /// </summary>
         private void smtpButton_Click(object sender, EventArgs e)
         {
-            SMTPConfigration objSchedul = new SMTPConfigration();
+            SMTPConfigration mappingDialog = new SMTPConfigration();
 
-            objSchedul.sourceFileListData = sourceFileListData;
-            objSchedul.sqldata = sqldata;
+            mappingDialog.sourceFileListData = sourceFileListData;
+            mappingDialog.sqldata = sqldata;
 
-            objSchedul.StartPosition = FormStartPosition.CenterParent;
-            objSchedul.FormClosed += new FormClosedEventHandler(delegate(object closedSender, FormClosedEventArgs arg)
+            mappingDialog.StartPosition = FormStartPosition.CenterParent;
+            mappingDialog.FormClosed += new FormClosedEventHandler(delegate(object closedSender, FormClosedEventArgs arg)
             {
-                if (objSchedul.nscnList != null && objSchedul.nscnList.Count > 0)
+                if (mappingDialog.nscnList != null && mappingDialog.nscnList.Count > 0)
                 {
-                    nscnList = objSchedul.nscnList;
+                    nscnList = mappingDialog.nscnList;
                 }
             });
-            objSchedul.ShowDialog();
+            mappingDialog.ShowDialog();
         }
 
         private void linkSMTP_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
