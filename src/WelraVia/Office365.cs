@@ -636,8 +636,7 @@ namespace WelraVia
             // Preselects the first entry that starts with "Exchange2013". FindString matches by
             // prefix and the list is in ascending order, so the plain version is chosen before the
             // SP1 entry.
-            int index = cbVersion.FindString("Exchange2013");
-            cbVersion.SelectedIndex = index;
+            cbVersion.SelectedIndex = cbVersion.FindString("Exchange2013");
         }
 
         /// <summary>
@@ -2377,8 +2376,7 @@ namespace WelraVia
             try
             {
                 Microsoft.Exchange.WebServices.Data.Task task = new Microsoft.Exchange.WebServices.Data.Task(service);
-                Aspose.Email.Mapi.MapiTask mTask = new Aspose.Email.Mapi.MapiTask();
-                mTask = (Aspose.Email.Mapi.MapiTask)src.ToMapiMessageItem();
+                Aspose.Email.Mapi.MapiTask mTask = (Aspose.Email.Mapi.MapiTask)src.ToMapiMessageItem();
 
                 try
                 {
@@ -2586,13 +2584,11 @@ namespace WelraVia
                     }
                 }
 
-                var rootFolder = folder;
-                return rootFolder;
+                return folder;
             }
             catch (Exception)
             {
-                var rootFolder = (Microsoft.Exchange.WebServices.Data.Folder)null;
-                return rootFolder;
+                return null;
             }
         }
 
@@ -3198,7 +3194,7 @@ namespace WelraVia
                     NotesDocument note = database.CreateDocument();
                     note.CopyItem(doc.GetFirstItem("Body"), "Body");
 
-                    string dxlExport = exportersForBody.Export((object)note);
+                    string dxlExport = exportersForBody.Export(note);
                     // Empty <item> elements are dropped before the line split, so the reader sees
                     // no blank item values.
                     dxlExport = dxlExport.Replace("<item></item>", "");
@@ -3430,7 +3426,7 @@ namespace WelraVia
 
                                     if (richTextBody != null)
                                     {
-                                        if (richTextBody.ContentType.ToLower().ToString() == "multipart")
+                                        if (richTextBody.ContentType.ToLower() == "multipart")
                                         {
                                             NotesMIMEEntity next = null;
                                             // Walks the MIME tree depth-first without recursion:
@@ -3442,7 +3438,7 @@ namespace WelraVia
                                             {
                                                 if (child.Encoding.ToString() == "EncLATIN_1")
                                                 {
-                                                    if (child.ContentSubType.ToLower().ToString() == "html")
+                                                    if (child.ContentSubType.ToLower() == "html")
                                                     {
                                                         htmlBody = child.ContentAsText;
                                                         htmlBody = base64Decode(htmlBody);
@@ -3456,7 +3452,7 @@ namespace WelraVia
                                                     }
                                                     else
                                                     {
-                                                        if (child.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (child.ContentSubType.ToLower() == "plain")
                                                         {
                                                             htmlBody = child.ContentAsText;
                                                             plainText = plainText + base64Decode(htmlBody);
@@ -3465,7 +3461,7 @@ namespace WelraVia
                                                 }
                                                 else
                                                 {
-                                                    if (child.ContentSubType.ToLower().ToString() == "html")
+                                                    if (child.ContentSubType.ToLower() == "html")
                                                     {
                                                         htmlBody = child.ContentAsText;
                                                         htmlBody = htmlBody.Replace("charset=us-ascii", "charset=UTF-8");
@@ -3475,7 +3471,7 @@ namespace WelraVia
                                                     }
                                                     else
                                                     {
-                                                        if (child.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (child.ContentSubType.ToLower() == "plain")
                                                         {
                                                             plainText = plainText + child.ContentAsText;
                                                         }
@@ -3506,7 +3502,7 @@ namespace WelraVia
                                             {
                                                 try
                                                 {
-                                                    if (richTextBody.ContentSubType.ToLower().ToString() == "html")
+                                                    if (richTextBody.ContentSubType.ToLower() == "html")
                                                     {
                                                         htmlBody = richTextBody.ContentAsText;
                                                         htmlBody = base64Decode(htmlBody);
@@ -3518,7 +3514,7 @@ namespace WelraVia
                                                     }
                                                     else
                                                     {
-                                                        if (richTextBody.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (richTextBody.ContentSubType.ToLower() == "plain")
                                                         {
                                                             htmlBody = richTextBody.ContentAsText;
                                                             plainText = plainText + base64Decode(htmlBody);
@@ -3533,11 +3529,11 @@ namespace WelraVia
                                             {
                                                 try
                                                 {
-                                                    if (richTextBody.ContentSubType.ToLower().ToString() == "html")
+                                                    if (richTextBody.ContentSubType.ToLower() == "html")
                                                     {
                                                         strHtmlBody = richTextBody.ContentAsText;
                                                     }
-                                                    else if (richTextBody.ContentSubType.ToLower().ToString() == "plain")
+                                                    else if (richTextBody.ContentSubType.ToLower() == "plain")
                                                     {
                                                         plainText = plainText + richTextBody.ContentAsText;
                                                     }
