@@ -654,74 +654,74 @@ namespace WelraVia
         /// hint. The first matching rule wins and anything unmatched gets index 10, the mailbox
         /// image.
         /// </summary>
-        private int getFolderImage(string iconType, string mailFileName)
+        private int getFolderImage(string folderName, string itemType)
         {
             int Output = 0;
-            if (iconType == this.ProductName)
+            if (folderName == this.ProductName)
             {
                 Output = 0;
             }
-            else if (iconType == "iNotes_Contact" || iconType == "IPM_CONTACTS")
+            else if (folderName == "iNotes_Contact" || folderName == "IPM_CONTACTS")
             {
                 Output = 3;
             }
-            else if (iconType == "iNotes_Task" || iconType == "IPM_TASKS")
+            else if (folderName == "iNotes_Task" || folderName == "IPM_TASKS")
             {
                 Output = 10;
             }
-            else if (iconType == "stationaryfolder")
+            else if (folderName == "stationaryfolder")
             {
                 Output = 9;
             }
-            else if (iconType == "calendarfolder")
+            else if (folderName == "calendarfolder")
             {
                 Output = 7;
             }
-            else if (iconType == "contactsfolder")
+            else if (folderName == "contactsfolder")
             {
                 Output = 5;
             }
-            else if (iconType == "IPM_SENTMAIL")
+            else if (folderName == "IPM_SENTMAIL")
             {
                 Output = 10;
             }
-            else if (iconType == "iNotes_Calendar")
+            else if (folderName == "iNotes_Calendar")
             {
                 Output = 4;
             }
-            else if (iconType == "mailfolder" || mailFileName.Contains("Sent_SENTMAIL") || mailFileName.Contains("Inbox_INBOX"))
+            else if (folderName == "mailfolder" || itemType.Contains("Sent_SENTMAIL") || itemType.Contains("Inbox_INBOX"))
             {
                 Output = 2;
             }
-            else if (iconType == "iwfolder" || mailFileName.Contains("Sent_SENTMAIL") || mailFileName.Contains("Inbox_INBOX"))
+            else if (folderName == "iwfolder" || itemType.Contains("Sent_SENTMAIL") || itemType.Contains("Inbox_INBOX"))
             {
                 Output = 1;
             }
-            else if (iconType == "goalfolder" || mailFileName.Contains("bookmarks.ntf") || mailFileName.Contains("blog_responses.nsf"))
+            else if (folderName == "goalfolder" || itemType.Contains("bookmarks.ntf") || itemType.Contains("blog_responses.nsf"))
             {
                 Output = 8;
             }
-            else if (iconType == "Journal" || mailFileName.Contains("Instructions") || mailFileName.Contains("Journal"))
+            else if (folderName == "Journal" || itemType.Contains("Instructions") || itemType.Contains("Journal"))
             {
                 Output = 6;
             }
-            else if (iconType == "Folder")
+            else if (folderName == "Folder")
             {
                 Output = 10;
             }
-            else if (iconType == "savedsearchfolder" || iconType == "discussion" || iconType == "unix" || mailFileName.Contains("kanban") || mailFileName.Contains("xmlforms"))
+            else if (folderName == "savedsearchfolder" || folderName == "discussion" || folderName == "unix" || itemType.Contains("kanban") || itemType.Contains("xmlforms"))
             {
                 Output = 9;
             }
-            else if (iconType == "inbox")
+            else if (folderName == "inbox")
             {
                 Output = 10;
             }
-            else if (iconType == "deferred_actions")
+            else if (folderName == "deferred_actions")
             {
                 Output = 10;
             }
-            else if (iconType == "IPM_WASTEBASKET")
+            else if (folderName == "IPM_WASTEBASKET")
             {
                 Output = 10;
             }
@@ -824,9 +824,6 @@ namespace WelraVia
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                // getFolderImage gets the display name as iconType and the item
-                                // type as mailFileName. The arguments are passed in that order on
-                                // purpose to match how the icon rules test them.
                                 int iconIndex = getFolderImage(displayName, item.type);
                                 // The search is by key and recursive under headNode, so two
                                 // branches ending in the same relative path resolve to one node.
