@@ -1495,8 +1495,8 @@ namespace WelraVia
         public string GetFormNumber()
         {
             byte[] bytes = Guid.NewGuid().ToByteArray();
-            uint MyNumber = BitConverter.ToUInt32(bytes, 0) ^ BitConverter.ToUInt32(bytes, 4) ^ BitConverter.ToUInt32(bytes, 8) ^ BitConverter.ToUInt32(bytes, 12);
-            return MyNumber.ToString("X");
+            uint number = BitConverter.ToUInt32(bytes, 0) ^ BitConverter.ToUInt32(bytes, 4) ^ BitConverter.ToUInt32(bytes, 8) ^ BitConverter.ToUInt32(bytes, 12);
+            return number.ToString("X");
         }
 
         /// <summary>
