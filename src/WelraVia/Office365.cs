@@ -38,8 +38,8 @@ namespace WelraVia
         private Label ExportMessageLabel;
         private ProgressBar ExportMessageProgressBar;
         private ImageList imageList1;
-        private Button buttonGetMasterDB;
-        private TextBox tbodydays;
+        private Button buttonMigrate;
+        private TextBox textBoxHost;
         private Label label2;
         private ComboBox cbVersion;
         private PictureBox pictureBox2;
@@ -55,7 +55,7 @@ namespace WelraVia
         private string exchangeServer;
         private string _userName;
         private string _password;
-        private string _URL;
+        private string _version;
         private string _host;
         private bool _isLoggedIn;
         private PersonalStorage PstI;
@@ -74,8 +74,8 @@ namespace WelraVia
         private TreeView _treeView;
         private string InstallType;
         private string SourcePath;
-        private string DocType;
-        private List<FolderList> _folderPath;
+        private string _destinationStoreName;
+        private List<FolderList> _folderList;
         private NotesSession session;
         private NotesDatabase _database;
         private Product _pd;
@@ -102,7 +102,7 @@ namespace WelraVia
             this.groupBoxForLogin = new System.Windows.Forms.GroupBox();
             this.label2 = new System.Windows.Forms.Label();
             this.cbVersion = new System.Windows.Forms.ComboBox();
-            this.tbodydays = new System.Windows.Forms.TextBox();
+            this.textBoxHost = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.RadioNormalLogin = new System.Windows.Forms.RadioButton();
             this.radioButtonDomain = new System.Windows.Forms.RadioButton();
@@ -122,7 +122,7 @@ namespace WelraVia
             this.panel1 = new System.Windows.Forms.Panel();
             this.loadingCircle1 = new MRG.Controls.UI.LoadingCircle();
             this.labelText = new System.Windows.Forms.Label();
-            this.buttonGetMasterDB = new System.Windows.Forms.Button();
+            this.buttonMigrate = new System.Windows.Forms.Button();
             this.ExportMessageLabel = new System.Windows.Forms.Label();
             this.ExportMessageProgressBar = new System.Windows.Forms.ProgressBar();
             this.pictureBox2 = new System.Windows.Forms.PictureBox();
@@ -141,7 +141,7 @@ namespace WelraVia
             // 
             this.groupBoxForLogin.Controls.Add(this.label2);
             this.groupBoxForLogin.Controls.Add(this.cbVersion);
-            this.groupBoxForLogin.Controls.Add(this.tbodydays);
+            this.groupBoxForLogin.Controls.Add(this.textBoxHost);
             this.groupBoxForLogin.Controls.Add(this.label1);
             this.groupBoxForLogin.Controls.Add(this.RadioNormalLogin);
             this.groupBoxForLogin.Controls.Add(this.radioButtonDomain);
@@ -185,13 +185,13 @@ namespace WelraVia
             this.cbVersion.Size = new System.Drawing.Size(314, 21);
             this.cbVersion.TabIndex = 11;
             // 
-            // tbodydays
+            // textBoxHost
             // 
-            this.tbodydays.Enabled = false;
-            this.tbodydays.Location = new System.Drawing.Point(151, 62);
-            this.tbodydays.Name = "tbodydays";
-            this.tbodydays.Size = new System.Drawing.Size(314, 20);
-            this.tbodydays.TabIndex = 10;
+            this.textBoxHost.Enabled = false;
+            this.textBoxHost.Location = new System.Drawing.Point(151, 62);
+            this.textBoxHost.Name = "textBoxHost";
+            this.textBoxHost.Size = new System.Drawing.Size(314, 20);
+            this.textBoxHost.TabIndex = 10;
             // 
             // label1
             // 
@@ -303,7 +303,7 @@ namespace WelraVia
             this.TreeViewNotesDB.SelectedImageIndex = 0;
             this.TreeViewNotesDB.Size = new System.Drawing.Size(221, 529);
             this.TreeViewNotesDB.TabIndex = 21;
-            this.TreeViewNotesDB.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterCheck);
+            this.TreeViewNotesDB.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TreeViewNotesDB_AfterCheck);
             // 
             // imageList1
             // 
@@ -347,7 +347,7 @@ namespace WelraVia
             // 
             this.groupBoxForExchange.Controls.Add(this.label4);
             this.groupBoxForExchange.Controls.Add(this.panel1);
-            this.groupBoxForExchange.Controls.Add(this.buttonGetMasterDB);
+            this.groupBoxForExchange.Controls.Add(this.buttonMigrate);
             this.groupBoxForExchange.Controls.Add(this.ExportMessageLabel);
             this.groupBoxForExchange.Controls.Add(this.ExportMessageProgressBar);
             this.groupBoxForExchange.Location = new System.Drawing.Point(232, 409);
@@ -405,15 +405,15 @@ namespace WelraVia
             this.labelText.TabIndex = 0;
             this.labelText.Text = "File exported successfully !!";
             // 
-            // buttonGetMasterDB
+            // buttonMigrate
             // 
-            this.buttonGetMasterDB.Location = new System.Drawing.Point(152, 112);
-            this.buttonGetMasterDB.Name = "buttonGetMasterDB";
-            this.buttonGetMasterDB.Size = new System.Drawing.Size(101, 29);
-            this.buttonGetMasterDB.TabIndex = 2;
-            this.buttonGetMasterDB.Text = "Migrate";
-            this.buttonGetMasterDB.UseVisualStyleBackColor = true;
-            this.buttonGetMasterDB.Click += new System.EventHandler(this.buttonGetMasterDB_Click);
+            this.buttonMigrate.Location = new System.Drawing.Point(152, 112);
+            this.buttonMigrate.Name = "buttonMigrate";
+            this.buttonMigrate.Size = new System.Drawing.Size(101, 29);
+            this.buttonMigrate.TabIndex = 2;
+            this.buttonMigrate.Text = "Migrate";
+            this.buttonMigrate.UseVisualStyleBackColor = true;
+            this.buttonMigrate.Click += new System.EventHandler(this.buttonMigrate_Click);
             // 
             // ExportMessageLabel
             // 
@@ -543,8 +543,8 @@ namespace WelraVia
 
         public string DestinationStoreName
         {
-            get { return DocType; }
-            set { DocType = value; }
+            get { return _destinationStoreName; }
+            set { _destinationStoreName = value; }
         }
 
         public string SourceOSTPath
@@ -555,8 +555,8 @@ namespace WelraVia
 
         public List<FolderList> folderList
         {
-            get { return _folderPath; }
-            set { _folderPath = value; }
+            get { return _folderList; }
+            set { _folderList = value; }
         }
 
         public NotesSession session1
@@ -606,7 +606,7 @@ namespace WelraVia
             exchangeServer = "";
             _userName = "";
             _password = "";
-            _URL = "";
+            _version = "";
             _host = "";
             InitializeComponent();
         }
@@ -636,8 +636,7 @@ namespace WelraVia
             // Preselects the first entry that starts with "Exchange2013". FindString matches by
             // prefix and the list is in ascending order, so the plain version is chosen before the
             // SP1 entry.
-            int index = cbVersion.FindString("Exchange2013");
-            cbVersion.SelectedIndex = index;
+            cbVersion.SelectedIndex = cbVersion.FindString("Exchange2013");
         }
 
         /// <summary>
@@ -655,74 +654,74 @@ namespace WelraVia
         /// hint. The first matching rule wins and anything unmatched gets index 10, the mailbox
         /// image.
         /// </summary>
-        private int getFolderImage(string iconType, string mailFileName)
+        private int getFolderImage(string folderName, string itemType)
         {
             int Output = 0;
-            if (iconType == this.ProductName)
+            if (folderName == this.ProductName)
             {
                 Output = 0;
             }
-            else if (iconType == "iNotes_Contact" || iconType == "IPM_CONTACTS")
+            else if (folderName == "iNotes_Contact" || folderName == "IPM_CONTACTS")
             {
                 Output = 3;
             }
-            else if (iconType == "iNotes_Task" || iconType == "IPM_TASKS")
+            else if (folderName == "iNotes_Task" || folderName == "IPM_TASKS")
             {
                 Output = 10;
             }
-            else if (iconType == "stationaryfolder")
+            else if (folderName == "stationaryfolder")
             {
                 Output = 9;
             }
-            else if (iconType == "calendarfolder")
+            else if (folderName == "calendarfolder")
             {
                 Output = 7;
             }
-            else if (iconType == "contactsfolder")
+            else if (folderName == "contactsfolder")
             {
                 Output = 5;
             }
-            else if (iconType == "IPM_SENTMAIL")
+            else if (folderName == "IPM_SENTMAIL")
             {
                 Output = 10;
             }
-            else if (iconType == "iNotes_Calendar")
+            else if (folderName == "iNotes_Calendar")
             {
                 Output = 4;
             }
-            else if (iconType == "mailfolder" || mailFileName.Contains("Sent_SENTMAIL") || mailFileName.Contains("Inbox_INBOX"))
+            else if (folderName == "mailfolder" || itemType.Contains("Sent_SENTMAIL") || itemType.Contains("Inbox_INBOX"))
             {
                 Output = 2;
             }
-            else if (iconType == "iwfolder" || mailFileName.Contains("Sent_SENTMAIL") || mailFileName.Contains("Inbox_INBOX"))
+            else if (folderName == "iwfolder" || itemType.Contains("Sent_SENTMAIL") || itemType.Contains("Inbox_INBOX"))
             {
                 Output = 1;
             }
-            else if (iconType == "goalfolder" || mailFileName.Contains("bookmarks.ntf") || mailFileName.Contains("blog_responses.nsf"))
+            else if (folderName == "goalfolder" || itemType.Contains("bookmarks.ntf") || itemType.Contains("blog_responses.nsf"))
             {
                 Output = 8;
             }
-            else if (iconType == "Journal" || mailFileName.Contains("Instructions") || mailFileName.Contains("Journal"))
+            else if (folderName == "Journal" || itemType.Contains("Instructions") || itemType.Contains("Journal"))
             {
                 Output = 6;
             }
-            else if (iconType == "Folder")
+            else if (folderName == "Folder")
             {
                 Output = 10;
             }
-            else if (iconType == "savedsearchfolder" || iconType == "discussion" || iconType == "unix" || mailFileName.Contains("kanban") || mailFileName.Contains("xmlforms"))
+            else if (folderName == "savedsearchfolder" || folderName == "discussion" || folderName == "unix" || itemType.Contains("kanban") || itemType.Contains("xmlforms"))
             {
                 Output = 9;
             }
-            else if (iconType == "inbox")
+            else if (folderName == "inbox")
             {
                 Output = 10;
             }
-            else if (iconType == "deferred_actions")
+            else if (folderName == "deferred_actions")
             {
                 Output = 10;
             }
-            else if (iconType == "IPM_WASTEBASKET")
+            else if (folderName == "IPM_WASTEBASKET")
             {
                 Output = 10;
             }
@@ -825,10 +824,7 @@ namespace WelraVia
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                // getFolderImage gets the display name as iconType and the item
-                                // type as mailFileName. The arguments are passed in that order on
-                                // purpose to match how the icon rules test them.
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 // The search is by key and recursive under headNode, so two
                                 // branches ending in the same relative path resolve to one node.
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
@@ -837,14 +833,14 @@ namespace WelraVia
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         // The item's TreeNode ends on its deepest segment, a new
                                         // node or one that already exists.
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -869,29 +865,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -916,29 +912,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -963,29 +959,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -1010,29 +1006,29 @@ namespace WelraVia
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
 
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -1056,29 +1052,29 @@ namespace WelraVia
                     {
                         folderPath = folderPath.Replace(headNode.Text, "");
                         string[] mailFolder = folderPath.Split(FolderDirectoryStringSeparator);
-                        foreach (string dbName in mailFolder)
+                        foreach (string name in mailFolder)
                         {
-                            if (dbName != "")
+                            if (name != "")
                             {
-                                string displayName = dbName.Replace("$Conflict", "");
+                                string displayName = name.Replace("$Conflict", "");
                                 displayName = displayName.Replace("/", "");
                                 displayName = displayName.Replace("\\", "");
 
                                 fullPath += displayName + FolderDirectoryStringSeparator;
 
-                                int iconPath = getFolderImage(displayName, item.type);
+                                int iconIndex = getFolderImage(displayName, item.type);
                                 System.Windows.Forms.TreeNode[] Match = headNode.Nodes.Find(fullPath, true);
 
                                 if (Match.Length == 0)
                                 {
                                     if (lastFolderNode == null)
                                     {
-                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = headNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                     else
                                     {
-                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconPath, iconPath);
+                                        lastFolderNode = lastFolderNode.Nodes.Add(fullPath, displayName, iconIndex, iconIndex);
                                         item.TreeNode = lastFolderNode;
                                     }
                                 }
@@ -1143,10 +1139,10 @@ namespace WelraVia
             }
             else
             {
-                if (string.IsNullOrEmpty(tbodydays.Text))
+                if (string.IsNullOrEmpty(textBoxHost.Text))
                 {
                     MessageBox.Show(this, "Please enter online Email address.", "Login Failed :(", MessageBoxButtons.OK);
-                    tbodydays.Focus();
+                    textBoxHost.Focus();
                     return;
                 }
 
@@ -1179,7 +1175,7 @@ namespace WelraVia
 
                 exchangeStatusLabel.Text = "Logging in..";
 
-                CheckLogin(UserTextBox.Text, PasswordTextBox.Text, cbVersion.Text, tbodydays.Text);
+                CheckLogin(UserTextBox.Text, PasswordTextBox.Text, cbVersion.Text, textBoxHost.Text);
 
                 Cursor = Cursors.Default;
 
@@ -1216,14 +1212,13 @@ namespace WelraVia
             }
         }
 
-        private void CheckLogin(string user, string password, string version, string tbodays)
+        private void CheckLogin(string user, string password, string version, string host)
         {
             _userName = user;
             _password = password;
-            // _URL holds the Exchange version name, not a URL. Connect passes it to
-            // GetExchangeVersion.
-            _URL = version;
-            _host = tbodays;
+            // Connect passes the version name to GetExchangeVersion.
+            _version = version;
+            _host = host;
             _isLoggedIn = false;
             exchangeServer = "";
             // The login runs on its own thread while the UI thread pumps messages every 100 ms.
@@ -1289,7 +1284,7 @@ namespace WelraVia
 
                 if (_loginType == "Normal")
                 {
-                    ExchangeVersion exchangeVersion = GetExchangeVersion(_URL);
+                    ExchangeVersion exchangeVersion = GetExchangeVersion(_version);
 
                     exservices = new ExchangeService(exchangeVersion);
                     exservices.UseDefaultCredentials = false;
@@ -1366,7 +1361,7 @@ namespace WelraVia
             if (radioButtonDomain.Checked)
             {
                 label2.Enabled = false;
-                tbodydays.Enabled = false;
+                textBoxHost.Enabled = false;
                 label1.Enabled = false;
                 cbVersion.Enabled = false;
                 // The Office365 radio button sets _loginType to "Office365" and its unchecked
@@ -1376,7 +1371,7 @@ namespace WelraVia
             else
             {
                 label2.Enabled = true;
-                tbodydays.Enabled = true;
+                textBoxHost.Enabled = true;
                 label1.Enabled = true;
                 cbVersion.Enabled = true;
                 _loginType = "Normal";
@@ -1393,16 +1388,16 @@ namespace WelraVia
         }
 
         /// <summary>
-        /// Returns the Checked state of the first tracked node whose FullPath equals Val, or false
+        /// Returns the Checked state of the first tracked node whose FullPath equals fullPath, or false
         /// if none matches or the list is empty.
         /// </summary>
-        private bool GetSelectedNodes(string Val)
+        private bool IsNodeChecked(string fullPath)
         {
             bool isChecked = false;
 
             foreach (System.Windows.Forms.TreeNode n in _checkedNode)
             {
-                if (n.FullPath == Val)
+                if (n.FullPath == fullPath)
                 {
                     if (n.Checked)
                     {
@@ -1500,8 +1495,8 @@ namespace WelraVia
         public string GetFormNumber()
         {
             byte[] bytes = Guid.NewGuid().ToByteArray();
-            uint MyNumber = BitConverter.ToUInt32(bytes, 0) ^ BitConverter.ToUInt32(bytes, 4) ^ BitConverter.ToUInt32(bytes, 8) ^ BitConverter.ToUInt32(bytes, 12);
-            return MyNumber.ToString("X");
+            uint number = BitConverter.ToUInt32(bytes, 0) ^ BitConverter.ToUInt32(bytes, 4) ^ BitConverter.ToUInt32(bytes, 8) ^ BitConverter.ToUInt32(bytes, 12);
+            return number.ToString("X");
         }
 
         /// <summary>
@@ -1509,7 +1504,7 @@ namespace WelraVia
         /// contact, adds $FILE attachments, then hands it to the EWS overload. An item that fails
         /// is skipped and the progress bar still moves on.
         /// </summary>
-        private void Contact2Exchange(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void Contact2Exchange(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
             try
             {
@@ -1842,20 +1837,20 @@ namespace WelraVia
                                         // Attachments are extracted into a per-item folder named
                                         // tempPath plus the 1-based entry index, so tempPath must
                                         // end with a separator to form "...\3" rather than "...3".
-                                        string strEmlFilePath = tempPath + i.ToString();
-                                        System.IO.Directory.CreateDirectory(strEmlFilePath);
+                                        string attachmentFolder = tempPath + i.ToString();
+                                        System.IO.Directory.CreateDirectory(attachmentFolder);
 
-                                        string emlFileName = GetAttachmentFilePath(strEmlFilePath, fileNames[0].ToString());
-                                        if (emlFileName == null)
+                                        string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                        if (attachmentFile == null)
                                         {
                                             continue;
                                         }
 
-                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
 
                                         try
                                         {
-                                            contact.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
+                                            contact.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(attachmentFile));
                                         }
                                         catch
                                         {
@@ -1864,7 +1859,7 @@ namespace WelraVia
                                 }
                             }
 
-                            Contact2Exchange(folderPath.Id, contact);
+                            Contact2Exchange(targetFolder.Id, contact);
                         }
                         catch (Exception)
                         {
@@ -1976,10 +1971,10 @@ namespace WelraVia
                         contact.AssistantName = assistant;
                     }
 
-                    string business = src.PersonalInfo.BusinessHomePage;
-                    if (!string.IsNullOrEmpty(business))
+                    string businessHomePage = src.PersonalInfo.BusinessHomePage;
+                    if (!string.IsNullOrEmpty(businessHomePage))
                     {
-                        contact.BusinessHomePage = business;
+                        contact.BusinessHomePage = businessHomePage;
                     }
                     string spouse = src.PersonalInfo.SpouseName;
                     if (!string.IsNullOrEmpty(spouse))
@@ -2025,10 +2020,10 @@ namespace WelraVia
                     {
                         homeaddress.Street = homestreet;
                     }
-                    string WorkStreetAddress = src.PhysicalAddresses.WorkAddress.Address;
-                    if (!string.IsNullOrEmpty(WorkStreetAddress))
+                    string workStreetAddress = src.PhysicalAddresses.WorkAddress.Address;
+                    if (!string.IsNullOrEmpty(workStreetAddress))
                     {
-                        workaddress.Street = WorkStreetAddress;
+                        workaddress.Street = workStreetAddress;
                     }
                     string workcity = src.PhysicalAddresses.WorkAddress.City;
                     if (!string.IsNullOrEmpty(workcity))
@@ -2098,42 +2093,42 @@ namespace WelraVia
                 try
                 {
                     bool email1Status = false;
-                    string e1 = src.ElectronicAddresses.Email1.DisplayName;
-                    if (!string.IsNullOrEmpty(e1))
+                    string email1Name = src.ElectronicAddresses.Email1.DisplayName;
+                    if (!string.IsNullOrEmpty(email1Name))
                     {
-                        email1.Name = e1;
+                        email1.Name = email1Name;
                         email1Status = true;
                     }
-                    string e2 = src.ElectronicAddresses.Email1.EmailAddress;
-                    if (!string.IsNullOrEmpty(e2))
+                    string email1Address = src.ElectronicAddresses.Email1.EmailAddress;
+                    if (!string.IsNullOrEmpty(email1Address))
                     {
-                        email1.Address = e2;
+                        email1.Address = email1Address;
                         email1Status = true;
                     }
                     bool email2Status = false;
-                    string e3 = src.ElectronicAddresses.Email2.DisplayName;
-                    if (!string.IsNullOrEmpty(e3))
+                    string email2Name = src.ElectronicAddresses.Email2.DisplayName;
+                    if (!string.IsNullOrEmpty(email2Name))
                     {
-                        email2.Name = e3;
+                        email2.Name = email2Name;
                         email2Status = true;
                     }
-                    string e4 = src.ElectronicAddresses.Email2.EmailAddress;
-                    if (!string.IsNullOrEmpty(e4))
+                    string email2Address = src.ElectronicAddresses.Email2.EmailAddress;
+                    if (!string.IsNullOrEmpty(email2Address))
                     {
-                        email2.Address = e4;
+                        email2.Address = email2Address;
                         email2Status = true;
                     }
                     bool email3Status = false;
-                    string e5 = src.ElectronicAddresses.Email3.DisplayName;
-                    if (!string.IsNullOrEmpty(e5))
+                    string email3Name = src.ElectronicAddresses.Email3.DisplayName;
+                    if (!string.IsNullOrEmpty(email3Name))
                     {
-                        email3.Name = e5;
+                        email3.Name = email3Name;
                         email3Status = true;
                     }
-                    string e6 = src.ElectronicAddresses.Email3.EmailAddress;
-                    if (!string.IsNullOrEmpty(e6))
+                    string email3Address = src.ElectronicAddresses.Email3.EmailAddress;
+                    if (!string.IsNullOrEmpty(email3Address))
                     {
-                        email3.Address = e6;
+                        email3.Address = email3Address;
                         email3Status = true;
                     }
 
@@ -2157,10 +2152,10 @@ namespace WelraVia
 
                 try
                 {
-                    string assis = src.Telephones.AssistantTelephoneNumber;
-                    if (!string.IsNullOrEmpty(assis))
+                    string assistantNumber = src.Telephones.AssistantTelephoneNumber;
+                    if (!string.IsNullOrEmpty(assistantNumber))
                     {
-                        contact.PhoneNumbers[PhoneNumberKey.AssistantPhone] = assis;
+                        contact.PhoneNumbers[PhoneNumberKey.AssistantPhone] = assistantNumber;
                     }
                     string businessPhone2Number = src.Telephones.Business2TelephoneNumber;
                     if (!string.IsNullOrEmpty(businessPhone2Number))
@@ -2217,10 +2212,10 @@ namespace WelraVia
                     {
                         contact.PhoneNumbers[PhoneNumberKey.MobilePhone] = mobilePhoneNumber;
                     }
-                    string otherPhoneNUmber = src.Telephones.OtherTelephoneNumber;
-                    if (!string.IsNullOrEmpty(otherPhoneNUmber))
+                    string otherPhoneNumber = src.Telephones.OtherTelephoneNumber;
+                    if (!string.IsNullOrEmpty(otherPhoneNumber))
                     {
-                        contact.PhoneNumbers[PhoneNumberKey.OtherTelephone] = otherPhoneNUmber;
+                        contact.PhoneNumbers[PhoneNumberKey.OtherTelephone] = otherPhoneNumber;
                     }
                     string pagerNumber = src.Telephones.PagerTelephoneNumber;
                     if (!string.IsNullOrEmpty(pagerNumber))
@@ -2232,10 +2227,10 @@ namespace WelraVia
                     {
                         contact.PhoneNumbers[PhoneNumberKey.PrimaryPhone] = primaryNumber;
                     }
-                    string radioNYumber = src.Telephones.RadioTelephoneNumber;
-                    if (!string.IsNullOrEmpty(radioNYumber))
+                    string radioNumber = src.Telephones.RadioTelephoneNumber;
+                    if (!string.IsNullOrEmpty(radioNumber))
                     {
-                        contact.PhoneNumbers[PhoneNumberKey.RadioPhone] = radioNYumber;
+                        contact.PhoneNumbers[PhoneNumberKey.RadioPhone] = radioNumber;
                     }
                     string telexNumber = src.Telephones.TelexNumber;
                     if (!string.IsNullOrEmpty(telexNumber))
@@ -2378,8 +2373,7 @@ namespace WelraVia
             try
             {
                 Microsoft.Exchange.WebServices.Data.Task task = new Microsoft.Exchange.WebServices.Data.Task(service);
-                Aspose.Email.Mapi.MapiTask mTask = new Aspose.Email.Mapi.MapiTask();
-                mTask = (Aspose.Email.Mapi.MapiTask)src.ToMapiMessageItem();
+                Aspose.Email.Mapi.MapiTask mTask = (Aspose.Email.Mapi.MapiTask)src.ToMapiMessageItem();
 
                 try
                 {
@@ -2587,19 +2581,17 @@ namespace WelraVia
                     }
                 }
 
-                var rootFolder = folder;
-                return rootFolder;
+                return folder;
             }
             catch (Exception)
             {
-                var rootFolder = (Microsoft.Exchange.WebServices.Data.Folder)null;
-                return rootFolder;
+                return null;
             }
         }
 
         /// <summary>
         /// The Inbox fallback applies only if CreateFolder throws. A null return from CreateFolder
-        /// is passed through, and callers then fail on folderPath.Id.
+        /// is passed through, and callers then fail on targetFolder.Id.
         /// </summary>
         private Microsoft.Exchange.WebServices.Data.Folder GetExchangeFolder(string path, string FolderType)
         {
@@ -2764,7 +2756,7 @@ namespace WelraVia
                             groupBox1.Enabled = true;
                             groupBoxPlan.Enabled = true;
                             ExportMessageProgressBar.Value = 0;
-                            buttonGetMasterDB.Text = "Migrate";
+                            buttonMigrate.Text = "Migrate";
 
                             panel1.Visible = false;
                             loadingCircle1.Active = false;
@@ -2783,7 +2775,7 @@ namespace WelraVia
                         groupBox1.Enabled = true;
                         groupBoxPlan.Enabled = true;
                         ExportMessageProgressBar.Value = 0;
-                        buttonGetMasterDB.Text = "Migrate";
+                        buttonMigrate.Text = "Migrate";
 
                         panel1.Visible = false;
                         loadingCircle1.Active = false;
@@ -2867,7 +2859,7 @@ namespace WelraVia
         /// Exports one Notes view as tasks, taking Subject, StartDateTime and DueDateTime from the
         /// document items.
         /// </summary>
-        private void Task2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void Task2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
             try
             {
@@ -2982,20 +2974,20 @@ namespace WelraVia
                                         object[] fileNames = (object[])attachItem.Values;
                                         attachmentNames = attachmentNames + fileNames[0].ToString() + ";";
 
-                                        string emlPath = tempPath + i.ToString();
-                                        System.IO.Directory.CreateDirectory(emlPath);
+                                        string attachmentFolder = tempPath + i.ToString();
+                                        System.IO.Directory.CreateDirectory(attachmentFolder);
 
-                                        string emlFileName = GetAttachmentFilePath(emlPath, fileNames[0].ToString());
-                                        if (emlFileName == null)
+                                        string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                        if (attachmentFile == null)
                                         {
                                             continue;
                                         }
 
-                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
 
                                         try
                                         {
-                                            task.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
+                                            task.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(attachmentFile));
                                         }
                                         catch
                                         {
@@ -3004,7 +2996,7 @@ namespace WelraVia
                                 }
                             }
 
-                            Task2Exchange(folderPath.Id, task);
+                            Task2Exchange(targetFolder.Id, task);
                         }
                         catch
                         {
@@ -3035,7 +3027,7 @@ namespace WelraVia
         /// Exports one Notes view as appointments using the Body, Location, Subject, StartDateTime
         /// and EndDateTime items, plus $FILE attachments.
         /// </summary>
-        private void Calendar2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void Calendar2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
             try
             {
@@ -3135,20 +3127,20 @@ namespace WelraVia
                                         object[] fileNames = (object[])item.Values;
                                         attachmentNames = attachmentNames + fileNames[0].ToString() + ";";
 
-                                        string emlPath = tempPath + i.ToString();
-                                        System.IO.Directory.CreateDirectory(emlPath);
+                                        string attachmentFolder = tempPath + i.ToString();
+                                        System.IO.Directory.CreateDirectory(attachmentFolder);
 
-                                        string emlFileName = GetAttachmentFilePath(emlPath, fileNames[0].ToString());
-                                        if (emlFileName == null)
+                                        string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                        if (attachmentFile == null)
                                         {
                                             continue;
                                         }
 
-                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                        doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
 
                                         try
                                         {
-                                            calendar.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(emlFileName));
+                                            calendar.Attachments.Add(fileNames[0].ToString(), System.IO.File.ReadAllBytes(attachmentFile));
                                         }
                                         catch
                                         {
@@ -3157,7 +3149,7 @@ namespace WelraVia
                                 }
                             }
 
-                            Calendar2Exchange(folderPath.Id, calendar);
+                            Calendar2Exchange(targetFolder.Id, calendar);
                         }
                         catch
                         {
@@ -3199,15 +3191,15 @@ namespace WelraVia
                     NotesDocument note = database.CreateDocument();
                     note.CopyItem(doc.GetFirstItem("Body"), "Body");
 
-                    string dxlExport = exportersForBody.Export((object)note);
+                    string dxlExport = exportersForBody.Export(note);
                     // Empty <item> elements are dropped before the line split, so the reader sees
                     // no blank item values.
                     dxlExport = dxlExport.Replace("<item></item>", "");
                     string[] stringSeparators = new string[] { "\n" };
-                    string[] strResulttokens = dxlExport.Split(stringSeparators, StringSplitOptions.None);
+                    string[] lines = dxlExport.Split(stringSeparators, StringSplitOptions.None);
 
                     TextProcessing.TextCleaner reader = new TextProcessing.TextCleaner();
-                    dxlfiledataobject ss = reader.ParseDxl(strResulttokens);
+                    dxlfiledataobject dxlData = reader.ParseDxl(lines);
 
                     try
                     {
@@ -3217,9 +3209,9 @@ namespace WelraVia
                     {
                     }
 
-                    if (ss != null && ss.dxldata != null)
+                    if (dxlData != null && dxlData.dxldata != null)
                     {
-                        foreach (NodeDataValue nd in ss.dxldata)
+                        foreach (NodeDataValue nd in dxlData.dxldata)
                         {
                             if (nd.Key == "Body")
                             {
@@ -3244,7 +3236,7 @@ namespace WelraVia
         /// </summary>
         private List<NSFEmailAddress> nsfEmail(object obj)
         {
-            List<NSFEmailAddress> EmailL = new List<NSFEmailAddress>();
+            List<NSFEmailAddress> addresses = new List<NSFEmailAddress>();
 
             string email1 = "";
 
@@ -3254,18 +3246,17 @@ namespace WelraVia
             }
             try
             {
-                Type tt = obj.GetType();
-                object[] senderVales = (object[])obj;
-                if (senderVales.Count() > 0)
+                object[] values = (object[])obj;
+                if (values.Count() > 0)
                 {
-                    foreach (object ss in senderVales)
+                    foreach (object value in values)
                     {
-                        email1 = ss.ToString();
+                        email1 = value.ToString();
 
                         if (!string.IsNullOrEmpty(email1))
                         {
-                            NSFEmailAddress SingleEmail = new NSFEmailAddress();
-                            SingleEmail.DisplayString = email1;
+                            NSFEmailAddress address = new NSFEmailAddress();
+                            address.DisplayString = email1;
 
                             try
                             {
@@ -3294,16 +3285,16 @@ namespace WelraVia
                                     }
                                 }
 
-                                MailAddress mm = new MailAddress(email1);
+                                MailAddress mailAddress = new MailAddress(email1);
 
-                                SingleEmail.Address = mm.Address;
-                                SingleEmail.Name = mm.DisplayName;
+                                address.Address = mailAddress.Address;
+                                address.Name = mailAddress.DisplayName;
 
                                 // MailAddress gives an empty DisplayName for bare addresses, so
                                 // the address doubles as the name.
-                                if (String.IsNullOrEmpty(mm.DisplayName))
+                                if (String.IsNullOrEmpty(mailAddress.DisplayName))
                                 {
-                                    SingleEmail.Name = mm.Address;
+                                    address.Name = mailAddress.Address;
                                 }
                             }
                             catch
@@ -3324,14 +3315,14 @@ namespace WelraVia
                                 // Address and Name are set together only after a successful parse,
                                 // so both empty means the parse failed. The cleaned text becomes
                                 // the visible name.
-                                if (string.IsNullOrEmpty(SingleEmail.Address) && string.IsNullOrEmpty(SingleEmail.Name))
+                                if (string.IsNullOrEmpty(address.Address) && string.IsNullOrEmpty(address.Name))
                                 {
-                                    SingleEmail.Name = email1;
-                                    SingleEmail.DisplayString = email1;
+                                    address.Name = email1;
+                                    address.DisplayString = email1;
                                 }
                             }
 
-                            EmailL.Add(SingleEmail);
+                            addresses.Add(address);
                         }
                     }
                 }
@@ -3340,12 +3331,12 @@ namespace WelraVia
             {
             }
 
-            return EmailL;
+            return addresses;
         }
 
-        private void MessageString2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder folderPath)
+        private void MessageString2ExchangeMessage(string strNotesViewName, Microsoft.Exchange.WebServices.Data.Folder targetFolder)
         {
-            string strbodytype = "html";
+            string bodyType = "html";
 
             int iCnt = 0;
 
@@ -3354,7 +3345,7 @@ namespace WelraVia
                 if (database != null)
                 {
                     NotesView view = database.GetView(strNotesViewName);
-                    List<AttachmentList> Attachmentfilepath = new List<AttachmentList>();
+                    List<AttachmentList> attachmentFiles = new List<AttachmentList>();
                     NotesViewEntryCollection NC = view.AllEntries;
 
                     if (TreeViewNotesDB.InvokeRequired)
@@ -3411,7 +3402,7 @@ namespace WelraVia
                             break;
                         }
 
-                        string Text = "";
+                        string bodyText = "";
                         string htmlBody = "";
                         string plainText = "";
                         string strPlainBody = "";
@@ -3432,7 +3423,7 @@ namespace WelraVia
 
                                     if (richTextBody != null)
                                     {
-                                        if (richTextBody.ContentType.ToLower().ToString() == "multipart")
+                                        if (richTextBody.ContentType.ToLower() == "multipart")
                                         {
                                             NotesMIMEEntity next = null;
                                             // Walks the MIME tree depth-first without recursion:
@@ -3444,7 +3435,7 @@ namespace WelraVia
                                             {
                                                 if (child.Encoding.ToString() == "EncLATIN_1")
                                                 {
-                                                    if (child.ContentSubType.ToLower().ToString() == "html")
+                                                    if (child.ContentSubType.ToLower() == "html")
                                                     {
                                                         htmlBody = child.ContentAsText;
                                                         htmlBody = base64Decode(htmlBody);
@@ -3458,7 +3449,7 @@ namespace WelraVia
                                                     }
                                                     else
                                                     {
-                                                        if (child.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (child.ContentSubType.ToLower() == "plain")
                                                         {
                                                             htmlBody = child.ContentAsText;
                                                             plainText = plainText + base64Decode(htmlBody);
@@ -3467,7 +3458,7 @@ namespace WelraVia
                                                 }
                                                 else
                                                 {
-                                                    if (child.ContentSubType.ToLower().ToString() == "html")
+                                                    if (child.ContentSubType.ToLower() == "html")
                                                     {
                                                         htmlBody = child.ContentAsText;
                                                         htmlBody = htmlBody.Replace("charset=us-ascii", "charset=UTF-8");
@@ -3477,7 +3468,7 @@ namespace WelraVia
                                                     }
                                                     else
                                                     {
-                                                        if (child.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (child.ContentSubType.ToLower() == "plain")
                                                         {
                                                             plainText = plainText + child.ContentAsText;
                                                         }
@@ -3508,7 +3499,7 @@ namespace WelraVia
                                             {
                                                 try
                                                 {
-                                                    if (richTextBody.ContentSubType.ToLower().ToString() == "html")
+                                                    if (richTextBody.ContentSubType.ToLower() == "html")
                                                     {
                                                         htmlBody = richTextBody.ContentAsText;
                                                         htmlBody = base64Decode(htmlBody);
@@ -3520,7 +3511,7 @@ namespace WelraVia
                                                     }
                                                     else
                                                     {
-                                                        if (richTextBody.ContentSubType.ToLower().ToString() == "plain")
+                                                        if (richTextBody.ContentSubType.ToLower() == "plain")
                                                         {
                                                             htmlBody = richTextBody.ContentAsText;
                                                             plainText = plainText + base64Decode(htmlBody);
@@ -3535,11 +3526,11 @@ namespace WelraVia
                                             {
                                                 try
                                                 {
-                                                    if (richTextBody.ContentSubType.ToLower().ToString() == "html")
+                                                    if (richTextBody.ContentSubType.ToLower() == "html")
                                                     {
                                                         strHtmlBody = richTextBody.ContentAsText;
                                                     }
-                                                    else if (richTextBody.ContentSubType.ToLower().ToString() == "plain")
+                                                    else if (richTextBody.ContentSubType.ToLower() == "plain")
                                                     {
                                                         plainText = plainText + richTextBody.ContentAsText;
                                                     }
@@ -3579,7 +3570,7 @@ namespace WelraVia
                                         }
                                     }
 
-                                    Text = strHtmlBody;
+                                    bodyText = strHtmlBody;
                                     strPlainBody = plainText;
                                 }
                             }
@@ -3595,13 +3586,13 @@ namespace WelraVia
                         NotesViewEntry NE = NC.GetNthEntry(i);
 
                         string strSubject = "";
-                        string Recepiantlist = "";
+                        string attachmentNames = "";
                         List<NSFEmailAddress> fromAddress = null;
                         List<NSFEmailAddress> toAddress = null;
                         List<NSFEmailAddress> ccAddress = null;
                         List<NSFEmailAddress> bccAddress = null;
 
-                        object strCreationTime = null;
+                        object receivedItemText = null;
                         string ReceivedDate = "";
 
                         if (NE != null)
@@ -3620,7 +3611,7 @@ namespace WelraVia
 
                                 // The Received item text is passed on as ExtraHeaderTags and
                                 // becomes one custom header per value in CreateIMailMessage.
-                                strCreationTime = doc.GetReceivedItemText();
+                                receivedItemText = doc.GetReceivedItemText();
 
                                 // Falls back to $MessageDate when PostedDate is missing, for
                                 // example on drafts or memos that were never sent.
@@ -3629,9 +3620,9 @@ namespace WelraVia
                                     ReceivedDate = GetAspItemValues(doc.GetItemValue("$MessageDate"));
                                 }
 
-                                Recepiantlist = "";
+                                attachmentNames = "";
 
-                                Attachmentfilepath = new List<AttachmentList>();
+                                attachmentFiles = new List<AttachmentList>();
                                 if (doc.HasEmbedded)
                                 {
                                     object[] attachments = (object[])doc.Items;
@@ -3641,29 +3632,29 @@ namespace WelraVia
                                         {
                                             object[] fileNames = (object[])item.Values;
 
-                                            // Despite its name, Recepiantlist gathers attachment
-                                            // names separated by ";". It is not read afterwards.
-                                            Recepiantlist = Recepiantlist + fileNames[0].ToString() + ";";
+                                            // attachmentNames gathers the names separated by ";".
+                                            // It is not read afterwards.
+                                            attachmentNames = attachmentNames + fileNames[0].ToString() + ";";
                                             string orgFileName = fileNames[0].ToString();
 
-                                            string emlPath = tempPath + i.ToString();
-                                            System.IO.Directory.CreateDirectory(emlPath);
+                                            string attachmentFolder = tempPath + i.ToString();
+                                            System.IO.Directory.CreateDirectory(attachmentFolder);
 
                                             // GetAttachmentFilePath rejects names that reduce to
                                             // nothing, "." or "..". Such attachments are skipped,
                                             // not extracted.
-                                            string emlFileName = GetAttachmentFilePath(emlPath, fileNames[0].ToString());
-                                            if (emlFileName == null)
+                                            string attachmentFile = GetAttachmentFilePath(attachmentFolder, fileNames[0].ToString());
+                                            if (attachmentFile == null)
                                             {
                                                 continue;
                                             }
 
-                                            AttachmentList atFilePath = new AttachmentList();
-                                            atFilePath.fileName = orgFileName;
-                                            atFilePath.filepath = emlFileName;
-                                            Attachmentfilepath.Add(atFilePath);
+                                            AttachmentList attachment = new AttachmentList();
+                                            attachment.fileName = orgFileName;
+                                            attachment.filepath = attachmentFile;
+                                            attachmentFiles.Add(attachment);
 
-                                            doc.GetAttachment(fileNames[0].ToString()).ExtractFile(emlFileName);
+                                            doc.GetAttachment(fileNames[0].ToString()).ExtractFile(attachmentFile);
                                         }
                                     }
                                 }
@@ -3677,33 +3668,33 @@ namespace WelraVia
 
                         // Any HTML body wins over plain text. The replacements drop empty font
                         // tags and stray charset declarations and normalise <br> to <br />.
-                        if (!string.IsNullOrEmpty(Text))
+                        if (!string.IsNullOrEmpty(bodyText))
                         {
-                            strbodytype = "html";
-                            Text = Text.Replace("</font>\r\n&#8203;", "");
-                            Text = Text.Replace("content=\"text-html; charset=us-ascii\">", "");
-                            Text = Text.Replace("charset=us-ascii", "");
-                            Text = Text.Replace("</img>", "");
-                            Text = Text.Replace("<font size=\"1\"></font>", "");
-                            Text = Text.Replace("<br>", "<br />");
-                            Text = Text.Replace("<font size=1></font>", "");
+                            bodyType = "html";
+                            bodyText = bodyText.Replace("</font>\r\n&#8203;", "");
+                            bodyText = bodyText.Replace("content=\"text-html; charset=us-ascii\">", "");
+                            bodyText = bodyText.Replace("charset=us-ascii", "");
+                            bodyText = bodyText.Replace("</img>", "");
+                            bodyText = bodyText.Replace("<font size=\"1\"></font>", "");
+                            bodyText = bodyText.Replace("<br>", "<br />");
+                            bodyText = bodyText.Replace("<font size=1></font>", "");
 
-                            Text = Text.Replace("<font size=\"2\"></font>", "");
-                            Text = Text.Replace("<font size=2></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"2\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=2></font>", "");
 
-                            Text = Text.Replace("<font size=\"3\"></font>", "");
-                            Text = Text.Replace("<font size=3></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"3\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=3></font>", "");
 
-                            Text = Text.Replace("<font size=\"4\"></font>", "");
-                            Text = Text.Replace("<font size=4></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"4\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=4></font>", "");
 
-                            Text = Text.Replace("<font size=\"5\"></font>", "");
-                            Text = Text.Replace("<font size=5></font>", "");
+                            bodyText = bodyText.Replace("<font size=\"5\"></font>", "");
+                            bodyText = bodyText.Replace("<font size=5></font>", "");
                         }
                         else
                         {
-                            strbodytype = "text";
-                            Text = strPlainBody;
+                            bodyType = "text";
+                            bodyText = strPlainBody;
                         }
 
                         try
@@ -3711,12 +3702,12 @@ namespace WelraVia
                             // Every message is written to one fixed temp file name and deleted
                             // after upload. Two exports running at once would overwrite each
                             // other's file.
-                            string eMLPath = tempPath + "5353534534.eml";
+                            string emlPath = tempPath + "5353534534.eml";
 
-                            CreateIMailMessage(eMLPath, "", Text, strbodytype, Attachmentfilepath, fromAddress, toAddress, ccAddress, bccAddress, ReceivedDate, strSubject, strCreationTime);
-                            Email2Exchange(folderPath.Id, eMLPath);
+                            CreateIMailMessage(emlPath, "", bodyText, bodyType, attachmentFiles, fromAddress, toAddress, ccAddress, bccAddress, ReceivedDate, strSubject, receivedItemText);
+                            Email2Exchange(targetFolder.Id, emlPath);
 
-                            System.IO.File.Delete(eMLPath);
+                            System.IO.File.Delete(emlPath);
                         }
                         catch
                         {
@@ -3764,8 +3755,8 @@ namespace WelraVia
         /// </summary>
         private string base64Decode(string input)
         {
-            byte[] intypetoByte = System.Convert.FromBase64String(input);
-            return System.Text.Encoding.UTF8.GetString(intypetoByte);
+            byte[] bytes = System.Convert.FromBase64String(input);
+            return System.Text.Encoding.UTF8.GetString(bytes);
         }
 
         /// <summary>
@@ -3783,21 +3774,19 @@ namespace WelraVia
             }
             try
             {
-                Type tt = obj.GetType();
+                object[] values = (object[])obj;
 
-                object[] senderVales = (object[])obj;
-
-                if (senderVales.Count() != 0)
+                if (values.Count() != 0)
                 {
-                    if (senderVales.Count() == 1)
+                    if (values.Count() == 1)
                     {
-                        output = senderVales[0].ToString();
+                        output = values[0].ToString();
                     }
                     else
                     {
                         // Elements are cast to string, so a multi-value item of numbers or dates
                         // throws and the whole result falls back to "".
-                        foreach (string item in senderVales)
+                        foreach (string item in values)
                         {
                             output = output + item + ";";
                         }
@@ -3837,10 +3826,8 @@ namespace WelraVia
                 return null;
             }
 
-            Type tt = obj.GetType();
-
-            object[] headerVales = (object[])obj;
-            foreach (object item in headerVales)
+            object[] values = (object[])obj;
+            foreach (object item in values)
             {
                 headerlist.Add(item.ToString());
             }
@@ -3854,9 +3841,9 @@ namespace WelraVia
         /// HTML body part. Each block fails alone. savepath is always returned, even if the file
         /// was never written.
         /// </summary>
-        private string CreateIMailMessage(string savepath, string FileName, string BodyText, string type, List<AttachmentList> attachmentFilePath, List<NSFEmailAddress> frmList, List<NSFEmailAddress> toAddress, List<NSFEmailAddress> ccAddress, List<NSFEmailAddress> bccAddress, string date, string subject, object ExtraHeaderTags)
+        private string CreateIMailMessage(string savepath, string FileName, string BodyText, string type, List<AttachmentList> attachments, List<NSFEmailAddress> fromAddress, List<NSFEmailAddress> toAddress, List<NSFEmailAddress> ccAddress, List<NSFEmailAddress> bccAddress, string date, string subject, object ExtraHeaderTags)
         {
-            string fName = "";
+            string attachmentFileName = "";
 
             try
             {
@@ -3877,13 +3864,13 @@ namespace WelraVia
                                 // too, so unparseable Notes names still appear in the header.
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.To.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.To.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.To.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.To.Add(mailbox);
                                 }
                             }
                         }
@@ -3904,13 +3891,13 @@ namespace WelraVia
                             {
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.Cc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.Cc.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.Cc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.Cc.Add(mailbox);
                                 }
                             }
                         }
@@ -3931,13 +3918,13 @@ namespace WelraVia
                             {
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.Bcc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.Bcc.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.Bcc.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.Bcc.Add(mailbox);
                                 }
                             }
                         }
@@ -3947,24 +3934,24 @@ namespace WelraVia
                     }
                 }
 
-                if (frmList != null)
+                if (fromAddress != null)
                 {
                     try
                     {
                         entity.From = new AddressList();
-                        foreach (NSFEmailAddress Address in frmList)
+                        foreach (NSFEmailAddress Address in fromAddress)
                         {
                             if (Address != null)
                             {
                                 if (string.IsNullOrEmpty(Address.Address))
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Name);
-                                    entity.From.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Name);
+                                    entity.From.Add(mailbox);
                                 }
                                 else
                                 {
-                                    MailboxAddress mAddress0 = new MailboxAddress(Address.Name, Address.Address);
-                                    entity.From.Add(mAddress0);
+                                    MailboxAddress mailbox = new MailboxAddress(Address.Name, Address.Address);
+                                    entity.From.Add(mailbox);
                                 }
                             }
                         }
@@ -3991,8 +3978,7 @@ namespace WelraVia
 
                 try
                 {
-                    List<string> CustomHeaders = null;
-                    CustomHeaders = XCustomHeaders(ExtraHeaderTags);
+                    List<string> CustomHeaders = XCustomHeaders(ExtraHeaderTags);
                     // A null list from XCustomHeaders throws here and the catch skips all custom
                     // headers.
                     foreach (string Header in CustomHeaders)
@@ -4012,20 +3998,20 @@ namespace WelraVia
                     // attachments, so it is the last part.
                     entity.ContentType = MediaType_enum.Multipart_mixed;
 
-                    if (attachmentFilePath.Count != 0)
+                    if (attachments.Count != 0)
                     {
-                        foreach (AttachmentList att in attachmentFilePath)
+                        foreach (AttachmentList att in attachments)
                         {
                             if (att != null)
                             {
-                                fName = Path.GetFileName(att.filepath);
+                                attachmentFileName = Path.GetFileName(att.filepath);
 
-                                MimeEntity alternative = entity.ChildEntities.Add();
-                                alternative.ContentType = MediaType_enum.Application_octet_stream;
-                                alternative.ContentDisposition = ContentDisposition_enum.Attachment;
-                                alternative.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
-                                alternative.ContentDisposition_FileName = fName;
-                                alternative.DataFromFile(att.filepath);
+                                MimeEntity attachmentPart = entity.ChildEntities.Add();
+                                attachmentPart.ContentType = MediaType_enum.Application_octet_stream;
+                                attachmentPart.ContentDisposition = ContentDisposition_enum.Attachment;
+                                attachmentPart.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+                                attachmentPart.ContentDisposition_FileName = attachmentFileName;
+                                attachmentPart.DataFromFile(att.filepath);
                             }
                         }
                     }
@@ -4035,25 +4021,25 @@ namespace WelraVia
                 }
                 try
                 {
-                    MimeEntity alternative1 = entity.ChildEntities.Add();
+                    MimeEntity bodyPart = entity.ChildEntities.Add();
                     // Only "text" and "html" fill the body part. Any other type leaves an empty
                     // child entity.
                     if (type == "text")
                     {
-                        alternative1.ContentType = MediaType_enum.Text_plain;
-                        alternative1.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        alternative1.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyPart.ContentType = MediaType_enum.Text_plain;
+                        bodyPart.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyPart.ContentDisposition = ContentDisposition_enum.Inline;
 
-                        alternative1.DataText = BodyText;
+                        bodyPart.DataText = BodyText;
                     }
                     else
                     {
                         if (type == "html")
                         {
-                            alternative1.ContentType = MediaType_enum.Text_html;
-                            alternative1.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                            alternative1.ContentDisposition = ContentDisposition_enum.Inline;
-                            alternative1.DataText = BodyText;
+                            bodyPart.ContentType = MediaType_enum.Text_html;
+                            bodyPart.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                            bodyPart.ContentDisposition = ContentDisposition_enum.Inline;
+                            bodyPart.DataText = BodyText;
                         }
                     }
                 }
@@ -4074,7 +4060,7 @@ namespace WelraVia
         /// Changing Checked on a child raises AfterCheck again, so each descendant is reprocessed
         /// by its own event. The result is the same, but the work repeats for deep trees.
         /// </summary>
-        private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)
+        private void TreeViewNotesDB_AfterCheck(object sender, TreeViewEventArgs e)
         {
             if (e.Node.Checked)
             {
@@ -4089,7 +4075,7 @@ namespace WelraVia
         /// <summary>
         /// Migrate does the same as the Test button: it sets the cancel flag and closes the form.
         /// </summary>
-        private void buttonGetMasterDB_Click(object sender, EventArgs e)
+        private void buttonMigrate_Click(object sender, EventArgs e)
         {
             _isCancelled = true;
             Close();
@@ -4104,14 +4090,14 @@ namespace WelraVia
             if (RadioNormalLogin.Checked)
             {
                 label2.Enabled = true;
-                tbodydays.Enabled = true;
+                textBoxHost.Enabled = true;
                 label1.Enabled = true;
                 cbVersion.Enabled = true;
             }
             else
             {
                 label2.Enabled = false;
-                tbodydays.Enabled = true;
+                textBoxHost.Enabled = true;
                 label1.Enabled = true;
                 cbVersion.Enabled = false;
             }
@@ -4123,20 +4109,20 @@ namespace WelraVia
         /// </summary>
         private void smtpButton_Click(object sender, EventArgs e)
         {
-            SMTPConfigration objSchedul = new SMTPConfigration();
+            SMTPConfigration mappingDialog = new SMTPConfigration();
 
-            objSchedul.sourceFileListData = sourceFileListData;
-            objSchedul.sqldata = sqldata;
+            mappingDialog.sourceFileListData = sourceFileListData;
+            mappingDialog.sqldata = sqldata;
 
-            objSchedul.StartPosition = FormStartPosition.CenterParent;
-            objSchedul.FormClosed += new FormClosedEventHandler(delegate(object closedSender, FormClosedEventArgs arg)
+            mappingDialog.StartPosition = FormStartPosition.CenterParent;
+            mappingDialog.FormClosed += new FormClosedEventHandler(delegate(object closedSender, FormClosedEventArgs arg)
             {
-                if (objSchedul.nscnList != null && objSchedul.nscnList.Count > 0)
+                if (mappingDialog.nscnList != null && mappingDialog.nscnList.Count > 0)
                 {
-                    nscnList = objSchedul.nscnList;
+                    nscnList = mappingDialog.nscnList;
                 }
             });
-            objSchedul.ShowDialog();
+            mappingDialog.ShowDialog();
         }
 
         private void linkSMTP_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
